@@ -1,0 +1,15 @@
+using System;
+
+namespace Application.Core.Exceptions
+{
+    public class DeviceDatabaseException : Exception
+    {
+        public DeviceDatabaseException(string message) : base(message)
+        {
+        }
+
+        public DeviceDatabaseException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+}

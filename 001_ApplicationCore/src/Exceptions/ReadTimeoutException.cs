@@ -1,0 +1,9 @@
+using System;
+
+namespace Application.Core.Exceptions
+{
+    public class ReadTimeoutException : Exception
+    {
+        public ReadTimeoutException() { }
+    }
+}

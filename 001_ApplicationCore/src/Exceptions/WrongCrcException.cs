@@ -1,0 +1,11 @@
+using System;
+
+namespace Application.Core.Exceptions
+{
+    public class WrongCrcException : Exception
+    {
+        public WrongCrcException()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Application.Core.Models;
+
+namespace Application.Core.Interfaces
+{
+    public interface IGroupedModel
+    {
+        ModelGroup Group { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Application.Core.Interfaces.SerialPort
+{
+    public interface ISerialPortChecker
+    {
+        bool IsMonitoringPortInUse { get; }
+
+        bool IsConfigurationPortInUse { get; }
+    }
+}

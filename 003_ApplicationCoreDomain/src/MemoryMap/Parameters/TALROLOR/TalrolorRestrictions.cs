@@ -1,0 +1,23 @@
+using Application.Core.Domain.MemoryMap.Params;
+
+namespace Application.Core.Domain.MemoryMap.Parameters.TALROLOR
+{
+    /// <summary>
+    /// Slot 61 is also the base slot of TalrolorEmergencyButtonFire. Only bit 0 is used here.
+    /// </summary>
+    public class TalrolorRestrictions : ParamTypes.DwordParam
+    {
+        readonly uint AllowUsersRemoteManagementMask = 0x1;
+
+        public bool IsAllowUsersRemoteManagement
+        {
+            get => (Value & AllowUsersRemoteManagementMask) != 0;
+            set => Value = value ? (Value | AllowUsersRemoteManagementMask) : (Value & ~AllowUsersRemoteManagementMask);
+        }
+
+        public TalrolorRestrictions()
+            : base(61)
+        {
+        }
+    }
+}

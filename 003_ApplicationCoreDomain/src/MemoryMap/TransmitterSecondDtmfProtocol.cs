@@ -1,0 +1,23 @@
+using Application.Core.Domain.Device;
+using Application.Core.Domain.MemoryMap.Params;
+using Application.Core.Domain.MemoryMap.Params.ParamTypes;
+
+namespace Application.Core.Domain.MemoryMap
+{
+    /// <summary>
+    /// Byte at slot 8 that holds the protocol as its enum value.
+    /// </summary>
+    public class TransmitterSecondDtmfProtocol : ByteParam
+    {
+        public ProtocolType Protocol
+        {
+            // The cast is unchecked, so a byte with no matching enum member still reads back as
+            // that number.
+            get { return (ProtocolType)Value; }
+            set { Value = (byte) value; }
+        }
+        public TransmitterSecondDtmfProtocol() : base(8)
+        {
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+
+namespace Application.Core.Domain.Monitor
+{
+    /// <summary>
+    /// List group header for log events of one day, identified by date and ID.
+    /// </summary>
+    public class LogEventGroup : IListGroupItem
+    {
+        public DateTime Date { get; set; }
+        public string GroupTitle => Date.ToShortDateString();
+
+        public long GroupId { get; set; }
+
+        public LogEventGroup(DateTime date, int id)
+        {
+            Date = date;
+            GroupId = id;
+        }
+
+        /// <summary>
+        /// Equal when both the date and the ID match. Other types fall back to reference equality.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (obj is LogEventGroup objGroup)
+            {
+                return objGroup.Date == Date && objGroup.GroupId == GroupId;
+            }
+            return base.Equals(obj);
+        }
+
+        public override string ToString()
+        {
+            return Date.ToShortDateString();
+        }
+
+        /// <summary>
+        /// Reference-based hash, so equal groups can hash differently in a dictionary.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+    }
+}

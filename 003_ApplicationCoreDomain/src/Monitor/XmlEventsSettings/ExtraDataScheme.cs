@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Application.Core.Domain.Monitor.XmlEventsSettings
+{
+    /// <summary>
+    /// Groups extra-data fields under a name and pattern; the list is never null after
+    /// construction.
+    /// </summary>
+    public class ExtraDataScheme
+    {
+        [XmlAttribute]
+        public string Name { get; set; }
+        [XmlAttribute]
+        public string Pattern { get; set; }
+        [XmlAttribute]
+        public string Join { get; set; }
+
+        public List<ExtraData> ExtraDataList { get; set; }
+
+        public ExtraDataScheme()
+        {
+            ExtraDataList = new List<ExtraData>();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Application.Core.Tcl;
+
+namespace Application.Core.Domain.Monitoring
+{
+	public class IpUtils
+	{
+		public static bool IsDhcp(string ip)
+		{
+			ip = ip?.Trim();
+			return string.IsNullOrEmpty(ip) || (ip == "0.0.0.0") || (ip == "255.255.255.255");
+		}
+
+		public static bool IsDhcp(IpType ipType)
+		{
+			return ipType == IpType.DHCP;
+		}
+
+		public static IpType GetIpType(string ip)
+		{
+			return IsDhcp(ip) ? IpType.DHCP : IpType.Static;
+		}
+	}
+}

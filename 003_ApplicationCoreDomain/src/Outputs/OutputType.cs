@@ -1,0 +1,30 @@
+using System.ComponentModel;
+
+namespace Application.Core.Domain.Outputs
+{
+    /// <summary>
+    /// Values are stored and exchanged as numbers. Remote sits at -1, below Unused, so it stays
+    /// apart from the non-negative output kinds.
+    /// </summary>
+    public enum OutputType
+    {
+        [Description("Remote2")]
+        Remote = -1,
+        [Description("Unused")]
+        Unused = 0,
+        [Description("Alarm")]
+        Alarm = 1,
+        [Description("ArmedStatus")]
+        ArmedStatus = 2,
+        [Description("PowerSupplyFault")]
+        PowerSupplyFault = 3,
+        [Description("CommunicationLoss")]
+        CommunicationLoss = 4,
+        [Description("GsmJammingIndicator")]
+        GsmJammingIndicator = 5,
+        [Description("Chirp")]
+        Chirp = 6,
+        [Description("AlarmAndChirp")]
+        AlarmAndChirp = 7,
+    }
+}

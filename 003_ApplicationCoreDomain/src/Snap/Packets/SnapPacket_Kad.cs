@@ -1,0 +1,34 @@
+using Application.Core.Domain.WirelessDevices;
+using System.IO;
+namespace Application.Core.Domain.Snap.Packets
+{
+  public class SnapPacket_Kad : SnapPacketBase
+  {
+    public override string Name
+    {
+      get
+      {
+        return "Kad";
+      }
+    }
+    public WirelessDeviceBase WirelessDevice { get; set; }
+    public bool Result { get; private set; }
+
+    public char ErrorCode { get; private set; }
+    public override void Deserialize(BinaryReader reader)
+    {
+      base.Deserialize(reader);
+      this.Result = reader.ReadByte() != 48;
+      // An error character follows only on failure; on success ErrorCode stays '\0'.
+      if (!Result) ErrorCode = reader.ReadChar();
+    }
+    public override void Serialize(BinaryWriter writer)
+    {
+      base.Serialize(writer);
+      // WirelessDevice must be set before sending, because the whole device body is written.
+      WirelessDevice.Serialize(writer);
+    }
+
+    public override bool WithAck { get; } = true;
+  }
+}

@@ -1,0 +1,11 @@
+namespace Application.Core.Domain.WirelessDevices
+{
+    /// <summary>
+    /// The two radio bands the devices use.
+    /// </summary>
+    public enum RadioType
+    {
+        Radio433 = 0,
+        Radio868 = 1
+    }
+}

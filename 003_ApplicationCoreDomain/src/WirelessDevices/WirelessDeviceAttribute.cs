@@ -1,0 +1,11 @@
+using System;
+
+namespace Application.Core.Domain.WirelessDevices
+{
+    /// <summary>
+    /// Marks concrete device model classes.
+    /// </summary>
+    public class WirelessDeviceAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using MvvmCross.Converters;
+using System.Globalization;
+
+namespace Application.Core.MvvmApp.Converters
+{
+    public class MathConverter : MvxValueConverter<double, double>
+    {
+        protected override double Convert(double value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Adds the invariant-culture number in the parameter, e.g. 100 with "-20" gives 80. A
+            // missing parameter throws.
+            return value + Double.Parse(parameter as string, NumberStyles.Any, CultureInfo.InvariantCulture);
+        }
+
+        protected override double ConvertBack(double value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Adds rather than subtracts, so a two-way round trip is not an inverse: 100 becomes
+            // 80 and then 60.
+            return value + Double.Parse(parameter as string, NumberStyles.Any, CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Application.Core.MvvmApp.Models.ListModels
+{
+	public class SliderListItemModelTwoRows : SliderListItemModel
+	{
+		public SliderListItemModelTwoRows()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Application.Core.MvvmApp.Models.ListModels
+{
+	public class SmallLabelInlineListItemModel : LabelListItemModel
+	{
+		public SmallLabelInlineListItemModel()
+		{
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using Application.Core.Domain.Partitions;
+using Application.Core.Domain.Stock;
+
+namespace Application.Core.Services
+{
+    /// <summary>
+    /// Finds partition indexes for new partitions.
+    /// </summary>
+    public interface IPartitionService
+    {
+        /// <summary>
+        /// Gets the first index.
+        /// </summary>
+        /// <returns></returns>
+        short GetFirstIndex();
+
+        /// <summary>
+        /// Returns the first partition that is empty.
+        /// </summary>
+        IPartition GetFirstEmptyPartition();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Application.Core.Tcl.Domain.Commands.Talrolor
+{
+    /// <summary>
+    /// Has no members and does not implement ITclCommand.
+    /// </summary>
+    class CpPartitionCommand
+    {
+        public CpPartitionCommand()
+        {
+            
+        }
+    }
+}

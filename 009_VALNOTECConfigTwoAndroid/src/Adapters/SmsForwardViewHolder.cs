@@ -1,0 +1,91 @@
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using Application.Core.MvvmApp.Services;
+using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
+using VALNOTEC.Config.Two.Android.Utils;
+using VALNOTEC.Config.Two.Core.Models;
+using MvvmCross;
+using static AndroidX.RecyclerView.Widget.RecyclerView;
+
+namespace VALNOTEC.Config.Two.Android.Adapters
+{
+    /// <summary>
+    /// Shows one forwarding rule: its sender and recipient values and texts, with an icon and a
+    /// coloured label.
+    /// </summary>
+    public class SmsForwardViewHolder : ViewHolder, IBindableViewHolder
+    {
+        private readonly IColorService _colorService;
+
+        public ImageView Image { get; }
+        public TextView Sender { get; }
+        public TextView SenderText { get; }
+        public TextView Recipient { get; }
+        public TextView RecipientText { get; }
+        public View Label { get; }
+
+        public SmsForwardViewHolder(View view) : base(view)
+        {
+            // A null view leaves every property null, so binding such a holder would throw.
+            if (view == null)
+            {
+                return;
+            }
+
+            _colorService = Mvx.IoCProvider.Resolve<IColorService>();
+
+            Label = view.FindViewById(Resource.Id.Label);
+            Image = view.FindViewById<ImageView>(Resource.Id.Image);
+            Sender = view.FindViewById<TextView>(Resource.Id.SenderTextView);
+            SenderText = view.FindViewById<TextView>(Resource.Id.SenderTextTextView);
+            Recipient = view.FindViewById<TextView>(Resource.Id.RecipientTextView);
+            RecipientText = view.FindViewById<TextView>(Resource.Id.RecipientTextTextView);
+        }
+
+        public void OnBindListItem(object listItem)
+        {
+            if (!(listItem is SmsForwardModel smsForwardModel))
+            {
+                return;
+            }
+
+            // A new handler is added on every bind and never removed, so a model bound many times
+            // keeps handlers that still write to this holder's views even after it shows another
+            // row.
+            smsForwardModel.PropertyChanged += (sender, args) =>
+            {
+                switch (args.PropertyName)
+                {
+                    case nameof(smsForwardModel.Sender):
+                        Sender.Text = smsForwardModel.Sender;
+                        break;
+                    case nameof(smsForwardModel.SenderText):
+                        SenderText.Text = smsForwardModel.SenderText;
+                        break;
+                    case nameof(smsForwardModel.Recipient):
+                        Recipient.Text = smsForwardModel.Recipient;
+                        break;
+                    case nameof(smsForwardModel.RecipientText):
+                        RecipientText.Text = smsForwardModel.RecipientText;
+                        break;
+                }
+            };
+
+            InitValues(smsForwardModel);
+        }
+
+        private void InitValues(SmsForwardModel smsForwardModel)
+        {
+            // The icon is tinted with the theme's colorControlNormal and drawn at size 50.
+            Functions.AddSvgImage(Image, smsForwardModel.IconResourceName, _colorService.GetColorString(Resource.Attribute.colorControlNormal), 50);
+
+            Sender.Text = smsForwardModel.Sender;
+            SenderText.Text = smsForwardModel.SenderText;
+            Recipient.Text = smsForwardModel.Recipient;
+            RecipientText.Text = smsForwardModel.RecipientText;
+
+            Label.SetBackgroundResource(_colorService.GetColorId(Resource.Attribute.itemSettingsItemColor));
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using Android.OS;
+using Android.Text.Method;
+using Android.Views;
+using Android.Widget;
+using VALNOTEC.Config.Two.Core.Models;
+
+namespace VALNOTEC.Config.Two.Android.Views.AndroidViews.ControlPanel
+{
+    /// <summary>
+    /// Dialog that shows one output. Only the state label and the title are set here.
+    /// </summary>
+    public class ControlPanelOutputDialogView :BaseDialogFragment<MonitorOutputItem>
+    {
+        #region Whole Class
+
+        #endregion
+        #region Constructor
+
+        #endregion
+        #region Class Properties
+
+        protected override int FragmentId => Resource.Layout.ControlPanelOutputDialogView;
+
+        #endregion
+
+        #region Interface Implementation
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            View view = base.OnCreateView(inflater, container, savedInstanceState);
+            InitLocale(view);
+
+            return view;
+
+        }
+        /// <summary>
+        /// The layout reuses ZoneView ids for its state label and title.
+        /// </summary>
+        private void InitLocale(View view)
+        {
+            ((TextView)view.FindViewById(Resource.Id.ZoneView_State_Value)).Text = Application.Core.Resources.Resource.State;
+            ((TextView)view.FindViewById(Resource.Id.ZoneView_Title)).Text = ViewModel.ToString();
+        }
+
+        #endregion
+    }
+}

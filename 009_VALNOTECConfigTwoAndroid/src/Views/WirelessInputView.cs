@@ -1,0 +1,95 @@
+using AndroidX.AppCompat.App;
+using AndroidX.AppCompat.Widget;
+using Application.Core.MvvmApp.ViewModels;
+using Application.Core.Resources;
+using VALNOTEC.Config.Two.Android.ApplicationContext;
+using VALNOTEC.Config.Two.Android.Utils;
+using VALNOTEC.Config.Two.Core.ViewModels;
+using MvvmCross;
+using MvvmCross.Droid.Support.V7.AppCompat;
+using MvvmCross.Platforms.Android.Presenters.Attributes;
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
+using CoreResource = Application.Core.Resources.Resource;
+
+namespace VALNOTEC.Config.Two.Android.Views
+{
+    /// <summary>
+    /// Activity for editing one wireless input; it only runs in portrait and offers a Remove
+    /// action.
+    /// </summary>
+    [MvxActivityPresentation]
+    [Activity(Label = "WirelessInputView", Theme = "@style/Theme")]
+    public class WirelessInputView : MvxAppCompatActivity<WirelessInputViewModel>
+    {
+        private WirelessInputBaseView _wirelessInputBaseView;
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            Functions.SetTheme(this);
+
+            try
+            {
+                base.OnCreate(bundle);
+            }
+            catch { }
+            
+            SetContentView(Resource.Layout.activity_wireless_input);
+
+            // In landscape the view model is closed and setup stops early, so neither the base
+            // view nor the toolbar is created.
+            if (!Functions.IsPortrait(Resources))
+            {
+                Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Close(ViewModel);
+                return;
+            }
+
+            var template = FindViewById<RelativeLayout>(Resource.Id.container);
+            _wirelessInputBaseView = new WirelessInputBaseView(ViewModel);
+            // Labels are filled before the groups are set up, both inside the same container.
+            _wirelessInputBaseView.InitLocale(template);
+            _wirelessInputBaseView.InitGroups(this, template);
+
+            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
+            SetSupportActionBar(toolbar);
+
+            SupportActionBar.Title = ViewModel.Title;
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            SupportActionBar.SetHomeButtonEnabled(true);
+        }
+        
+        protected override void OnResume()
+        {
+            base.OnResume();
+            Mvx.IoCProvider.Resolve<IAndroidApplicationContext>().CurrentActivity = this;
+        }
+        
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId == global::Android.Resource.Id.Home)
+            {
+                // Wait blocks the UI thread until the close command completes.
+                ViewModel.CloseCommand().Wait();
+            }
+            
+            if (item.ItemId == Resource.Id.item_remove)
+            {
+                // Remove only calls the view model; this handler does not finish the activity.
+                ViewModel.Remove();
+            }
+
+            return base.OnOptionsItemSelected(item);
+        }
+        
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            MenuInflater.Inflate(Resource.Menu.device_options, menu);
+            Functions.InitMenu(Resources, Theme, menu, PackageName);
+            menu.FindItem(Resource.Id.item_remove).SetTitle(CoreResource.Remove);
+            return base.OnCreateOptionsMenu(menu);
+        }
+    }
+}

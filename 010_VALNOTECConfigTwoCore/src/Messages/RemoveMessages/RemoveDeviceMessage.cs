@@ -1,0 +1,20 @@
+using Application.Core.MvvmApp.ViewModels;
+using MvvmCross.Plugin.Messenger;
+using System;
+
+namespace VALNOTEC.Config.Two.Core.Messages.RemoveMessages
+{
+    public class RemoveDeviceMessage : MvxMessage
+    {
+        public BaseViewModel ViewModel { get; }
+
+        public Action RemovedAction { get; }
+
+        public RemoveDeviceMessage(object sender, BaseViewModel viewModel, Action removedAction)
+            : base(sender)
+        {
+            ViewModel = viewModel;
+            RemovedAction = removedAction;
+        }
+    }
+}

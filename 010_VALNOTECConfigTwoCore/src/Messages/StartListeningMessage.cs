@@ -1,0 +1,11 @@
+using MvvmCross.Plugin.Messenger;
+
+namespace VALNOTEC.Config.Two.Core.Messages
+{
+    public class StartListeningMessage : MvxMessage
+    {
+        public StartListeningMessage(object sender)
+            : base(sender)
+        { }
+    }
+}

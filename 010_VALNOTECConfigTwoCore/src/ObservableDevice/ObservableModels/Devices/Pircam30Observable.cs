@@ -1,0 +1,15 @@
+using Application.Core.Domain.Inputs;
+
+namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels.Devices
+{
+	/// <summary>
+	/// Wireless input with no behaviour of its own.
+	/// </summary>
+	public class Pircam30Observable : WirelessInputObservable
+	{
+		public Pircam30Observable(WirelessInput input)
+			: base(input)
+		{
+		}
+	}
+}
