@@ -33,7 +33,7 @@ namespace VALNOTEC.Config.Two.Android {
 			}
 		}
 		
-		public class Color {
+		public partial class Color {
 			
 			public const int DarkAuthorizedPhoneNumberLabel = 2131296523;
 			
