@@ -11,7 +11,7 @@ namespace Application.Core.Services
         /// T needs a public constructor matching paramList. Big-endian data is read with
         /// BinaryReaderBigEndian, little-endian data with BinaryReaderString.
         /// </summary>
-        public T Deserialize<T>(Byte[] data, Boolean isLittleEndian, params object[] paramList) where T : ISerializable
+        public T Deserialize<T>(Byte[] data, Boolean isLittleEndian = false, params object[] paramList) where T : ISerializable
         {
             var obj = (T) Activator.CreateInstance(typeof(T), paramList);
             using (var stream = new MemoryStream(data))
@@ -25,7 +25,7 @@ namespace Application.Core.Services
         /// stringWithZero is passed to the writer and controls how strings are terminated in the
         /// output.
         /// </summary>
-        public Byte[] Serialize(ISerializable obj, Boolean isLittleEndian, Boolean stringWithZero = true)
+        public Byte[] Serialize(ISerializable obj, Boolean isLittleEndian = false, Boolean stringWithZero = true)
         {
             using (var stream = new MemoryStream())
             {

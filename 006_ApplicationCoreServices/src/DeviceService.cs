@@ -126,14 +126,14 @@ namespace Application.Core.Services
             // Any missing identifier yields an undefined type instead of an exception.
             if (strProdId == null || strProdVer == null || strSoftModules == null || strFlash == null)
             {
-                return DeviceType.Undefined;
+                return DeviceType.None;
             }
             
             var device = GetDeviceUsingBasicInfo(strProdId.HexToUInt(), strProdVer.HexToUInt(),
                 strSoftModules.HexToUInt(), strFlash.HexToUInt());
 
             // An identifier set matching no known device also yields an undefined type.
-            return device?.Type ?? DeviceType.Undefined;
+            return device?.Type ?? DeviceType.None;
         }
 
         public DeviceType GetDeviceTypeUsingBasicInfo(uint strProdId, uint strProdVer, uint strSoftModules,
@@ -141,7 +141,7 @@ namespace Application.Core.Services
         {
             var device = GetDeviceUsingBasicInfo(strProdId, strProdVer, strSoftModules, strFlash);
 
-            return device?.Type ?? DeviceType.Undefined;
+            return device?.Type ?? DeviceType.None;
         }
 
         /// <summary>
@@ -154,27 +154,27 @@ namespace Application.Core.Services
             {
                 if (device.ToLowerInvariant().Equals("active guard"))
                 {
-                    return DeviceType.CompetitionProduct1;
+                    return DeviceType.ActiveGuard;
                 }
 
                 if (device.ToLowerInvariant().Equals("active track"))
                 {
-                    return DeviceType.CompetitionProduct2;
+                    return DeviceType.ActiveTrack;
                 }
 
                 if (device.ToLowerInvariant().Equals("active track 2"))
                 {
-                    return DeviceType.CompetitionProduct3;
+                    return DeviceType.ActiveTrack2;
                 }
 
                 if (device.ToLowerInvariant().Equals("active track basic+"))
                 {
-                    return DeviceType.CompetitionProduct4;
+                    return DeviceType.ActiveTrackBP;
                 }
 
                 if (device.ToLowerInvariant().Equals("gd30.2"))
                 {
-                    return DeviceType.H4U;
+                    return DeviceType.GD30v2;
                 }
 
                 // Enum.Parse also accepts numeric strings, so "3" maps to whatever member has
@@ -184,7 +184,7 @@ namespace Application.Core.Services
             }
             catch
             {
-                return DeviceType.Undefined;
+                return DeviceType.None;
             }
         }
 
@@ -334,25 +334,25 @@ namespace Application.Core.Services
             IDevice device;
             switch (selectedDeviceType)
             {
-                case DeviceType.Talrolor300w:
+                case DeviceType.TALROLOR300W:
                     device = serializeModule.Deserialize<Talrolor300w>(blankContent);
                     break;
-                case DeviceType.Talrolor200nb:
+                case DeviceType.TALROLOR200NB:
                     device = serializeModule.Deserialize<Talrolor200nb>(blankContent);
                     break;
-                case DeviceType.Talrolor230nwb:
+                case DeviceType.TALROLOR230NWB:
                     device = serializeModule.Deserialize<Talrolor230nwb>(blankContent);
                     break;
-                case DeviceType.Epx400:
+                case DeviceType.EPX400:
                     device = serializeModule.Deserialize<Epx400>(blankContent);
                     break;
-                case DeviceType.Epx400x_C:
+                case DeviceType.EPX400XC:
                     device = serializeModule.Deserialize<Epx400xC>(blankContent);
                     break;
-                case DeviceType.Lx20B:
+                case DeviceType.LX20B:
                     device = serializeModule.Deserialize<Lx20B>(blankContent);
                     break;
-                case DeviceType.Lx2NB:
+                case DeviceType.LX2NB:
                     device = serializeModule.Deserialize<Lx2NB>(blankContent);
                     break;
                 default:
@@ -499,7 +499,7 @@ namespace Application.Core.Services
             // Offset 0 serializes the whole configuration; deserializing with an undefined device
             // type leaves the type to be read from the data.
             var data = _memoryMapService.Serialize(backupConfig, 0);
-            return _memoryMapService.Deserialize(data, false, DeviceType.Undefined);
+            return _memoryMapService.Deserialize(data, false, DeviceType.None);
         }
 
         /// <summary>
@@ -510,9 +510,9 @@ namespace Application.Core.Services
         {
             var modules = new DeviceModules();
 
-            if (device.ChannelTypes.Any(c => c.Type == ChannelType.EthernetCellular3G
-                || c.Type == ChannelType.EthernetCellular4G))
-                modules.Add(DeviceModule.MI3G);
+            if (device.ChannelTypes.Any(c => c.Type == ChannelType.CellularNetwork
+                || c.Type == ChannelType.CellularNetwork))
+                modules.Add(DeviceModule.GSM_MODEM);
             if (device.ChannelTypes.Any(c => c.Type == ChannelType.PstnModem))
                 modules.Add(DeviceModule.MIPSTN);
             if (device.ChannelTypes.Any(c => c.Type == ChannelType.DedicatedModem))
@@ -527,14 +527,14 @@ namespace Application.Core.Services
                         .Concat(talrolorDevice.WirelessInputs.Select(wi => wi.WirelessDevice))
                         .Concat(talrolorDevice.WirelessOutputs.Select(wo => wo.WirelessDevice));
 
-                if (wirelessDevices.Any(d => d.RadioType == Domain.WirelessDevices.RadioType.N1))
+                if (wirelessDevices.Any(d => d.RadioType == Domain.WirelessDevices.RadioType.Radio433))
                 {
-                    modules.Add(DeviceModule.MIN1);
+                    modules.Add(DeviceModule.RADIO_433);
                 }
 
-                if (wirelessDevices.Any(d => d.RadioType == Domain.WirelessDevices.RadioType.N2x))
+                if (wirelessDevices.Any(d => d.RadioType == Domain.WirelessDevices.RadioType.Radio868))
                 {
-                    modules.Add(DeviceModule.MIN2X);
+                    modules.Add(DeviceModule.RADIO_868);
                 }
             }
 

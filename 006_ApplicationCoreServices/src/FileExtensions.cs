@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Application.Core.Domain.Logging;
 using Application.Core.Models;
 using Application.Core.Services.EventsMonitoringService.Utils;
 

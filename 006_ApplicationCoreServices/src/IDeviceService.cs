@@ -7,7 +7,6 @@ using Application.Core.Domain.Device;
 using Application.Core.Domain.Emi;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.WirelessDevices;
-using Application.Core.Domain.Stock;
 using Application.Core.Models;
 
 namespace Application.Core.Services

@@ -12,10 +12,10 @@ namespace Application.Core.Services
     public interface IMemoryMapService
     {
         /// <summary>
-        /// checkCrc controls whether the CRC of the bytes is checked; DeviceType.Unknown means the
+        /// checkCrc controls whether the CRC of the bytes is checked; DeviceType.None means the
         /// type is not forced.
         /// </summary>
-        Config Deserialize(byte[] config, bool checkCrc, DeviceType forceDeviceType = DeviceType.Unknown);
+        Config Deserialize(byte[] config, bool checkCrc = true, DeviceType forceDeviceType = DeviceType.None);
         /// <summary>
         /// A memorySizeLimit of 0 is the default value.
         /// </summary>

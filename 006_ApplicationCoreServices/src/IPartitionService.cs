@@ -1,5 +1,4 @@
 using Application.Core.Domain.Partitions;
-using Application.Core.Domain.Stock;
 
 namespace Application.Core.Services
 {

@@ -1,6 +1,4 @@
-using Application.Core.Domain.Update;
 using Application.Core.Models;
-using Application.Core.Models.SnapModels;
 
 namespace Application.Core.Services
 {

@@ -140,17 +140,17 @@ namespace Application.Core.Services {
         public int GetCurrentCountWired() => _context.ObservableDevice.WiredInputs.Count;
 
         public int GetCurrentCountDetectors() => _context.ObservableDevice.WirelessInputs.Count(c =>
-            c.WirelessDevice.Type == WirelessDeviceType.Magnet ||
-            c.WirelessDevice.Type == WirelessDeviceType.Pir ||
-            c.WirelessDevice.Type == WirelessDeviceType.Mp16);
+            c.WirelessDevice.Type == WirelessDeviceType.MagneticContact ||
+            c.WirelessDevice.Type == WirelessDeviceType.MotionDetector ||
+            c.WirelessDevice.Type == WirelessDeviceType.Detector);
 
         public int GetCurrentCountKeypads() => _context.ObservableDevice.WirelessInputs.Count(c =>
             c.WirelessDevice.Type == WirelessDeviceType.Keypad);
 
         public int GetCurrentCountSirens() => _context.ObservableDevice.WirelessOutputs.Count(c =>
-            c.WirelessDevice.Type == WirelessDeviceType.SirenPcx);
+            c.WirelessDevice.Type == WirelessDeviceType.Siren);
 
         public int GetCurrentCountDetectorsPircam() => _context.ObservableDevice.WirelessInputs.Count(c =>
-            c.WirelessDevice.Type == WirelessDeviceType.Pircam);
+            c.WirelessDevice.Type == WirelessDeviceType.MotionDetectorPircam);
     }
 }

@@ -1,7 +1,6 @@
 using System.Dynamic;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Localization;
-using Application.Core.Domain.Logging;
 using Application.Core.Services.EventsMonitoringService.Utils;
 using Application.Core.Utils;
 

@@ -75,7 +75,7 @@ namespace Application.Core.Services
         /// the address stored in its DTA parameter. The CRC check and the device-type override run
         /// last, on the fully loaded config.
         /// </summary>
-        public Config Deserialize(byte[] configByteArray, bool checkCrc, DeviceType forceDeviceType = 0)
+        public Config Deserialize(byte[] configByteArray, bool checkCrc = true, DeviceType forceDeviceType = 0)
         {
             var configHeader = _serializeService.Deserialize<ConfigHeader>(configByteArray);
             var config = new Config()
@@ -261,7 +261,7 @@ namespace Application.Core.Services
                     return false;
                 }
 
-                if (paramParamType == ParamType.DtaType)
+                if (paramParamType == ParamType.Dta)
                 {
                     var dtaParamsCount = (end - begin) / paramLength;
                     var dtaParamsAddrsArray = new int[dtaParamsCount + 1];
@@ -416,32 +416,32 @@ namespace Application.Core.Services
 
             switch (param.Type)
             {
-                case ParamType.ByteType:
+                case ParamType.Byte:
                     set = byteType;
                     if (set)
                         result = Convert.ToByte(value);
                     break;
-                case ParamType.WordType:
+                case ParamType.Word:
                     set = byteType;
                     if (set)
                         result = Convert.ToUInt16(value);
                     break;
-                case ParamType.DwordType:
+                case ParamType.Dword:
                     set = byteType;
                     if (set)
                         result = Convert.ToUInt32(value);
                     break;
-                case ParamType.String:
-                case ParamType.String8:
-                case ParamType.String16:
-                case ParamType.String32:
-                case ParamType.String64:
-                case ParamType.String128:
+                case ParamType.Str:
+                case ParamType.Str8:
+                case ParamType.Str16:
+                case ParamType.Str32:
+                case ParamType.Str64:
+                case ParamType.Str128:
                     set = type == typeof(string);
                     if (set)
                         result = (value as string).ShortenStringToByteSize(param.Length - 1);
                     break;
-                case ParamType.DtaType:
+                case ParamType.Dta:
                     set = type == typeof(byte[]);
                     if (set)
                         result = value;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Device.BaseDevice;
 using Application.Core.Domain.Device.TalrolorDevice;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.Snap;
@@ -150,7 +149,7 @@ namespace Application.Core.Services
 							detectors.Add(detector);
 						}
 						foreach (WirelessDevice siren in from w in wirelessDevices
-							where w.Type == WirelessDeviceType.SmartIPSiren
+							where w.Type == WirelessDeviceType.Siren
 							select w)
 						{
 							wirelessOutputs.Add(siren);
@@ -171,13 +170,13 @@ namespace Application.Core.Services
 					{
 						// Relies on OnDeviceAttributes having run earlier in the same job.
 						// deviceAttributes is null until then.
-						uint value = deviceAttributes.Value(Attributes.SerialNumber);
+						uint value = deviceAttributes.Value(Attributes.ScmdIdSerial);
 						if (nvTableData != null)
 						{
 							// Passes the panel's array version and serial number so the user table
 							// can be decoded for this exact panel. A null table leaves the empty
 							// user list in place.
-							users = _userService.DeserializeUsersFromNVTable(nvTableData, deviceAttributes.Value(Attributes.ArrayVersion), value, connectedDevice as ITalrolorDevice);
+							users = _userService.DeserializeUsersFromNVTable(nvTableData, deviceAttributes.Value(Attributes.ScmdIdNvtableVersion), value, connectedDevice as ITalrolorDevice);
 							_logger.Info("Deserialized users: " + users.Count);
 						}
 					},
@@ -224,10 +223,10 @@ namespace Application.Core.Services
 							device = _deviceService.CreateNewDevice(new CreateNewDeviceInputData
 							{
 								DeviceType = deviceType,
-								AuthorizationType = AuthorizationType.CodeAndAdmin,
-								SerialNumber = deviceAttributes.Value(Attributes.SerialNumber),
-								Firmware = deviceAttributes.Value(Attributes.VersionNumber),
-								Hardware = deviceAttributes.Value(Attributes.HardwareVersion),
+								AuthorizationType = AuthorizationType.Admin,
+								SerialNumber = deviceAttributes.Value(Attributes.ScmdIdSerial),
+								Firmware = deviceAttributes.Value(Attributes.FirmwareVersion),
+								Hardware = deviceAttributes.Value(Attributes.ScmdIdBoardVer),
 								Config = config,
 								Users = users
 							}, devices.Items);
@@ -237,10 +236,10 @@ namespace Application.Core.Services
 							device = _deviceService.CreateNewDevice(new CreateNewDeviceInputData
 							{
 								DeviceType = deviceType,
-								AuthorizationType = AuthorizationType.CodeAndAdmin,
-								SerialNumber = deviceAttributes.Value(Attributes.SerialNumber),
-								Firmware = deviceAttributes.Value(Attributes.VersionNumber),
-								Hardware = deviceAttributes.Value(Attributes.HardwareVersion),
+								AuthorizationType = AuthorizationType.Admin,
+								SerialNumber = deviceAttributes.Value(Attributes.ScmdIdSerial),
+								Firmware = deviceAttributes.Value(Attributes.FirmwareVersion),
+								Hardware = deviceAttributes.Value(Attributes.ScmdIdBoardVer),
 								Config = config,
 								Detectors = detectors,
 								RemoteControllers = remoteControllers,
@@ -284,9 +283,9 @@ namespace Application.Core.Services
 		{
 			// Version, hardware and serial number attributes are hex strings. For example, a
 			// serial of "1A" is reported as "26".
-			uint firmwareValue = Application.Core.Utils.Converters.HexToUInt(attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.VersionNumber));
-			uint hardwareValue = Application.Core.Utils.Converters.HexToUInt(attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.HardwareVersion));
-			string serialNumber = attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.SerialNumber);
+			uint firmwareValue = Application.Core.Utils.Converters.HexToUInt(attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.FirmwareVersion));
+			uint hardwareValue = Application.Core.Utils.Converters.HexToUInt(attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.ScmdIdBoardVer));
+			string serialNumber = attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.ScmdIdSerial);
 			// Throws a FormatException if the Reserv18 attribute is not a decimal integer. That
 			// exception escapes OnDeviceAttributes into the client.
 			int fifoVersion = int.Parse(attributes.GetStr(Application.Core.Domain.Device.DeviceInfo.Reserv18));
@@ -326,7 +325,7 @@ namespace Application.Core.Services
 						IDevice device = GetDevice(attributes);
 						if (!string.IsNullOrEmpty(device.Properties.MinimumRecommendedFirmwareVersion))
 						{
-							string firmwareVersion = attributes.GetStr(Attributes.VersionNumber);
+							string firmwareVersion = attributes.GetStr(Attributes.FirmwareVersion);
 							if (!inputModel.ConnectionFeedback.CheckFirmwareVersion(firmwareVersion, device).Result)
 							{
 								throw new FirmwareIncompatibleException();
@@ -610,10 +609,10 @@ namespace Application.Core.Services
 
 		private IDevice GetDevice(DeviceAttributesSet attributes)
 		{
-			string parameterString = attributes.GetStr(Attributes.VendorHash);
-			string parameterString2 = attributes.GetStr(Attributes.UpiCodeHash);
-			string parameterStrHashData = attributes.GetStr(Attributes.PlatformHash);
-			string parameterString3 = attributes.GetStr(Attributes.HardwareType);
+			string parameterString = attributes.GetStr(Attributes.ScmdIdProdId);
+			string parameterString2 = attributes.GetStr(Attributes.ScmdIdProdVer);
+			string parameterStrHashData = attributes.GetStr(Attributes.ScmdIdSnapSoftModules);
+			string parameterString3 = attributes.GetStr(Attributes.ScmdIdFlashSize);
 			return _deviceService.GetDeviceUsingBasicInfo(parameterString, parameterString2, parameterStrHashData, parameterString3, true);
 		}
 

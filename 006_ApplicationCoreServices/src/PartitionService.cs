@@ -17,7 +17,7 @@ namespace Application.Core.Services
         public short GetFirstIndex()
         {
             var avialableIndexes = Enumerable.Range(0, _context.ObservableDevice.Counts.Partitions).Except(
-                _context.ObservableDevice.Partitions.Select(e => e.Id));
+                _context.ObservableDevice.Partitions.Select(e => (int)e.Id));
 
             if (avialableIndexes.Any())
             {

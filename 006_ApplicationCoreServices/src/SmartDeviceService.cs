@@ -226,14 +226,14 @@ namespace Application.Core.Services
             try
             {
                 var serialNumber = SectionValue.GetValueOfType<int>(sections, SectionType.SerialNumber);
-                var manufacturer = SectionValue.GetValueOfType<int>(sections, SectionType.Manufacturer);
-                var productId = SectionValue.GetValueOfType<int>(sections, SectionType.ProductId);
-                var typeId = SectionValue.GetValueOfType<int>(sections, SectionType.TypeId);
+                var manufacturer = SectionValue.GetValueOfType<int>(sections, SectionType.Z_Wave_Data_Manufacturer);
+                var productId = SectionValue.GetValueOfType<int>(sections, SectionType.Z_Wave_Data_Id);
+                var typeId = SectionValue.GetValueOfType<int>(sections, SectionType.Z_Wave_Data_Type);
                 var name = SectionValue.GetValueIfAny(sections, SectionType.Name, string.Empty);
                 // 'U' is used when the class section is absent and goes through
                 // CharAsSmartDeviceClass like any other class char.
-                var deviceClass = SectionValue.GetValueIfAny(sections, SectionType.DeviceClass, 'U');
-                var rule = SectionValue.GetValueIfAny(sections, SectionType.Rules, 0);
+                var deviceClass = SectionValue.GetValueIfAny(sections, SectionType.Z_WAVE_Class, 'U');
+                var rule = SectionValue.GetValueIfAny(sections, SectionType.Z_Wave_Data_Rule, 0);
                 var smartDevice = CreateInstanceFromClass(deviceClass.CharAsSmartDeviceClass(), serialNumber);
                 smartDevice.ProductId = productId;
                 smartDevice.Manufacturer = manufacturer;
@@ -247,10 +247,10 @@ namespace Application.Core.Services
                         var smartDeviceThermostat = smartDevice as SmartDeviceThermostat;
                         // -1.0 stands in for a current temperature that was not reported.
                         var temperatureCurrent = SectionValue.GetValueIfAny(
-                            sections, SectionType.ThermostatEmeraldA3, -1.0);
+                            sections, SectionType.Z_WAVE_TemperatureCurrent, -1.0);
                         smartDeviceThermostat.TemperatureCurrent = temperatureCurrent;
                         var temperatureSet = SectionValue.GetValueIfAny(
-                            sections, SectionType.ThermostatEmeraldA3SetPoint, 0.0);
+                            sections, SectionType.Z_WAVE_TemperatureSet, 0.0);
                         smartDeviceThermostat.TemperatureSet = temperatureSet;
                         smartDevice = smartDeviceThermostat;
                         break;
@@ -265,11 +265,11 @@ namespace Application.Core.Services
                         // at index 1, is the dimming time. Basic state is derived from the level:
                         // any level above 0 gives 0xFF, otherwise 0.
                         var basicStateLevel = SectionValue.GetValueIfAny(
-                            sections, SectionType.MultiLevelSwitch, 0);
+                            sections, SectionType.Z_WAVE_DimmerLevel, 0);
                         smartDeviceDimmer.DimmerLevel = basicStateLevel;
                         smartDeviceDimmer.BasicState = basicStateLevel > 0 ? 0xFF : 0;
                         var dimmerTime = SectionValue.GetValueIfAny(
-                            sections, SectionType.MultiLevelSwitch, 0, 1);
+                            sections, SectionType.Z_WAVE_DimmerLevel, 0, 1);
                         smartDeviceDimmer.DimmerTime = dimmerTime;
                         smartDevice = smartDeviceDimmer;
                         break;
@@ -278,7 +278,7 @@ namespace Application.Core.Services
                         smartDevice = smartDevice as SmartDeviceDoorWindow;
                         break;
 
-                    case SmartDeviceClass.Pir:
+                    case SmartDeviceClass.PIR:
                         smartDevice = smartDevice as SmartDevicePIR;
                         break;
                     case SmartDeviceClass.Unknown:
@@ -290,14 +290,14 @@ namespace Application.Core.Services
                 if (smartDevice is ISmartDeviceBasic && !(smartDevice is SmartDeviceDimmer))
                 {
                     var basicState = SectionValue.GetValueIfAny(
-                        sections, SectionType.BasicState, 0);
+                        sections, SectionType.Z_WAVE_BasicState, 0);
                     ((ISmartDeviceBasic)smartDevice).BasicState = basicState;
                 }
 
                 if (smartDevice is ISmartDeviceAlarm smartDeviceAlarm)
                 {
                     var alarmState = SectionValue.GetValueIfAny(
-                        sections, SectionType.Alarm, 0);
+                        sections, SectionType.Z_WAVE_AlarmState, 0);
                     smartDeviceAlarm.AlarmState = alarmState;
                 }
 
@@ -320,7 +320,7 @@ namespace Application.Core.Services
             {
                 new SectionValue(SectionType.SerialNumber, smartDevice.SerialNumber),
                 new SectionValue(SectionType.Name, smartDevice.Name),
-                new SectionValue(SectionType.Rules, smartDevice.Rule)
+                new SectionValue(SectionType.Z_Wave_Data_Rule, smartDevice.Rule)
             };
 
             // Must match the read-side exclusion so a dimmer's state travels only through the
@@ -328,7 +328,7 @@ namespace Application.Core.Services
             if (smartDevice is ISmartDeviceBasic && !(smartDevice is SmartDeviceDimmer))
             {
                 var basicState = ((ISmartDeviceBasic)smartDevice).BasicState;
-                sections.Add(new SectionValue(SectionType.BasicState, basicState));
+                sections.Add(new SectionValue(SectionType.Z_WAVE_BasicState, basicState));
             }
 
             switch (smartDevice.Class)
@@ -338,7 +338,7 @@ namespace Application.Core.Services
                         SmartDeviceThermostat smart = smartDevice as SmartDeviceThermostat;
                         sections.AddRange(new[]
                         {
-                            new SectionValue(SectionType.ThermostatEmeraldA3SetPoint, smart.TemperatureSet)
+                            new SectionValue(SectionType.Z_WAVE_TemperatureSet, smart.TemperatureSet)
                         });
                         break;
                     }
@@ -350,12 +350,12 @@ namespace Application.Core.Services
                         // on the model but not sent. The time value is appended only when the
                         // device supports it.
                         if (smart.BasicState == 0)
-                            sections.Add(new SectionValue(SectionType.MultiLevelSwitch, 0));
+                            sections.Add(new SectionValue(SectionType.Z_WAVE_DimmerLevel, 0));
                         else
                         {
                             sections.AddRange(new[]
                             {
-                                smart.IsDimmerTimeAvailable ? new SectionValue(SectionType.MultiLevelSwitch, smart.DimmerLevel, smart.DimmerTime) : new SectionValue(SectionType.MultiLevelSwitch, smart.DimmerLevel),
+                                smart.IsDimmerTimeAvailable ? new SectionValue(SectionType.Z_WAVE_DimmerLevel, smart.DimmerLevel, smart.DimmerTime) : new SectionValue(SectionType.Z_WAVE_DimmerLevel, smart.DimmerLevel),
                             });
                         }
 
@@ -368,7 +368,7 @@ namespace Application.Core.Services
                 case SmartDeviceClass.DoorWindow:
                     break;
 
-                case SmartDeviceClass.Pir:
+                case SmartDeviceClass.PIR:
                     break;
                 case SmartDeviceClass.Unknown:
                     break;
@@ -464,7 +464,7 @@ namespace Application.Core.Services
                         break;
                     }
 
-                case SmartDeviceClass.Pir:
+                case SmartDeviceClass.PIR:
                     {
                         var smart = smartDevice as SmartDevicePIR;
                         var xml = xmlSmart as XmlSmartDevicePIR;
@@ -513,7 +513,7 @@ namespace Application.Core.Services
             SmartDevice device)
         {
             if (sectionValue == null || sectionValue.Values.Count < 3 ||
-                sectionValue.Type != SectionType.AdvancedParameters)
+                sectionValue.Type != SectionType.Z_WAVE_AdvancedParameter)
             {
                 return null;
             }

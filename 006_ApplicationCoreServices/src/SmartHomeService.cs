@@ -23,7 +23,7 @@ namespace Application.Core.Services
             var text = string.Empty;
             switch (action.Type)
             {
-                case ActionType.MultiSwitch:
+                case ActionType.Multiswitch:
                     text = GetMultiSwitchText(action as Multiswitch);
                     break;
                 case ActionType.Switch:

@@ -2,7 +2,6 @@ using Application.Core.Domain.Snap;
 using Application.Core.Interfaces;
 using Application.Core.Models;
 using Application.Core.Resources;
-using Application.Core.Services.SmartDevices;
 using Application.Core.Tcl;
 using Application.Core.Tcl.Domain.Configuration;
 using Application.Core.Tcl.Domain.MultiData;
@@ -26,7 +25,6 @@ using Application.Core.Services.ConnectionService;
 using Application.Core.Domain.SmartDevices;
 using InputFactory = Application.Core.Factories.InputFactory;
 using Application.Core.Domain.Snap.Packets;
-using Application.Core.Domain.Device.Motherboard;
 using Application.Core.Domain.Users;
 
 namespace Application.Core.Services
@@ -193,7 +191,7 @@ namespace Application.Core.Services
             TryDoingAction(() =>
             {
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 // The code is fetched through a caller callback keyed by serial number. .Result
                 // blocks this thread until the callback completes.
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
@@ -248,7 +246,7 @@ namespace Application.Core.Services
             if (!_serialPortAdapter.IsOpen)
             {
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 AuthorizationType autorizationType = _snapService.CheckCode(code);
                 CheckAutorizationType(autorizationType, deviceSerialNumber);
@@ -282,13 +280,13 @@ namespace Application.Core.Services
                 // show the steps while the code is being requested.
                 _updateDeviceSteps(device);
 
-                uint serialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint serialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(serialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 AuthorizationType autorizationType = _snapService.CheckCode(code);
                 CheckAutorizationType(autorizationType, serialNumber);
 
                 uint firmwareVersion = _snapService.GetDeviceInfo(DeviceInfo.FirmwareVersion).HexToUInt();
-                uint hardwareVersion = _snapService.GetDeviceInfo(DeviceInfo.HardwareVersion).HexToUInt();
+                uint hardwareVersion = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdBoardVer).HexToUInt();
 
                 _updateConnectionStep(ConnectionStep.ReadingConfiguration);
                 var config = ReadConfig(code, deviceType);
@@ -369,7 +367,7 @@ namespace Application.Core.Services
 
                 // The version check needs a known device profile. For an unsupported type it is
                 // skipped and only the firmware code check applies.
-                if (deviceType != DeviceType.NotSupportedDevice)
+                if (deviceType != DeviceType.None)
                 {
                     var device = _deviceService.CreateNewDevice(deviceType);
                     var support = device.Properties.Support;
@@ -427,7 +425,7 @@ namespace Application.Core.Services
             {
                 _updateConnectionStep(ConnectionStep.Connecting);
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 var selectedDeviceType = _snapService.GetDeviceType();
 
                 if (selectedDeviceType != inputModel.Device.Type)
@@ -464,21 +462,21 @@ namespace Application.Core.Services
 
         public void ReadEventsHistory(ReadHistoryInputModel inputModel)
         {
-            var deviceType = DeviceType.NotSupportedDevice;
+            var deviceType = DeviceType.None;
             _updateConnectionStep = inputModel.ConnectionFeedback.UpdateStepNumber;
             bool isMiniProg = _appConfiguration.GetConnectionType() == ConnectionType.MiniProg;
             TryDoingAction(() =>
             {
                 _updateConnectionStep(ConnectionStep.Connecting);
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 AuthorizationType autorizationType = _snapService.CheckCode(code);
                 CheckAutorizationType(autorizationType, deviceSerialNumber);
 
                 // CheckAutorizationType already throws on Denied, so this branch is reached only
                 // for granted types.
-                if (autorizationType != AuthorizationType.Denied)
+                if (autorizationType != AuthorizationType.None)
                 {
                     inputModel.OnDeviceBasicInfoReceived(_snapService.GetDeviceBasicInfo());
                     _updateConnectionStep(ConnectionStep.ReadingEventHistory);
@@ -788,12 +786,12 @@ namespace Application.Core.Services
         {
             switch (authorizationType)
             {
-                case AuthorizationType.Denied:
+                case AuthorizationType.None:
                     throw new WrongCodeException
                     {
                         SerialNumber = serialNumber
                     };
-                case AuthorizationType.Blocked:
+                case AuthorizationType.DeviceTemporarilyBlocked:
                     throw new DeviceTemporarilyBlockedException
                     {
                         SerialNumber = serialNumber
@@ -871,7 +869,7 @@ namespace Application.Core.Services
             ITalrolorDevice talrolorDevice = inputModel.Device as ITalrolorDevice;
             if (inputModel.WriteConfig)
             {
-                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.Main, inputModel.Device.Config);
+                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.Settings, inputModel.Device.Config);
             }
 
             inputModel.ConnectionFeedback.IsWritingConfiguration(true);
@@ -899,7 +897,7 @@ namespace Application.Core.Services
                     WriteSirens(writeSirens);
                 }
 
-                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.WirelessDevices, inputModel.Device.Config);
+                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.DevicesWithZone, inputModel.Device.Config);
             }
 
             if (talrolorDevice != null && inputModel.WriteUserRelated)
@@ -1098,7 +1096,7 @@ namespace Application.Core.Services
 
             if (inputModel.WriteConfig)
             {
-                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.Main, inputModel.Device.Config);
+                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.Settings, inputModel.Device.Config);
             }
 
             inputModel.ConnectionFeedback.IsWritingConfiguration(true);
@@ -1109,7 +1107,7 @@ namespace Application.Core.Services
             // call. Otherwise only the affected device class is removed below.
             if (inputModel.WriteDevices && inputModel.WriteUserRelated)
             {
-                _snapService.RemoveDevices(SnapL_DeviceType.Total);
+                _snapService.RemoveDevices(SnapL_DeviceType.DEVICE_A);
                 removedAllDevices = true;
             }
 
@@ -1129,7 +1127,7 @@ namespace Application.Core.Services
                 ChangePercentProgress(snapProgress, snapProgressMax);
                 if (!removedAllDevices)
                 {
-                    _snapService.RemoveDevices(SnapL_DeviceType.Detector);
+                    _snapService.RemoveDevices(SnapL_DeviceType.DEVICE_Z);
                 }
 
                 foreach(Domain.Inputs.WirelessInput input in talrolorDevice.WirelessInputs)
@@ -1162,7 +1160,7 @@ namespace Application.Core.Services
                     ChangePercentProgress(++snapProgress, snapProgressMax);
                 }
 
-                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.WirelessDevices, inputModel.Device.Config);
+                _snapService.UpdateConfigPart(currentConfig, Domain.MemoryMap.Params.ParamGroup.DevicesWithZone, inputModel.Device.Config);
             }
 
             // Users are always written with the new commands here, whatever the support flags say.
@@ -1179,7 +1177,7 @@ namespace Application.Core.Services
 
                 if (!removedAllDevices)
                 {
-                    _snapService.RemoveDevices(SnapL_DeviceType.SmartTagOrRemoteController);
+                    _snapService.RemoveDevices(SnapL_DeviceType.DEVICE_R);
                 }
 
                 foreach (Domain.SmartTag.SmartTag smartTag in talrolorDeviceUser.SmartTags)
@@ -1231,13 +1229,13 @@ namespace Application.Core.Services
             snapProgress = 0;
 
             // The send method is passed in so that the id query can page through LL packets.
-            var ids = _snapService.GetDevicesIds(SnapL_DeviceType.Total, 
+            var ids = _snapService.GetDevicesIds(SnapL_DeviceType.DEVICE_A, 
                                                  _snapService.SendAndRecievePacket<SnapPacket_LL>);
             snapProgressMax = ids.Count;
 
-            if (support.SmartDevices && modules.Contains(DeviceModule.SmartDevice))
+            if (support.SmartDevices && modules.Contains(DeviceModule.SMART_HOME))
             {
-                var smartDeviceIds = _snapService.GetDevicesIds(SnapL_DeviceType.SmartDevice, _snapService.SendAndRecievePacket<SnapPacket_LL>);
+                var smartDeviceIds = _snapService.GetDevicesIds(SnapL_DeviceType.DEVICE_h, _snapService.SendAndRecievePacket<SnapPacket_LL>);
                 ids = ids.Concat(smartDeviceIds).ToList();
                 snapProgressMax += smartDeviceIds.Count;
             }
@@ -1259,7 +1257,7 @@ namespace Application.Core.Services
 
         private ICollection<SmartDevice> GetSmartDevices()
         {
-            var ids = _snapService.GetDevicesIds(SnapL_DeviceType.SmartDevice, _snapService.SendAndRecievePacket<SnapPacket_LL>);
+            var ids = _snapService.GetDevicesIds(SnapL_DeviceType.DEVICE_h, _snapService.SendAndRecievePacket<SnapPacket_LL>);
 
             List<SmartDevice> smartDevices = new List<SmartDevice>();
             foreach (uint id in ids)
@@ -1288,7 +1286,7 @@ namespace Application.Core.Services
                 _feedbackModel = inputModel.ConnectionFeedback;
                 _updateConnectionStep(ConnectionStep.Connecting);
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 AuthorizationType autorizationType = _snapService.CheckCode(code);
                 CheckAutorizationType(autorizationType, deviceSerialNumber);
@@ -1322,7 +1320,7 @@ namespace Application.Core.Services
                 _feedbackModel = inputModel.ConnectionFeedback;
                 _updateConnectionStep(ConnectionStep.Connecting);
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 if (code == null)
                 {
@@ -1368,7 +1366,7 @@ namespace Application.Core.Services
             SnapPacket_Lr resultPacket = null;
             try
             {
-                SwitchMode(inputModel, newMode, SnapL_DeviceType.SmartDevice);
+                SwitchMode(inputModel, newMode, SnapL_DeviceType.DEVICE_h);
 
                 _updateConnectionStep(ConnectionStep.DetectingDevice);
                 Task searchTask = Task.Run(() =>
@@ -1438,7 +1436,7 @@ namespace Application.Core.Services
             _updateConnectionStep(ConnectionStep.Connecting);
             // Uses the default, which closes the port before opening, even on MiniProg.
             StartConnection(inputModel.Token, inputModel.ConnectionFeedback);
-            uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+            uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
             string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
             if (code == null)
             {
@@ -1492,7 +1490,7 @@ namespace Application.Core.Services
                 _feedbackModel = inputModel.ConnectionFeedback;
                 _updateConnectionStep(ConnectionStep.Connecting);
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 if (code == null)
                 {
@@ -1549,7 +1547,7 @@ namespace Application.Core.Services
                 _feedbackModel = inputModel.ConnectionFeedback;
                 _updateConnectionStep(ConnectionStep.Connecting);
                 StartConnection(inputModel.Token, inputModel.ConnectionFeedback, !isMiniProg);
-                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.SerialNumber).HexToUInt();
+                uint deviceSerialNumber = _snapService.GetDeviceInfo(DeviceInfo.ScmdIdSerial).HexToUInt();
                 string code = GetCode(deviceSerialNumber, inputModel.ConnectionFeedback.GetSnapCode).Result;
                 if (code == null)
                 {
@@ -1579,7 +1577,7 @@ namespace Application.Core.Services
                     _snapService.SendAndRecievePacket(packet);
                 }
 
-                if (deviceTypes == SnapL_DeviceType.SmartDevice)
+                if (deviceTypes == SnapL_DeviceType.DEVICE_h)
                 {
                     resultData = GetSmartDevices();
                 }
@@ -1707,7 +1705,7 @@ namespace Application.Core.Services
                     byte[] data = _snapService.ReadSector(i);
                     if (data != null)
                     {
-                        var multiData = _binarySerializeService.Deserialize<MultiData>(data);
+                        var multiData = _binarySerializeService.Deserialize<MultiData>(data, true);
                         try
                         {
                             var configuration = JsonConvert.DeserializeObject<SmartHomeConfiguration>(multiData.ApplicationData, new JsonSerializerSettings

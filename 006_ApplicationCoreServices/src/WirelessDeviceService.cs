@@ -19,7 +19,6 @@ using Application.Core.Domain.WirelessDevices.RemoteControllers.Models;
 using Application.Core.Domain.WirelessDevices.Sirens;
 using Application.Core.Domain.WirelessDevices.SmartTags;
 using Application.Core.Resources;
-using Application.Core.Services.Impl;
 using Application.Core.Utils;
 using NLog;
 
@@ -287,7 +286,7 @@ namespace Application.Core.Services
             // Returns the lowest index in 0..WirelessOutputs-1 that no existing output uses. For
             // example, with 4 outputs and ids {0,1,3} taken, it returns 2.
             var numbersList = Enumerable.Range(0, _context.ObservableDevice.Counts.WirelessOutputs).Except(
-                from e in _context.ObservableDevice.WirelessOutputs select e.Id);
+                from e in _context.ObservableDevice.WirelessOutputs select (int)e.Id);
             if (numbersList.Any())
             {
                 return (ushort)numbersList.First();
@@ -334,7 +333,7 @@ namespace Application.Core.Services
         /// <inheritdoc />
         public bool IsRemoteController(WirelessDevice wirelessDevice)
         {
-            return wirelessDevice is RemoteController;
+            return wirelessDevice is Domain.WirelessDevices.RemoteControllers.RemoteController;
         }
 
         /// <inheritdoc />

@@ -8,7 +8,6 @@ using Application.Core.Domain.Inputs;
 using Application.Core.Domain.Outputs;
 using Application.Core.Domain.RemoteController;
 using Application.Core.Domain.WirelessDevices;
-using Application.Core.Domain.Smart;
 using Application.Core.Models;
 using Application.Core.Domain.SmartTag;
 using Application.Core.Domain.SmartDevices;

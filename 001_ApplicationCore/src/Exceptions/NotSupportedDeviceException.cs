@@ -16,7 +16,7 @@ namespace Application.Core.Exceptions
         {
             get
             {
-                if (_deviceType != DeviceType.NONE)
+                if (_deviceType != DeviceType.None)
                 {
                     return string.Format("({0})", _deviceType);
                 }

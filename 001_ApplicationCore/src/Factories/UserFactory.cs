@@ -51,7 +51,7 @@ namespace Application.Core.Factories
                 Id = id,
                 Name = "",
                 PhoneNumber = "",
-                Category = UserCategoryType.Standard,
+                Category = UserCategoryType.Regular,
                 Code = code
             };
         }
@@ -102,7 +102,7 @@ namespace Application.Core.Factories
             {
                 Id = UnassignedUserId,
                 Name = string.Empty,
-                Category = UserCategoryType.Standard,
+                Category = UserCategoryType.Regular,
                 Code = ""
             };
         }
@@ -113,7 +113,7 @@ namespace Application.Core.Factories
             {
                 Id = UnassignedUserId,
                 Name = string.Empty,
-                Category = UserCategoryType.Standard,
+                Category = UserCategoryType.Regular,
                 Code = ""
             };
         }

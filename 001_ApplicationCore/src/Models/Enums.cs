@@ -42,7 +42,31 @@ namespace Application.Core.Models
         Output,
         Partition,
         DualSim,
-        SingleSim
+        SingleSim,
+        Simple,
+        InfoExt,
+        Event,
+        Input,
+        InputsOnOff,
+        ZoneAlarms,
+        ControlPanelState,
+        EventsOperativeControl,
+        OutputsControl,
+        PGM_OUTPUTS_PANEL,
+        PartitionStates,
+        PartitionTransmitter,
+        SensorsTransmitter,
+        WiredControlOutputTransmitter,
+        StayArmingOrStayArmedPartitionChanged,
+        SimStates,
+        SimCard1,
+        SimCard2,
+        Standard,
+        High,
+        LowInput,
+        TransientInput,
+        EventsInsertionsRemovalsRs485OrGmpBus,
+        InsertionRemoveryRs485OrGmpBus
     }
 
     public enum PasswordDialogType
@@ -52,13 +76,13 @@ namespace Application.Core.Models
         OsmData,
         FirmwareCode,
         MonitorDeviceCode,
-        DeviceTemporarilyBlocked
+        DeviceTemporarilyBlocked,ServiceOrInstallerCode,DeviceIsTemporarilyBlocked,FirmwareUpdate,DeviceMenuStateCommand
     }
 
     public enum TimeElement
     {
         [Description("Unknown")]
-        UNKNOWN = -255,
+        UNKNOWN = -255, Unknown=-300, Periodically=-301,
         [Description("Inactive")]
         INACTIVE = -254,
         [Description("Always")]

@@ -14,5 +14,6 @@ namespace Application.Core.Domain.Connection
         Installer = (int)(char)'2', // 0x32
         FirmwareUpdate = (int)(char)'4', // 0x34
         DeviceTemporarilyBlocked = (int)(char)'l', // 0x6C
+        Unspecified = 0, // no reply byte matched a known type
     }
 }

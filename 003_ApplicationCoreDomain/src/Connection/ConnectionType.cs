@@ -19,6 +19,7 @@ namespace Application.Core.Domain.Connection
         LxProg,
         [Description("Modem")]
         Modem,
-        None
+        None,
+        Ethernet,
     }
 }

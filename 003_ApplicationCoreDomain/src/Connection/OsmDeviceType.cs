@@ -24,5 +24,8 @@ namespace Application.Core.Domain.Connection
         [Description("TALROLOR")]
         [OsmDeviceTypeAttribute("cp")]
         CP,
+        [Description("KCS")]
+        [OsmDeviceTypeAttribute("kcs")]
+        KCS, Ogi, Horn,
     }
 }

@@ -1,5 +1,3 @@
-using Application.Core.Domain.Collections;
-using Application.Core.Domain.Inputs.Wired;
 using Application.Core.Domain.Partitions;
 
 namespace Application.Core.Domain.Device

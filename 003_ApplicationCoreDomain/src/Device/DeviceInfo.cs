@@ -49,6 +49,32 @@ namespace Application.Core.Domain.Device
         /// <summary>
         /// Takes 48, one past ScmdIdUsersEnd.
         /// </summary>
-        ScmdNrOfIds
+        ScmdNrOfIds,
+        /// <summary>
+        /// Reserved id 18, in the unused gap after ScmdIdSnapMaxDataSize; the OSM relay reports the
+        /// events FIFO version in it.
+        /// </summary>
+        Reserv18 = 18,
+        /// <summary>
+        /// Attributes the OSM relay reports for a device (GETATTRIBUTE), past the SNAP ids.
+        /// </summary>
+        ConfigSize = 49,
+        major_board,
+        module,
+        hardware_configuration,
+        software_configuration,
+        ip,
+        port,
+        vendor_specific,
+        sim_provider,
+        digital_inputs,
+        digital_outputs,
+        analog_inputs,
+        timer,
+        rsi_level,
+        current_date_time,
+        server_status,
+        connection_time,
+        first_event,
     }
 }

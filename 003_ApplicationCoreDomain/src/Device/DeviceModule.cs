@@ -20,5 +20,7 @@ namespace Application.Core.Domain.Device
         RADIO_868,      // Platform C: 868 radio with wireless devices (like alarm accessories, ext siren, etc.)
         [Description("SmartHome")]
         SMART_HOME,     // Platform C: drivers for smart home devices (light switches, gate controllers, etc.)
+        MIPSTN,         // PSTN modem extension module
+        MIDEDICATED,    // dedicated modem extension module
     }
 }

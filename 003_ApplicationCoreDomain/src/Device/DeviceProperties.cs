@@ -1,4 +1,3 @@
-using Application.Core.Domain.MemoryMap.Locks;
 using Application.Core.Utils;
 using System.Collections.Generic;
 

@@ -48,5 +48,7 @@ namespace Application.Core.Domain.Device
         ActiveTrackBP = 32,
         TPTv2 = 33,
         EPX400XC = 34,
+        Monitor = 35,
+        TALROLOR_4 = 36,
     }
 }

@@ -45,7 +45,7 @@ namespace Application.Core.Domain.Device
                 Hardware = new DeviceHardware
                 {
                     MemorySize = 0x1E00,
-                    Matches = hw => hw.Family == (byte) FamilyType.ConnectionBasedEpx 
+                    Matches = hw => hw.Family == (byte) FamilyType.PX 
                                     && hw.HasDialer 
                                     && !hw.DownloadingEnabled 
                                     && hw.HasPlatformCBasedModule 

@@ -10,6 +10,7 @@ namespace Application.Core.Domain.Device
         AG,
         PX,
         GD,
+        ActiveTrackBased,
         CP = 6,
     }
 }

@@ -38,7 +38,7 @@ namespace Application.Core.Domain.Device
                 Hardware = new DeviceHardware
                 {
                     MemorySize = 0x1E00,
-                    Matches = hw => hw.Family == (byte) FamilyType.NoPhoneProcessor
+                    Matches = hw => hw.Family == (byte) FamilyType.LX
                                     && hw.Partitions == 2 
                                     && hw.HasDTMF 
                                     && hw.HasRS232 

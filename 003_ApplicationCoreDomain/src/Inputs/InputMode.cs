@@ -26,5 +26,14 @@ namespace Application.Core.Domain.Inputs
         Wireless = 0x40,
         [Description("TEOL")]
         TEOL = 4,
+        AntimaskingAbsoluteNc = 8,
+        DeviceIsIgnored = 9,
+        NOIOINPUT = 10,
+        RNOO = 11,
+        RNCOO = 12,
+        RNCOOEOLRDEOL = 13,
+        RNCOOEOLRNDEOL = 14,
+        RNOOEOLRDEOL = 15,
+        RNOOEOLRNDEOL = 16,
     }
 }

@@ -1,5 +1,4 @@
 using Application.Core.Domain.MemoryMap.Params;
-using Application.Core.Domain.MemoryMap.Params.Collections;
 using Application.Core.Domain.MemoryMap.Params.ParamTypes;
 
 namespace Application.Core.Domain.MemoryMap

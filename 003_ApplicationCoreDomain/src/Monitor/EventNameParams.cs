@@ -21,7 +21,7 @@ namespace Application.Core.Domain.Monitor
         public int EventIndex { get; set; }
         #endregion
 
-        public EventNameParams(int sectorNumber, int eventIndex, DateTime dateTime, MonitorEventClass eventClass, byte type, byte number, MixedValue data = null)
+        public EventNameParams(int sectorNumber, int eventIndex, DateTime dateTime, MonitorEventClass eventClass, byte type = 0, byte number = 0, MixedValue data = null)
         {
             SectorNumber = sectorNumber;
             EventIndex = eventIndex;

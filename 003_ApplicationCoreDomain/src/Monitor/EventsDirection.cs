@@ -7,5 +7,6 @@ namespace Application.Core.Domain.Monitor
     {
         Normal = 0,
         Reversed = 1,
+        Unknown = 2,
     };
 }

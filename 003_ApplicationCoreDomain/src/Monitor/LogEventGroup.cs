@@ -12,6 +12,14 @@ namespace Application.Core.Domain.Monitor
 
         public long GroupId { get; set; }
 
+        /// <summary>
+        /// Group of one calendar day; its ID is the day number, so groups of the same day are equal.
+        /// </summary>
+        public LogEventGroup(DateTime date)
+            : this(date, (int)(date.Date.Ticks / TimeSpan.TicksPerDay))
+        {
+        }
+
         public LogEventGroup(DateTime date, int id)
         {
             Date = date;

@@ -148,7 +148,7 @@ namespace Application.Core.Domain.Monitor
         public bool Empty()
         {
             // зануляемое значение
-            if (this.type == EventDataType.Empty)
+            if (this.type == EventDataType.None)
                 return true;
 
             // проверка пустого массива или пустой бинарной строки

@@ -72,6 +72,24 @@ namespace Application.Core.Domain.Monitor
         /// The member is named WiFi while ChannelType uses Wifi.
         /// </summary>
         [Description("MonitorEvent_Category_Wifi")]
-        WiFi = 38
+        WiFi = 38,
+        NULL = 39,
+        Report = 40,
+        ReportDTMF = 41,
+        ModemRequest = 42,
+        SystemBell = 43,
+        DisarmedFire = 44,
+        DisarmedAmbulance = 45,
+        DisarmedPanic = 46,
+        PartitionTroublePresent = 47,
+        GeneralTroubleRestoral = 48,
+        Telephone = 49,
+        AcTrouble = 50,
+        GsmTrouble = 51,
+        LowBattery = 52,
+        SensorTrouble = 53,
+        BPlusTrouble = 54,
+        BMinusTrouble = 55,
+        Tamper = 56
     };
 }

@@ -15,5 +15,7 @@ namespace Application.Core.Domain.Monitoring
         Wifi,
         [Description("Ethernet")]
         Ethernet,
+        PstnModem,
+        DedicatedModem,
     }
 }

@@ -1,6 +1,5 @@
 namespace Application.Core.Domain.MonitoringEvent
 {
-    using ReadingWriting;
     using System.Collections.Generic;
     using System.IO;
 

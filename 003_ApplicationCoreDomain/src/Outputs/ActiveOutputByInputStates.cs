@@ -18,5 +18,8 @@ namespace Application.Core.Domain.Outputs
 
         [Description("WhenNetworkAvailable")]
         WhenNetworkAvailable = 3,
+        ActiveOutput = 4,
+        ActiveOnOutput = 5,
+        ActiveOffOutput = 6,
     }
 }

@@ -26,5 +26,8 @@ namespace Application.Core.Domain.Outputs
         Chirp = 6,
         [Description("AlarmAndChirp")]
         AlarmAndChirp = 7,
+        PulseMode = 8,
+        StatusMode = 9,
+        FaultMode = 10,
     }
 }

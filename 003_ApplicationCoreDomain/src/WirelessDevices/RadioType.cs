@@ -6,6 +6,7 @@ namespace Application.Core.Domain.WirelessDevices
     public enum RadioType
     {
         Radio433 = 0,
-        Radio868 = 1
+        Radio868 = 1,
+        Wired = 2
     }
 }

@@ -22,7 +22,10 @@ namespace Application.Core.Domain.WirelessDevices
         [Description("RemoteController")]
         RemoteController = 6,
         [Description("Siren")]
-        Siren = 7
+        Siren = 7,
+        FlameDetector = 8,
+        GlassBreakDetector = 9,
+        SmokeDetector = 10
     }
 
 }

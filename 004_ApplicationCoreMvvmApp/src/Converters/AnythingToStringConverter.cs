@@ -3,7 +3,6 @@ using System;
 using System.Globalization;
 using Application.Core.Resources;
 using Application.Core.MvvmApp.Models.ListModels;
-using Application.Core.MvvmApp.Models.ListModels.WiegandExtData;
 using Application.Core.Domain;
 using Application.Core.Models;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Instruments;
 using Application.Core.Exceptions;
 using Application.Core.Models;
 using Application.Core.Utils;

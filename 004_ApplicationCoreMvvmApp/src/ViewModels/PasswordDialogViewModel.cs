@@ -236,7 +236,7 @@ namespace Application.Core.MvvmApp.ViewModels
 					_serialNumberOSM.Value = string.IsNullOrEmpty(enterParams.SerialNumber)
 						? string.Empty : enterParams.SerialNumber;
 					// Unknown falls back to Ogi so the combo box always has a valid selection.
-					_deviceType.SelectedItem = enterParams.DeviceType == OsmDeviceType.Unknown ? OsmDeviceType.Ogi : enterParams.DeviceType;
+					_deviceType.SelectedItem = enterParams.DeviceType == OsmDeviceType.None ? OsmDeviceType.Ogi : enterParams.DeviceType;
 
 					GeneralGroup = new List<ListItemModel>
 					{

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Device.OsPrime;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
 using Application.Core.Utils;

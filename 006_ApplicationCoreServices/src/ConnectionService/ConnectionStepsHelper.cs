@@ -1,6 +1,7 @@
 using System;
 using Application.Core.Domain.Device;
 using Application.Core.Models;
+using Application.Core.Utils;
 
 
 namespace Application.Core.Services.ConnectionService 
@@ -45,7 +46,7 @@ namespace Application.Core.Services.ConnectionService
 
             switch (taskType)
             {
-                case ConnectionTaskType.ReadConfiguration:
+                case ConnectionTaskType.ReadConfig:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.ReadingConfiguration, true, null);
                     AddStep(ConnectionStep.ReadingDevices, true, d => d.Properties.Support.AnyWirelessDevices);
@@ -55,7 +56,7 @@ namespace Application.Core.Services.ConnectionService
                     AddStep(ConnectionStep.ReadingSmartHomeConfiguration, channel == ConnectionChannel.Snap, d => d.Properties.Support.SmartHomeConfiguration);
                     break;
 
-                case ConnectionTaskType.WriteConfiguration:
+                case ConnectionTaskType.WriteConfig:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.WritingDateTime, channel == ConnectionChannel.Snap, null);
                     AddStep(ConnectionStep.ReadingConfiguration, true, null);
@@ -73,45 +74,45 @@ namespace Application.Core.Services.ConnectionService
                     AddStep(ConnectionStep.SwappingFirmware, channel == ConnectionChannel.Snap, null);
                     break;
 
-                case ConnectionTaskType.ReadEventsHistory:
+                case ConnectionTaskType.EventHistory:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.ReadingEventHistory, true, null);
                     break;
 
-                case ConnectionTaskType.GetWirelessDeviceSerialNumber:
+                case ConnectionTaskType.DetectDevice:
                     // Over OSM this task has no steps at all.
                     AddStep(ConnectionStep.Connecting, channel == ConnectionChannel.Snap, null);
                     AddStep(ConnectionStep.DetectingDevice, channel == ConnectionChannel.Snap, null);
                     break;
 
-                case ConnectionTaskType.RestoreDefaults:
+                case ConnectionTaskType.RestoreDefault:
                     // Over OSM restoring defaults has no steps.
                     AddStep(ConnectionStep.Connecting, channel == ConnectionChannel.Snap, null);
                     AddStep(ConnectionStep.WritingConfiguration, channel == ConnectionChannel.Snap, null);
                     break;
 
-                case ConnectionTaskType.ReadSmartDevice:
+                case ConnectionTaskType.ReadSingleSmart:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.ReadingSmartDevice, true, null);
                     break;
 
-                case ConnectionTaskType.WriteSmartDevice:
+                case ConnectionTaskType.WriteSingleSmart:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.WritingSmartDevice, true, null);
                     break;
 
-                case ConnectionTaskType.WriteSwitchMode:
+                case ConnectionTaskType.PairUnpairSmart:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.SwitchingPanelMode, true, null);
                     AddStep(ConnectionStep.DetectingDevice, true, null);
                     break;
 
-                case ConnectionTaskType.WritePairToSmart:
+                case ConnectionTaskType.RemoveDevices:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.RemovingDevices, true, null);
                     break;
 
-                case ConnectionTaskType.RefreshSmartDevices:
+                case ConnectionTaskType.RefreshSmart:
                     AddStep(ConnectionStep.Connecting, true, null);
                     AddStep(ConnectionStep.ReadingDevices, true, null);
                     break;

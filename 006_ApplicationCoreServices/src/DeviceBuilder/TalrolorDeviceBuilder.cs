@@ -24,10 +24,7 @@ using Application.Core.Domain.WirelessDevices;
 using Application.Core.Domain;
 using Application.Core.Exceptions;
 using Application.Core.Factories;
-using Application.Core.Localization;
-using Application.Core.Models.MemoryMap;
 using Application.Core.Resources;
-using Application.Core.Services.MemoryMap;
 using Application.Core.Tcl.Domain.Configuration;
 using Application.Core.Utils;
 
@@ -479,7 +476,7 @@ namespace Application.Core.Services.DeviceBuilder
 
                 // Records with smart device properties go to the smart device list and skip the
                 // wireless type switch; the SmartDevices collection must already exist.
-                if(sections.Any(s => s.Type == SectionType.SmartDeviceProperties))
+                if(sections.Any(s => s.Type == SectionType.Z_Wave_Data))
                 {
                     SmartDevice smartDevice = _smartDeviceService.CreateSmartDeviceFromSections(sections);
                     _device.SmartDevices.Add(smartDevice);
@@ -492,7 +489,7 @@ namespace Application.Core.Services.DeviceBuilder
                         // Types not listed are silently skipped.
                         switch(wirelessDevice.Type)
                         {
-                            case WirelessDeviceType.WirelessDetector:
+                            case WirelessDeviceType.Detector:
                             case WirelessDeviceType.FlameDetector:
                             case WirelessDeviceType.GlassBreakDetector:
                             case WirelessDeviceType.SmokeDetector:
@@ -538,7 +535,7 @@ namespace Application.Core.Services.DeviceBuilder
         {
             // Snapshot line numbers start at 1 while device numbers start at 0; line 5 becomes
             // device 4.
-            var deviceId = SectionValue.GetValueOfType<int>(sections, SectionType.LineNumber) - 1;
+            var deviceId = SectionValue.GetValueOfType<int>(sections, SectionType.LineIn) - 1;
             wrlssDevice.Number = (uint)deviceId;
             // The number is set before the input is created, so the input takes its id from the
             // corrected number.
@@ -548,7 +545,7 @@ namespace Application.Core.Services.DeviceBuilder
 
             var options = _memoryMapService.GetParam<TalrolorInputOptions>(config, deviceId);
             var inputMode = _memoryMapService.GetParam<TalrolorInputMode>(config, deviceId);
-            detector.Name = SectionValue.GetValueOfType<string>(sections, SectionType.DeviceName);
+            detector.Name = SectionValue.GetValueOfType<string>(sections, SectionType.Name);
             // Unlike AddDetectors, the mode comes straight from config.
             detector.Mode = inputMode.Mode;
             detector.Delay = (uint)Converters.TenMilisecondsToSeconds(_memoryMapService.GetParam<TalrolorInputDelay>(config, deviceId).Value);
@@ -561,14 +558,14 @@ namespace Application.Core.Services.DeviceBuilder
 
             // Optional flags are set only when the section is present; otherwise the input keeps
             // its defaults.
-            if(sections.Any(s => s.Type == SectionType.PIRStrobeAlarmsEnabled))
-                detector.SignalAlarmWithLED = SectionValue.GetValueOfType<int>(sections, SectionType.PIRStrobeAlarmsEnabled) == 1;
-            if(sections.Any(s => s.Type == SectionType.PIRSensitivityIntervalMode))
-                detector.VeryFrequentAlarms = SectionValue.GetValueOfType<int>(sections, SectionType.PIRSensitivityIntervalMode) == 1;
+            if(sections.Any(s => s.Type == SectionType.SignalLED))
+                detector.SignalAlarmWithLED = SectionValue.GetValueOfType<int>(sections, SectionType.SignalLED) == 1;
+            if(sections.Any(s => s.Type == SectionType.VeryFrequentAlarms))
+                detector.VeryFrequentAlarms = SectionValue.GetValueOfType<int>(sections, SectionType.VeryFrequentAlarms) == 1;
 
             // -1 means no external wired detector; any other value is converted from 1-based to
             // 0-based, e.g. 3 becomes 2.
-            var externalWiredDetector = SectionValue.GetValueIfAny(sections, SectionType.LineNumber, -1, 1);
+            var externalWiredDetector = SectionValue.GetValueIfAny(sections, SectionType.LineIn, -1, 1);
             if(externalWiredDetector >= 0) { externalWiredDetector--; }
             detector.ExternalWiredDetector = externalWiredDetector;
 
@@ -579,7 +576,7 @@ namespace Application.Core.Services.DeviceBuilder
             detector.IsInterlockingAfterTimeForExit = options.IsInterlockingAfterTimeForExit;
 
             // A missing partition section gives mask 0, so the detector belongs to no partition.
-            var partitions = SectionValue.GetValueIfAny(sections, SectionType.PartitionNumber, 0);
+            var partitions = SectionValue.GetValueIfAny(sections, SectionType.Partitions, 0);
 
             for(byte i = 0; i < _device.Counts.Partitions; i++)
             {
@@ -594,10 +591,10 @@ namespace Application.Core.Services.DeviceBuilder
         /// </summary>
         private void AddSiren(ICollection<SectionValue> sections, WirelessDevice wrlssDevice, Config config)
         {
-            var deviceId = SectionValue.GetValueOfType<int>(sections, SectionType.LineNumber) - 1;
+            var deviceId = SectionValue.GetValueOfType<int>(sections, SectionType.LineIn) - 1;
             // The snapshot gives the wireless output number, which is mapped to the output id used
             // to index config.
-            var output = _device.WirelessOutputNumberToId(SectionValue.GetValueOfType<int>(sections, SectionType.WirelessOutput));
+            var output = _device.WirelessOutputNumberToId(SectionValue.GetValueOfType<int>(sections, SectionType.LineOut));
             wrlssDevice.Number = (uint)deviceId;
 
             if(CheckForLineInUsed(wrlssDevice.Number))
@@ -609,12 +606,12 @@ namespace Application.Core.Services.DeviceBuilder
             var wirelessOutput = OutputFactory.GetWirelessOutput(wrlssDevice);
             // The id is narrowed to ushort; the config reads below still use the unnarrowed value.
             wirelessOutput.Id = (ushort)output;
-            wirelessOutput.Name = SectionValue.GetValueOfType<string>(sections, SectionType.DeviceName);
+            wirelessOutput.Name = SectionValue.GetValueOfType<string>(sections, SectionType.Name);
 
             wirelessOutput.Duration = (uint)Converters.TenMilisecondsToSeconds(_memoryMapService.GetParam<TalrolorWirelessOutputDuration>(config, output).Value);
             wirelessOutput.Type = (OutputType)_memoryMapService.GetParam<TalrolorWirelessOutputType>(config, output).Value;
 
-            var partition = SectionValue.GetValueIfAny(sections, SectionType.PartitionNumber, 0);
+            var partition = SectionValue.GetValueIfAny(sections, SectionType.Partitions, 0);
             for(byte i = 0; i < _device.Counts.Partitions; i++)
             {
                 wirelessOutput.Partitions.Add(i, IsPartitionSet(partition, i));
@@ -652,7 +649,7 @@ namespace Application.Core.Services.DeviceBuilder
 
             // Each button section must hold exactly two values, button number and function; other
             // shapes are ignored.
-            foreach(var section in sections.Where(s => s.Type == SectionType.RemoteConfigurationButton))
+            foreach(var section in sections.Where(s => s.Type == SectionType.RemoteFunction))
             {
                 if(section.Values.Count == 2)
                 {
@@ -701,18 +698,18 @@ namespace Application.Core.Services.DeviceBuilder
         /// </summary>
         private void AddKeypad(ICollection<SectionValue> sections, WirelessDevice wrlssDevice)
         {
-            var deviceId = SectionValue.GetValueOfType<int>(sections, SectionType.LineNumber) - 1;
+            var deviceId = SectionValue.GetValueOfType<int>(sections, SectionType.LineIn) - 1;
             wrlssDevice.Number = (uint)deviceId;
             var keypad = InputFactory.GetWirelessKeypad(wrlssDevice);
 
-            keypad.Name = SectionValue.GetValueOfType<string>(sections, SectionType.DeviceName);
+            keypad.Name = SectionValue.GetValueOfType<string>(sections, SectionType.Name);
             // The line check runs after the keypad is created, so a clash throws without adding
             // it.
             if(CheckForLineInUsed(wrlssDevice.Number))
                 throw new WirelessDeviceException(Resource.ThereIsAlreadyDeviceWithThisLineNumber);
 
 
-            var partition = SectionValue.GetValueIfAny(sections, SectionType.PartitionNumber, 0);
+            var partition = SectionValue.GetValueIfAny(sections, SectionType.Partitions, 0);
             // Only a single-partition mask among the first four partitions is kept; any other
             // value, e.g. 0b0110, clears the keypad's partitions.
             if(!new[] { 0b1, 0b10, 0b100, 0b1000 }.Contains(partition))
@@ -780,7 +777,7 @@ namespace Application.Core.Services.DeviceBuilder
         {
             var configMemorySection = config.DtaParams.ElementAt(0);
             if(configMemorySection != null)
-                _device.MonitoringEvents = _serializeService.Deserialize<TalrolorMonitoringEvents>(configMemorySection.GetValue().Data);
+                _device.MonitoringEvents = _serializeService.Deserialize<TalrolorMonitoringEvents>(configMemorySection.GetValue().Data, true);
 
             if(configMemorySection != null)
             {
@@ -790,7 +787,7 @@ namespace Application.Core.Services.DeviceBuilder
                 {
                     _logger.Error("Reversed DTA Param");
 
-                    _device.MonitoringEvents = _serializeService.Deserialize<TalrolorMonitoringEvents>(configMemorySection.GetValue().Data.Reverse().ToArray());
+                    _device.MonitoringEvents = _serializeService.Deserialize<TalrolorMonitoringEvents>(configMemorySection.GetValue().Data.Reverse().ToArray(), true);
                 }
             }
         }

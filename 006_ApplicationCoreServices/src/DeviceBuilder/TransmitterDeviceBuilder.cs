@@ -297,7 +297,7 @@ namespace Application.Core.Services.DeviceBuilder
                 // example, polarity set with EOL clear gives RNCOOEOLRDEOL whatever DEOL holds.
                 input.Mode = polarityPerInput.Get(i + 1) ? (eolPerInput.Get(i + 1) ? (deolPerInput.Get(i + 1) ? InputMode.RNOOEOLRDEOL : InputMode.RNOOEOLRNDEOL) : InputMode.RNCOOEOLRDEOL) : (eolPerInput.Get(i + 1) ? (deolPerInput.Get(i + 1) ? InputMode.RNCOOEOLRNDEOL : InputMode.RNCOO) : InputMode.RNOO);
                 input.IsLocked = lockPerInput.Get(i + 1);
-                input.ResponseType = respondTypePerInput.Get(i + 1) ? InputResponseType.Delayed : InputResponseType.Immediately;
+                input.ResponseType = respondTypePerInput.Get(i + 1) ? InputResponseType.Delayed : InputResponseType.Instant;
 
                 _device.WiredInputs.Add(input);
             }
@@ -347,7 +347,7 @@ namespace Application.Core.Services.DeviceBuilder
                     // The on and off masks combine as follows: both set gives ActiveOutput, on
                     // only gives ActiveOnOutput, off only gives ActiveOffOutput, and neither gives
                     // DoNotChangeOutput.
-                    var outputState = (outputStatesPerInputParams.Values[i] & val) != 0 ? ((outputOffStatesPerInputParams.Values[i] & val) != 0 ? ActiveOutputByInputStates.ActiveOutput : ActiveOutputByInputStates.ActiveOnOutput) : ((outputOffStatesPerInputParams.Values[i] & val) != 0 ? ActiveOutputByInputStates.ActiveOffOutput : ActiveOutputByInputStates.DoNotChangeOutput);
+                    var outputState = (outputStatesPerInputParams.Values[i] & val) != 0 ? ((outputOffStatesPerInputParams.Values[i] & val) != 0 ? ActiveOutputByInputStates.ActiveOutput : ActiveOutputByInputStates.ActiveOnOutput) : ((outputOffStatesPerInputParams.Values[i] & val) != 0 ? ActiveOutputByInputStates.ActiveOffOutput : ActiveOutputByInputStates.Unused);
                     output.ActiveOutputByInputStates.Add(outputState);
                     inputNumber++;
                     val <<= 1;

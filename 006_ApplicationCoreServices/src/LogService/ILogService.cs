@@ -22,7 +22,7 @@ namespace Application.Core.Services.LogService
         /// <param name="monitorEvent">The monitor event.</param>
         /// <param name="direction">Specified only if analyzed event has direction (is isNotOneWay).</param>
         /// <returns></returns>
-        ICollection<LogEvent> GetEventName(MonitorEventBase monitorEvent, EventsDirection direction = EventsDirection.None);
+        ICollection<LogEvent> GetEventName(MonitorEventBase monitorEvent, EventsDirection direction = EventsDirection.Normal);
 
         /// <summary>
         /// Clears the state loaded by LoadEventsListForDevice.

@@ -5,6 +5,7 @@ using System.Text;
 using NLog;
 using Application.Core.Domain.Monitor;
 using Application.Core.Domain.Monitor.MonitorEvents;
+using XmlEventsSettings = Application.Core.Domain.Monitor.XmlEventsSettings;
 using Application.Core.Resources;
 using Application.Core.Domain.Device.Events;
 using Application.Core.Domain.Device;
@@ -385,7 +386,7 @@ namespace Application.Core.Services.LogService
                                 store_current = true;
                             }
                             else
-                                _lastEventParams.Join(eventParams, EventsDirection.Backwards);
+                                _lastEventParams.Join(eventParams, EventsDirection.Reversed);
                         }
                         else
                         {

@@ -241,10 +241,10 @@ namespace Application.Core.Services.MonitorState
                 case MonitorEventClass.String:
                     result = _serializeService.Deserialize<StringMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
-                case MonitorEventClass.ReportGPRS:
+                case MonitorEventClass.ReportGprs:
                     result = _serializeService.Deserialize<ReportGPRSMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
-                case MonitorEventClass.ReportSMS:
+                case MonitorEventClass.ReportSms:
                     result = _serializeService.Deserialize<ReportSMSMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
                 case MonitorEventClass.Communication:
@@ -256,7 +256,7 @@ namespace Application.Core.Services.MonitorState
                 case MonitorEventClass.Gprs:
                     result = _serializeService.Deserialize<GprsMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
-                case MonitorEventClass.WIFIModule:
+                case MonitorEventClass.WiFi:
                     result = _serializeService.Deserialize<WifiMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
                 case MonitorEventClass.CmdArgs:
@@ -277,13 +277,13 @@ namespace Application.Core.Services.MonitorState
                 case MonitorEventClass.NULL:
                     _logger.Warn(Resource.UnknownEventType + " [" + eventFrame.Class.ToString() + "]");
                     break;
-                case MonitorEventClass.EvWireless:
+                case MonitorEventClass.WirelessInputEvent:
                     result = _serializeService.Deserialize<EventWirelessInputEvent>(eventFrame.Data, true, eventFrame);
                     break;
-                case MonitorEventClass.ReportETH:
+                case MonitorEventClass.ReportEth:
                     result = _serializeService.Deserialize<ReportETHMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
-                case MonitorEventClass.LAN:
+                case MonitorEventClass.Eth:
                     result = _serializeService.Deserialize<ETHMonitorEvent>(eventFrame.Data, true, eventFrame,
                         _maxInputs, _maxOutputs, _maxWiredOutputs, _maxPartitions, _device);
                     break;
@@ -291,7 +291,7 @@ namespace Application.Core.Services.MonitorState
                     result = _serializeService.Deserialize<MultiStatusMonitorEvent>(eventFrame.Data, true, eventFrame,
                         _maxInputs, _maxOutputs, _maxWiredOutputs, _maxPartitions, _device);
                     break;
-                case MonitorEventClass.WIFI:
+                case MonitorEventClass.ReportWifi:
                     result = _serializeService.Deserialize<ReportWIFIMonitorEvent>(eventFrame.Data, true, eventFrame);
                     break;
                 case MonitorEventClass.Report:

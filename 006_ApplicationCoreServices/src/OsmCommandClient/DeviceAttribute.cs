@@ -109,8 +109,8 @@ namespace Application.Core.Services.OsmCommandClient
             attributes = new List<DeviceAttribute> {
                     new DeviceAttribute(DeviceInfo.major_board),
                     new DeviceAttribute(DeviceInfo.module),
-                    new DeviceAttribute(DeviceInfo.firmware_version),
-                    new DeviceAttribute(DeviceInfo.serial_number),
+                    new DeviceAttribute(DeviceInfo.FirmwareVersion),
+                    new DeviceAttribute(DeviceInfo.ScmdIdSerial),
                     new DeviceAttribute(DeviceInfo.hardware_configuration),
                     new DeviceAttribute(DeviceInfo.software_configuration),
                     new DeviceAttribute(DeviceInfo.ip),

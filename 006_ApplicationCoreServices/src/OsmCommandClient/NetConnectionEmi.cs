@@ -118,7 +118,7 @@ namespace Application.Core.Services.OsmCommandClient {
             string path = Path.Combine(_devicesFolder, devicePath, configFile);
             byte[] binaryConfig = _fileService.LoadBinaryFile(path);
             EmiConfig emiConfig =  _emiService.Deserialize(binaryConfig);
-            _device = _deviceService.CreateNewDevice(emiConfig, AuthorizationType.Master);
+            _device = _deviceService.CreateNewDevice(emiConfig, AuthorizationType.Admin);
             _memoryMap = _memoryMapService.Serialize(_device.Config, 0);
 
             _detectors = new Dictionary<short, uint>();

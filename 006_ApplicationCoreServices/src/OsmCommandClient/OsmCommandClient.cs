@@ -4,9 +4,7 @@ namespace Application.Core.Services.OsmCommandClient
     using Application.Core.Domain.Connection;
     using Application.Core.Domain.Device;
     using Application.Core.Domain.Snap.Packets;
-    using Application.Core.Enums;
     using Application.Core.Exceptions;
-    using Application.Core.Exceptions.FirmwareService;
     using Application.Core.Models;
     using Application.Core.Resources;
     using System;
@@ -16,14 +14,11 @@ namespace Application.Core.Services.OsmCommandClient
     using System.Xml;
     using Application.Core.Services;
     using NLog;
-    using Application.Core.Domain.Connection.ConnectionSettings;
     using System.Runtime.Serialization.Json;
     using Application.Core.Utils;
     using System.Threading.Tasks;
     using System.Timers;
     using System.Security.Cryptography;
-    using Application.Core.Services.TclText;
-    using Application.Core.Services.OsmCommandClient.RemoteCommands;
 
     public class OsmCommandClient : IOsmCommandClient
     {
@@ -734,7 +729,7 @@ namespace Application.Core.Services.OsmCommandClient
 
             if (_writeParams.writeConfiguration)
             {
-                _snapService.UpdateConfigPart(config, ParamGroup.GENERAL, _device.Config);
+                _snapService.UpdateConfigPart(config, Domain.MemoryMap.Params.ParamGroup.Settings, _device.Config);
             }
 
             // SendConfiguration
@@ -747,9 +742,9 @@ namespace Application.Core.Services.OsmCommandClient
                     {
                         _actions.UpdateStep(ConnectionStep.WritingDevices);
                         var devicesSender = new StepSendDevices(_snapService, _operationsInterface, _device);
-                        devicesSender.RunRemove(SnapL_DeviceType.Sirens);
-                        devicesSender.RunSend(SnapL_DeviceType.Sirens);
-                        _snapService.UpdateConfigPart(config, ParamGroup.SIRENS, _device.Config);
+                        devicesSender.RunRemove(SnapL_DeviceType.DEVICE_o);
+                        devicesSender.RunSend(SnapL_DeviceType.DEVICE_o);
+                        _snapService.UpdateConfigPart(config, Domain.MemoryMap.Params.ParamGroup.DevicesWithZone, _device.Config);
                     }
                 }
                 else if (_writeParams.writeWirelessDevices)

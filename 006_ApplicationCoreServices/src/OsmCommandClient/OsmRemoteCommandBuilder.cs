@@ -1,6 +1,5 @@
 using Application.Core.Utils;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Settings;
 
 
 namespace Application.Core.Services.OsmCommandClient

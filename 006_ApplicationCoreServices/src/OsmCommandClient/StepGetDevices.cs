@@ -29,8 +29,8 @@ namespace Application.Core.Services.OsmCommandClient
             _osmClient.Actions.ChangeProgressValue(0);
             // Infrastructure ids are requested only when no module filter is given or the filter
             // includes the gateway; otherwise the list starts empty.
-            var osmReceivedDeviceIds = modules == null || modules.Contains(DeviceModule.Gateway)
-                ? _snapService.GetDevicesIds(SnapL_DeviceType.Infrastructure, SendAndRecieveIdsOSM)
+            var osmReceivedDeviceIds = modules == null || modules.Contains(DeviceModule.SMART_HOME)
+                ? _snapService.GetDevicesIds(SnapL_DeviceType.DEVICE_h, SendAndRecieveIdsOSM)
                 : new List<uint>();
                 
             var deviceIds = osmReceivedDeviceIds.ToList();
@@ -39,7 +39,7 @@ namespace Application.Core.Services.OsmCommandClient
                 // For a full read the TALROLOR device ids come first, followed by the infrastructure
                 // ids.
                 deviceIds = _snapService
-                    .GetDevicesIds(SnapL_DeviceType.TalrolorAll, SendAndRecieveIdsOSM)
+                    .GetDevicesIds(SnapL_DeviceType.DEVICE_A, SendAndRecieveIdsOSM)
                     .Concat(osmReceivedDeviceIds)
                     .ToList();
             }

@@ -72,19 +72,19 @@ namespace Application.Core.Services.OsmCommandClient
             {
                 // Remote controllers and smart tags are sent together, in that order, numbered
                 // from one.
-                case SnapL_DeviceType.Remote:
+                case SnapL_DeviceType.DEVICE_R:
                     devices.AddRange(talrolorDevice.RemoteControllers);
                     devices.AddRange(talrolorDevice.SmartTags);
                     break;
 
-                case SnapL_DeviceType.WirelessInputs:
+                case SnapL_DeviceType.DEVICE_Z:
                     devices.AddRange(talrolorDevice.WirelessInputs);
                     devices.AddRange(talrolorDevice.WirelessOutputs);
                     break;
 
                 // These types, and any other type, are never uploaded from here.
-                case SnapL_DeviceType.TalrolorAll:
-                case SnapL_DeviceType.Infrastructure:
+                case SnapL_DeviceType.DEVICE_A:
+                case SnapL_DeviceType.DEVICE_h:
                 default:
                     return;
             }

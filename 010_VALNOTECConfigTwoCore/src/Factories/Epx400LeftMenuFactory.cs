@@ -17,7 +17,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
         /// LeftMenuFactory matches this value against the connected device's type, so it must stay
         /// unique among the registered factories.
         /// </summary>
-        public DeviceType Type => DeviceType.Epx400;
+        public DeviceType Type => DeviceType.EPX400;
 
         /// <summary>
         /// Every call constructs new view models through the MvvmCross IoC container, so each menu

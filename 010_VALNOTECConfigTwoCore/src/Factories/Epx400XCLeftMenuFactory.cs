@@ -17,7 +17,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
         /// The class name says XC, but the value matched is DeviceType.Epx400X. Selection by
         /// LeftMenuFactory depends only on this value.
         /// </summary>
-        public DeviceType Type => DeviceType.Epx400X;
+        public DeviceType Type => DeviceType.EPX400XC;
 
         /// <summary>
         /// Fresh view models are constructed on each call, as in the Epx400 factory. Items that do

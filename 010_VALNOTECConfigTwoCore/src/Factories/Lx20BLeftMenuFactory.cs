@@ -16,7 +16,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 		/// <summary>
 		/// Tells the caller which device model this menu belongs to.
 		/// </summary>
-		public DeviceType Type => DeviceType.LX20BHardwiredTransmitter;
+		public DeviceType Type => DeviceType.LX20B;
 
 		/// <summary>
 		/// Each call constructs fresh view models through the IoC container, so pages never share

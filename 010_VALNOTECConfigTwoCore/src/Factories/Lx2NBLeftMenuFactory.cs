@@ -18,7 +18,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 		/// The class name says Lx2NB while the device type is LX20NB; the type value decides which
 		/// model gets this menu.
 		/// </summary>
-		public DeviceType Type => DeviceType.LX20NBWirelessTransmitter;
+		public DeviceType Type => DeviceType.LX2NB;
 
 		/// <summary>
 		/// Every call builds a new list with new view models resolved from the IoC container.

@@ -8,11 +8,11 @@ using System.Collections.Generic;
 namespace VALNOTEC.Config.Two.Core.Factories
 {
     /// <summary>
-    /// For device <see cref="DeviceType.Talrolor200NB"/>
+    /// For device <see cref="DeviceType.TALROLOR200NB"/>
     /// </summary>
     public class Talrolor200NBLeftMenuFactory : ILeftMenuFactory
 	{
-		public DeviceType Type => DeviceType.Talrolor200NB;
+		public DeviceType Type => DeviceType.TALROLOR200NB;
 
 		public ICollection<MenuItemBaseModel> GetLeftMenuItems()
 		{

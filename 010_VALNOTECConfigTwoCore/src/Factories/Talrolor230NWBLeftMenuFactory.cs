@@ -18,7 +18,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 		/// Lets a factory be picked per device; each factory's value should stay unique so only one
 		/// menu matches a panel.
 		/// </summary>
-		public DeviceType Type => DeviceType.TALROLOR230ENWB;
+		public DeviceType Type => DeviceType.TALROLOR230NWB;
 
 	    /// <summary>
 	    /// Builds new view models through the IoC container on every call, so each call returns a

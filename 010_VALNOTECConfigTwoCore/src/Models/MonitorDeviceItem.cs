@@ -222,7 +222,7 @@ namespace VALNOTEC.Config.Two.Core.Models
         {
             // Tampered wins when the state itself is tampered or when the wireless status reported
             // a tamper as an extra.
-            FullState = (State == MonitorDeviceState.Tampered || _isExtraTampered) ? MonitorDeviceState.Tampered : State;
+            FullState = (State == MonitorDeviceState.Tamper || _isExtraTampered) ? MonitorDeviceState.Tamper : State;
         }
 
         private string GetZoneModeInfo()
@@ -280,16 +280,16 @@ namespace VALNOTEC.Config.Two.Core.Models
                     Foreground = _colorService.GetColor("MonitorTextColor"+MonitorTextColor.Orange),
                     Text = Resource.LowBatteryWarning
                 });
-                SetAdditionalState(MonitorDeviceExtraState.LowBattery, true);
+                SetAdditionalState(MonitorDeviceExtraState.BatteryLow, true);
             }
             else
             {
-                SetAdditionalState(MonitorDeviceExtraState.LowBattery, false);
+                SetAdditionalState(MonitorDeviceExtraState.BatteryLow, false);
             }
 
             // A tamper is only listed as an extra when State is not already Tampered, so it is not
             // shown twice.
-            if (zoneStatus.Tamper && State != MonitorDeviceState.Tampered)
+            if (zoneStatus.Tamper && State != MonitorDeviceState.Tamper)
             {
                 result.Add(new MonitorDeviceColoredText
                 {
@@ -371,7 +371,7 @@ namespace VALNOTEC.Config.Two.Core.Models
                 // The state itself is now Tampered, so the duplicate Tamper extra text is removed
                 // and the extra flag is cleared.
                 _isExtraTampered = false;
-                State = MonitorDeviceState.Tampered;
+                State = MonitorDeviceState.Tamper;
 
                 var extraInfo = AdditionalStates.FirstOrDefault(s => s.Text == Resource.Tamper);
                 if (extraInfo != null)

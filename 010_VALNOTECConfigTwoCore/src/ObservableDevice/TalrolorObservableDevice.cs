@@ -119,7 +119,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice
             {
                 // Admins get a distinct wrapper type; both kinds are sized by the device's
                 // partition count and receive the supported user id list.
-                var userObservable = user.Category == UserCategoryType.Admin
+                var userObservable = user.Category == UserCategoryType.Administrator
                     ? new AdminObservable(user, device.Partitions.Count, device.Properties.Support.A1D8UserIds)
                     : new UserObservable(user, device.Partitions.Count, device.Properties.Support.A1D8UserIds);
 

@@ -518,7 +518,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 _backupDisconnectAfter.LoadValueFrom(backupDisconnect, false);
             }
-            TransmitterWatchdogSettingsParam gprsWatchdog = _memoryMapService.GetParam<MemoryMap.Parameters.Transmitter.CustomParams.TransmitterWatchdogSettingsParam>(config, WatchdogType.GPRS);
+            TransmitterWatchdogSettingsParam gprsWatchdog = _memoryMapService.GetParam<MemoryMap.Parameters.Transmitter.CustomParams.TransmitterWatchdogSettingsParam>(config, WatchdogType.Gprs);
             Utils.WatchdogAssistant.SetWatchdogControls(_isGprsWatchdog, _gprsReactAfterInactivityTime, _resetDevice, gprsWatchdog);
         }
 
@@ -605,7 +605,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 _memoryMapService.SetParam<MemoryMap.TransmitterDisconnectBackupServerAfterTime>(config, (uint)Converters.SecondsToTenMiliseconds(backupDisconnect));
                 // Watchdog enable, inactivity time and reset option are packed into one GPRS
                 // watchdog parameter by the assistant and written together.
-                MemoryMap.Params.ParamTypes.CustomParams.WatchdogSettingsParam<MemoryMap.TransmitterWatchdogTimeoutParam, MemoryMap.TransmitterWatchdogOptionsParam> gprsWatchdog = Utils.WatchdogAssistant.GetWatchdogParams<MemoryMap.Parameters.Transmitter.CustomParams.TransmitterWatchdogSettingsParam, MemoryMap.TransmitterWatchdogTimeoutParam, MemoryMap.TransmitterWatchdogOptionsParam>(WatchdogType.GPRS, _isGprsWatchdog, _gprsReactAfterInactivityTime, _resetDevice);
+                MemoryMap.Params.ParamTypes.CustomParams.WatchdogSettingsParam<MemoryMap.TransmitterWatchdogTimeoutParam, MemoryMap.TransmitterWatchdogOptionsParam> gprsWatchdog = Utils.WatchdogAssistant.GetWatchdogParams<MemoryMap.Parameters.Transmitter.CustomParams.TransmitterWatchdogSettingsParam, MemoryMap.TransmitterWatchdogTimeoutParam, MemoryMap.TransmitterWatchdogOptionsParam>(WatchdogType.Gprs, _isGprsWatchdog, _gprsReactAfterInactivityTime, _resetDevice);
                 _memoryMapService.SetParam(config, gprsWatchdog);
                 _logger.Info($"{ToString()} updated context");
             }

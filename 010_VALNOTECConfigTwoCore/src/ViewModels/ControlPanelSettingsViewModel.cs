@@ -265,7 +265,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         private readonly ComboBoxListItemModel _networkParameterIP = new ComboBoxListItemModel
         {
             Text = Application.Core.Resources.Resource.Ip,
-            ComboBoxItems = new List<object> { IpType.DHCP, IpType.StaticIP },
+            ComboBoxItems = new List<object> { IpType.DHCP, IpType.Static },
             IsVisible = false
         };
 
@@ -786,7 +786,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             var config = _context.CurrentContext.Config;
             Support = _context.CurrentContext.Properties.Support;
-            IsIntallerMode = _context.CurrentContext.AuthorizationType == AuthorizationType.INSTALLER;
+            IsIntallerMode = _context.CurrentContext.AuthorizationType == AuthorizationType.Installer;
             // The communication parameters lock is hidden in installer mode, whatever the panel
             // supports.
             _isCommunicationParametersLock.IsVisible = !IsIntallerMode;
@@ -847,7 +847,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             uint delayBetweenSignals = Application.Core.Utils.Converters.TenMilisecondsToMiliseconds(_memoryMapService.GetParam<TalrolorChirpOptionsDelayBetweenSignals>(config).Value);
             _delayBetweenSignals.LoadValueFrom(delayBetweenSignals, false);
 
-            var watchdogGSM = _memoryMapService.GetParam<TalrolorWatchdogSettingsParam>(config, WatchdogType.GSM);
+            var watchdogGSM = _memoryMapService.GetParam<TalrolorWatchdogSettingsParam>(config, WatchdogType.Gsm);
             VALNOTEC.Config.Two.Core.Utils.WatchdogAssistant.SetWatchdogControls(_isGsmWatchdog, _gsmReactAfterInactivityTime, _gsmResetDevice, watchdogGSM);
             double powerLong = Application.Core.Utils.Converters.TenMilisecondsToSeconds(_memoryMapService.GetParam<TalrolorDetectionPowerFailureAfterTime>(config).Value);
             _reportPowerFailureLongerThan.LoadValueFrom(powerLong);
@@ -1134,7 +1134,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _memoryMapService.SetParam<TalrolorChirpOptionsSignalDuration>(config, (uint)Application.Core.Utils.Converters.MilisecondsToTenMiliseconds(chirpOptionsSignalDuration));
 
             // WATCHDOGS
-            var watchdogGSM = WatchdogAssistant.GetWatchdogParams<TalrolorWatchdogSettingsParam, TalrolorWatchdogTimeoutParam, TalrolorWatchdogOptionsParam>(WatchdogType.GSM, _isGsmWatchdog, _gsmReactAfterInactivityTime, _gsmResetDevice);
+            var watchdogGSM = WatchdogAssistant.GetWatchdogParams<TalrolorWatchdogSettingsParam, TalrolorWatchdogTimeoutParam, TalrolorWatchdogOptionsParam>(WatchdogType.Gsm, _isGsmWatchdog, _gsmReactAfterInactivityTime, _gsmResetDevice);
             // The watchdog settings are built from the checkbox, the time and the reset option by
             // WatchdogAssistant, then written as one parameter.
             _memoryMapService.SetParam(config, watchdogGSM);

@@ -180,7 +180,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _networkParameterIP = new ComboBoxListItemModel()
             {
                 Text = Resource.Ip,
-                ComboBoxItems = new List<object> { IpType.Dhcp, IpType.Static }
+                ComboBoxItems = new List<object> { IpType.DHCP, IpType.Static }
             };
 
             _networkParameterAddress = new TextListItemModel(15)
@@ -633,7 +633,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             // The Ethernet watchdog shares its parameter type with other transmitters.
             // WatchdogType selects this channel's instance of that parameter.
-            var paramWatchdog = _memoryMapService.GetParam<TransmitterWatchdogSettingsParam>(config, WatchdogType.ETH_Watchdog);
+            var paramWatchdog = _memoryMapService.GetParam<TransmitterWatchdogSettingsParam>(config, WatchdogType.Ethernet);
             WatchdogAssistant.SetWatchdogControls<TransmitterWatchdogTimeoutParam, TransmitterWatchdogOptionsParam>(
                 _isWatchdog, _ethernetReactAfterInactivityTime, _resetDevice, paramWatchdog);
         }
@@ -730,7 +730,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _memoryMapService.SetParam<TransmitterEthernetBackupServerDisconnectAfterTime>(config, ((uint)backupDisconnectAfter.SecondsToTenMiliseconds()));
 
             var paramWatchdog = WatchdogAssistant.GetWatchdogParams<TransmitterWatchdogSettingsParam, TransmitterWatchdogTimeoutParam, TransmitterWatchdogOptionsParam>(
-                WatchdogType.ETH_Watchdog, _isWatchdog, _ethernetReactAfterInactivityTime, _resetDevice);
+                WatchdogType.Ethernet, _isWatchdog, _ethernetReactAfterInactivityTime, _resetDevice);
 
             _memoryMapService.SetParam(config, paramWatchdog);
 

@@ -53,7 +53,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         }
 
         public bool IsShown { get; set; } = false;
-        public ChannelType ChannelType => ChannelType.Eth;
+        public ChannelType ChannelType => ChannelType.Ethernet;
 
         private GroupListItemModel _networkParametersGroup = new GroupListItemModel
         {
@@ -331,7 +331,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         public override void ViewAppearing()
         {
-            _channel = (EthernetChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.Eth);
+            _channel = (EthernetChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.Ethernet);
 
             var config = _context.CurrentContext.Config;
             var address = _memoryMapService.GetParam<TalrolorEthernetNetworkParametersAddress>(config).Value;
@@ -559,7 +559,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (!IsShown) return;
             // The channel is looked up again here because it may have been replaced since the view
             // appeared; SingleOrDefault throws if more than one Eth channel exists.
-            _channel = (EthernetChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.Eth);
+            _channel = (EthernetChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.Ethernet);
 
             var config = device.Config;
             var globalOptions = _memoryMapService.GetParam<TalrolorGlobalOptions>(config);

@@ -485,7 +485,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private void AddConnectionChannelsBasingOnModules(IDevice originalDevice, IObservableDevice observableDevice)
         {
-            if (originalDevice.Modules.Contains(DeviceModule.LAN))
+            if (originalDevice.Modules.Contains(DeviceModule.ETH_PHY))
             {
                 if(observableDevice.MonitoringChannels.All(c=>c.Type!=ChannelType.Ethernet))
                     observableDevice.MonitoringChannels.Add(new EthernetChannel
@@ -494,7 +494,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     });
             }
 
-            if (originalDevice.Modules.Contains(DeviceModule.Cellular))
+            if (originalDevice.Modules.Contains(DeviceModule.GSM_MODEM))
             {
                 if (observableDevice.MonitoringChannels.All(c => c.Type != ChannelType.CellularNetwork))
                     observableDevice.MonitoringChannels.Add(new CellularNetworkChannel
@@ -503,7 +503,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     });
             }
             
-            if (originalDevice.Modules.Contains(DeviceModule.WiFi))
+            if (originalDevice.Modules.Contains(DeviceModule.WIFI_MODEM))
             {
                 if (observableDevice.MonitoringChannels.All(c => c.Type != ChannelType.Wifi))
                     observableDevice.MonitoringChannels.Add(new WifiChannel

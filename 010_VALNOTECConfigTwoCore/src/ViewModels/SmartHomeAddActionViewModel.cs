@@ -145,7 +145,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // SmartDeviceViewModel.
                 switch (item.Class)
                 {
-                    case SmartDeviceClass.DoorWindowSensor:
+                    case SmartDeviceClass.DoorWindow:
                         device = Mvx.IoCProvider.IoCConstruct<SmartDeviceDoorWindowViewModel>();
                         break;
                     case SmartDeviceClass.Thermostat:
@@ -157,7 +157,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     case SmartDeviceClass.Dimmer:
                         device = Mvx.IoCProvider.IoCConstruct<SmartDeviceDimmerViewModel>();
                         break;
-                    case SmartDeviceClass.PIRSensor:
+                    case SmartDeviceClass.PIR:
                         device = Mvx.IoCProvider.IoCConstruct<SmartDevicePIRViewModel>();
                         break;
                     default:

@@ -284,16 +284,16 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				// SmartDeviceViewModel.
 				switch (device.Class)
 				{
-					case SmartDeviceClass.DOOR_WINDOW:
+					case SmartDeviceClass.DoorWindow:
 						smartDeviceViewModel = Mvx.IoCProvider.IoCConstruct<SmartDeviceDoorWindowViewModel>();
 						break;
-					case SmartDeviceClass.THERMOSTAT:
+					case SmartDeviceClass.Thermostat:
 						smartDeviceViewModel = Mvx.IoCProvider.IoCConstruct<SmartDeviceThermostatViewModel>();
 						break;
-					case SmartDeviceClass.WALLPLUG:
+					case SmartDeviceClass.Wallplug:
 						smartDeviceViewModel = Mvx.IoCProvider.IoCConstruct<SmartDeviceWallplugViewModel>();
 						break;
-					case SmartDeviceClass.DIMMER:
+					case SmartDeviceClass.Dimmer:
 						smartDeviceViewModel = Mvx.IoCProvider.IoCConstruct<SmartDeviceDimmerViewModel>();
 						break;
 					case SmartDeviceClass.PIR:
@@ -451,7 +451,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 			var viewModelDialog = Mvx.IoCProvider.IoCConstruct<SmartDeviceChangeDialogViewModel>();
 			viewModelDialog.Prepare(ConnectionTaskType.UpdateDevicesFromPanel);
-			viewModelDialog.ControlMode = SnapL_ControlPanelMode.NONE;
+			viewModelDialog.ControlMode = SnapL_ControlPanelMode.Normal;
 
 			var newSmartDevices = await _navigationService.Navigate<ICollection<SmartDevice>>(viewModelDialog);
 			if (newSmartDevices == null)

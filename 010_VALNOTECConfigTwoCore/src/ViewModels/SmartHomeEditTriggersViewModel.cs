@@ -323,7 +323,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         if (eqSe)
                         {
                             // The zone match wins when both the zone and the TALROLOR event equal e.
-                            var radioButtetItemModel = cli.Items.FirstOrDefault(t => t is RadioButtonItemModel r && r.ExtraData != null && (EventSource)r.ExtraData == EventSource.Zone) as RadioButtonItemModel;
+                            var radioButtetItemModel = cli.Items.FirstOrDefault(t => t is RadioButtonItemModel r && r.ExtraData != null && (EventSource)r.ExtraData == EventSource.ZONE) as RadioButtonItemModel;
                             if (radioButtetItemModel != null)
                             {
                                 radioButtetItemModel.Checked = true;
@@ -333,7 +333,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             if (eqCe)
                             {
-                                var radioButtetItemModel = cli.Items.FirstOrDefault(v => v is RadioButtonItemModel r && r.ExtraData != null && (EventSource)r.ExtraData == EventSource.Talrolor) as RadioButtonItemModel;
+                                var radioButtetItemModel = cli.Items.FirstOrDefault(v => v is RadioButtonItemModel r && r.ExtraData != null && (EventSource)r.ExtraData == EventSource.TALROLOR) as RadioButtonItemModel;
                                 if (radioButtetItemModel != null)
                                 {
                                     radioButtetItemModel.Checked = true;
@@ -394,7 +394,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             radioButtetItemModelZoneEvent = new RadioButtonItemModel
                             {
-                                ExtraData = EventSource.Zone,
+                                ExtraData = EventSource.ZONE,
                                 Text = Resource.Always,
                                 Checked = true,
                                 IsVisible = false
@@ -405,7 +405,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var radioButtetItemModelTalrolorEvent = new RadioButtonItemModel
                             {
-                                ExtraData = EventSource.Talrolor,
+                                ExtraData = EventSource.TALROLOR,
                                 Text = Resource.WhenZoneIsMonitored,
                                 Checked = false,
                                 IsVisible = false
@@ -472,7 +472,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             // or nothing depends on which member has value zero.
                             switch ((EventSource)(selectedEventType?.ExtraData ?? default(EventSource)))
                             {
-                                case EventSource.Zone:
+                                case EventSource.ZONE:
                                     events.Add(new ZoneEvent
                                     {
                                         Name = monitoringEvent.SmartHomeZoneEvent.Name,
@@ -480,7 +480,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                         Text = cli.Text + (selectedEventType == null ? string.Empty : " - " + selectedEventType.Text)
                                     });
                                     break;
-                                case EventSource.Talrolor:
+                                case EventSource.TALROLOR:
                                     events.Add(new TalrolorEvent
                                     {
                                         Name = monitoringEvent.SmartHomeTalrolorEvent.Name,

@@ -750,14 +750,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			var numbers = _memoryMapService.GetDtaParam<TransmitterSmsAuthorizedNumbers>(config);
 			// An empty list means commands are accepted from any number; a non-empty list means
 			// only the listed numbers, unless it contains the marker value handled below.
-			_restrictionKind.SelectedItem = numbers.Messages.Count > 0 ? RestrictionKind.AcceptNumbersBelow : RestrictionKind.AcceptFromAnyNumber;
+			_restrictionKind.SelectedItem = numbers.Messages.Count > 0 ? RestrictionKind.AcceptNumbersBelow : RestrictionKind.FromAnyone;
 			foreach (var authorizedNumber in numbers.Messages)
 			{
 				// The marker value means SMS commands are refused entirely; loading stops at this
 				// point, so numbers stored after it are not shown.
 				if (authorizedNumber == TransmitterSmsAuthorizedNumbers.DoNotAcceptValue)
 				{
-					_restrictionKind.SelectedItem = RestrictionKind.DoNotAcceptSmsCommands;
+					_restrictionKind.SelectedItem = RestrictionKind.DoNotAccept;
 					return;
 				}
 
@@ -1159,7 +1159,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			// Refusal is stored as the single marker value; in every other mode the listed numbers
 			// are written, which for "any number" is expected to be an empty list because loading
 			// treats any entry as a restriction.
-			if ((RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.DoNotAcceptSmsCommands)
+			if ((RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.DoNotAccept)
 			{
 				messages.Add(TransmitterSmsAuthorizedNumbers.DoNotAcceptValue);
 			}

@@ -524,7 +524,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var powerFailure = _memoryMapService.GetParam<TransmitterDetectionPowerFailureAfterTime>(config).Value.TenMilisecondsToSeconds();
             _reportPowerFailureLongerThan.LoadValueFrom(powerFailure, true);
 
-            var watchdogParam = _memoryMapService.GetParam<TransmitterWatchdogSettingsParam>(config, WatchdogType.GSM);
+            var watchdogParam = _memoryMapService.GetParam<TransmitterWatchdogSettingsParam>(config, WatchdogType.Gsm);
             WatchdogAssistant.SetWatchdogControls<TransmitterWatchdogTimeoutParam, TransmitterWatchdogOptionsParam>(_isGsmWatchdog, _gsmReactAfterInactivityTime, _gsmResetDevice, watchdogParam);
             
             if (Support.SleepWhenBatteryVoltageLessThan)
@@ -663,7 +663,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // to 10 ms units.
             _memoryMapService.SetParam<TransmitterDetectionPowerFailureAfterTime>(config, (uint)powerFailure.SecondsToTenMiliseconds());
 
-            var param = WatchdogAssistant.GetWatchdogParams<TransmitterWatchdogSettingsParam, TransmitterWatchdogTimeoutParam, TransmitterWatchdogOptionsParam>(WatchdogType.GSM, _isGsmWatchdog, _gsmReactAfterInactivityTime, _gsmResetDevice);
+            var param = WatchdogAssistant.GetWatchdogParams<TransmitterWatchdogSettingsParam, TransmitterWatchdogTimeoutParam, TransmitterWatchdogOptionsParam>(WatchdogType.Gsm, _isGsmWatchdog, _gsmReactAfterInactivityTime, _gsmResetDevice);
             _memoryMapService.SetParam(config, param);
 
             if (Support.SleepWhenBatteryVoltageLessThan)

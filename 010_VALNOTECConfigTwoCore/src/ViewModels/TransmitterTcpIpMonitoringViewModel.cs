@@ -79,7 +79,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var items = new List<ChannelType>();
             if (support.Ethernet) items.Add(ChannelType.Ethernet);
             if (support.Wifi) items.Add(ChannelType.Wifi);
-            if (support.CellularNetwork) items.Add(ChannelType.Cellular);
+            if (support.CellularNetwork) items.Add(ChannelType.CellularNetwork);
 
             var noConnectionChannels = items.Select(c => Functions.EnumDescriptionToString(c));
 
@@ -92,7 +92,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The screen shows if any Ethernet, cellular or Wi-Fi channel exists.
             IsVisible = _context.ObservableDevice.MonitoringChannels
                 .Any(e => e.Type == ChannelType.Ethernet
-                    || e.Type == ChannelType.Cellular
+                    || e.Type == ChannelType.CellularNetwork
                     || e.Type == ChannelType.Wifi);
         }
 

@@ -118,7 +118,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// The admin check is computed on each read, so a category change shows up without extra
         /// notification.
         /// </summary>
-        public bool IsAdmin => User.Category == UserCategoryType.Admin; //this can change from panel to panel, so calculate it instead of having it as property on the user
+        public bool IsAdmin => User.Category == UserCategoryType.Administrator; //this can change from panel to panel, so calculate it instead of having it as property on the user
 
         public virtual bool Validates => true;
 
@@ -407,7 +407,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // unchecked.
                 Checked = User.Partitions.ContainsKey(_context.ObservableDevice.Partitions.Single(x => x.Id == e.Id).Id)
                     ? User.Partitions[_context.ObservableDevice.Partitions.Single(x => x.Id == e.Id).Id] > 0
-                    : User.Category == UserCategoryType.Admin,
+                    : User.Category == UserCategoryType.Administrator,
                 Id = e.Id,
                 IsVisible = e.IsVisible,
                 Text = _context.ObservableDevice.Partitions.Single(x => x.Id == e.Id).DisplayName,
@@ -427,7 +427,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         Checked =
                             User.Partitions.ContainsKey((int) partition.Id)
                                 ? User.Partitions[(int) partition.Id] > 0
-                                : User.Category == UserCategoryType.Admin,
+                                : User.Category == UserCategoryType.Administrator,
                         ExtraData = partition
                         
                     });

@@ -33,7 +33,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>
                 {
                     UserCategoryType.Service,
-                    UserCategoryType.User
+                    UserCategoryType.Regular
                 }
             };
             InitializeGroups();
@@ -88,7 +88,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _category.ChangeStateAction = () =>
             {
                 // Any selection that is not a category falls back to User.
-                User.Category = _category.SelectedItem is UserCategoryType category ? category : UserCategoryType.User;
+                User.Category = _category.SelectedItem is UserCategoryType category ? category : UserCategoryType.Regular;
             };
             _code.ChangeStateAction = () =>
             {

@@ -140,7 +140,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _networkParameterIP = new ComboBoxListItemModel
             {
                 Text = Resource.Ip,
-                ComboBoxItems = new List<object> { IpType.Dhcp, IpType.Static }
+                ComboBoxItems = new List<object> { IpType.DHCP, IpType.Static }
             };
 
             // The static address field accepts digits only, at most 15 characters.
@@ -597,7 +597,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 _backupDisconnectAfter.LoadValueFrom(backupServerDisconnectAfterTimeSec, false);
             }
 
-            TalrolorWatchdogSettingsParam watchdog = _memoryMapService.GetParam<TalrolorWatchdogSettingsParam>(config, WatchdogType.WiFi);
+            TalrolorWatchdogSettingsParam watchdog = _memoryMapService.GetParam<TalrolorWatchdogSettingsParam>(config, WatchdogType.Wifi);
             
             _isWatchdog.SetWatchdogControls<TalrolorWatchdogTimeoutParam, TalrolorWatchdogOptionsParam>(_resetAfterTime, _resetDevice, watchdog);
 
@@ -697,7 +697,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The watchdog settings, timeout and options are built from the checkbox and its two
             // child controls, then stored as one parameter.
             var watchdog = WatchdogAssistant.GetWatchdogParams<TalrolorWatchdogSettingsParam, TalrolorWatchdogTimeoutParam, TalrolorWatchdogOptionsParam>(
-            WatchdogType.WiFi, _isWatchdog, _resetAfterTime, _resetDevice);
+            WatchdogType.Wifi, _isWatchdog, _resetAfterTime, _resetDevice);
 
             _memoryMapService.SetParam(config, watchdog);
 

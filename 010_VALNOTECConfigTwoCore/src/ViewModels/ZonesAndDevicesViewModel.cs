@@ -166,12 +166,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             short inputId = message.InputElement.Input.Id;
             WiredInputViewModel inputModel = message.InputElement;
 
-            if (message.FromMode == InputMode.Teol && inputId < WiredZonesCount)
+            if (message.FromMode == InputMode.TEOL && inputId < WiredZonesCount)
             {
                 RemoveConnectedTEOL(inputModel);
             }
 
-            if (message.ToMode == InputMode.Teol && inputId < WiredZonesCount)
+            if (message.ToMode == InputMode.TEOL && inputId < WiredZonesCount)
             {
                 // The partner line is created only when no wireless input, keypad, wireless output
                 // or smart device already uses that number; otherwise the user is told which zone
@@ -349,7 +349,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             foreach (var wiredInputModel in _zonesAndDevicesViewModels.OfType<WiredInputViewModel>())
             {
-                if (wiredInputModel.Input.Mode == InputMode.Teol)
+                if (wiredInputModel.Input.Mode == InputMode.TEOL)
                 {
                     // Ids below WiredZonesCount look upward for their partner and ids from
                     // WiredZonesCount up look downward, so 3 pairs with 11 and 11 pairs with 3.
@@ -593,7 +593,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 _context.ObservableDevice.WiredInputs.Remove(wiredInputViewModel.Input);
 
-                if (wiredInputViewModel.Input.Mode == InputMode.Teol)
+                if (wiredInputViewModel.Input.Mode == InputMode.TEOL)
                 {
                     // Removing a primary TEOL zone (id below 8) also deletes its partner zone.
                     // Removing a partner zone (id 8 to 15) only unlinks the primary, which stays
@@ -690,7 +690,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     {
                         _messenger.Publish(new InputModeChangedMessage(inputToUpdate)
                         {
-                            ToMode = InputMode.Teol,
+                            ToMode = InputMode.TEOL,
                             InputElement = inputToUpdate,
                             Name = newWiredInput.Name
                         });

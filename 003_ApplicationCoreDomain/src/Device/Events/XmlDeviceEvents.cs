@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using System.IO;
 using NLog;
 using Application.Core.Domain.Monitor;
+using XmlEventsSettings = Application.Core.Domain.Monitor.XmlEventsSettings;
 
 namespace Application.Core.Domain.Device.Events
 {

@@ -10,6 +10,12 @@ namespace Application.Core.Domain.MemoryMap.Params
     /// </summary>
     public abstract class Param : ISerializable
     {
+        /// <summary>
+        /// Index of a param not (yet) placed in the table; the value MemoryBlock returns for an
+        /// out-of-range number.
+        /// </summary>
+        public const int WrongIndex = -1;
+
         public int Index { get; set; }
         public ParamType Type { get; set; }
         public int Length { get; set; }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Application.Core.Strings;
 
 namespace Application.Core.Domain.Monitor.MonitorEvents
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Application.Core.Domain.Monitor.MonitorEvents.Packages;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Device.Wired;
 
 namespace Application.Core.Domain.Monitor.MonitorEvents
 {

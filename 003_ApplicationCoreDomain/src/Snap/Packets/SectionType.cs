@@ -60,5 +60,6 @@ namespace Application.Core.Domain.Snap.Packets
         /// 0xFF ends the sequence of sections, so no real section may use this value.
         /// </summary>
         EndOfData = 0xFF,
+        ProductCode = 0x2C,
     }
 }

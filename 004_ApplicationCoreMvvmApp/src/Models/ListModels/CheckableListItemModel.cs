@@ -1,4 +1,3 @@
-using Application.Core.MvvmApp.Models.ListModels.EventArgs;
 using Application.Core.Resources;
 using MvvmCross;
 using MvvmCross.ViewModels;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Application.Core.MvvmApp.Converters;
-using Application.Core.MvvmApp.Models.ListModels.EventArgs;
 using Application.Core.Models.MonitoringEvent;
 using Application.Core.Resources;
 

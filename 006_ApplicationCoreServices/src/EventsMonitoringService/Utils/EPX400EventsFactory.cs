@@ -86,32 +86,32 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 					// belongs to the phone line here, while 0 and 1 are taken by power and battery
 					// in the power group, so new failure items must not reuse those codes.
 					Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__PHONE_LINE,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelFailureEnd, 2)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd, 2)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__PHONE_LINE,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelFailureBegin, 2)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure, 2)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelTimerTimeout, 1)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerTimeout, 1)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelTimerUpdate, 1)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerUpdate, 1)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK_IDLE,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelTimerTimeout, 2)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerTimeout, 2)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK_IDLE,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelTimerUpdate, 2)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerUpdate, 2)
 				}
 			};
 		}
@@ -134,191 +134,191 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 					// with the information group, which uses codes 0 and 5. A new notification
 					// must avoid every code already used in both lists.
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 1),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 1),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGE_START,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 15),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 15),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 4),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 4),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_UPGRADE_START,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 16),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 16),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_CHANGED,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 17),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 17),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 6),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 6),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 7),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 7),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventState__StateGeneral__ETH_WATCHDOG,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 26),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 26),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelStateBegin, 8),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 8),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ControlPanelStateEnd, 8),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 8),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_FACILITY_LOCK__Locks__SMSLIMIT,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ControlPanelFacilityLock, 0),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.FacilityLock, 0),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_FACILITY_UNLOCK__Locks__SMSLIMIT,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ControlPanelFacilityUnlock, 0),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.FacilityUnlock, 0),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelTimerUpdate, 0)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerUpdate, 0)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelTimerTimeout, 0)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerTimeout, 0)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_STATE_BEGIN__States__IN_DATA_CALL,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelStateBegin, 2),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 2),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_STATE_END__States__IN_DATA_CALL,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ControlPanelStateEnd, 2),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 2),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__GSM,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventBearerLost, 0),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.BearerLost, 0),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__GSM,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 0),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 0),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__GPRS,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 1),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 1),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__GPRS,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 1),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 1),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__SERVER,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 2),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 2),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__SERVER,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 2),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 2),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__SMS,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 3),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 3),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__SMS,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 3),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 3),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__ETHERNET,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 6),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 6),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__ETHERNET,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 6),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 6),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__2G,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 7),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 7),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__2G,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 7),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 7),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__3G,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 8),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 8),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__3G,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 8),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 8),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_BEARER_LOST__Bearers__4G,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerLost, 9),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerLost, 9),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name= Resource.MonitorEventEvent_BEARER_RESTORE__Bearers__4G,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventBearerRestore, 9),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.BearerRestore, 9),
 					IsStatusEvent= false
 				}
 			};
@@ -343,13 +343,13 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__STARTUP,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 0),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.Notification, 0),
 					IsStatusEvent= false
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CLIP,
-					DeviceEvent= new MonitoringEventBase(MonitoringEventType.EventControlPanelNotification, 5),
+					DeviceEvent= new MonitoringEventBase(MonitoringEventType.Notification, 5),
 					IsStatusEvent= false
 				}
 			};
@@ -359,12 +359,12 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 		{
 			return new EventsGroupsBuilder()
 				.AddGroup(Resource.Inputs, InputsOnOffGroupDescription)
-					.AddSubGroup(Resource.MonitorEventEvent_INPUT_ON, subGroupModels: EventsInputsArm(device))
-					.AddSubGroup(Resource.MonitorEventEvent_INPUT_OFF, subGroupModels: EventsInputsDisarm(device))
-					.AddSubGroup(Resource.MonitorEventEvent_INPUT_LOCK, subGroupModels: EventsInputsLock(device))
-					.AddSubGroup(Resource.MonitorEventEvent_INPUT_UNLOCK, subGroupModels: EventsInputsUnlock(device))
-					.AddSubGroup(Resource.MonitorEventEvent_WIRED_INPUT_TAMPER, subGroupModels: EventsInputsTamperBegin(device))
-					.AddSubGroup(Resource.MonitorEventEvent_WIRED_INPUT_TAMPER_END, subGroupModels: EventsInputsTamperRestore(device))
+					.AddSubGroup(Resource.MonitorEventEvent_INPUT_ON, null, EventsInputsArm(device))
+					.AddSubGroup(Resource.MonitorEventEvent_INPUT_OFF, null, EventsInputsDisarm(device))
+					.AddSubGroup(Resource.MonitorEventEvent_INPUT_LOCK, null, EventsInputsLock(device))
+					.AddSubGroup(Resource.MonitorEventEvent_INPUT_UNLOCK, null, EventsInputsUnlock(device))
+					.AddSubGroup(Resource.MonitorEventEvent_WIRED_INPUT_TAMPER, null, EventsInputsTamperBegin(device))
+					.AddSubGroup(Resource.MonitorEventEvent_WIRED_INPUT_TAMPER_END, null, EventsInputsTamperRestore(device))
 				.Build();
 		}
 
@@ -383,7 +383,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_INPUT_ON,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventZoneArm, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputArm, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Input,
 					IsSkipInitialStateEvent = true
 				};
@@ -406,7 +406,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_INPUT_OFF,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventZoneDisarm, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputDisarm, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Input,
 					IsSkipInitialStateEvent = true
 				};
@@ -425,7 +425,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_INPUT_LOCK,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventZoneLock, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputLock, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Input,
 					IsStatusEvent = false
 				};
@@ -444,7 +444,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_INPUT_UNLOCK,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventZoneUnlock, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EndOfInputLock, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Input,
 					IsStatusEvent = false
 				};
@@ -467,7 +467,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_INPUT_TAMPER,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventZoneTamper, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneTamper, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Input,
 					IsStatusEvent = false
 				};
@@ -485,7 +485,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_INPUT_TAMPER_RESTORE,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventZoneTamperRestore, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneTamperRestore, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Input,
 					IsStatusEvent = false
 				};
@@ -503,8 +503,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 		{
 			return new EventsGroupsBuilder()
 				.AddGroup(OutputsEventsGroupName, OutputsEventsGroupDescription)
-					.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_ON, subGroupModels: EventsOutputsOn(device))
-					.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_OFF, subGroupModels: EventsOutputsOff(device))
+					.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_ON, null, EventsOutputsOn(device))
+					.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_OFF, null, EventsOutputsOff(device))
 				.Build();
 		}
 
@@ -518,7 +518,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_OUTPUT_ON,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventOutputOn, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputOn, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Output,
 					IsOutputControlEvent = false
 				};
@@ -536,7 +536,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_OUTPUT_OFF,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventOutputOff, (byte)(i + 1)),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputOff, (byte)(i + 1)),
 					MonitoringGroupType = MonitoringGroupType.Output,
 					IsOutputControlEvent = false
 				};
@@ -550,8 +550,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 		{
 			return new EventsGroupsBuilder()
 				.AddGroup(Resource.PartitionEventsGroup, PartitionEventsGroupDescription)
-					.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM, subGroupModels: EventsPartitionsFullArm(device))
-					.AddSubGroup(Resource.MonitorEventEvent_PARTITION_DISARM, subGroupModels: EventsPartitionsDisarming(device))
+					.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM, null, EventsPartitionsFullArm(device))
+					.AddSubGroup(Resource.MonitorEventEvent_PARTITION_DISARM, null, EventsPartitionsDisarming(device))
 				.Build();
 		}
 
@@ -566,7 +566,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_PARTITION_ARM,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.ControlPanelFullArm, (byte)i),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)i),
 					MonitoringGroupType = MonitoringGroupType.Partition,
 					IsSkipInitialStateEvent = true
 				};
@@ -586,7 +586,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				TransmitterMonitoringEventModel transmitterEvent = new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_PARTITION_DISARM,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelDisarming, (byte)i),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionDisarm, (byte)i),
 					MonitoringGroupType = MonitoringGroupType.Partition,
 					IsSkipInitialStateEvent = true
 				};
@@ -614,25 +614,25 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 					// IsSkipInitialStateEvent, in the same way as the zone and partition arm
 					// lists.
 					Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__POWER,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelFailureBegin, 0),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure, 0),
 					IsSkipInitialStateEvent = true
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__POWER,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelFailureEnd, 0),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd, 0),
 					IsSkipInitialStateEvent = true
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__BATTERY,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelFailureBegin, 1),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure, 1),
 					IsSkipInitialStateEvent = true
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__BATTERY,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelFailureEnd, 1),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd, 1),
 					IsSkipInitialStateEvent = true
 				}
 			};
@@ -658,13 +658,13 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_SERVICE_BEGIN,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventControlPanelStateBegin, 9),
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 9),
 					IsStatusEvent = false
 				},
 				new TransmitterMonitoringEventModel
 				{
 				    Name = Resource.MonitorEventEvent_SERVICE_END,
-				    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ControlPanelStateEnd, 9),
+				    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 9),
 				    IsStatusEvent = false
 				}
 			};

@@ -41,7 +41,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
         protected virtual string InformationEventsGroupDescription => Application.Core.Resources.Resource.TransmitterInformationEventsGroupDescription;
 
-        public DeviceType Type => DeviceType.LX20B;
+        public DeviceType Type => Domain.Device.DeviceType.LX20B;
 
         /// <summary>
         /// Any device that is not an ITransmitterDevice gets null rather than an empty model, so
@@ -88,12 +88,12 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         /// </summary>
         List<MonitoringEventModelBase> EventsPhoneLine(ITransmitterDevice transmitterDevice) => new List<MonitoringEventModelBase>
         {
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FAILURE_END__FailItems__PHONE_LINE, DeviceEvent = new MonitoringEventBase(FAILURE_END, 2) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FAILURE_BEGIN__FailItems__PHONE_LINE, DeviceEvent = new MonitoringEventBase(FAILURE_BEGIN, 2) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK, DeviceEvent = new MonitoringEventBase(TIMER_TIMEOUT, 1) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK, DeviceEvent = new MonitoringEventBase(TIMER_UPDATE, 1) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK_IDLE, DeviceEvent = new MonitoringEventBase(TIMER_TIMEOUT, 2) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK_IDLE, DeviceEvent = new MonitoringEventBase(TIMER_UPDATE, 2) }
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FAILURE_END__FailItems__PHONE_LINE, DeviceEvent = new MonitoringEventBase(FailureEnd, 2) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FAILURE_BEGIN__FailItems__PHONE_LINE, DeviceEvent = new MonitoringEventBase(Failure, 2) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK, DeviceEvent = new MonitoringEventBase(TimerTimeout, 1) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK, DeviceEvent = new MonitoringEventBase(TimerUpdate, 1) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK_IDLE, DeviceEvent = new MonitoringEventBase(TimerTimeout, 2) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK_IDLE, DeviceEvent = new MonitoringEventBase(TimerUpdate, 2) }
         };
 
         /// <summary>
@@ -116,33 +116,33 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         /// </summary>
         protected virtual List<MonitoringEventModelBase> EventsCommunicationWithMonitoringCenter(ITransmitterDevice device) => new List<MonitoringEventModelBase>
         {
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 1), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGE_START, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 15), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 4), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_UPGRADE_START, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 16), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_CHANGED, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 17), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventState__StateGeneral__GSM_WATCHDOG, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 6), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventState__StateGeneral__GPRS_WATCHDOG, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 7), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_STATE_BEGIN__States__JAMMING, DeviceEvent = new MonitoringEventBase(SERVICE_BEGIN, 8), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_STATE_END__States__JAMMING, DeviceEvent = new MonitoringEventBase(SERVICE_END, 8), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FACILITY_LOCK__Locks__SMSLIMIT, DeviceEvent = new MonitoringEventBase(FACILITY_LOCK, 0) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FACILITY_UNLOCK__Locks__SMSLIMIT, DeviceEvent = new MonitoringEventBase(FACILITY_UNLOCK, 0) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TIMER_UPDATE, 0) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TIMER_TIMEOUT, 0) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__GSM, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 0), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__GSM, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 0), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__GPRS, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 1), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__GPRS, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 1), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__SERVER, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 2), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__SERVER, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 2), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__SMS, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 3), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__SMS, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 3), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__2G, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 7), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__2G, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 7), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__3G, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 8), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__3G, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 8), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__4G, DeviceEvent = new MonitoringEventBase(BEARER_LOST, 9), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__4G, DeviceEvent = new MonitoringEventBase(BEARER_RESTORE, 9), IsStatusEvent = false }
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE, DeviceEvent = new MonitoringEventBase(Notification, 1), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGE_START, DeviceEvent = new MonitoringEventBase(Notification, 15), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED, DeviceEvent = new MonitoringEventBase(Notification, 4), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_UPGRADE_START, DeviceEvent = new MonitoringEventBase(Notification, 16), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_CHANGED, DeviceEvent = new MonitoringEventBase(Notification, 17), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventState__StateGeneral__GSM_WATCHDOG, DeviceEvent = new MonitoringEventBase(Notification, 6), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventState__StateGeneral__GPRS_WATCHDOG, DeviceEvent = new MonitoringEventBase(Notification, 7), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_STATE_BEGIN__States__JAMMING, DeviceEvent = new MonitoringEventBase(StateBegin, 8), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_STATE_END__States__JAMMING, DeviceEvent = new MonitoringEventBase(StateEnd, 8), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FACILITY_LOCK__Locks__SMSLIMIT, DeviceEvent = new MonitoringEventBase(FacilityLock, 0) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FACILITY_UNLOCK__Locks__SMSLIMIT, DeviceEvent = new MonitoringEventBase(FacilityUnlock, 0) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TimerUpdate, 0) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TimerTimeout, 0) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__GSM, DeviceEvent = new MonitoringEventBase(BearerLost, 0), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__GSM, DeviceEvent = new MonitoringEventBase(BearerRestore, 0), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__GPRS, DeviceEvent = new MonitoringEventBase(BearerLost, 1), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__GPRS, DeviceEvent = new MonitoringEventBase(BearerRestore, 1), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__SERVER, DeviceEvent = new MonitoringEventBase(BearerLost, 2), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__SERVER, DeviceEvent = new MonitoringEventBase(BearerRestore, 2), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__SMS, DeviceEvent = new MonitoringEventBase(BearerLost, 3), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__SMS, DeviceEvent = new MonitoringEventBase(BearerRestore, 3), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__2G, DeviceEvent = new MonitoringEventBase(BearerLost, 7), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__2G, DeviceEvent = new MonitoringEventBase(BearerRestore, 7), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__3G, DeviceEvent = new MonitoringEventBase(BearerLost, 8), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__3G, DeviceEvent = new MonitoringEventBase(BearerRestore, 8), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__4G, DeviceEvent = new MonitoringEventBase(BearerLost, 9), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__4G, DeviceEvent = new MonitoringEventBase(BearerRestore, 9), IsStatusEvent = false }
         };
 
         /// <summary>
@@ -159,8 +159,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
         protected virtual List<MonitoringEventModelBase> EventsInformation(ITransmitterDevice device) => new List<MonitoringEventModelBase>
         {
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__STARTUP, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 0), IsStatusEvent = false },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__CLIP, DeviceEvent = new MonitoringEventBase(NOTIFICATION, 5), IsStatusEvent = false }
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__STARTUP, DeviceEvent = new MonitoringEventBase(Notification, 0), IsStatusEvent = false },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_NOTIFICATION__Notifications__CLIP, DeviceEvent = new MonitoringEventBase(Notification, 5), IsStatusEvent = false }
         };
 
 
@@ -198,7 +198,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_INPUT_ARM,
-                    DeviceEvent = new MonitoringEventBase(INPUT_ARM, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(InputArm, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.SensorsTransmitter,
                     IsSkipInitialStateEvent = true
                 });
@@ -214,7 +214,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_INPUT_DISARM,
-                    DeviceEvent = new MonitoringEventBase(INPUT_DISARM, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(InputDisarm, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.SensorsTransmitter,
                     IsSkipInitialStateEvent = true
                 });
@@ -230,7 +230,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_INPUT_LOCK,
-                    DeviceEvent = new MonitoringEventBase(INPUT_LOCK, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(InputLock, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.SensorsTransmitter,
                     IsStatusEvent = false
                 });
@@ -246,7 +246,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_INPUT_UNLOCK,
-                    DeviceEvent = new MonitoringEventBase(INPUT_UNLOCK, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(EndOfInputLock, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.SensorsTransmitter,
                     IsStatusEvent = false
                 });
@@ -266,7 +266,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_INPUT_TAMPER,
-                    DeviceEvent = new MonitoringEventBase(INPUT_TAMPER, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(ZoneTamper, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.SensorsTransmitter,
                     IsStatusEvent = false
                 });
@@ -282,7 +282,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_INPUT_TAMPER_RESTORE,
-                    DeviceEvent = new MonitoringEventBase(INPUT_TAMPER_RESTORE, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(ZoneTamperRestore, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.SensorsTransmitter,
                     IsStatusEvent = false
                 });
@@ -313,7 +313,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_OUTPUT_ON,
-                    DeviceEvent = new MonitoringEventBase(OUTPUT_ON, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(OutputOn, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.WiredControlOutputTransmitter,
                     IsOutputControlEvent = false
                 });
@@ -329,7 +329,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_OUTPUT_OFF,
-                    DeviceEvent = new MonitoringEventBase(OUTPUT_OFF, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(OutputOff, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.WiredControlOutputTransmitter,
                     IsOutputControlEvent = false
                 });
@@ -363,7 +363,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_PARTITION_ARM,
-                    DeviceEvent = new MonitoringEventBase(PARTITION_ARM, (byte)i),
+                    DeviceEvent = new MonitoringEventBase(PartitionArm, (byte)i),
                     MonitoringGroupType = MonitoringGroupType.PartitionTransmitter,
                     IsSkipInitialStateEvent = true
                 });
@@ -379,7 +379,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 result.Add(new TransmitterMonitoringEventModel
                 {
                     Name = MonitorEventEvent_PARTITION_DISARM,
-                    DeviceEvent = new MonitoringEventBase(PARTITION_DISARM, (byte)i),
+                    DeviceEvent = new MonitoringEventBase(PartitionDisarm, (byte)i),
                     MonitoringGroupType = MonitoringGroupType.PartitionTransmitter,
                     IsSkipInitialStateEvent = true
                 });
@@ -404,25 +404,25 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_BEGIN__FailItems__POWER,
-                DeviceEvent = new MonitoringEventBase(FAILURE_BEGIN, 0),
+                DeviceEvent = new MonitoringEventBase(Failure, 0),
                 IsSkipInitialStateEvent = true
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_END__FailItems__POWER,
-                DeviceEvent = new MonitoringEventBase(FAILURE_END, 0),
+                DeviceEvent = new MonitoringEventBase(FailureEnd, 0),
                 IsSkipInitialStateEvent = true
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_BEGIN__FailItems__BATTERY,
-                DeviceEvent = new MonitoringEventBase(FAILURE_BEGIN, 1),
+                DeviceEvent = new MonitoringEventBase(Failure, 1),
                 IsSkipInitialStateEvent = true
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_END__FailItems__BATTERY,
-                DeviceEvent = new MonitoringEventBase(FAILURE_END, 1),
+                DeviceEvent = new MonitoringEventBase(FailureEnd, 1),
                 IsSkipInitialStateEvent = true
             }
         };
@@ -452,19 +452,19 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_SERVICE_BEGIN,
-                DeviceEvent = new MonitoringEventBase(SERVICE_BEGIN, 9),
+                DeviceEvent = new MonitoringEventBase(StateBegin, 9),
                 IsStatusEvent = false
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_SERVICE_END,
-                DeviceEvent = new MonitoringEventBase(SERVICE_END, 9),
+                DeviceEvent = new MonitoringEventBase(StateEnd, 9),
                 IsStatusEvent = false
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_BEGIN__FailItems__SIM_1,
-                DeviceEvent = new MonitoringEventBase(FAILURE_BEGIN, 4),
+                DeviceEvent = new MonitoringEventBase(Failure, 4),
                 MonitoringGroupType = MonitoringGroupType.SimCard1,
                 NameGrouped = MonitorEventEvent_SIM_FAILURE,
                 IsStatusEvent = false
@@ -472,7 +472,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_END__FailItems__SIM_1,
-                DeviceEvent = new MonitoringEventBase(FAILURE_END, 4),
+                DeviceEvent = new MonitoringEventBase(FailureEnd, 4),
                 MonitoringGroupType = MonitoringGroupType.SimCard1,
                 NameGrouped = MonitorEventEvent_SIM_FAILURE_END,
                 IsStatusEvent = false
@@ -480,35 +480,35 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_BEGIN__FailItems__SIM_2,
-                DeviceEvent = new MonitoringEventBase(FAILURE_BEGIN, 5),
+                DeviceEvent = new MonitoringEventBase(Failure, 5),
                 MonitoringGroupType = MonitoringGroupType.SimCard2,
                 IsStatusEvent = false
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_FAILURE_END__FailItems__SIM_2,
-                DeviceEvent = new MonitoringEventBase(FAILURE_END, 5),
+                DeviceEvent = new MonitoringEventBase(FailureEnd, 5),
                 MonitoringGroupType = MonitoringGroupType.SimCard2,
                 IsStatusEvent = false
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_NOTIFICATION__Notifications__MODEM_RESET,
-                DeviceEvent = new MonitoringEventBase(NOTIFICATION, 3),
+                DeviceEvent = new MonitoringEventBase(Notification, 3),
                 MonitoringGroupType = MonitoringGroupType.SimCard2,
                 IsStatusEvent = false
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_NOTIFICATION__Notifications__DUALSIM_SWITCH_TO_SIM2,
-                DeviceEvent = new MonitoringEventBase(NOTIFICATION, 23),
+                DeviceEvent = new MonitoringEventBase(Notification, 23),
                 MonitoringGroupType = MonitoringGroupType.SimCard2,
                 IsStatusEvent = false
             },
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_NOTIFICATION__Notifications__DUALSIM_SWITCH_TO_SIM1,
-                DeviceEvent = new MonitoringEventBase(NOTIFICATION, 22),
+                DeviceEvent = new MonitoringEventBase(Notification, 22),
                 MonitoringGroupType = MonitoringGroupType.SimCard1,
                 NameGrouped = MonitorEventEvent_DUALSIM_SWITCH,
                 IsStatusEvent = false
@@ -516,7 +516,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             new TransmitterMonitoringEventModel
             {
                 Name = MonitorEventEvent_NOTIFICATION__Notifications__DUALSIM_SWITCH_TO_SIM2,
-                DeviceEvent = new MonitoringEventBase(NOTIFICATION, 23),
+                DeviceEvent = new MonitoringEventBase(Notification, 23),
                 MonitoringGroupType = MonitoringGroupType.SimCard2,
                 IsStatusEvent = false
             }

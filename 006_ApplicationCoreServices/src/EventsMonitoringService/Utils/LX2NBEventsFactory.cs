@@ -84,25 +84,25 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             eventsPhoneLine.Add(new TransmitterMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimeoutOffHook, 1)
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerTimeout, 1)
             });
             eventsPhoneLine.Add(new TransmitterMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK,
                 DeviceEvent =
-                    new MonitoringEventBase(MonitoringEventType.UpdateOffHook, 1)
+                    new MonitoringEventBase(MonitoringEventType.TimerUpdate, 1)
             });
             eventsPhoneLine.Add(new TransmitterMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__OFFHOOK_IDLE,
                 DeviceEvent =
-                    new MonitoringEventBase(MonitoringEventType.TimeoutOffHook, 2)
+                    new MonitoringEventBase(MonitoringEventType.TimerTimeout, 2)
             });
             eventsPhoneLine.Add(new TransmitterMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__OFFHOOK_IDLE,
                 DeviceEvent =
-                    new MonitoringEventBase(MonitoringEventType.UpdateOffHook, 2)
+                    new MonitoringEventBase(MonitoringEventType.TimerUpdate, 2)
             });
 
             return eventsPhoneLine;
@@ -139,55 +139,55 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                     // so this list is not in numeric order. Reordering it changes only what
                     // operators see, not what is matched.
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 1),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 1),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGE_START,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 15),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 15),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 4),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 4),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_UPGRADE_START,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 16),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 16),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIRMWARE_CHANGED,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 17),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 17),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 6),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 6),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 7),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 7),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkStateBegin, 8),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 8),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkStateEnd, 8),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 8),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
@@ -231,13 +231,13 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                     // Startup and caller-id notifications use exchange numbers 0 and 5, which are
                     // not used by the monitoring station link group.
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__STARTUP,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 0),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CLIP,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkExchangeEvent, 5),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 5),
                     IsStatusEvent = false
                 }
             };
@@ -280,7 +280,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_ON,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneOn, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputArm, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsSkipInitialStateEvent = true
                 };
@@ -294,7 +294,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_ON_EXTERNAL,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneOn, (byte)(device.Counts.Zones + i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputArm, (byte)(device.Counts.Zones + i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsSkipInitialStateEvent = true,
                     IsStatusEvent = false
@@ -319,7 +319,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_OFF,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneOff, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputDisarm, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsSkipInitialStateEvent = true
                 };
@@ -343,7 +343,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_LOCK,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.LockZone, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputLock, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsStatusEvent = false
                 };
@@ -366,7 +366,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_UNLOCK,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.UnlockZone, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EndOfInputLock, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsStatusEvent = false
                 };
@@ -390,7 +390,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_TAMPER,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TamperedInputBegin, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneTamper, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsStatusEvent = false
                 };
@@ -414,7 +414,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_TAMPER_RESTORE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TamperedInputEnd, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneTamperRestore, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.InputsOnOff,
                     IsStatusEvent = false
                 };
@@ -529,8 +529,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_ARM,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArmFull, (byte)i),
-                    MonitoringGroupType = MonitoringGroupType.Partitions,
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)i),
+                    MonitoringGroupType = MonitoringGroupType.Partition,
                     IsSkipInitialStateEvent = true
                 };
 
@@ -556,8 +556,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var modelEvent = new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_DISARM,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionDisarming, (byte)i),
-                    MonitoringGroupType = MonitoringGroupType.Partitions,
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionDisarm, (byte)i),
+                    MonitoringGroupType = MonitoringGroupType.Partition,
                     IsSkipInitialStateEvent = true
                 };
 
@@ -595,13 +595,13 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__POWER,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TransmitterPowerFailBegin, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure, 0),
                     IsSkipInitialStateEvent = true
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__POWER,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TransmitterPowerFailEnd, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd, 0),
                     IsSkipInitialStateEvent = true
                 }
             };
@@ -633,13 +633,13 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_SERVICE_BEGIN,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkStateBegin, 9),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 9),
                     IsStatusEvent = false
                 },
                 new TransmitterMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_SERVICE_END,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DzvfkStateEnd, 9),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 9),
                     IsStatusEvent = false
                 }
             };

@@ -74,9 +74,9 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
             // panel's partition count.
             return new EventsGroupsBuilder()
                 .AddGroup(Resource.PartitionEventsGroup, Resource.PartitionEventsGroupDescription)
-                .AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_FULL, events: EventsPartitionsFullArm(device))
-                .AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_STAY, events: EventsPartitionsArmStay(device))
-                .AddSubGroup(Resource.MonitorEventEvent_PARTITION_DISARM, events: EventsPartitionsDisarming(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_FULL, null, EventsPartitionsFullArm(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_STAY, null, EventsPartitionsArmStay(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PARTITION_DISARM, null, EventsPartitionsDisarming(device))
                 .Build();
         }
 
@@ -109,10 +109,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
             // and tamper entries and also adds the power events.
             return new EventsGroupsBuilder()
                 .AddGroup(PeripheralsEventsGroupName, PeripheralsEventsGroupDescription)
-                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_LOST.StripMarks(), events: EventsPheripheralCommunicationLost(device))
-                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_RETURN.StripMarks(), events: EventsPheripheralCommunicationRestore(device))
-                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_TAMPER.StripMarks(), events: EventsPeripheralTamperBegin(device))
-                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_TAMPER_RESTORE.StripMarks(), events: EventsPeripheralTamperRestore(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_LOST.StripMarks(), null, EventsPheripheralCommunicationLost(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_RETURN.StripMarks(), null, EventsPheripheralCommunicationRestore(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_TAMPER.StripMarks(), null, EventsPeripheralTamperBegin(device))
+                .AddSubGroup(Resource.MonitorEventEvent_PERIPHERAL_TAMPER_RESTORE.StripMarks(), null, EventsPeripheralTamperRestore(device))
                 .AddEvents(EventsPeripheralsGroup(device))
                 .Build();
         }
@@ -129,32 +129,32 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
                     // each type rather than one entry per keypad. Names are passed through
                     // StripMarks so they match the subgroup titles built from the same resources.
                     Name = Resource.MonitorEventEvent_PERIPHERAL_LOST.StripMarks(),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeyPadLost, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadCommunicationLost, 0),
                     IsSmsNotificationEvent = false,
                 },
                 new TalrolorMonitoringEventModel {
                     Name = Resource.MonitorEventEvent_PERIPHERAL_RETURN.StripMarks(),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeyPadReturn, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadCommunicationRestore, 0),
                     IsSmsNotificationEvent = false,
                 },
                 new TalrolorMonitoringEventModel {
                     Name = Resource.MonitorEventEvent_PERIPHERAL_TAMPER.StripMarks(),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeyPadTamper, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadTamper, 0),
                     IsSmsNotificationEvent = false,
                 },
                 new TalrolorMonitoringEventModel {
                     Name = Resource.MonitorEventEvent_PERIPHERAL_TAMPER_RESTORE.StripMarks(),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeyPadTamperRestore, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadTamperRestore, 0),
                     IsSmsNotificationEvent = false,
                 },
                 new TalrolorMonitoringEventModel {
                     Name = Resource.MonitorEventEvent_PERIPHERAL_POWER_FAILURE.StripMarks(),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeyPadOutPowerFailure, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadPowerFailure, 0),
                     IsSmsNotificationEvent = false,
                 },
                 new TalrolorMonitoringEventModel {
                     Name = Resource.MonitorEventEvent_PERIPHERAL_POWER_RESTORE.StripMarks(),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeyPadOutPowerRestore, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadPowerRestore, 0),
                     IsSmsNotificationEvent = false,
                 },
             };
@@ -280,27 +280,27 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
                     // All keypad alarms share one event type, and the code alone tells them apart.
                     // The codes are not in order, so keep each pairing of name and code as it is.
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_BURGLARY,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadDangerEvent, 30)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 30)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_FIRE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadDangerEvent, 10)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 10)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_FIRE_END,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadDangerEvent, 40)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 40)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_HELP,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadDangerEvent, 20)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 20)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_ACCESS_CODE_DURESS,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.ArmingnKeypad, 1)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.AccessCode, 1)
                 }
             };
         }
@@ -320,7 +320,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
             for (var i = 0; i < device.Counts.Partitions; i++) {
                 var monitoringEvent = new TalrolorMonitoringEventModel {
                     Name = Resource.MonitorEventEvent_PARTITION_ARM_FULL,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArming, (byte)i),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)i),
                     MonitoringGroupType = MonitoringGroupType.StayArmingOrStayArmedPartitionChanged
                 };
                 events.Add(monitoringEvent);
@@ -344,7 +344,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
                 var monitoringEvent = new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_ARM_STAY,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArming, (byte)(device.Counts.Partitions + i)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)(device.Counts.Partitions + i)),
                     MonitoringGroupType = MonitoringGroupType.StayArmingOrStayArmedPartitionChanged
                 };
                 // The wire number sits past the full-arm block, so the virtual number brings the
@@ -372,7 +372,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils {
                 var monitoringEvent = new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_DISARM,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.DisableArmingInPartition, (byte)i),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionDisarm, (byte)i),
                     MonitoringGroupType = MonitoringGroupType.StayArmingOrStayArmedPartitionChanged
                 };
                 events.Add(monitoringEvent);

@@ -95,37 +95,37 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                     // IsSmsNotificationEvent is set to false explicitly for every entry in this
                     // list.
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__MODEM_RESET,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 3),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 3),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIFO_FAILURE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 9),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 9),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIFO_OVERFLOW,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 10),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 10),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_LOST,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 18),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 18),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_SERVICE_BEGIN,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationOther, 9),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 9),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_SERVICE_END,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationOther + 1, 9),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin + 1, 9),
                     IsSmsNotificationEvent = false
                 },
             };
@@ -146,32 +146,32 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE_KEYPAD,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPower, 0)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure, 0)
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_POWER_OUT_RESTORE_KEYPAD,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPower + 1, 0)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure + 1, 0)
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE.Replace("{1}", "1"),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPower, 1)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure, 1)
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_POWER_OUT_RESTORE.Replace("{1}", "1"),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPower + 1, 1)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure + 1, 1)
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE.Replace("{1}", "2"),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPower, 2)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure, 2)
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_POWER_OUT_RESTORE.Replace("{1}", "2"),
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPower + 1, 2)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure + 1, 2)
                 }
             };
         }
@@ -233,7 +233,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return this.EventsPheripherals(
                 device, 
-                MonitoringEventType.EventsSystemUnitSirensPackagePowerFailure,
+                MonitoringEventType.KeypadPowerFailure,
                 null,
                 Resource.MonitorEventEvent_CONTROLLER_POWER_FAILURE,
                 Resource.MonitorEventEvent_SIREN_POWER_FAILURE,
@@ -244,7 +244,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return this.EventsPheripherals(
                 device, 
-                MonitoringEventType.EventsSystemUnitSirensPackagePowerFailure + 1,
+                MonitoringEventType.KeypadPowerFailure + 1,
                 null,
                 Resource.MonitorEventEvent_CONTROLLER_POWER_RESTORE,
                 Resource.MonitorEventEvent_SIREN_POWER_RESTORE,
@@ -259,7 +259,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return this.EventsPheripherals(
                 device, 
-                MonitoringEventType.EventsSystemUnitPeripheralBatteryFailure,
+                MonitoringEventType.SirenLowBatteryBegin,
                 null,
                 null,
                 Resource.MonitorEventEvent_SIREN_LOW_POWER_BEGIN,
@@ -274,7 +274,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return this.EventsPheripherals(
                 device,
-                MonitoringEventType.EventsSystemUnitPeripheralBatteryFailure + 1,
+                MonitoringEventType.SirenLowBatteryBegin + 1,
                 null,
                 null,
                 Resource.MonitorEventEvent_SIREN_LOW_POWER_END,
@@ -297,49 +297,49 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                     // The names reuse the sub-group titles from GetPeripheralsEventsGroup, so a
                     // resource change shows up in both places.
                     Name = Resource.MonitoringEventPeripheralCommunicationLost,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPeripheralCommunicationBegin, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadCommunicationLost, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitoringEventPeripheralCommunicationReturn,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPeripheralCommunicationEnd, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadCommunicationRestore, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitoringEventPeripheralTamperBegin,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitSirensPackageTamper, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadTamper, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitoringEventPeripheralTamperRestore,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitSirensPackageTamper + 1, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadTamper + 1, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitoringEventPeripheralPowerFailure,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitSirensPackagePowerFailure, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadPowerFailure, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitoringEventPeripheralPowerRestore,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitSirensPackagePowerFailure + 1, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadPowerFailure + 1, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.WirelessOutputsBatteryLowGroupDescription,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPeripheralBatteryFailure, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.SirenLowBatteryBegin, 0),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.WirelessOutputsBatteryRestoreGroupDescription,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitPeripheralBatteryFailure + 1, 0),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.SirenLowBatteryBegin + 1, 0),
                     IsSmsNotificationEvent = false
                 }
             };
@@ -367,7 +367,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var item = new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_SIREN_ON,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitCustomReactionsON, (byte)outputVirtualNumber)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputOn, (byte)outputVirtualNumber)
                 };
 
                 list.Add(item);
@@ -394,7 +394,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var item = new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_SIREN_OFF,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsSystemUnitCustomReactionsON + 1, (byte)outputVirtualNumber)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputOn + 1, (byte)outputVirtualNumber)
                 };
 
                 list.Add(item);
@@ -417,27 +417,27 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_BURGLARY,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsAccessCodeFromKeypad, 30)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 30)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_FIRE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsAccessCodeFromKeypad, 10)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 10)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_FIRE_END,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsAccessCodeFromKeypad, 40)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 40)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_KEYPAD_ALARM_HELP,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsAccessCodeFromKeypad, 20)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.KeypadAlarm, 20)
                 },
                 new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_ACCESS_CODE_DURESS,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsAccessCodeUsers, 1)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.AccessCode, 1)
                 }
             };
         }
@@ -457,7 +457,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var item = new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_ARM_FULL,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsOperativeControlArm, (byte)i),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)i),
                     MonitoringGroupType = MonitoringGroupType.EventsOperativeControl
                 };
 
@@ -483,7 +483,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var item = new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_ARM_STAY,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsOperativeControlArm, (byte)(device.Counts.Partitions + i)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)(device.Counts.Partitions + i)),
                     MonitoringGroupType = MonitoringGroupType.EventsOperativeControl
                 };
                 // The event number is offset, so the virtual number is set back to the 0-based
@@ -512,7 +512,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var item = new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_ARM_NIGHT,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsOperativeControlArm, (byte)((2 * device.Counts.Partitions) + i)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm, (byte)((2 * device.Counts.Partitions) + i)),
                     MonitoringGroupType = MonitoringGroupType.EventsOperativeControl
                 };
                 // As with stay arming, this restores the 0-based partition index that the offset
@@ -540,7 +540,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var item = new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_PARTITION_DISARM,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsOperativeControlDisarm, (byte)i),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionDisarm, (byte)i),
                     MonitoringGroupType = MonitoringGroupType.EventsOperativeControl
                 };
 
@@ -565,36 +565,36 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 1),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 1),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 4),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 4),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 6),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 6),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationNotifications, 7),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 7),
                     IsSmsNotificationEvent = false
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationOther, 8)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 8)
                 },
                 new TalrolorMonitoringEventModel()
                 {
                     Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.EventsNotificationOther + 1, 8)
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin + 1, 8)
                 },
             };
         }

@@ -30,7 +30,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         /// </summary>
         public override DeviceType Type
         {
-            get { return DeviceType.Cxp300w; }
+            get { return DeviceType.TALROLOR300W; }
         }
 
         public override MonitoringEventGroupsModel GetEvents(IDevice device)
@@ -127,14 +127,14 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             result.Add(new TalrolorMonitoringEventModel
               {
                   Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__STARTUP,
-                  DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 0),
+                  DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 0),
                   SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "STARTUP" }
               });
 
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CLIP,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 5),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 5),
                 SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "CLIP" }
             });
 
@@ -150,7 +150,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var talrolorMonitoringEventModel = new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_INPUT_POWER_FAILURE,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR42, 1),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerFailure, 1),
                 MonitoringGroupType = MonitoringGroupType.Event,
                 IsMonitoringEvent = false
             };
@@ -164,7 +164,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var talrolorMonitoringEventModel1 = new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_POWER_FAILURE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR42, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerFailure, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.Event,
                     IsMonitoringEvent = false,
                     IsSmsNotificationEvent = false,
@@ -188,14 +188,14 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 1),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 1),
                 SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "TIME_UPDATE_OLD" }
             });
 
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 4),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 4),
                 SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "CONFIG_CHANGED" }
             });
 
@@ -203,27 +203,27 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 6)
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 6)
             });
 
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 7),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 7),
                 SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "CELLULAR_WATCHDOG" }
             });
 
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventState__StateGeneral__ETH_WATCHDOG,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 26),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 26),
                 SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "ETH_WATCHDOG" }
             });
 
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventState__StateGeneral__WIFI_WATCHDOG,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR18, 27),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 27),
                 SmartHomeTalrolorEvent = new TalrolorEvent { Name = "NOTIFICATION", Detail = "WIFI_WATCHDOG" }
             });
 
@@ -232,7 +232,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR20, 8),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin, 8),
                 SmartHomeTalrolorEvent = new TalrolorEvent
                 {
                     Name = "STATE_BEGIN",
@@ -243,7 +243,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             result.Add(new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR21, 8),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 8),
                 SmartHomeTalrolorEvent = new TalrolorEvent
                 {
                     Name = "STATE_END",
@@ -260,7 +260,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var talrolorMonitoringEventModel = new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_INPUT_POWER_RESTORE,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR43, 1),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerRestore, 1),
                 MonitoringGroupType = MonitoringGroupType.Event,
                 IsMonitoringEvent = false
             };
@@ -273,7 +273,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var talrolorMonitoringEventModel1 = new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_POWER_RESTORE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR43, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerRestore, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.Event,
                     IsMonitoringEvent = false,
                     IsSmsNotificationEvent = false,
@@ -293,7 +293,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var talrolorMonitoringEventModel1 = new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_INPUT_LOST,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR40, 1),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputLost, 1),
                 MonitoringGroupType = MonitoringGroupType.Event,
                 IsMonitoringEvent = false
             };
@@ -306,7 +306,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var talrolorMonitoringEventModel = new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_LOST,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR40, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputLost, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.Event,
                     IsMonitoringEvent = false,
                     IsSmsNotificationEvent = false,
@@ -325,7 +325,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var talrolorMonitoringEventModel1 = new TalrolorMonitoringEventModel
             {
                 Name = Resource.MonitorEventEvent_INPUT_RESTORE,
-                DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR41, 1),
+                DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputRestore, 1),
                 MonitoringGroupType = MonitoringGroupType.Event,
                 IsMonitoringEvent = false
             };
@@ -338,7 +338,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 var talrolorMonitoringEventModel = new TalrolorMonitoringEventModel
                 {
                     Name = Resource.MonitorEventEvent_INPUT_RESTORE,
-                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.TALROLOR41, (byte)(i + 1)),
+                    DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputRestore, (byte)(i + 1)),
                     MonitoringGroupType = MonitoringGroupType.Event,
                     IsMonitoringEvent = false,
                     IsSmsNotificationEvent = false,

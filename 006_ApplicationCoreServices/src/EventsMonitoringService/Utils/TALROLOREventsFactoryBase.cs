@@ -63,10 +63,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
 						return eventsGroups
 				.AddGroup(Resource.AlarmFromDetectorsEventsGroup, AlarmFromDetectorsEventsGroupDescription)
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_ARM, eventModels: EventsInputsArm(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_DISARM, eventModels: EventsInputsDisarm(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_LOCK, eventModels: EventsInputsLock(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_UNLOCK, eventModels: EventsInputsUnlock(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_ARM, null, EventsInputsArm(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_DISARM, null, EventsInputsDisarm(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_LOCK, null, EventsInputsLock(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_UNLOCK, null, EventsInputsUnlock(device))
 				.Build();
         }
 
@@ -76,8 +76,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
 						return eventsGroups
 				.AddGroup(Resource.DetectorsTamperEventsGroup, DetectorsTamperEventsGroupDescription)
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_TAMPER, eventModels: EventsInputsTamperBegin(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_TAMPER_RESTORE, eventModels: EventsInputsTamperRestore(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_TAMPER, null, EventsInputsTamperBegin(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_TAMPER_RESTORE, null, EventsInputsTamperRestore(device))
 				.Build();
         }
 
@@ -92,10 +92,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
 						return eventsGroups
 				.AddGroup(OutputsEventsGroupName, OutputsEventsGroupDescription)
-				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_ON, eventModels: EventsOutputsOn(device))
-				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_OFF, eventModels: EventsOutputsOff(device))
-				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_TAMPER, eventModels: EventsOutputsFailure(device))
-				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_TAMPER_RESTORE, eventModels: EventsOutputsRestore(device))
+				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_ON, null, EventsOutputsOn(device))
+				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_OFF, null, EventsOutputsOff(device))
+				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_TAMPER, null, EventsOutputsFailure(device))
+				.AddSubGroup(Resource.MonitorEventEvent_OUTPUT_TAMPER_RESTORE, null, EventsOutputsRestore(device))
 				.Build();
         }
 
@@ -119,14 +119,14 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
 						return eventsGroups
 				.AddGroup(Resource.DetectorsStateEventsGroup, DetectorsStateEventsGroupDescription)
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_SERVICE_BEGIN, eventModels: EventsInputsServiceBegin(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_SERVICE_END, eventModels: EventsInputsServiceRestore(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_MALFUNCTION_BEGIN, eventModels: EventsInputsMalfunctionBegin(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_MALFUNCTION_END, eventModels: EventsInputsMalfunctionEnd(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_POWER_FAILURE, eventModels: EventsDetectorsBatteryFailureSms(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_POWER_RESTORE, eventModels: EventsDetectorsBatteryRestoreSms(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_LOST, eventModels: EventsDetectorsCommunicationLostSms(device))
-				.AddSubGroup(Resource.MonitorEventEvent_INPUT_RESTORE, eventModels: EventsDetectorsCommunicationRestoreSms(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_SERVICE_BEGIN, null, EventsInputsServiceBegin(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_SERVICE_END, null, EventsInputsServiceRestore(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_MALFUNCTION_BEGIN, null, EventsInputsMalfunctionBegin(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_MALFUNCTION_END, null, EventsInputsMalfunctionEnd(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_POWER_FAILURE, null, EventsDetectorsBatteryFailureSms(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_POWER_RESTORE, null, EventsDetectorsBatteryRestoreSms(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_LOST, null, EventsDetectorsCommunicationLostSms(device))
+				.AddSubGroup(Resource.MonitorEventEvent_INPUT_RESTORE, null, EventsDetectorsCommunicationRestoreSms(device))
 				.AddEvents(EventsDetectorsBatteryFailureMonitoring(device))
 				.AddEvents(EventsDetectorsBatteryRestoreMonitoring(device))
 				.AddEvents(EventsDetectorsCommunicationLostMonitoring(device))
@@ -140,10 +140,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
 						return eventsGroups
 				.AddGroup(Resource.PartitionEventsGroup, PartitionEventsGroupDescription)
-				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_FULL, eventModels: EventsPartitionsFullArm(device))
-				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_STAY, eventModels: EventsPartitionsArmStay(device))
-				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_NIGHT, eventModels: EventsPartitionsArmSleep(device))
-				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_DISARM, eventModels: EventsPartitionsDisarming(device))
+				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_FULL, null, EventsPartitionsFullArm(device))
+				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_STAY, null, EventsPartitionsArmStay(device))
+				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_ARM_NIGHT, null, EventsPartitionsArmSleep(device))
+				.AddSubGroup(Resource.MonitorEventEvent_PARTITION_DISARM, null, EventsPartitionsDisarming(device))
 				.Build();
         }
 
@@ -202,10 +202,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 {
                     /*---------------------------GROUP   SERVICE ----------------------------*/
 
-                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__MODEM_RESET,DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notifications,3),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="MODEM_RESET"}},
-                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIFO_FAILURE,  DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notifications,9),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="FIFO_FAILURE"}},
-                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIFO_OVERFLOW, DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notifications,10),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="FIFO_OVERFLOW"}},
-                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_LOST,    DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notifications,18),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="TIME_LOST"}},
+                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__MODEM_RESET,DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notification,3),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="MODEM_RESET"}},
+                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIFO_FAILURE,  DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notification,9),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="FIFO_FAILURE"}},
+                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__FIFO_OVERFLOW, DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notification,10),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="FIFO_OVERFLOW"}},
+                    new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_LOST,    DeviceEvent=new MonitoringEventBase(MonitoringEventType.Notification,18),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="TIME_LOST"}},
                     new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_SERVICE_BEGIN,DeviceEvent=new MonitoringEventBase(MonitoringEventType.StateBegin,9),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_BEGIN,Detail="SERVICE"}},
                     new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_SERVICE_END,    DeviceEvent=new MonitoringEventBase(MonitoringEventType.StateEnd,9),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_END,Detail="SERVICE"},},
                                         
@@ -214,17 +214,17 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                     new TalrolorMonitoringEventModel() {Name=  Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__SIM_1,
                                                    MonitoringGroupType = MonitoringGroupType.SimStates,
                                                    NameGrouped = Resource.MonitorEventEvent_SIM_FAILURE,
-                                                   DeviceEvent = new MonitoringEventBase(MonitoringEventType.OperatorBalanceError,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE,Detail="SIM1"}},
+                                                   DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE,Detail="SIM1"}},
 
                     new TalrolorMonitoringEventModel() {Name=  Resource.MonitorEventEvent_FAILURE_END__FailItems__SIM_1,
                                                    MonitoringGroupType = MonitoringGroupType.SimStates, 
                                                    NameGrouped = Resource.MonitorEventEvent_SIM_FAILURE_END,
-                                                   DeviceEvent = new MonitoringEventBase(MonitoringEventType.OperatorBalanceRestore,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name = TalrolorEventType.FAILURE_END,Detail="SIM1"}},
+                                                   DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name = TalrolorEventType.FAILURE_END,Detail="SIM1"}},
 
                     new TalrolorMonitoringEventModel()
                     {
                         Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__SIM_2,
-                        DeviceEvent = new MonitoringEventBase(MonitoringEventType.OperatorBalanceError, 5),
+                        DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure, 5),
                         SmartHomeTalrolorEvent = new TalrolorEvent() { Name = TalrolorEventType.FAILURE, Detail = "SIM2" },
                         MonitoringGroupType = MonitoringGroupType.ControlPanelState
                     },
@@ -232,7 +232,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                     new TalrolorMonitoringEventModel()
                     {
                         Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__SIM_2,
-                        DeviceEvent = new MonitoringEventBase(MonitoringEventType.OperatorBalanceRestore, 5),
+                        DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd, 5),
                         SmartHomeTalrolorEvent = new TalrolorEvent() { Name = TalrolorEventType.FAILURE_END, Detail = "SIM2" },
                         MonitoringGroupType = MonitoringGroupType.ControlPanelState
                     },
@@ -241,13 +241,13 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                               new TalrolorMonitoringEventModel() {Name=  Resource.MonitorEventEvent_NOTIFICATION__Notifications__DUALSIM_SWITCH_TO_SIM1,
                                                    MonitoringGroupType = MonitoringGroupType.SimStates,
                                                    NameGrouped = Resource.MonitorEventEvent_DUALSIM_SWITCH,
-                                                   DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,22),
+                                                   DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,22),
                                                    SmartHomeTalrolorEvent = new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="USING_SIM1"}},
 
                     new TalrolorMonitoringEventModel()
                     {
                         Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__DUALSIM_SWITCH_TO_SIM2,
-                        DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications, 23),
+                        DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification, 23),
                         MonitoringGroupType = MonitoringGroupType.ControlPanelState,
                         SmartHomeTalrolorEvent = new TalrolorEvent() { Name = TalrolorEventType.NOTIFICATION, Detail = "USING_SIM2" }
                     },
@@ -259,10 +259,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return new List<MonitoringEventModelBase>()
             {
-                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="TIME_UPDATE_OLD"}},
-                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,         DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CONFIG_CHANGED"}},
-                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,6)},
-                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,                     DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,7),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CELLULAR_WATCHDOG"}},
+                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__TIME_UPDATE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="TIME_UPDATE_OLD"}},
+                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,         DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CONFIG_CHANGED"}},
+                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,6)},
+                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,                     DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,7),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CELLULAR_WATCHDOG"}},
                 new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin,8),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_BEGIN,Detail="JAMMING "}},
                 new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 8),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_END,Detail="JAMMING "}}
             };
@@ -272,8 +272,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return new List<MonitoringEventModelBase>()
             {
-                new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__STARTUP, DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,0),IsSmsNotificationEvent=false,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="STARTUP"}},
-                new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CLIP,DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notifications,5),IsSmsNotificationEvent=false,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CLIP"}},
+                new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__STARTUP, DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,0),IsSmsNotificationEvent=false,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="STARTUP"}},
+                new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CLIP,DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,5),IsSmsNotificationEvent=false,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CLIP"}},
                 new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_ACCESS_CODE_INVALID,DeviceEvent = new MonitoringEventBase(MonitoringEventType.AccessCode,0),IsSmsNotificationEvent=false,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.ACCESS_CODE,Detail="BAD_CODE"}}
 
             };
@@ -296,11 +296,11 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return new List<MonitoringEventModelBase>()
                 {
-                       new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE_DP,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOut, 0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_FAILURE,Detail="KPOUT"}},
+                       new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE_DP,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure, 0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_FAILURE,Detail="KPOUT"}},
                     new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_RESTORE_DP,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutRestore, 0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_RESTORE,Detail="KPOUT"}},
-                    new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE.Replace("{1}","1"),DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOut, 1), SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_FAILURE,Detail="AUX1"}},
+                    new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE.Replace("{1}","1"),DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure, 1), SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_FAILURE,Detail="AUX1"}},
                     new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_RESTORE.Replace("{1}","1"), DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutRestore, 1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_RESTORE,Detail="AUX1"}},
-                    new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE.Replace("{1}","2"),DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOut, 2),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_FAILURE,Detail="AUX2"}},
+                    new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_FAILURE.Replace("{1}","2"),DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutFailure, 2),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_FAILURE,Detail="AUX2"}},
                     new TalrolorMonitoringEventModel(){Name = Resource.MonitorEventEvent_POWER_OUT_RESTORE.Replace("{1}","2"),DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerOutRestore, 2),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.POWER_OUT_RESTORE,Detail="AUX2"}}
                 };
         }
@@ -347,7 +347,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             for (int i = 0; i < device.Counts.Zones; i++)
             {
                 // Lock and unlock entries carry no smart-home zone event, only the panel event.
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_LOCK, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputLockout, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_LOCK,Detail=$"{i+1}" } });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_LOCK, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputLock, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_LOCK,Detail=$"{i+1}" } });
             }
             return events;                
         }
@@ -357,7 +357,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Zones; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_UNLOCK, DeviceEvent =new MonitoringEventBase(MonitoringEventType.InputUnlockout,(byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_UNLOCK,Detail=$"{i+1}" } });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_UNLOCK, DeviceEvent =new MonitoringEventBase(MonitoringEventType.EndOfInputLock,(byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_UNLOCK,Detail=$"{i+1}" } });
             }
             return events;                
         }
@@ -367,7 +367,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Zones; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_TAMPER, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputTamper, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms,SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.TAMPER_BEGIN,Detail=$"{i+1}"},SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_TAMPER,Detail=$"{i+1}"} });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_TAMPER, DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneTamper, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms,SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.TAMPER_BEGIN,Detail=$"{i+1}"},SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_TAMPER,Detail=$"{i+1}"} });
             }
             return events;                
         }
@@ -377,7 +377,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Zones; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_TAMPER_RESTORE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputTamperRestore, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.TAMPER_END,Detail=$"{i+1}"}, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_TAMPER_RESTORE,Detail=$"{i+1}" } });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_TAMPER_RESTORE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.ZoneTamperRestore, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.TAMPER_END,Detail=$"{i+1}"}, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_TAMPER_RESTORE,Detail=$"{i+1}" } });
             }
             return events;                
         }
@@ -449,7 +449,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.WiredOutputs; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_OUTPUT_TAMPER, DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputTamper, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.PGM_OUTPUTS_PANEL, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.OUTPUT_TAMPER,Detail=$"{i+1}"}});
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_OUTPUT_TAMPER, DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputFailure, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.PGM_OUTPUTS_PANEL, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.OUTPUT_TAMPER,Detail=$"{i+1}"}});
             }
             return events;
         }
@@ -459,7 +459,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.WiredOutputs; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_OUTPUT_TAMPER_RESTORE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputTamperRestore, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.PGM_OUTPUTS_PANEL,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.OUTPUT_TAMPER_RESTORE,Detail=$"{i+1}"} });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_OUTPUT_TAMPER_RESTORE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.OutputRestore, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.PGM_OUTPUTS_PANEL,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.OUTPUT_TAMPER_RESTORE,Detail=$"{i+1}"} });
             }
             return events;
         }
@@ -468,10 +468,10 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return new List<MonitoringEventModelBase>()
                 {
-                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__POWER,DeviceEvent = new MonitoringEventBase(MonitoringEventType.ACError,0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE,Detail="POWER"}},
-                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__POWER,DeviceEvent = new MonitoringEventBase(MonitoringEventType.ACRestore,0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE_END,Detail="POWER"}},
-                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__BATTERY,DeviceEvent = new MonitoringEventBase(MonitoringEventType.ACError,1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE,Detail="BATTERY"}},
-                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__BATTERY,DeviceEvent = new MonitoringEventBase(MonitoringEventType.ACRestore,1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE_END,Detail="BATTERY"}}
+                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__POWER,DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure,0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE,Detail="POWER"}},
+                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__POWER,DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd,0),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE_END,Detail="POWER"}},
+                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_BEGIN__FailItems__BATTERY,DeviceEvent = new MonitoringEventBase(MonitoringEventType.Failure,1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE,Detail="BATTERY"}},
+                    new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_FAILURE_END__FailItems__BATTERY,DeviceEvent = new MonitoringEventBase(MonitoringEventType.FailureEnd,1),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.FAILURE_END,Detail="BATTERY"}}
                 };
         }
         #endregion
@@ -483,7 +483,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             for (int i = 0; i < device.Counts.Zones; i++)
             {
 
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_SERVICE_BEGIN, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputServiceBegin, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_SERVICE_BEGIN,Detail=$"{i+1}" }, SmartHomeZoneEvent= new ZoneEvent(){Name=ZoneEventType.SERVICE_BEGIN, Detail=$"{i+1}" }});
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_SERVICE_BEGIN, DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimeToService, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_SERVICE_BEGIN,Detail=$"{i+1}" }, SmartHomeZoneEvent= new ZoneEvent(){Name=ZoneEventType.SERVICE_BEGIN, Detail=$"{i+1}" }});
             }
             return events;
         }
@@ -504,7 +504,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Zones; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_MALFUNCTION_BEGIN, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputMalfunctionBegin, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.MALFUNCTION_BEGIN,Detail=$"{i+1}"}, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_MALFUNCTION_BEGIN,Detail=$"{i+1}"} });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_MALFUNCTION_BEGIN, DeviceEvent = new MonitoringEventBase(MonitoringEventType.MalfunctionOfZone, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.MALFUNCTION_BEGIN,Detail=$"{i+1}"}, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_MALFUNCTION_BEGIN,Detail=$"{i+1}"} });
             }
             return events;
         }
@@ -514,7 +514,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Zones; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_MALFUNCTION_END, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputMalfunctionEnd, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms,SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.MALFUNCTION_END,Detail=$"{i+1}"}, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_MALFUNCTION_END,Detail=$"{i+1}"} });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_MALFUNCTION_END, DeviceEvent = new MonitoringEventBase(MonitoringEventType.MalfunctionEndInZone, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms,SmartHomeZoneEvent=new ZoneEvent(){Name=ZoneEventType.MALFUNCTION_END,Detail=$"{i+1}"}, SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.INPUT_MALFUNCTION_END,Detail=$"{i+1}"} });
             }
             return events;
         }
@@ -532,7 +532,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             // each channel sees one form.
             return new List<MonitoringEventModelBase>()
             {
-                new TalrolorMonitoringEventModel() { Name = Functions.StripMarks(Resource.MonitorEventEvent_INPUT_POWER_FAILURE), DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerFailure, 8),IsSmsNotificationEvent = false, IsGroupEvent=true}
+                new TalrolorMonitoringEventModel() { Name = Functions.StripMarks(Resource.MonitorEventEvent_INPUT_POWER_FAILURE), DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerFailure, 8),IsSmsNotificationEvent = false, IsGroupEvent=true}
             };
         }
 
@@ -544,7 +544,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 // Per-zone SMS variants reuse the one-based zone codes, while monitoring uses only
                 // the code-8 group entry. So, for example, zone 8 and the group entry share code 8
                 // under one event type.
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_POWER_FAILURE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerFailure, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, IsMonitoringEvent = false});
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_POWER_FAILURE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerFailure, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, IsMonitoringEvent = false});
             }
             return events;
         }
@@ -553,7 +553,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
         {
             return new List<MonitoringEventModelBase>()
             {
-                new TalrolorMonitoringEventModel() { Name = Functions.StripMarks(Resource.MonitorEventEvent_INPUT_POWER_RESTORE), DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerRestore, 8), IsSmsNotificationEvent = false, IsGroupEvent = true}
+                new TalrolorMonitoringEventModel() { Name = Functions.StripMarks(Resource.MonitorEventEvent_INPUT_POWER_RESTORE), DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerRestore, 8), IsSmsNotificationEvent = false, IsGroupEvent = true}
             };
         }
 
@@ -562,7 +562,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Zones; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_POWER_RESTORE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.PowerRestore, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, IsMonitoringEvent = false});
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_INPUT_POWER_RESTORE, DeviceEvent = new MonitoringEventBase(MonitoringEventType.InputPowerRestore, (byte)(i + 1)), MonitoringGroupType = MonitoringGroupType.ZoneAlarms, IsMonitoringEvent = false});
             }
             return events;
         }
@@ -608,7 +608,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 // Partition device codes are zero-based (i), while smart-home details are
                 // one-based (i+1). So partition 1 has code 0 and detail "1". The same rule holds
                 // for every partition method below.
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_PARTITION_ARM_FULL,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArmFull,(byte)(i)), MonitoringGroupType = MonitoringGroupType.PartitionStates,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.PARTITION_ARM_AWAY,Detail=$"{i+1}"} });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_PARTITION_ARM_FULL,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArm,(byte)(i)), MonitoringGroupType = MonitoringGroupType.PartitionStates,SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.PARTITION_ARM_AWAY,Detail=$"{i+1}"} });
             }
             return events;
         }
@@ -618,7 +618,7 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             var events = new List<MonitoringEventModelBase>() { };
             for (int i = 0; i < device.Counts.Partitions; i++)
             {
-                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_PARTITION_ARM_STAY,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArmHome, (byte)i), MonitoringGroupType = MonitoringGroupType.PartitionStates,SmartHomeTalrolorEvent=new TalrolorEvent(){ Name=TalrolorEventType.PARTITION_ARM_STAY,Detail=$"{i+1}"} });
+                events.Add(new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_PARTITION_ARM_STAY,DeviceEvent = new MonitoringEventBase(MonitoringEventType.PartitionArmStay, (byte)i), MonitoringGroupType = MonitoringGroupType.PartitionStates,SmartHomeTalrolorEvent=new TalrolorEvent(){ Name=TalrolorEventType.PARTITION_ARM_STAY,Detail=$"{i+1}"} });
             }
             return events;
         }
@@ -708,22 +708,22 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 
         protected List<MonitoringEventModelBase> EventsPheripheralCommunicationLost(ITalrolorDevice device)
         {
-            return EventsPheripherals(device, MonitoringEventType.PeripheralsCommunicationsLost, Resource.MonitorEventEvent_PERIPHERAL_LOST, Resource.MonitorEventEvent_CONTROLLER_LOST, Resource.MonitorEventEvent_SIREN_LOST, false);
+            return EventsPheripherals(device, MonitoringEventType.KeypadCommunicationLost, Resource.MonitorEventEvent_PERIPHERAL_LOST, Resource.MonitorEventEvent_CONTROLLER_LOST, Resource.MonitorEventEvent_SIREN_LOST, false);
         }
 
         protected List<MonitoringEventModelBase> EventsPheripheralCommunicationRestore(ITalrolorDevice device)
         {
-            return EventsPheripherals(device, MonitoringEventType.PeripheralsCommunicationsRestore, Resource.MonitorEventEvent_PERIPHERAL_RETURN, Resource.MonitorEventEvent_CONTROLLER_RETURN, Resource.MonitorEventEvent_SIREN_RETURN, false);
+            return EventsPheripherals(device, MonitoringEventType.KeypadCommunicationRestore, Resource.MonitorEventEvent_PERIPHERAL_RETURN, Resource.MonitorEventEvent_CONTROLLER_RETURN, Resource.MonitorEventEvent_SIREN_RETURN, false);
         }
 
         protected List<MonitoringEventModelBase> EventsPeripheralTamperBegin(ITalrolorDevice device)
         {
-            return EventsPheripherals(device, MonitoringEventType.PeripheralTamper, Resource.MonitorEventEvent_PERIPHERAL_TAMPER, Resource.MonitorEventEvent_CONTROLLER_TAMPER, Resource.MonitorEventEvent_SIREN_TAMPER, false);
+            return EventsPheripherals(device, MonitoringEventType.KeypadTamper, Resource.MonitorEventEvent_PERIPHERAL_TAMPER, Resource.MonitorEventEvent_CONTROLLER_TAMPER, Resource.MonitorEventEvent_SIREN_TAMPER, false);
         }
 
         protected List<MonitoringEventModelBase> EventsPeripheralTamperRestore(ITalrolorDevice device)
         {
-            return EventsPheripherals(device, MonitoringEventType.PeripheralTamperRestore, Resource.MonitorEventEvent_PERIPHERAL_TAMPER_RESTORE, Resource.MonitorEventEvent_CONTROLLER_TAMPER_RESTORE, Resource.MonitorEventEvent_SIREN_TAMPER_RESTORE, false);
+            return EventsPheripherals(device, MonitoringEventType.KeypadTamperRestore, Resource.MonitorEventEvent_PERIPHERAL_TAMPER_RESTORE, Resource.MonitorEventEvent_CONTROLLER_TAMPER_RESTORE, Resource.MonitorEventEvent_SIREN_TAMPER_RESTORE, false);
         }
 
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Application.Core.Tcl.Domain.Events.Types.Ranges;
 using Application.Core.Utils.JsonConverters;
 
 namespace Application.Core.Tcl.Domain.Events.Types

@@ -69,7 +69,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		/// <summary>
 		/// Both checks below dereference the device and throw if no device is assigned.
 		/// </summary>
-		public bool IsPircamDetector => _wirelessDevice.Type == WirelessDeviceType.Pircam;
+		public bool IsPircamDetector => _wirelessDevice.Type == WirelessDeviceType.MotionDetectorPircam;
 
 		public bool IsOldTypeDetector => WirelessDevice.RadioType == RadioType.OldType;
 		

@@ -262,7 +262,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
                 {
                     // A memory-map file is taken without any code check. The device type is left
                     // as Unknown so that it is worked out from the file content.
-                    var config = _memoryMapService.Deserialize(fileContent, true, DeviceType.Unknown);
+                    var config = _memoryMapService.Deserialize(fileContent, true, DeviceType.None);
                     device = _deviceService.CreateNewDevice(config, false);
                 }
 
@@ -492,7 +492,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
         public Application.Core.Domain.MemoryMap.Config GetConfigClone(Application.Core.Domain.MemoryMap.Config backupConfig)
         {
             var bytes = _memoryMapService.Serialize(backupConfig, 0);
-            return _memoryMapService.Deserialize(bytes, false, DeviceType.Unknown);
+            return _memoryMapService.Deserialize(bytes, false, DeviceType.None);
         }
 
         private bool SmartDevicesChanged(ITalrolorDevice firstDevice, ITalrolorDevice secondDevice)
@@ -687,7 +687,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
             }
             else
             {
-                result = new AccessToEmiFileResult { IsCorrectCode = false, AuthorizationType = AuthorizationType.Unknown };
+                result = new AccessToEmiFileResult { IsCorrectCode = false, AuthorizationType = AuthorizationType.Unspecified };
             }
 
             return result;

@@ -1,5 +1,6 @@
 using Application.Core.Domain.Inputs;
 using Application.Core.Domain.MemoryMap.Params;
+using ParamTypes = Application.Core.Domain.MemoryMap.Params.ParamTypes;
 
 namespace Application.Core.Domain.MemoryMap.Parameters.TALROLOR
 {

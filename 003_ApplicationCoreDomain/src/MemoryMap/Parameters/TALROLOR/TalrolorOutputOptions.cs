@@ -1,4 +1,5 @@
 using Application.Core.Domain.MemoryMap.Params;
+using ParamTypes = Application.Core.Domain.MemoryMap.Params.ParamTypes;
 
 namespace Application.Core.Domain.MemoryMap.Parameters.TALROLOR
 {

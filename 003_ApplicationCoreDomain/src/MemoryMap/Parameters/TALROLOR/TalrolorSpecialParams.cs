@@ -1,6 +1,7 @@
 namespace Application.Core.Domain.MemoryMap.Parameters.TALROLOR
 {
     using Application.Core.Domain.MemoryMap.Params;
+    using ParamTypes = Application.Core.Domain.MemoryMap.Params.ParamTypes;
 
     /// <summary>
     /// Chirp signal duration and the delay between signals take adjacent slots 89 and 90.

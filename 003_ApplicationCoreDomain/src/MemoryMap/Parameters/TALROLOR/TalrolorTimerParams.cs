@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlTypes;
 using Application.Core.Domain.MemoryMap.Params;
+using ParamTypes = Application.Core.Domain.MemoryMap.Params.ParamTypes;
 
 namespace Application.Core.Domain.MemoryMap.Parameters.TALROLOR
 {

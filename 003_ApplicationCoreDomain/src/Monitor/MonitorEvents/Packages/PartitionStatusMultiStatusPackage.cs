@@ -37,7 +37,7 @@ namespace Application.Core.Domain.Monitor.MonitorEvents.Packages
                 // Transmitter devices only report armed or not, so any non-zero nibble reads as
                 // Armed; other devices map the nibble straight onto PartitionState.
                 PartitionState ps = _device is ITransmitterDevice ? 
-                    ((partitions & 0xF) != 0 ? PartitionState.Armed : PartitionState.Disarmed) : 
+                    ((partitions & 0xF) != 0 ? PartitionState.ArmAway : PartitionState.Disarmed) : 
                     (PartitionState)(partitions & 0xF);
                 Partitions[p] = ps;
                 p++;

@@ -14,7 +14,7 @@ namespace Application.Core.Domain.Monitor.MonitorEvents.Packages
             base.Deserialize(reader);
             var statusBytes = Functions.BytesToValue(Data);
             // Any non-zero value counts as Online; only an all-zero payload is Offline.
-            ConnectionStatus = statusBytes == 0 ? ServerStatusType.Offline : ServerStatusType.Online;
+            ConnectionStatus = statusBytes == 0 ? ServerStatusType.Disconnected : ServerStatusType.Connected;
         }
 
         public override string ToString()

@@ -26,7 +26,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlGb10Device(WirelessDevice);
+            return new XmlGb10Device(this);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlGs10Device(WirelessDevice);
+            return new XmlGs10Device(this);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlGs11Device(WirelessDevice);
+            return new XmlGs11Device(this);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlGs12Device(WirelessDevice);
+            return new XmlGs12Device(this);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlGs22Device(WirelessDevice);
+            return new XmlGs22Device(this);
         }
     }
 }

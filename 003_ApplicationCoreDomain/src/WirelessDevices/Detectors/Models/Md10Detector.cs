@@ -25,7 +25,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlMd10Device(WirelessDevice);
+            return new XmlMd10Device(this);
         }
     }
 }

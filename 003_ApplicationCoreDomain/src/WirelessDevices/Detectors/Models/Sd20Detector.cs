@@ -26,7 +26,7 @@ namespace Application.Core.Domain.WirelessDevices.Detectors.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlSd20Device(WirelessDevice);
+            return new XmlSd20Device(this);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Application.Core.Domain.WirelessDevices.Keypads.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlKp1wDevice(WirelessDevice);
+            return new XmlKp1wDevice(this);
         }
     }
 }

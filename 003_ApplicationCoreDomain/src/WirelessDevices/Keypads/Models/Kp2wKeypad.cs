@@ -26,7 +26,7 @@ namespace Application.Core.Domain.WirelessDevices.Keypads.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlKp2wDevice(WirelessDevice);
+            return new XmlKp2wDevice(this);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Application.Core.Domain.WirelessDevices.MagneticContacts.Models
         /// </summary>
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlMc10Device(WirelessDevice);
+            return new XmlMc10Device(this);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Application.Core.Domain.WirelessDevices.MagneticContacts.Models
         /// </summary>
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlMc11Device(WirelessDevice);
+            return new XmlMc11Device(this);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Application.Core.Domain.WirelessDevices.MagneticContacts.Models
 
         public override XmlWirelessDeviceBase GetXmlWirelessDevice()
         {
-            return new XmlMc30Device(WirelessDevice);
+            return new XmlMc30Device(this);
         }
 
         /// <summary>

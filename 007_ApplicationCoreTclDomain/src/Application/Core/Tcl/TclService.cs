@@ -181,7 +181,7 @@ namespace Application.Core.Tcl
 		{
 			var applicationData = JsonConvert.SerializeObject(objectToSerialize, Formatting.Indented, new JsonSerializerSettings
 			{
-				TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.None,
+				TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Simple,
 				Converters = new List<JsonConverter>
 				{
 					new StringEnumConverter()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Application.Core.Tcl.Domain.Events.Extensions;
 
 namespace Application.Core.Tcl.Domain.Events.Types.Time
 {
