@@ -11,13 +11,17 @@ namespace Application.Core.Services.HttpService
     public class HttpService : IHttpService
     {
         private const string ServerApiUrl = "http://configserver.example/api/";
+        /// <summary>
+        /// Setting that points the client at another server (e.g. a local stand-in); the code's address stays the default.
+        /// </summary>
+        public const string ServerApiUrlVariable = "CONFIG_SERVER_API_URL";
         private readonly RestClient _client;
         private readonly Logger _logger;
 
         public HttpService()
         {
             // The timeout is 50,000 milliseconds, which is 50 seconds.
-            _client = new RestClient(ServerApiUrl)
+            _client = new RestClient(Environment.GetEnvironmentVariable(ServerApiUrlVariable) ?? ServerApiUrl)
             {
                 Timeout = 50000
             };
