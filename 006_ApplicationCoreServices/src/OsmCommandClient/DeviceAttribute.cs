@@ -138,6 +138,7 @@ namespace Application.Core.Services.OsmCommandClient
                         new DeviceAttribute(DeviceInfo.server_status),
                         new DeviceAttribute(DeviceInfo.connection_time),
                         new DeviceAttribute(DeviceInfo.first_event),
+                        new DeviceAttribute(DeviceInfo.Reserv18, "0"),
                     });
             }
         }

@@ -27,13 +27,13 @@ namespace Application.Core.Services.OsmCommandClient
 
             var efifoBegin = ReadAttribute(osmClient, DeviceInfo.ScmdIdEfifoBegin);
             var efifoEnd = ReadAttribute(osmClient, DeviceInfo.ScmdIdEfifoEnd);
-            var efifoVersion = ReadAttribute(osmClient, DeviceInfo.ScmdIdEfifoVersion);
             if (efifoBegin == null || efifoEnd == null || efifoEnd.Value <= efifoBegin.Value)
             {
                 throw new OsmClientException("History range not available");
             }
 
-            var version = efifoVersion?.Value ?? 0;
+            // The relay reports the events FIFO version in the reserved attribute 18.
+            var version = osmClient.DeviceAttributes?.Value(DeviceInfo.Reserv18) ?? 0;
             var pageSize = osmClient.Actions.GetEfifoSyslogPageSize(version);
             if (pageSize == 0)
             {
