@@ -5,7 +5,6 @@ namespace VALNOTEC.Config.Two.Android
 	/// <summary>
 	///  Class containing all the different resources.
 	///</summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource
 	{
 		

@@ -533,8 +533,6 @@ namespace VALNOTEC.Config.Two.Android {
 			// aapt resource value: 0x7f0e0347
 			public const int activity_save_configuration_field_file_name = 2131624775;
 			
-			// aapt resource value: 0x7f0e0348
-			public const int add = 2131624776;
 			
 			// aapt resource value: 0x7f0e0349
 			public const int addActionButton = 2131624777;
