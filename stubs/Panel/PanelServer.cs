@@ -1,0 +1,249 @@
+// Stand-in for an alarm panel device: the TCP side (configuration port and monitor port).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Application.Core.Cryptography;
+using Application.Core.Services;
+using Application.Core.Utils;
+
+namespace Panel
+{
+    /// <summary>
+    /// Listens on 127.0.0.1: the configuration port takes SNAP frames and answers each request
+    /// frame with exactly one frame (nothing for packets without a reply); the monitor port
+    /// streams event frames the way the panel's information port does (0x5A 0xA5 mark, optional
+    /// TEA-CFB with the monitor key, bit order of every byte reversed). Port 0 picks a free port.
+    /// </summary>
+    public class PanelServer : IDisposable
+    {
+        private readonly ICrcService _crcService;
+        private readonly int _requestedPort;
+        private readonly int _requestedMonitorPort;
+        private TcpListener _listener;
+        private TcpListener _monitorListener;
+        private CancellationTokenSource _stop;
+        private readonly List<TcpClient> _clients = new List<TcpClient>();
+
+        public PanelState State { get; }
+        public int Port { get; private set; }
+        public int MonitorPort { get; private set; }
+        /// <summary>
+        /// When set, monitor frames are encrypted with the key the app derives from the firmware code.
+        /// </summary>
+        public string MonitorKey { get; set; }
+        public Action<string> Log { get; set; } = _ => { };
+
+        public PanelServer(PanelState state, ICrcService crcService, int port = 47001, int monitorPort = 47002)
+        {
+            State = state;
+            _crcService = crcService;
+            _requestedPort = port;
+            _requestedMonitorPort = monitorPort;
+        }
+
+        public PanelServer Start()
+        {
+            _stop = new CancellationTokenSource();
+            _listener = new TcpListener(IPAddress.Loopback, _requestedPort);
+            _listener.Start();
+            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+            _monitorListener = new TcpListener(IPAddress.Loopback, _requestedMonitorPort);
+            _monitorListener.Start();
+            MonitorPort = ((IPEndPoint)_monitorListener.LocalEndpoint).Port;
+
+            new Thread(() => Accept(_listener, ServeConfiguration)) { IsBackground = true, Name = "panel-snap" }.Start();
+            new Thread(() => Accept(_monitorListener, ServeMonitor)) { IsBackground = true, Name = "panel-monitor" }.Start();
+            Log($"Panel {State.Type} listening on 127.0.0.1:{Port} (SNAP) and 127.0.0.1:{MonitorPort} (monitor)");
+            return this;
+        }
+
+        public void Stop()
+        {
+            _stop?.Cancel();
+            _listener?.Stop();
+            _monitorListener?.Stop();
+            lock (_clients)
+            {
+                foreach (var client in _clients)
+                {
+                    client.Close();
+                }
+                _clients.Clear();
+            }
+        }
+
+        public void Dispose()
+        {
+            Stop();
+        }
+
+        private void Accept(TcpListener listener, Action<TcpClient> serve)
+        {
+            while (!_stop.IsCancellationRequested)
+            {
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+
+                lock (_clients)
+                {
+                    _clients.Add(client);
+                }
+                new Thread(() =>
+                {
+                    try
+                    {
+                        serve(client);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log("Connection ended: " + ex.Message);
+                    }
+                    finally
+                    {
+                        client.Close();
+                        lock (_clients)
+                        {
+                            _clients.Remove(client);
+                        }
+                    }
+                }) { IsBackground = true }.Start();
+            }
+        }
+
+        private void ServeConfiguration(TcpClient client)
+        {
+            client.NoDelay = true;
+            var stream = client.GetStream();
+            var session = new SnapSession(State);
+            var buffer = new List<byte>();
+            var read = new byte[1024];
+            Log("SNAP connection opened");
+            while (!_stop.IsCancellationRequested)
+            {
+                int count = stream.Read(read, 0, read.Length);
+                if (count <= 0)
+                {
+                    break;
+                }
+                buffer.AddRange(read.Take(count));
+
+                SnapFrame frame;
+                while ((frame = SnapFrame.TryTake(buffer, _crcService)) != null)
+                {
+                    byte[] reply = Answer(frame, session);
+                    if (reply != null)
+                    {
+                        stream.Write(reply, 0, reply.Length);
+                        stream.Flush();
+                    }
+                }
+            }
+            Log("SNAP connection closed");
+        }
+
+        /// <summary>
+        /// Frames for the MiniProg address carry no request for the panel; a frame with a bad
+        /// CRC is refused with an empty NAK frame.
+        /// </summary>
+        private byte[] Answer(SnapFrame frame, SnapSession session)
+        {
+            if (frame.Destination != SnapFrame.PanelAddress)
+            {
+                Log($"Frame for address {frame.Destination} ({frame.Data.Length} bytes) taken by the MiniProg");
+                return null;
+            }
+            if (!frame.CrcCorrect)
+            {
+                Log("Frame with a wrong CRC refused");
+                return SnapFrame.Build(new byte[0], true, _crcService);
+            }
+
+            byte[] reply;
+            try
+            {
+                reply = session.Handle(frame.Data);
+            }
+            catch (Exception ex)
+            {
+                Log($"Request {Describe(frame.Data)} not understood: {ex.Message}");
+                return SnapFrame.Build(new byte[0], true, _crcService);
+            }
+            Log($"{Describe(frame.Data)} -> {(reply == null ? "(no reply)" : Describe(reply))}");
+            return reply == null ? null : SnapFrame.Build(reply, false, _crcService);
+        }
+
+        private static string Describe(byte[] data)
+        {
+            var text = new string(data.Take(24).Select(b => b >= 0x20 && b < 0x7F ? (char)b : '.').ToArray());
+            return text.TrimEnd('.') + (data.Length > 24 ? "…" : string.Empty);
+        }
+
+        /// <summary>
+        /// The monitor starts with the Desc frame and then carries every event the panel logs.
+        /// The app never writes to this port.
+        /// </summary>
+        private void ServeMonitor(TcpClient client)
+        {
+            client.NoDelay = true;
+            var stream = client.GetStream();
+            var sent = new AutoResetEvent(false);
+            var queue = new Queue<byte[]>();
+            Action<byte[]> listener = frame =>
+            {
+                lock (queue)
+                {
+                    queue.Enqueue(frame);
+                }
+                sent.Set();
+            };
+
+            Log("Monitor connection opened");
+            State.AddEventListener(listener);
+            try
+            {
+                Send(stream, State.DescFrame());
+                while (!_stop.IsCancellationRequested && client.Connected)
+                {
+                    sent.WaitOne(500);
+                    while (true)
+                    {
+                        byte[] frame;
+                        lock (queue)
+                        {
+                            if (queue.Count == 0)
+                            {
+                                break;
+                            }
+                            frame = queue.Dequeue();
+                        }
+                        Send(stream, frame);
+                    }
+                }
+            }
+            finally
+            {
+                State.RemoveEventListener(listener);
+                Log("Monitor connection closed");
+            }
+        }
+
+        private void Send(NetworkStream stream, byte[] frame)
+        {
+            var tea = new TEA { Key = MonitorKey };
+            byte[] data = tea.Encrypt(new byte[] { 0x5A, 0xA5 }.Concat(frame).ToArray());
+            byte[] wire = data.Select(Converters.Reverse).ToArray();
+            stream.Write(wire, 0, wire.Length);
+            stream.Flush();
+        }
+    }
+}
