@@ -124,7 +124,7 @@ namespace Application.Core.Domain.Snap.Packets
                 case SectionType.SerialNumber:
                     // This case reads Values[0] directly, so an empty Values throws here instead
                     // of writing an empty value.
-                    return string.Format("N{0}", Values[0]);
+                    return string.Format("N{0:X}", Values[0]);
 
                 case SectionType.Name:
                     // Backslash and double quote are escaped before quoting, so the parser can
