@@ -125,6 +125,9 @@ namespace Android.App
             ActivityFinisher?.Invoke(this);
         }
 
+        /// <summary>Sends the task to the background; there is no launcher here, so nothing else happens.</summary>
+        public bool MoveTaskToBack(bool nonRoot) => true;
+
         public virtual void Recreate()
         {
             PerformPause();

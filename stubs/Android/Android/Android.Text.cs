@@ -265,3 +265,20 @@ namespace Android.Text.Format
             !System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern.Contains("t");
     }
 }
+
+namespace Android.Text.Util
+{
+    [Flags]
+    public enum MatchOptions
+    {
+        WebUrls = 1
+    }
+
+    public static class Linkify
+    {
+        /// <summary>Makes no link spans (text is plain here); tells whether the text holds a web address.</summary>
+        public static bool AddLinks(Android.Widget.TextView text, MatchOptions mask) =>
+            (mask & MatchOptions.WebUrls) != 0 && text?.Text != null &&
+            System.Text.RegularExpressions.Regex.IsMatch(text.Text, @"(https?://|www\.)\S+", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+    }
+}

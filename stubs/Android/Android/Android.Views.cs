@@ -240,6 +240,7 @@ namespace Android.Views
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
 
         /// <summary>Layout resource this view was inflated from when no resolver built it (0 otherwise).</summary>
         public int LayoutResource { get; set; }
@@ -352,7 +353,10 @@ namespace Android.Views
 
         public bool RequestFocus()
         {
+            var gained = !IsFocused;
             IsFocused = true;
+            if (gained)
+                FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
             return true;
         }
 
@@ -401,6 +405,12 @@ namespace Android.Views
         {
             public LongClickEventArgs(bool handled) { Handled = handled; }
             public bool Handled { get; set; }
+        }
+
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
+            public bool HasFocus { get; }
         }
     }
 

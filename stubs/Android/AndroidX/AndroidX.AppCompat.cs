@@ -305,6 +305,7 @@ namespace AndroidX.AppCompat.Content.Res
 
 namespace AndroidX.AppCompat.Widget
 {
+    [Register("androidx/appcompat/widget/Toolbar", DoNotGenerateAcw = true)]
     public class Toolbar : ViewGroup
     {
         private View.IOnClickListener _navigationListener;
@@ -341,6 +342,7 @@ namespace AndroidX.AppCompat.Widget
         }
     }
 
+    [Register("androidx/appcompat/widget/SwitchCompat", DoNotGenerateAcw = true)]
     public class SwitchCompat : CompoundButton
     {
         public SwitchCompat(Context context) : base(context) { }
@@ -351,6 +353,7 @@ namespace AndroidX.AppCompat.Widget
         public string TextOff { get; set; }
     }
 
+    [Register("androidx/appcompat/widget/AppCompatSpinner", DoNotGenerateAcw = true)]
     public class AppCompatSpinner : ViewGroup
     {
         public const int ModeDialog = 0;
@@ -361,6 +364,7 @@ namespace AndroidX.AppCompat.Widget
         public AppCompatSpinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/LinearLayoutCompat", DoNotGenerateAcw = true)]
     public class LinearLayoutCompat : LinearLayout
     {
         public LinearLayoutCompat(Context context) : base(context) { }
@@ -368,29 +372,34 @@ namespace AndroidX.AppCompat.Widget
         public LinearLayoutCompat(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/AlertDialogLayout", DoNotGenerateAcw = true)]
     public class AlertDialogLayout : LinearLayoutCompat
     {
         public AlertDialogLayout(Context context) : base(context) { }
         public AlertDialogLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    [Register("androidx/appcompat/widget/ButtonBarLayout", DoNotGenerateAcw = true)]
     public class ButtonBarLayout : LinearLayout
     {
         public ButtonBarLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    [Register("androidx/appcompat/widget/FitWindowsFrameLayout", DoNotGenerateAcw = true)]
     public class FitWindowsFrameLayout : FrameLayout
     {
         public FitWindowsFrameLayout(Context context) : base(context) { }
         public FitWindowsFrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    [Register("androidx/appcompat/widget/FitWindowsLinearLayout", DoNotGenerateAcw = true)]
     public class FitWindowsLinearLayout : LinearLayout
     {
         public FitWindowsLinearLayout(Context context) : base(context) { }
         public FitWindowsLinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    [Register("androidx/appcompat/widget/AppCompatTextView", DoNotGenerateAcw = true)]
     public class AppCompatTextView : TextView
     {
         public AppCompatTextView(Context context) : base(context) { }
@@ -398,6 +407,7 @@ namespace AndroidX.AppCompat.Widget
         public AppCompatTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/DialogTitle", DoNotGenerateAcw = true)]
     public class DialogTitle : AppCompatTextView
     {
         public DialogTitle(Context context) : base(context) { }
@@ -405,6 +415,7 @@ namespace AndroidX.AppCompat.Widget
         public DialogTitle(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/AppCompatButton", DoNotGenerateAcw = true)]
     public class AppCompatButton : Button
     {
         public AppCompatButton(Context context) : base(context) { }
@@ -412,6 +423,7 @@ namespace AndroidX.AppCompat.Widget
         public AppCompatButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/AppCompatEditText", DoNotGenerateAcw = true)]
     public class AppCompatEditText : EditText
     {
         public AppCompatEditText(Context context) : base(context) { }
@@ -419,6 +431,7 @@ namespace AndroidX.AppCompat.Widget
         public AppCompatEditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/AppCompatImageView", DoNotGenerateAcw = true)]
     public class AppCompatImageView : ImageView
     {
         public AppCompatImageView(Context context) : base(context) { }
@@ -426,6 +439,7 @@ namespace AndroidX.AppCompat.Widget
         public AppCompatImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 
+    [Register("androidx/appcompat/widget/AppCompatCheckBox", DoNotGenerateAcw = true)]
     public class AppCompatCheckBox : CheckBox
     {
         public AppCompatCheckBox(Context context) : base(context) { }

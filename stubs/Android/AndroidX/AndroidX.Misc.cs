@@ -57,6 +57,7 @@ namespace AndroidX.VectorDrawable.Graphics.Drawable
 
 namespace AndroidX.DrawerLayout.Widget
 {
+    [Register("androidx/drawerlayout/widget/DrawerLayout", DoNotGenerateAcw = true)]
     public class DrawerLayout : ViewGroup
     {
         private readonly Dictionary<int, View> _openDrawers = new Dictionary<int, View>();
@@ -139,6 +140,7 @@ namespace AndroidX.DrawerLayout.Widget
 
 namespace AndroidX.CoordinatorLayout.Widget
 {
+    [Register("androidx/coordinatorlayout/widget/CoordinatorLayout", DoNotGenerateAcw = true)]
     public class CoordinatorLayout : ViewGroup
     {
         public CoordinatorLayout(Context context) : base(context) { }
@@ -149,6 +151,7 @@ namespace AndroidX.CoordinatorLayout.Widget
 
 namespace AndroidX.CardView.Widget
 {
+    [Register("androidx/cardview/widget/CardView", DoNotGenerateAcw = true)]
     public class CardView : FrameLayout
     {
         public CardView(Context context) : base(context) { }
@@ -162,6 +165,7 @@ namespace AndroidX.CardView.Widget
 
 namespace AndroidX.SwipeRefreshLayout.Widget
 {
+    [Register("androidx/swiperefreshlayout/widget/SwipeRefreshLayout", DoNotGenerateAcw = true)]
     public class SwipeRefreshLayout : ViewGroup
     {
         public SwipeRefreshLayout(Context context) : base(context) { }
@@ -193,6 +197,7 @@ namespace AndroidX.ViewPager.Widget
         internal event EventHandler DataSetChanged;
     }
 
+    [Register("androidx/viewpager/widget/ViewPager", DoNotGenerateAcw = true)]
     public class ViewPager : ViewGroup
     {
         private PagerAdapter _adapter;

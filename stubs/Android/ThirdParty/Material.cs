@@ -61,6 +61,7 @@ namespace Google.Android.Material.Snackbar
 
         public void Dismiss() => IsShown = false;
 
+        [Register("com/google/android/material/snackbar/Snackbar$SnackbarLayout", DoNotGenerateAcw = true)]
         public class SnackbarLayout : FrameLayout
         {
             public SnackbarLayout(Context context) : base(context) { }
@@ -71,6 +72,7 @@ namespace Google.Android.Material.Snackbar
 
 namespace Google.Android.Material.AppBar
 {
+    [Register("com/google/android/material/appbar/AppBarLayout", DoNotGenerateAcw = true)]
     public class AppBarLayout : LinearLayout
     {
         public AppBarLayout(Context context) : base(context) { }
@@ -80,6 +82,7 @@ namespace Google.Android.Material.AppBar
 
 namespace Google.Android.Material.Navigation
 {
+    [Register("com/google/android/material/navigation/NavigationView", DoNotGenerateAcw = true)]
     public class NavigationView : FrameLayout
     {
         public NavigationView(Context context) : base(context) { }
@@ -90,6 +93,7 @@ namespace Google.Android.Material.Navigation
 
 namespace Google.Android.Material.FloatingActionButton
 {
+    [Register("com/google/android/material/floatingactionbutton/FloatingActionButton", DoNotGenerateAcw = true)]
     public class FloatingActionButton : ImageButton
     {
         public FloatingActionButton(Context context) : base(context) { }
@@ -100,6 +104,7 @@ namespace Google.Android.Material.FloatingActionButton
 
 namespace Google.Android.Material.TextField
 {
+    [Register("com/google/android/material/textfield/TextInputLayout", DoNotGenerateAcw = true)]
     public class TextInputLayout : LinearLayout
     {
         public TextInputLayout(Context context) : base(context) { }
@@ -112,6 +117,7 @@ namespace Google.Android.Material.TextField
         public bool PasswordVisibilityToggleEnabled { get; set; }
     }
 
+    [Register("com/google/android/material/textfield/TextInputEditText", DoNotGenerateAcw = true)]
     public class TextInputEditText : EditText
     {
         public TextInputEditText(Context context) : base(context) { }
@@ -123,6 +129,7 @@ namespace Google.Android.Material.TextField
 namespace Google.Android.Material.Tabs
 {
     /// <summary>Tabs kept in order; SetupWithViewPager makes one tab per page of the pager's adapter and keeps them in step.</summary>
+    [Register("com/google/android/material/tabs/TabLayout", DoNotGenerateAcw = true)]
     public class TabLayout : FrameLayout
     {
         private readonly List<Tab> _tabs = new List<Tab>();
@@ -235,5 +242,6 @@ namespace Google.Android.Material.Internal
     public class CheckableImageButton : ImageButton
     {
         public CheckableImageButton(Context context) : base(context) { }
+        public CheckableImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }
