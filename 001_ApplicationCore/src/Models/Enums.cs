@@ -76,13 +76,13 @@ namespace Application.Core.Models
         OsmData,
         FirmwareCode,
         MonitorDeviceCode,
-        DeviceTemporarilyBlocked,ServiceOrInstallerCode,DeviceIsTemporarilyBlocked,FirmwareUpdate,DeviceMenuStateCommand
+        DeviceTemporarilyBlocked
     }
 
     public enum TimeElement
     {
         [Description("Unknown")]
-        UNKNOWN = -255, Unknown=-300, Periodically=-301,
+        UNKNOWN = -255,
         [Description("Inactive")]
         INACTIVE = -254,
         [Description("Always")]

@@ -21,7 +21,7 @@ namespace Application.Core.Models
             [Description("UnitHour")]
             HOUR,
             [Description("UnitDay")]
-            DAY, Undefined, Minute, Second, Seconds, S, Hours, Miliseconds, M40To65535
+            DAY
         }
 
         public double Value { get; set; }

@@ -26,6 +26,6 @@ namespace Application.Core.Domain.Connection
         CP,
         [Description("KCS")]
         [OsmDeviceTypeAttribute("kcs")]
-        KCS, Ogi, Horn,
+        KCS,
     }
 }

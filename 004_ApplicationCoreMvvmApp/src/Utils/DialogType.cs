@@ -36,6 +36,9 @@ namespace Application.Core.MvvmApp.Utils
         FirmwareIncompatibleConfiguration,
 
         //Raised when firmware update is incompatible
-        FirmwareUpdateIncompatible
+        FirmwareUpdateIncompatible,
+
+        //Opens the write configuration dialog from the main menu
+        WriteConfiguration
     }
 }

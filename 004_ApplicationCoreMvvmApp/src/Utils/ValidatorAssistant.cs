@@ -49,12 +49,12 @@ namespace Application.Core.MvvmApp.Utils
             }
         }
 
-        public static bool FieldValidates(PasswordTextListItemModel model)
+        public static bool FieldValidates(this PasswordTextListItemModel model)
         {
             return !model.IsVisible || model.Validates;
         }
 
-        public static bool FieldValidates(TextListItemModel model)
+        public static bool FieldValidates(this TextListItemModel model)
         {
             return !model.IsVisible || model.Validates;
         }

@@ -101,8 +101,8 @@ namespace Application.Core.MvvmApp.ViewModels
 		{
 			switch (enterParams.DialogType)
 			{
-				case PasswordDialogType.ServiceOrInstallerCode:
-				case PasswordDialogType.DeviceIsTemporarilyBlocked:
+				case PasswordDialogType.ServiceCode:
+				case PasswordDialogType.DeviceTemporarilyBlocked:
 				{
 					// A serial that fails to parse leaves serialNumber at 0, so the code is stored
 					// and read under key 0.
@@ -136,7 +136,7 @@ namespace Application.Core.MvvmApp.ViewModels
 					await CloseCommand(exitParams);
 					break;
 				}
-				case PasswordDialogType.FirmwareUpdate:
+				case PasswordDialogType.FirmwareCode:
 				{
 					// Firmware and device-state codes go straight into exitParams and are not
 					// stored in the configuration service.
@@ -145,7 +145,7 @@ namespace Application.Core.MvvmApp.ViewModels
 					await CloseCommand(exitParams);
 					break;
 				}
-				case PasswordDialogType.DeviceMenuStateCommand:
+				case PasswordDialogType.MonitorDeviceCode:
 				{
 					exitParams.MonitorDeviceCode = _monitorDeviceCode.Value;
 					await CloseCommand(exitParams);
@@ -179,7 +179,7 @@ namespace Application.Core.MvvmApp.ViewModels
 
 			switch (enterParams.DialogType)
 			{
-				case PasswordDialogType.ServiceOrInstallerCode:
+				case PasswordDialogType.ServiceCode:
 				{
 					Title = dialogParams.IsFirstTry
 						? Resources.Resource.ServiceOrInstallerCodeRequired : Resources.Resource.WrongServiceOrInstallerCode;
@@ -195,7 +195,7 @@ namespace Application.Core.MvvmApp.ViewModels
 
 					break;
 				}
-				case PasswordDialogType.DeviceIsTemporarilyBlocked:
+				case PasswordDialogType.DeviceTemporarilyBlocked:
 				{
 					Title = Resources.Resource.DeviceIsTemporarilyBlocked;
 
@@ -247,7 +247,7 @@ namespace Application.Core.MvvmApp.ViewModels
 
 					break;
 				}
-				case PasswordDialogType.FirmwareUpdate:
+				case PasswordDialogType.FirmwareCode:
 				{
 					Title = dialogParams.IsFirstTry
 						? Resources.Resource.FirmwareUpdateCodeRequired : Resources.Resource.WrongFirmwareChangeCode;
@@ -264,7 +264,7 @@ namespace Application.Core.MvvmApp.ViewModels
 
 					break;
 				}
-				case PasswordDialogType.DeviceMenuStateCommand:
+				case PasswordDialogType.MonitorDeviceCode:
 				{
 					Title = Resources.Resource.DeviceStateCodeRequired;
 

@@ -84,13 +84,13 @@ namespace VALNOTEC.Config.Two.Core.Factories
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<TransmitterTcpIpMonitoringViewModel>(),
 					IconName = "CalendarText",
-					Type = MenuItemType.TransmitterTcpIpMonitoring
+					Type = MenuItemType.TcpIpMonitoring
 				},
 				new MenuItemModel
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<TransmitterSmsMonitoringViewModel>(),
 					IconName = "CalendarText",
-					Type = MenuItemType.TransmitterSmsMonitoring
+					Type = MenuItemType.SmsMonitoring
 				},
 				new MenuItemModel
 				{
@@ -111,7 +111,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<CellularNetworkTransmitterViewModel>(),
 					IconName = "RadioTower",
-					Type = MenuItemType.CellularNetworkSettings
+					Type = MenuItemType.CellularNetwork
 				},
 				new MenuItemModel
 				{

@@ -78,13 +78,13 @@ namespace VALNOTEC.Config.Two.Core.Factories
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<TransmitterTcpIpMonitoringViewModel>(),
 					IconName = "CalendarText",
-					Type = MenuItemType.TransmitterTcpIpMonitoring
+					Type = MenuItemType.TcpIpMonitoring
 				},
 				new MenuItemModel
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<TransmitterSmsMonitoringViewModel>(),
 					IconName = "CalendarText",
-					Type = MenuItemType.TransmitterSmsMonitoring
+					Type = MenuItemType.SmsMonitoring
 				},
 				new MenuItemModel
 				{
@@ -105,7 +105,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<CellularNetworkTransmitterViewModel>(),
 					IconName = "RadioTower",
-					Type = MenuItemType.CellularNetworkSettings
+					Type = MenuItemType.CellularNetwork
 				},
 				new MenuItemModel
 				{

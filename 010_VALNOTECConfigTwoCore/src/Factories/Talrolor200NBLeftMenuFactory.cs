@@ -27,7 +27,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 					Content = Mvx.IoCProvider.IoCConstruct<SummaryViewModel>(),
 					IconName = "ClipboardTextOutline",
 					IsEnabled = true,
-					Type = MenuItemType.Home
+					Type = MenuItemType.Summary
 				},
 				new MenuItemModel
 				{
@@ -41,7 +41,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 					Content = Mvx.IoCProvider.IoCConstruct<PartitionsViewModel>(),
 					IconName = "HomeGroup",
 					IsEnabled = true,
-					Type = MenuItemType.Partition
+					Type = MenuItemType.Partitions
 				},
 				new MenuItemModel
 				{
@@ -86,7 +86,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 					Content = Mvx.IoCProvider.IoCConstruct< EventsModifiersViewModel>(),
 					IconName = "TooltipEdit",
 					IsEnabled = true,
-					Type = MenuItemType.Events
+					Type = MenuItemType.EventsModifiers
 				},
 				new MenuSeparatorModel(),
 				new MenuNodeModel

@@ -93,7 +93,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 					Content = Mvx.IoCProvider.IoCConstruct<EventsModifiersViewModel>(),
 					IconName = "TooltipEdit",
 					IsEnabled = true,
-					Type = MenuItemType.EventsAndModifiers
+					Type = MenuItemType.EventsModifiers
 				},
 				new MenuSeparatorModel(),
 				new MenuNodeModel

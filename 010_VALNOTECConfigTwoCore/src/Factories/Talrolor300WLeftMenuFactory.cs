@@ -79,7 +79,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 					Content = Mvx.IoCProvider.IoCConstruct<SmartHomeViewModel>(),
 					IconName = "HomeAutomation",
 					IsEnabled = true,
-					Type = MenuItemType.SmartHome
+					Type = MenuItemType.SmartDevices
 				},
 				new MenuSeparatorModel(),
 				new MenuNodeModel {Text = Resource.MonitoringCenter.ToUpper()},
@@ -100,7 +100,7 @@ namespace VALNOTEC.Config.Two.Core.Factories
 					Content = Mvx.IoCProvider.IoCConstruct<EventsModifiersViewModel>(),
 					IconName = "TooltipEdit",
 					IsEnabled = true,
-					Type = MenuItemType.EventsAndModifiers
+					Type = MenuItemType.EventsModifiers
 				},
 				new MenuSeparatorModel(),
 				new MenuNodeModel
@@ -114,13 +114,13 @@ namespace VALNOTEC.Config.Two.Core.Factories
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<EthernetViewModel>(),
 					IconName = "EthernetCable",
-					Type = MenuItemType.EthernetModule
+					Type = MenuItemType.Ethernet
 				},
 				new MenuItemModel
 				{
 					Content = Mvx.IoCProvider.IoCConstruct<WifiViewModel>(),
 					IconName = "Wifi",
-					Type = MenuItemType.WifiModule
+					Type = MenuItemType.WiFi
 				},
 				new MenuItemModel
 				{

@@ -24,7 +24,7 @@ namespace VALNOTEC.Config.Two.Core.Models
         protected AppConfigurationBase()
         {
             OsmConnections = new List<OsmConnection>();
-            ConnectionType = ConnectionType.SpoolPlus;
+            ConnectionType = ConnectionType.SpProg;
         }
     }
 }

@@ -15,7 +15,6 @@ using Application.Core.Domain.WirelessDevices;
 using Application.Core.Domain.WirelessDevices.Keypads;
 using Application.Core.Domain.WirelessDevices.Sirens;
 using Application.Core.Services;
-using Application.Core.Utils.Extensions;
 using VALNOTEC.Config.Two.Core.Utils;
 using Application.Core.Resources;
 
@@ -23,6 +22,7 @@ namespace VALNOTEC.Config.Two.Core.Models
 {
     public partial class MonitorDeviceItem : MvxViewModel, IListItem
     {
+        private readonly IColorService _colorService;
         public MonitorDeviceItem(IWirelessDeviceService wirelessDeviceService, IColorService colorService, IParserService parserService)
         {
             _wirelessDeviceService = wirelessDeviceService;
@@ -243,7 +243,7 @@ namespace VALNOTEC.Config.Two.Core.Models
                 case ZoneStatusZoneMode.Wireless:
                     // The wireless device is looked up by serial number. If none is found, the
                     // icon keeps its previous values and the unknown-device text is shown.
-                    _wirelessDevice = _wirelessDeviceService.GetDeviceInstance(Package.SerialNumber);
+                    _wirelessDevice = _wirelessDeviceService.GetDeviceInstance(Package.SerialNumber, 0, 0);
                     if (_wirelessDevice == null)
                     {
                         return Resource.DeviceUnknown;
@@ -273,7 +273,7 @@ namespace VALNOTEC.Config.Two.Core.Models
                 return result;
             }
 
-            if (zoneStatus.LowBatteryWarning != ZoneStatusLowBatteryWarning.NoWarning)
+            if (zoneStatus.LowBatteryWarning != 0)
             {
                 result.Add(new MonitorDeviceColoredText
                 {
@@ -306,11 +306,11 @@ namespace VALNOTEC.Config.Two.Core.Models
                     Foreground = _colorService.GetColor("MonitorTextColor"+MonitorTextColor.Orange),
                     Text = Resource.Malfunction
                 });
-                SetAdditionalState(MonitorDeviceExtraState.Failure, true);
+                SetAdditionalState(MonitorDeviceExtraState.Malfunction, true);
             }
             else
             {
-                SetAdditionalState(MonitorDeviceExtraState.Failure, false);
+                SetAdditionalState(MonitorDeviceExtraState.Malfunction, false);
             }
 
             if (zoneStatus.ServiceTime)
@@ -321,11 +321,11 @@ namespace VALNOTEC.Config.Two.Core.Models
                     Text = Resource.ServiceTime
                 });
                 // The service-time flag maps to the Battery extra state, not to LowBattery.
-                SetAdditionalState(MonitorDeviceExtraState.Battery, true);
+                SetAdditionalState(MonitorDeviceExtraState.BatteryLow, true);
             }
             else
             {
-                SetAdditionalState(MonitorDeviceExtraState.Battery, false);
+                SetAdditionalState(MonitorDeviceExtraState.BatteryLow, false);
             }
 
             return result;

@@ -9,6 +9,7 @@ namespace VALNOTEC.Config.Two.Core.Models
 {
     public partial class MonitorOutputItem : MvxViewModel, IListItem
     {
+        private readonly IColorService _colorService;
         public MonitorOutputItem(IColorService colorService)
         {
             _colorService = colorService;

@@ -9,6 +9,7 @@ namespace VALNOTEC.Config.Two.Core.Models
 {
     public partial class MonitorPartitionItem : MvxViewModel, IListItem
     {
+        private readonly IColorService _colorService;
         public MonitorPartitionItem(IColorService colorService)
         {
             _colorService = colorService;

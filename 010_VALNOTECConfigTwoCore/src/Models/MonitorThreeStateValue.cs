@@ -6,6 +6,7 @@ namespace VALNOTEC.Config.Two.Core.Models
 {
     public partial class MonitorThreeStateValue : MvxNotifyPropertyChanged
     {
+        private readonly IColorService _colorService;
         public MonitorThreeStateValue(IColorService colorService)
         {
             _colorService = colorService;

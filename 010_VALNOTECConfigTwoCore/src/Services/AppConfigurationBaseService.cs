@@ -141,13 +141,13 @@ namespace VALNOTEC.Config.Two.Core.Services
         {
             switch (_baseConfig.ConnectionType)
             {
-                case ConnectionType.RCom:
-                case ConnectionType.LCOMUsb:
-                case ConnectionType.LCOMKeyboard:
-                case ConnectionType.BLID:
+                case ConnectionType.SpProg:
+                case ConnectionType.GdProg:
+                case ConnectionType.LxProg:
+                case ConnectionType.MiniProg:
                     Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IConnectionService, SnapConnectionService>();
                     break;
-                case ConnectionType.OSM:
+                case ConnectionType.OsmServer:
                     Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IConnectionService, OsmConnectionService>();
                     break;
             }
@@ -172,7 +172,7 @@ namespace VALNOTEC.Config.Two.Core.Services
         /// </summary>
         public OsmDeviceConnection GetOsmConnectionParams()
         {
-            if (_baseConfig.ConnectionType != ConnectionType.OSM)
+            if (_baseConfig.ConnectionType != ConnectionType.OsmServer)
             {
                 return null;
             }

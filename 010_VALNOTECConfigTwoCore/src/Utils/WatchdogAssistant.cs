@@ -12,7 +12,7 @@ namespace VALNOTEC.Config.Two.Core.Utils
         /// Loads watchdog settings into the three controls; a zero timeout means the watchdog is
         /// off.
         /// </summary>
-        public static void SetWatchdogControls<TTimeoutParam, TOptionsParam>(CheckableListItemModel watchdogActiveControl, ComboBoxTimeItemModel watchdogTimeoutControl, CheckableListItemModel watchdogResetDeviceControl, 
+        public static void SetWatchdogControls<TTimeoutParam, TOptionsParam>(this CheckableListItemModel watchdogActiveControl, ComboBoxTimeItemModel watchdogTimeoutControl, CheckableListItemModel watchdogResetDeviceControl, 
             WatchdogSettingsParam<TTimeoutParam,TOptionsParam> watchdogSettings)
             where TTimeoutParam : DwordParam
             where TOptionsParam : WatchdogOptionsParam

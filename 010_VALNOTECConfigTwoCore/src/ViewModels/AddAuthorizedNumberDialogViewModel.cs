@@ -30,9 +30,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             set => SetProperty(ref _isValid, value);
         }
 
-        private readonly PhoneNumberListItemModel _phoneNumber = new PhoneNumberListItemModel
+        private readonly PhoneNumberListItemModel _phoneNumber = new PhoneNumberListItemModel(15)
         {
-            Hint = Resource.EnterValue,
+            Hint = Resource.EnterPhoneNumber,
         };
 
 

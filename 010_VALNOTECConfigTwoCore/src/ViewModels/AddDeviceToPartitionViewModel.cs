@@ -1,4 +1,3 @@
-using VALNOTEC.Config.Two.Core.Services.Mvx;
 using MvvmCross.Plugin.Messenger;
 using Application.Core.Domain.Inputs;
 using Application.Core.Domain.Outputs;
@@ -6,8 +5,6 @@ using Application.Core.Domain.Partitions;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Services;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.Mvx.Platform;
-using Application.Core.Resources.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

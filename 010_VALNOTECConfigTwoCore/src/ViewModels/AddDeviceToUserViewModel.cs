@@ -1,12 +1,9 @@
-using VALNOTEC.Config.Two.Core.Services.Mvx;
 using MvvmCross.Plugin.Messenger;
 using Application.Core.Domain.RemoteController;
 using Application.Core.Domain.SmartTag;
 using Application.Core.Domain.Users;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.Mvx.Platform;
-using Application.Core.Resources.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,5 @@
-using VALNOTEC.Config.Two.Core.Services.Mvx;
 using MvvmCross.Plugin.Messenger;
-using Application.Core.MvvmApp.Infrastucture;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.Mvx.Platform;
-using Application.Core.Resources.Services;
 using Application.Core.Utils;
 using System;
 

@@ -1,10 +1,7 @@
-using VALNOTEC.Config.Two.Core.Services.Mvx;
 using MvvmCross.Plugin.Messenger;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Services;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.Mvx.Platform;
-using Application.Core.Resources.Services;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Core.Models;
 using System;
@@ -51,8 +48,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         public string AddButtonText { get; set; }
         #endregion
 
-        readonly PhoneNumberListItemModel _sender = new PhoneNumberListItemModel();
-        readonly PhoneNumberListItemModel _recipient = new PhoneNumberListItemModel();
+        readonly PhoneNumberListItemModel _sender = new PhoneNumberListItemModel(15);
+        readonly PhoneNumberListItemModel _recipient = new PhoneNumberListItemModel(15);
 
         private void InitializeGroups()
         {

@@ -58,6 +58,17 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// The parameter is ignored here; pre-set ticks come from InitWith, which has to run before
         /// this for _basedOn to be seen while the tree is built.
         /// </summary>
+        /// <summary>
+        /// The phone number box is built once; the caller sets the title and, when editing, calls
+        /// InitWith before navigating.
+        /// </summary>
+        public AddSmsNotificationDialogViewModel(IDataContext context)
+        {
+            _context = context;
+            _phoneNumber = new PhoneNumberListItemModel(15) { Text = Resource.PhoneNumber, Hint = Resource.EnterPhoneNumber };
+            AddButtonText = Resource.Add;
+        }
+
         public override void Prepare(ISmsNotification parameter)
         {
             Prepare();

@@ -58,6 +58,18 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// The messages passed in become the choices of every event combo box, after a leading
         /// "none" entry.
         /// </summary>
+        /// <summary>
+        /// The phone number box is built once; the caller sets the title and, when editing, fills
+        /// the dialog before navigating.
+        /// </summary>
+        public AddTransmitterSmsNotificationDialogViewModel(IDataContext context)
+        {
+            _context = context;
+            _phoneNumber = new PhoneNumberListItemModel(15) { Text = Resource.PhoneNumber, Hint = Resource.EnterPhoneNumber };
+            _comboBoxesWithActions = new List<ComboBoxListItemModel>();
+            AddButtonText = Resource.Add;
+        }
+
         public override void Prepare(IList<SmsCustomMessageModel> messages)
         {
             _monitoringHelper = new MonitoringHelper(_context.ObservableDevice);
@@ -105,7 +117,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             _phoneNumber.Value = parameter.PhoneNumber;
             // Validity is recomputed here because the change action only fires on user edits.
-            IsValid = _phoneNumber.Value.IsPhoneNumber();
+            IsValid = Functions.IsPhoneNumber(_phoneNumber.Value);
 
             AddButtonText = Resource.Save;
         }
@@ -128,7 +140,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         private void AddActions()
         {
-            _phoneNumber.ChangeStateAction = () => IsValid = _phoneNumber.Value.IsPhoneNumber();
+            _phoneNumber.ChangeStateAction = () => IsValid = Functions.IsPhoneNumber(_phoneNumber.Value);
         }
 
         public async void AddCommand()

@@ -14,8 +14,6 @@ using Application.Core.Factories;
 using Application.Core.Models;
 using Application.Core.Models.NewZoneOrDevice;
 using Application.Core.MvvmApp.Models.ListModels;
-using Application.Core.MvvmApp.Models.ListModels.MessagesAndCommands;
-using Application.Core.MvvmApp.Models.ListModels.Template;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
@@ -136,7 +134,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				IsValid = true;
 
 				bool isCorrectDevice = true;
-				WirelessDevice device = _wirelessDeviceService.GetDeviceInstance(WirelessSerialNumber);
+				WirelessDevice device = _wirelessDeviceService.GetDeviceInstance(WirelessSerialNumber, null, 0);
 				ValidateDeviceTypeResult result = ValidateSerialNumber();
 				// The device only counts as supported while the serial field is shown, which is
 				// only in wireless mode.
@@ -150,12 +148,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				// zones; remotes and tags never get a zone or name and use a user instead.
 				bool isVisibleInputZoneNumber = CurrentWirelessDeviceType.HasValue &&
 												CurrentWirelessDeviceType != WirelessDeviceType.RemoteController &&
-												CurrentWirelessDeviceType != WirelessDeviceType.AvaKey &&
+												CurrentWirelessDeviceType != WirelessDeviceType.SmartTag &&
 												(CurrentWirelessDeviceType != WirelessDeviceType.Siren || !Support.WirelessSirenWithoutZones);
-				bool isVisibleUser = CurrentWirelessDeviceType == WirelessDeviceType.RemoteController || CurrentWirelessDeviceType == WirelessDeviceType.AvaKey;
+				bool isVisibleUser = CurrentWirelessDeviceType == WirelessDeviceType.RemoteController || CurrentWirelessDeviceType == WirelessDeviceType.SmartTag;
 				bool isVisibleDeviceZoneName = CurrentWirelessDeviceType.HasValue &&
 											   CurrentWirelessDeviceType != WirelessDeviceType.RemoteController &&
-											   CurrentWirelessDeviceType != WirelessDeviceType.AvaKey;
+											   CurrentWirelessDeviceType != WirelessDeviceType.SmartTag;
 				bool isVisibleKeyboardPartitions = CurrentWirelessDeviceType == WirelessDeviceType.Keypad;
 
 				_outputZoneNumber.IsVisible = isVisibleOutputZoneNumber;
@@ -182,7 +180,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 						case WirelessDeviceType.Detector:
 						case WirelessDeviceType.DetectorPetCam:
 						case WirelessDeviceType.DetectorCurtain:
-						case WirelessDeviceType.DetectorGlassBreak:
+						case WirelessDeviceType.GlassBreakDetector:
 						case WirelessDeviceType.Keypad:
 							{
 								bool isAvailableDetectorsPircam = _inputService.GetCurrentCountDetectorsPircam() < _inputService.GetMaxCountDetectorsPircam();
@@ -217,7 +215,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 								CurrentDeviceLineType = DeviceLineType.WirelessInput;
 								break;
 							}
-						case WirelessDeviceType.AvaKey:
+						case WirelessDeviceType.SmartTag:
                             try
                             {
                                 SmartTagIndex = _smartTagService.GetFirstIndex();
@@ -851,7 +849,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				ErrorMessage = null,
 			};
 
-			var device = _wirelessDeviceService.GetDeviceInstance(WirelessSerialNumber);
+			var device = _wirelessDeviceService.GetDeviceInstance(WirelessSerialNumber, null, 0);
 
 			int serialNumberLength = Functions.SerialNumberLength(WirelessSerialNumber);
 

@@ -19,6 +19,7 @@ using Application.Core.Resources;
 using VALNOTEC.Config.Two.Core.Messages;
 using DataContext = Application.Core.DataContext;
 using MemoryMap = Application.Core.Domain.MemoryMap;
+using ConfigurationMessages = VALNOTEC.Config.Two.Core.Messages.ConfigurationMessages;
 
 namespace VALNOTEC.Config.Two.Core.ViewModels
 {
@@ -134,7 +135,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 259200,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second
+                CustomValueType = TimeValue.TimeType.SEC
             };
             _connectionPrimaryServerGroup = new HeaderListItemModel { Text = Resource.PrimaryServer };
             // The custom retry interval is limited to 70 to 1275 seconds. The preset list may
@@ -150,7 +151,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second
+                CustomValueType = TimeValue.TimeType.SEC
             };
             _primaryNumberOfConnectionAttempts = new SliderListItemModel
             {
@@ -171,7 +172,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second
+                CustomValueType = TimeValue.TimeType.SEC
             };
             _backupNumberOfConnectionAttempts = new SliderListItemModel
             {
@@ -193,7 +194,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 86400,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second
+                CustomValueType = TimeValue.TimeType.SEC
             };
             _isGprsWatchdog = new CheckableListItemModel { Text = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG };
             // Unlike the other time controls, the watchdog delay is in minutes and offers no
@@ -202,7 +203,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 Text = Resource.AfterTime,
                 ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-                CustomValueType = TimeValue.TimeType.Minute
+                CustomValueType = TimeValue.TimeType.MIN
             };
             _resetDevice = new CheckableListItemModel { Text = Resource.DeviceReset };
             _backupApnGroup = new HeaderListItemModel { Text = Resource.APNParameters };
@@ -497,7 +498,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // survives a load/save round trip.
             if (backupServerInterval == 0)
             {
-                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = TimeElement.Second20;
+                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = TimeElement.SEC_20;
             }
             else
             {

@@ -186,7 +186,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 259200,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second,
+                CustomValueType = TimeValue.TimeType.SEC,
             };
             #endregion
 
@@ -206,7 +206,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second,
+                CustomValueType = TimeValue.TimeType.SEC,
             };
             _primaryNumberOfConnectionAttempts = new SliderListItemModel
             {
@@ -231,7 +231,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second,
+                CustomValueType = TimeValue.TimeType.SEC,
             };
             _backupNumberOfConnectionAttempts = new SliderListItemModel
             {
@@ -253,7 +253,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 86400,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Second,
+                CustomValueType = TimeValue.TimeType.SEC,
             };
 
 
@@ -271,7 +271,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 Text = Resource.AfterTime,
                 ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-                CustomValueType = TimeValue.TimeType.Minute,
+                CustomValueType = TimeValue.TimeType.MIN,
             };
             _resetDevice = new CheckableListItemModel
             {

@@ -122,7 +122,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             _isSms.ChangeStateAction = () => ChangeChannelState(ChannelType.Sms, _isSms.Checked);
 
-            _isGprsUmtsLte.ChangeStateAction = () => ChangeChannelState(ChannelType.Gprs, _isGprsUmtsLte.Checked);
+            _isGprsUmtsLte.ChangeStateAction = () => ChangeChannelState(ChannelType.CellularNetwork, _isGprsUmtsLte.Checked);
         }
 
         private void AddChannel(ChannelType type)
@@ -153,7 +153,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     {
                         Priority = (byte)(priority + 1)
                     }; break;
-                case ChannelType.Gprs:
+                case ChannelType.CellularNetwork:
                     _isGprsUmtsLte.Checked = true;
                     priority = ChannelsGroup.Items.ToList().IndexOf(_isGprsUmtsLte);
                     channel = new CellularNetworkChannel
@@ -217,7 +217,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
             else if (listItemModel.Equals(_isGprsUmtsLte))
             {
-                priority = _selectedChannels.FirstOrDefault(e => e.Type == ChannelType.Gprs)?.Priority ?? int.MaxValue;
+                priority = _selectedChannels.FirstOrDefault(e => e.Type == ChannelType.CellularNetwork)?.Priority ?? int.MaxValue;
             }
             else if (listItemModel.Equals(_isSms))
             {
@@ -292,7 +292,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         var wifiPriority = ChannelsGroup.Items.ToList().IndexOf(_isWifi);
                         selectedChannel.Priority = (byte)(wifiPriority + 1);
                         break;
-                    case ChannelType.Gprs:
+                    case ChannelType.CellularNetwork:
                         var gprsPriority = ChannelsGroup.Items.ToList().IndexOf(_isGprsUmtsLte);
                         selectedChannel.Priority = (byte)(gprsPriority + 1);
                         break;
@@ -322,7 +322,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 case ChannelType.Wifi:
                     _isWifi.Checked = false;
                     break;
-                case ChannelType.Gprs:
+                case ChannelType.CellularNetwork:
                     _isGprsUmtsLte.Checked = false;
                     break;
                 case ChannelType.Sms:

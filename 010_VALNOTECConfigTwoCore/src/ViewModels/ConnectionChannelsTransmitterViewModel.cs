@@ -24,7 +24,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             // The order here fixes the order in which channels are reset, and the count sets how
             // many channels can be ranked.
-            this.AllChannelTypes = new ReadOnlyCollection<ChannelType>(new ChannelType[] { ChannelType.TransmitterCellular, ChannelType.TransmitterEthernet, ChannelType.TransmitterSMS }.ToList());
+            this.AllChannelTypes = new ReadOnlyCollection<ChannelType>(new ChannelType[] { ChannelType.CellularNetwork, ChannelType.Ethernet, ChannelType.Sms }.ToList());
             this._channelsCount = this.AllChannelTypes.Count;
         }
 
@@ -33,13 +33,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             ByteParam result = null;
             switch (type)
             {
-                case ChannelType.TransmitterSMS:
+                case ChannelType.Sms:
                     result = this._memoryMapService.GetParam<TransmitterSmsPriority>(config);
                     break;
-                case ChannelType.TransmitterEthernet:
+                case ChannelType.Ethernet:
                     result = this._memoryMapService.GetParam<TransmitterEthernetPriority>(config);
                     break;
-                case ChannelType.TransmitterCellular:
+                case ChannelType.CellularNetwork:
                     result = this._memoryMapService.GetParam<TransmitterCellularNetworkPriority>(config);
                     break;
             }
@@ -86,7 +86,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 this.ClearUnusedChannelsFromMap(device);
             }
 
-            this._messenger.Publish(new RefreshSummaryMessage(this, refreshAliases: false) { RefreshChannels = true });
+            this._messenger.Publish(new RefreshSummaryMessage(this, refreshAll: false) { RefreshChannels = true });
             // The device's list is replaced with new clones of the monitoring channels, so later
             // edits on one side do not change the other.
             device.ChannelTypes = new ObservableCollection<IChannel>();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Application.Core.DataContext;
-using Application.Core.Domain.Configuration;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Domain.MemoryMap.Params.ParamTypes;
@@ -10,8 +9,6 @@ using Application.Core.Domain.Monitoring;
 using Application.Core.Services;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Core.Messages;
-using VALNOTEC.Config.Two.Core.Messages.Configurator;
-using VALNOTEC.Config.Two.Core.ViewModels.CommonContainer;
 using MvvmCross.Plugin.Messenger;
 using MemoryMap = Application.Core.Domain.MemoryMap;
 

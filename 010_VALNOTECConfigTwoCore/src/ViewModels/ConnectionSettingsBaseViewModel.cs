@@ -31,7 +31,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // A strong reference keeps the handler alive for as long as the token is held in
             // _subscriptionTokens.
             _subscriptionTokens.Add(_messenger.Subscribe<SearchMessage>(Search, MvxReference.Strong));
-            _lastConnectionType = ConnectionType.Osm;
+            _lastConnectionType = ConnectionType.OsmServer;
             ConnectionsGroup = new ObservableCollection<ConnectionBase>();
         }
 

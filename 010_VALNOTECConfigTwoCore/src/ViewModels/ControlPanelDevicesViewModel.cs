@@ -11,27 +11,17 @@ using MvvmCross.Commands;
 using Resource = Application.Core.Resources.Resource;
 using Application.Core.Models;
 using Application.Core.Domain;
-using Application.Core.Domain.Const.Detector.Protocol.Sp;
-using Application.Core.Services.TclService;
-using Application.Core.Services.Utils;
-using Application.Core.Services.Utils.ActionProcessor;
-using Application.Core.Services.Utils.Extensions;
-using Application.Core.Services.Utils.Consts;
 using Application.Core.Factories;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Commands;
 using Application.Core.Domain.Monitor;
-using Application.Core.Domain.Loops;
 using Application.Core.Domain.Monitor.MonitorEvents.Packages;
 using Application.Core.Domain.Monitor.MonitorEvents;
-using Application.Core.Domain.Device.Confiugration;
 using Application.Core.Domain.Outputs;
 using Application.Core.Domain.Partitions;
 
 using VALNOTEC.Config.Two.Core.Models;
 using VALNOTEC.Config.Two.Core.Messages;
-using VALNOTEC.Config.Two.Core.ViewModels.Tabs.MonitoringTab.ControlPanelDevices;
 
 namespace VALNOTEC.Config.Two.Core.ViewModels
 {
@@ -376,7 +366,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					{
 						// Output numbers are one-based: output 3 reads OutputsAlarmed[2].
 						zone.State = outputAlarmStatusPackage.OutputsAlarmed[zone.OutputNumber - 1]
-							? MonitorDeviceState.OutputOn
+							? MonitorDeviceState.On
 							: zone.State;
 					}
 				}

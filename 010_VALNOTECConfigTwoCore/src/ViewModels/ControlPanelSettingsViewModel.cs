@@ -8,7 +8,6 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
     using Application.Core.Domain.Monitoring;
     using Application.Core.Domain.Users;
     using Application.Core.Factories;
-    using Application.Core.MvvmApp.Interfaces;
     using Application.Core.MvvmApp.Messages;
     using Application.Core.MvvmApp.Models;
     using Application.Core.MvvmApp.Models.ListModels;
@@ -81,7 +80,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Application.Core.Models.TimeElement.TimeElementTh_Value_12,
                     Application.Core.Models.TimeElement.TimeElementTh_Value_13
             },
-            CustomValueType = Application.Core.Models.TimeValue.TimeType.Hour,
+            CustomValueType = Application.Core.Models.TimeValue.TimeType.HOUR,
         };
 
         private readonly CheckableListItemModel _isCyclicallySendingNotifications = new CheckableListItemModel { Text = Application.Core.Resources.Resource.RepeatNotification };
@@ -114,7 +113,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Max = 100000,
                 Sufix = Application.Core.Resources.Resource.UnitMilisecondSufix
             },
-            CustomValueType = Application.Core.Models.TimeValue.TimeType.Milisecond,
+            CustomValueType = Application.Core.Models.TimeValue.TimeType.MS,
         };
 
         private readonly ComboBoxTimeItemModel _delayBetweenSignals = new ComboBoxTimeItemModel
@@ -128,7 +127,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Max = 100000,
                 Sufix = Application.Core.Resources.Resource.UnitMilisecondSufix
             },
-            CustomValueType = Application.Core.Models.TimeValue.TimeType.Milisecond,
+            CustomValueType = Application.Core.Models.TimeValue.TimeType.MS,
         };
 
         private readonly CheckableListItemModel _isGsmWatchdog = new CheckableListItemModel { Text = Application.Core.Resources.Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG };
@@ -137,7 +136,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             Text = Application.Core.Resources.Resource.AfterTime,
             ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-            CustomValueType = Application.Core.Models.TimeValue.TimeType.Minute,
+            CustomValueType = Application.Core.Models.TimeValue.TimeType.MIN,
         };
 
         private readonly CheckableListItemModel _gsmResetDevice = new CheckableListItemModel { Text = Application.Core.Resources.Resource.DeviceReset };
@@ -147,27 +146,27 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Text = Application.Core.Resources.Resource.ReportPowerFailureLongerThan,
             ComboBoxItems = new List<object>
             {
-                Application.Core.Models.TimeElement.TimeElementSs_Value_1,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_10,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_20,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_30,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_1,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_5,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_10,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_15,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_30,
-                Application.Core.Models.TimeElement.TimeElementHh_Value_1,
-                Application.Core.Models.TimeElement.TimeElementHh_Value_12,
+                Application.Core.Models.TimeElement.SEC_1,
+                Application.Core.Models.TimeElement.SEC_10,
+                Application.Core.Models.TimeElement.SEC_20,
+                Application.Core.Models.TimeElement.SEC_30,
+                Application.Core.Models.TimeElement.MIN_1,
+                Application.Core.Models.TimeElement.MIN_5,
+                Application.Core.Models.TimeElement.MIN_10,
+                Application.Core.Models.TimeElement.MIN_15,
+                Application.Core.Models.TimeElement.MIN_30,
+                Application.Core.Models.TimeElement.HOUR_1,
+                Application.Core.Models.TimeElement.HOUR_12,
                 Application.Core.Models.TimeElement.TimeElementHh_Value_36,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_1,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_2,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_3,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_5,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_7,
+                Application.Core.Models.TimeElement.HOUR_24,
+                Application.Core.Models.TimeElement.DAY_2,
+                Application.Core.Models.TimeElement.DAY_3,
+                Application.Core.Models.TimeElement.DAY_5,
+                Application.Core.Models.TimeElement.DAY_7,
                 Application.Core.Models.TimeElement.TimeElementDd_Value_14,
                 Application.Core.Models.TimeElement.TimeElementDd_Value_28
             },
-            CustomValueType = Application.Core.Models.TimeValue.TimeType.Second,
+            CustomValueType = Application.Core.Models.TimeValue.TimeType.SEC,
         };
 
         private readonly CheckableListItemModel _isPremisesLock = new CheckableListItemModel { Text = Application.Core.Resources.Resource.PremisesArming };
@@ -186,21 +185,21 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             ComboBoxItems = new List<object>
             {
                 Application.Core.Models.TimeElement.NoChange,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_1,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_10,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_20,
+                Application.Core.Models.TimeElement.SEC_1,
+                Application.Core.Models.TimeElement.SEC_10,
+                Application.Core.Models.TimeElement.SEC_20,
                 Application.Core.Models.TimeElement.TimeElementSs_Value_40,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_1,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_5,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_10,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_15,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_30,
+                Application.Core.Models.TimeElement.MIN_1,
+                Application.Core.Models.TimeElement.MIN_5,
+                Application.Core.Models.TimeElement.MIN_10,
+                Application.Core.Models.TimeElement.MIN_15,
+                Application.Core.Models.TimeElement.MIN_30,
                 Application.Core.Models.TimeElement.TimeElementMm_Value_40,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_3,
-                Application.Core.Models.TimeElement.TimeElementHh_Value_1,
-                Application.Core.Models.TimeElement.TimeElementHh_Value_12
+                Application.Core.Models.TimeElement.MIN_3,
+                Application.Core.Models.TimeElement.HOUR_1,
+                Application.Core.Models.TimeElement.HOUR_12
             },
-            CustomValueType = Application.Core.Models.TimeValue.TimeType.Second,
+            CustomValueType = Application.Core.Models.TimeValue.TimeType.SEC,
             Info = new Application.Core.Domain.WirelessDevices.Keypads.Models.Kp3wKeypad().NameShortcut ?? ""
         };
 
@@ -983,7 +982,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     // noise from the unit conversion.
                     if (Math.Abs(alarmHistoryNotificationDelay) < 0.1)
                     {
-                        _alarmHistoryNotificationDisablingDelay.SelectedItem = Application.Core.Models.TimeElement.TimeElementSs_Value_20;
+                        _alarmHistoryNotificationDisablingDelay.SelectedItem = Application.Core.Models.TimeElement.SEC_20;
                     }
                     else
                     {

@@ -3,8 +3,6 @@ using Application.Core.Exceptions;
 using Application.Core.Factories;
 using Application.Core.Models;
 using VALNOTEC.Config.Two.Core.Messages;
-using VALNOTEC.Config.Two.Core.ViewModels.Main;
-using VALNOTEC.Config.Two.Core.ViewModels.Main.Device;
 using System;
 using System.Text;
 using VALNOTEC.Config.Two.Core.Models;
@@ -19,7 +17,6 @@ using Application.Core.Domain.Monitor;
 using Application.Core.MvvmApp.Services;
 using Application.Core.MvvmApp.Converters;
 using Application.Core.Domain.Monitor.MonitorEvents.Packages;
-using VALNOTEC.Config.Two.Core.Models.Main;
 using Application.Core.Resources;
 
 namespace VALNOTEC.Config.Two.Core.ViewModels
@@ -30,6 +27,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
     /// </summary>
     public class ControlPanelStatusViewModel : BaseViewModel
     {
+        private readonly IColorService _colorService;
         public DeviceType Type
         {
             get => _type;
@@ -144,7 +142,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             set => SetProperty(ref _messageDifferenceVisibility, value);
         }
 
-        public bool IsDeviceDetected => Type != DeviceType.NotRecognized;
+        public bool IsDeviceDetected => Type != DeviceType.None;
 
         public DeviceSupportedProperties Support
         {

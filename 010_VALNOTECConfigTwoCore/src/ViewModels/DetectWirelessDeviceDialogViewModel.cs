@@ -441,7 +441,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 case WirelessDeviceType.RemoteController:
                     // For Europe-radio remote controllers the Sync counter is zeroed before the
                     // device is stored.
-                    if (wirelessDevice.RadioType == RadioType.Europe)
+                    if (wirelessDevice.RadioType == RadioType.Radio868)
                     {
                         wirelessDevice.KeeloqCounter.Sync = 0;
                     }

@@ -158,7 +158,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			// A null element means there is no partition to go to, so nothing is published.
 			if (element == null) return;
 
-			_messenger.Publish(new LeftMenuSelectMessage(this, Application.Core.MvvmApp.Models.MenuModels.MenuItemType.Partition, element));
+			_messenger.Publish(new LeftMenuSelectMessage(this, Application.Core.MvvmApp.Models.MenuModels.MenuItemType.Partitions, element));
 		}
 	}
 

@@ -5,10 +5,9 @@ using Application.Core.Domain.MemoryMap.Params.ParamTypes;
 using Application.Core.Domain.MemoryMap.Params.ParamTypes.CustomParams;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter.CustomParams;
 using Application.Core.Models;
-using Application.Core.Models.TimeValue;
+using static Application.Core.Models.TimeValue;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
-using Application.Core.MvvmApp.Models.MapModels;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Utils;
 using Application.Core.MvvmApp.ViewModels;
@@ -20,7 +19,6 @@ using Application.Core.Factories;
 using Application.Core.Domain.Monitoring;
 using Application.Core.Domain.ConnectionChannel.ConnectionChannelTypes;
 using System.Collections.Generic;
-using Application.Core.Domain.Device.DeviceTypes;
 using System.Linq;
 using VALNOTEC.Config.Two.Core.Messages;
 using MvvmCross.Plugin.Messenger;
@@ -232,7 +230,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 259200,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeType.Cyclic
+                CustomValueType = TimeType.SEC
             };
 
             _connectionPrimaryServerGroup = new HeaderListItemModel { Text = Resource.PrimaryServer };
@@ -250,7 +248,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeType.Cyclic
+                CustomValueType = TimeType.SEC
             };
 
             _primaryNumberOfConnectionAttempts = new SliderListItemModel
@@ -277,7 +275,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeType.Cyclic
+                CustomValueType = TimeType.SEC
             };
 
             _backupNumberOfConnectionAttempts = new SliderListItemModel
@@ -301,7 +299,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 86400,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeType.Cyclic
+                CustomValueType = TimeType.SEC
             };
 
             _isWatchdog = new CheckableListItemModel { Text = Resource.MonitorEventState__StateGeneral__ETH_WATCHDOG };
@@ -310,7 +308,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 Text = Resource.AfterTime,
                 ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-                CustomValueType = TimeType.Watchdog
+                CustomValueType = TimeType.MIN
             };
 
             _resetDevice = new CheckableListItemModel { Text = Resource.DeviceReset };
@@ -464,7 +462,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // Static address fields are shown only when the IP type is not DHCP.
             _networkParameterIP.ChangeStateAction = () =>
             {
-                var isDhcp = ((IpType)_networkParameterIP.SelectedItem).IsDhcp();
+                var isDhcp = IpUtils.IsDhcp((IpType)_networkParameterIP.SelectedItem);
                 _networkParameterAddress.IsVisible = !isDhcp;
                 _networkParameterMask.IsVisible = !isDhcp;
                 _networkParameterGate.IsVisible = !isDhcp;
@@ -566,7 +564,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The DHCP/static choice is not stored on its own; it is derived from the loaded IP
             // address string. Setting SelectedItem runs ChangeStateAction, which shows or hides
             // the static address, mask, gate and DNS fields.
-            _networkParameterIP.SelectedItem = ip.GetIpType();
+            _networkParameterIP.SelectedItem = IpUtils.GetIpType(ip);
 
             // Devices with extended Ethernet values accept shorter periods. The custom minimum
             // drops to 10 s, and sub-second presets go at the front of the lists. This must run
@@ -574,11 +572,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (_context.CurrentContext.Properties.Support.ExtendedEthernetValues)
             {
                 (_testEventsPeriod.CustomValueSelector as NumericListItemModel).Min = 10;
-                _testEventsPeriod.ComboBoxItems.Insert(0, TimeElement.T100Milisecond);
+                _testEventsPeriod.ComboBoxItems.Insert(0, TimeElement.MS_100);
 
                 var testEventsIntervalElements = new List<TimeElement>
                 {
-                    TimeElement.T100Milisecond, TimeElement.T200Milisecond, TimeElement.T300Milisecond, TimeElement.T400Milisecond, TimeElement.T500Milisecond, TimeElement.T600Milisecond
+                    TimeElement.MS_100, TimeElement.MS_200, TimeElement.MS_300, TimeElement.MS_400, TimeElement.MS_500, TimeElement.T600Milisecond
                 };
 
                 (_primaryIntervalBetweenSubsequentConnectionAttempts.CustomValueSelector as NumericListItemModel).Min = 10;
@@ -693,7 +691,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             // In DHCP mode the address, mask, gate and DNS values are written as empty strings.
             // Initialize derives the IP type back from the address alone.
-            var isDhcp = ((IpType)_networkParameterIP.SelectedItem).IsDhcp();
+            var isDhcp = IpUtils.IsDhcp((IpType)_networkParameterIP.SelectedItem);
             if (!validates || _networkParameterAddress.FieldValidates())
             {
                 _memoryMapService.SetParam<TransmitterEthernetNetworkParametersAddress>(config, isDhcp ? "" : _networkParameterAddress.Value);

@@ -164,7 +164,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Max = 259_200,
                 Sufix = Resource.UnitSecondSufix
             },
-            CustomValueType = TimeType.CUSTOM
+            CustomValueType = TimeValue.TimeType.SEC
         };
 
         private readonly HeaderListItemModel _connectionPrimaryServerGroup = new HeaderListItemModel
@@ -183,7 +183,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Max = 1275,
                 Sufix = Resource.UnitSecondSufix
             },
-            CustomValueType = TimeType.CUSTOM
+            CustomValueType = TimeValue.TimeType.SEC
         };
 
         private readonly SliderListItemModel _primaryNumberOfConnectionAttempts = new SliderListItemModel
@@ -216,7 +216,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Sufix = Resource.UnitSecondSufix
             },
             IsVisible = false,
-            CustomValueType = TimeType.CUSTOM
+            CustomValueType = TimeValue.TimeType.SEC
         };
 
         private readonly SliderListItemModel _backupNumberOfConnectionAttempts = new SliderListItemModel
@@ -242,7 +242,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Sufix = Resource.UnitSecondSufix
             },
             IsVisible = false,
-            CustomValueType = TimeType.CUSTOM
+            CustomValueType = TimeValue.TimeType.SEC
         };
 
         private readonly CheckableListItemModel _isWatchdog = new CheckableListItemModel
@@ -258,7 +258,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             Text = Resource.AfterTime,
             ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-            CustomValueType = TimeType.NOT
+            CustomValueType = TimeValue.TimeType.MIN
         };
 
         private readonly CheckableListItemModel _resetDevice = new CheckableListItemModel
@@ -340,7 +340,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _networkParameterMask.Value = _memoryMapService.GetParam<TalrolorEthernetNetworkParametersMask>(config).Value;
             _networkParameterGate.Value = _memoryMapService.GetParam<TalrolorEthernetNetworkParametersGate>(config).Value;
             // The DHCP or static mode is derived from the stored address, not stored separately.
-            _networkParameterIP.SelectedItem = address.GetIpType();
+            _networkParameterIP.SelectedItem = IpUtils.GetIpType(address);
         }
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // assumes SelectedItem is always an IpType.
             _networkParameterIP.ChangeStateAction = () =>
             {
-                var isDhcp = ((IpType)_networkParameterIP.SelectedItem).IsDhcp();
+                var isDhcp = IpUtils.IsDhcp((IpType)_networkParameterIP.SelectedItem);
                 _networkParameterAddress.IsVisible = !isDhcp;
                 _networkParameterMask.IsVisible = !isDhcp;
                 _networkParameterGate.IsVisible = !isDhcp;
@@ -494,7 +494,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _networkParameterGate.Value = _memoryMapService.GetParam<TalrolorEthernetNetworkParametersGate>(config).Value;
             _networkParameterDns1.Value = _memoryMapService.GetParam<TalrolorEthernetNetworkParametersDns1>(config).Value;
             _networkParameterDns2.Value = _memoryMapService.GetParam<TalrolorEthernetNetworkParametersDns2>(config).Value;
-            _networkParameterIP.SelectedItem = address.GetIpType();
+            _networkParameterIP.SelectedItem = IpUtils.GetIpType(address);
 
             // The map stores periods in units of 10 ms; they are converted to seconds for the
             // controls, so a stored 2000 shows as 20 s.
@@ -596,7 +596,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             // In DHCP mode all static network fields are written as empty text, whatever the
             // hidden fields still contain.
-            var isDhcp = ((IpType)_networkParameterIP.SelectedItem).IsDhcp();
+            var isDhcp = IpUtils.IsDhcp((IpType)_networkParameterIP.SelectedItem);
             if (!validates || _networkParameterAddress.FieldValidates())
             {
                 _memoryMapService.SetParam<TalrolorEthernetNetworkParametersAddress>(config, isDhcp ? "" : _networkParameterAddress.Value);

@@ -18,20 +18,18 @@ using Application.Core.Interfaces.SerialPort;
 using Application.Core.MvvmApp;
 using Application.Core.MvvmApp.Utils;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.Resources.HistoryGroupVisitors;
 using Application.Core.Services;
 using Application.Core.Services.LogService;
-using Models = Application.Core.Models;
 using Resources = Application.Core.Resources;
 using VALNOTEC.Config.Two.Core.Utils;
 using Application.Core.Domain.Connection;
-using Application.Core.Extensions;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Plugin.Messenger;
 
 namespace VALNOTEC.Config.Two.Core.ViewModels
 {
+    using Models = Application.Core.Models;
     /// <summary>
     /// Base dialog model for the events history screen. It reads the device log sector by sector on
     /// a worker task, asks for access codes or remote-service credentials through password dialogs,
@@ -767,9 +765,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             await AsyncDispatcher.ExecuteOnMainThreadAsync(async () =>
                             {
-                                Models.PasswordDialogType type = Models.PasswordDialogType.DeviceCode;
+                                Models.PasswordDialogType type = Models.PasswordDialogType.ServiceCode;
                                 if (_deviceTemporarilyBlocked)
-                                    type = Models.PasswordDialogType.TemporarilyBlockedDevice;
+                                    type = Models.PasswordDialogType.DeviceTemporarilyBlocked;
 
                                 var passwordDialogParams = new Models.PasswordDialogParams { 
                                     SerialNumber = serialNumber.ToString(), 
@@ -1158,7 +1156,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private async void CloseConnection()
         {
-            if (_appConfigurationService.GetConnectionType() == ConnectionType.Tcp)
+            if (_appConfigurationService.GetConnectionType() == ConnectionType.OsmServer)
             {
                 var connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
 

@@ -211,7 +211,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The connection service is resolved again here so the steps and _connectionService
             // match the current connection type.
             _connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
-            Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.FirmwareUpdate).ToProgressSteps();
+            Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.UpdateFirmware).ToProgressSteps();
         }
 
         public override void Prepare()
@@ -427,7 +427,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var dialogParams = new PasswordDialogParams
                             {
-                                DialogType = PasswordDialogType.OsmAccessWithoutSerial,
+                                DialogType = PasswordDialogType.OsmData,
                                 IsFirstTry = _isFirstTry,
                                 SerialNumber = _appConfigurationService.GetOsmSerial(),
                                 DeviceCode = _appConfigurationService.GetOsmDeviceCode(),
@@ -465,7 +465,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var dialogParams = new PasswordDialogParams
                             {
-                                DialogType = PasswordDialogType.Osm,
+                                DialogType = PasswordDialogType.OsmData,
                                 IsFirstTry = _isFirstTryOsmPassword,
                                 Password = _appConfigurationService.GetOsmPassword()
                             };
@@ -495,10 +495,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             // the user's Yes to go on; otherwise the check always passes.
                             if (_firmwareService.NotCompatible(deviceFirmware, connectedDevice.Properties.MinimumRecommendedFirmwareVersion))
                             {
-                                var vm = DialogAssistant.AskUser(DialogType.ContinueDeviceNotSupported, new[] { connectedDevice.Type.EnumDescriptionToString(), deviceFirmware, connectedDevice.Properties.MinimumRecommendedFirmwareVersion });
+                                var vm = DialogAssistant.AskUser(DialogType.FirmwareIncompatibleConfiguration, new[] { connectedDevice.Type.EnumDescriptionToString(), deviceFirmware, connectedDevice.Properties.MinimumRecommendedFirmwareVersion });
                                 vm.HostingModel = this;
                                 var result = await _navigationService.Navigate<DialogResult>(vm);
-                                if (result == DialogResult.Yes)
+                                if (result == DialogResult.Ok)
                                 {
                                     continueOperation = true;
                                 }
@@ -521,7 +521,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private async void CloseConnection()
         {
-            if (_appConfigurationService.GetConnectionType() == ConnectionType.Bluetooth)
+            if (_appConfigurationService.GetConnectionType() == ConnectionType.MiniProg)
             {
                 var connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
                 try
@@ -561,7 +561,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 var dialogParams = new PasswordDialogParams
                 {
-                    DialogType = PasswordDialogType.ProductAccessWithoutSerial,
+                    DialogType = PasswordDialogType.FirmwareCode,
                     IsFirstTry = _isFirstTry
                 };
 

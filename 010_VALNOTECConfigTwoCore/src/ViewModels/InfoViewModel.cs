@@ -31,7 +31,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             set => SetProperty(ref _availableVersion, value);
         }
 
-        public override string Title => Constants.AppName + " - " + Resource.Info;
+        public override string Title => VALNOTEC.Config.Two.Core.Utils.Constants.AppName + " - " + Resource.Info;
 
         /// <summary>
         /// The template's {0} is replaced with the current year, so the text changes with the

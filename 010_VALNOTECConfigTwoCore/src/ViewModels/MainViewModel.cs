@@ -8,11 +8,8 @@ using VALNOTEC.Config.Two.Core.Factories;
 using VALNOTEC.Config.Two.Core.Messages;
 using VALNOTEC.Config.Two.Core.Models;
 using VALNOTEC.Config.Two.Core.Utils;
-using VALNOTEC.Config.Two.Core.ViewModels.ConfigurationItemCollection;
 using VALNOTEC.Config.Two.Core.ViewModels.ConfigurationViewModels;
-using VALNOTEC.Config.Two.Core.ViewModels.ConfigurationViewModels.Channels.AtsViewModels;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Configuration;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.MemoryMap.Parameters;
@@ -552,7 +549,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         public async Task<bool> CanLoadNewConfig()
         {
             // Only a Cancel answer blocks loading; Save and No both allow it.
-            return await AskSaveCurrentConfiguration(_context.FileContext) != DialogResult.CancelButton;
+            return await AskSaveCurrentConfiguration(_context.FileContext) != DialogResult.Cancel;
         }
 
         /// <summary>
@@ -584,7 +581,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // either one skips the question.
                 if (!(wasChangedDevice && wasChangedDeviceSntc))
                 {
-                    return DialogResult.NoButton;
+                    return DialogResult.DontSave;
                 }
             }
             else
@@ -598,18 +595,18 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     | whatWasChanged.SmartDevices;
                 if (!wasChanged)
                 {
-                    return DialogResult.NoButton;
+                    return DialogResult.DontSave;
                 }
             }
 
             // ask user
-            var dialogViewModel = DialogAssistant.AskUser(DialogType.SaveConfiguration);
+            var dialogViewModel = DialogAssistant.AskUser(DialogType.DiscardCurrentConfiguration);
             var result = await _navigationService.Navigate<DialogResult>(dialogViewModel);
             // Any result other than Save or No, including closing the dialog, is treated as
             // Cancel.
-            if (result != DialogResult.SaveButton && result != DialogResult.NoButton)
+            if (result != DialogResult.Save && result != DialogResult.DontSave)
             {
-                result = DialogResult.CancelButton;
+                result = DialogResult.Cancel;
             }
             return result;
         }
@@ -711,9 +708,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // the menu, or whose content is not a connection channel, are skipped.
             _connectionChannelsTabs = new List<MenuItemModel>();
 
-            AddConnectionChannel(MenuItemType.Gsm);
-            AddConnectionChannel(MenuItemType.Eth);
-            AddConnectionChannel(MenuItemType.Rs);
+            AddConnectionChannel(MenuItemType.CellularNetwork);
+            AddConnectionChannel(MenuItemType.Ethernet);
+            AddConnectionChannel(MenuItemType.Rs232);
             AddConnectionChannel(MenuItemType.Usb);
         }
         

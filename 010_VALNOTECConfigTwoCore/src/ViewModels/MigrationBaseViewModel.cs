@@ -3,8 +3,6 @@ using System.Linq;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Device.TalrolorDevice;
-using Application.Core.Domain.Device.TccDevice;
-using Application.Core.Domain.Device.TltDevice;
 using Application.Core.Domain.Emi;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
@@ -15,7 +13,6 @@ using VALNOTEC.Config.Two.Core.Services.ConfigurationService;
 using MvvmCross.Navigation;
 using Application.Core.Utils;
 using System.Threading.Tasks;
-using Application.Core.Domain.Emi.Models;
 using Application.Core.Domain.MemoryMap;
 using VALNOTEC.Config.Two.Core.ViewModels;
 
@@ -122,7 +119,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 FromDevice = null;
                 return;
             }
-            Config config = null;
+            Application.Core.Domain.MemoryMap.Config config = null;
             IDevice device = null;
             FromEmiConfig = null;
             try
@@ -135,7 +132,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     config = emiConfig.Config;
                     device = DeviceService.CreateNewDevice(
                         emiConfig,
-                        AuthorizationType.ServiceCode,
+                        AuthorizationType.Installer,
                         skipCoInit: true);
                     FromEmiConfig = emiConfig;
                 }

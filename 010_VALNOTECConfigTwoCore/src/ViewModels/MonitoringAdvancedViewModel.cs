@@ -4,7 +4,6 @@ using Application.Core.DataContext;
 using Application.Core.Domain.Connection;
 using Application.Core.Models;
 using Application.Core.Models.MonitoringEvent;
-using Application.Core.MvvmApp.Localization;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.Models.ListModels;

@@ -105,23 +105,23 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				Text = Resource.ArmingDelayTimeForExit,
 				ComboBoxItems = new List<object>
 				{
-					TimeElement.DISABLED,
+					TimeElement.INACTIVE,
 					TimeElement.Temporal_1,
 					TimeElement.Temporal_5,
 					TimeElement.Temporal_10,
 					TimeElement.Temporal_15,
 					TimeElement.Temporal_30,
 					TimeElement.Temporal_45,
-					TimeElement.Temporal_1min,
-					TimeElement.Temporal_30min,
-					TimeElement.Temporal_1hr,
-					TimeElement.Temporal_4hr,
-					TimeElement.Temporal_8hr,
-					TimeElement.Temporal_12hr,
-					TimeElement.Temporal_16hr,
-					TimeElement.Temporal_24hr,
-					TimeElement.Temporal_48hr,
-					TimeElement.Temporal_72hr,
+					TimeElement.MIN_1,
+					TimeElement.MIN_30,
+					TimeElement.HOUR_1,
+					TimeElement.HOUR_4,
+					TimeElement.HOUR_8,
+					TimeElement.HOUR_12,
+					TimeElement.HOUR_16,
+					TimeElement.HOUR_24,
+					TimeElement.DAY_2,
+					TimeElement.DAY_3,
 					TimeElement.YourCode
 				},
 				CustomValueSelector = new NumericListItemModel
@@ -131,30 +131,30 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					Max = 3600,
 					Sufix = Resource.UnitSecondSufix
 				},
-				CustomValueType = TimeValue.TimeType.seconds
+				CustomValueType = TimeValue.TimeType.SEC
 			};
 			_timeForEntry = new ComboBoxTimeItemModel
 			{
 				Text = Resource.ArmingDelayTimeForEntry,
 				ComboBoxItems = new List<object>
 				{
-					TimeElement.DISABLED,
+					TimeElement.INACTIVE,
 					TimeElement.Temporal_1,
 					TimeElement.Temporal_5,
 					TimeElement.Temporal_10,
 					TimeElement.Temporal_15,
 					TimeElement.Temporal_30,
 					TimeElement.Temporal_45,
-					TimeElement.Temporal_1min,
-					TimeElement.Temporal_30min,
-					TimeElement.Temporal_1hr,
-					TimeElement.Temporal_4hr,
-					TimeElement.Temporal_8hr,
-					TimeElement.Temporal_12hr,
-					TimeElement.Temporal_16hr,
-					TimeElement.Temporal_24hr,
-					TimeElement.Temporal_48hr,
-					TimeElement.Temporal_72hr,
+					TimeElement.MIN_1,
+					TimeElement.MIN_30,
+					TimeElement.HOUR_1,
+					TimeElement.HOUR_4,
+					TimeElement.HOUR_8,
+					TimeElement.HOUR_12,
+					TimeElement.HOUR_16,
+					TimeElement.HOUR_24,
+					TimeElement.DAY_2,
+					TimeElement.DAY_3,
 					TimeElement.YourCode
 				},
 				CustomValueSelector = new NumericListItemModel
@@ -164,7 +164,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					Max = 3600,
 					Sufix = Resource.UnitSecondSufix
 				},
-				CustomValueType = TimeValue.TimeType.seconds
+				CustomValueType = TimeValue.TimeType.SEC
 			};
 			_context = context;
 			_memoryMapService = memoryMapService;
@@ -440,7 +440,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 		{
 			if (wiredInput == null)
 				return;
-			_messenger.Publish(new LeftMenuSelectMessage(this, Application.Core.MvvmApp.Models.MenuModels.MenuItemType.TransmitterWiredInputSetup, wiredInput));
+			_messenger.Publish(new LeftMenuSelectMessage(this, Application.Core.MvvmApp.Models.MenuModels.MenuItemType.InputsOutputs, wiredInput));
 		}
 		#endregion
 	}

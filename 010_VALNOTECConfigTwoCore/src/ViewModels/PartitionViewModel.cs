@@ -55,43 +55,43 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Text = Resource.ArmingDelayTimeForExit,
             ComboBoxItems = new List<object>
             {
-                TimeElement.ElementSec10,
-                TimeElement.ElementSec30,
-                TimeElement.ElementSec45,
-                TimeElement.ElementSec60,
-                TimeElement.ElementSec90,
-                TimeElement.ElementSec120,
-                TimeElement.ElementSec150,
-                TimeElement.ElementMin3,
-                TimeElement.ElementMin4,
-                TimeElement.ElementMin5,
+                TimeElement.SEC_10,
+                TimeElement.SEC_30,
+                TimeElement.SEC_45,
+                TimeElement.MIN_1,
+                TimeElement.MIN_1_SEC_30,
+                TimeElement.MIN_2,
+                TimeElement.MIN_2_SEC_30,
+                TimeElement.MIN_3,
+                TimeElement.MIN_4,
+                TimeElement.MIN_5,
                 TimeElement.ElementMin6,
                 TimeElement.ElementMin7,
                 TimeElement.ElementMin8,
-                TimeElement.USER_DEFINED
+                TimeElement.CUSTOM
             },
             CustomValueSelector = new NumericListItemModel { Min = 0, Max = 1000, Text = Resource.ArmingDelayTimeForExit, Sufix = Resource.UnitSecondSufix },
-            CustomValueType = TimeType.Second,
+            CustomValueType = TimeType.SEC,
         };
         private readonly ComboBoxTimeItemModel _alarmTime = new ComboBoxTimeItemModel
         {
             Text = Resource.AlarmDuration,
             ComboBoxItems = new List<object>
             {
-                TimeElement.ElementSec10,
-                TimeElement.ElementSec20,
-                TimeElement.ElementSec30,
-                TimeElement.ElementSec45,
-                TimeElement.ElementSec60,
-                TimeElement.ElementSec90,
-                TimeElement.ElementSec120,
-                TimeElement.ElementMin3,
-                TimeElement.ElementMin4,
-                TimeElement.ElementMin5,
+                TimeElement.SEC_10,
+                TimeElement.SEC_20,
+                TimeElement.SEC_30,
+                TimeElement.SEC_45,
+                TimeElement.MIN_1,
+                TimeElement.MIN_1_SEC_30,
+                TimeElement.MIN_2,
+                TimeElement.MIN_3,
+                TimeElement.MIN_4,
+                TimeElement.MIN_5,
                 TimeElement.ElementMin8,
-                TimeElement.ElementMin15
+                TimeElement.MIN_15
             },
-            CustomValueType = TimeType.Second
+            CustomValueType = TimeType.SEC
         };
 
         private readonly CheckableListItemModel _isAutoArming = new CheckableListItemModel { Text = Resource.AutoArming };
@@ -188,7 +188,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         // an input Id throws, and the catch below logs it and skips that output.
                         if (_support.WirelessSirenWithZones)
                         {
-                            observableInputs.Add(talrolorWo.WirelessDevice.Number, wo);
+                            observableInputs.Add((int)talrolorWo.WirelessDevice.Number, wo);
                         }
                         else
                         {
@@ -246,11 +246,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 {
                     if (_support.WirelessSirenWithZones)
                     {
-                        observableInputs.Add(talrolorWo.WirelessDevice.Number, wo);
+                        observableInputs.Add((int)talrolorWo.WirelessDevice.Number, wo);
                     }
                     else
                     {
-                        observableOutputs.Add(talrolorWo.WirelessDevice.Number, wo);
+                        observableOutputs.Add((int)talrolorWo.WirelessDevice.Number, wo);
                     }
                 }
                 else
@@ -431,7 +431,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 return;
             }
 
-            _messenger.Publish(new LeftMenuSelectMessage(this, MenuItemType.DeviceDetail, element));
+            _messenger.Publish(new LeftMenuSelectMessage(this, MenuItemType.ZonesAndDevices, element));
         }
 
         public event Action PartitionNumberUpdated;

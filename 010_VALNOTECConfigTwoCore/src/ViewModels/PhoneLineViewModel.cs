@@ -98,20 +98,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     TimeElement.OneMinute40Seconds,
-                    TimeElement.TwoSecond,
-                    TimeElement.ThreeSeconds,
+                    TimeElement.SEC_2,
+                    TimeElement.SEC_3,
                     TimeElement.FourSeconds,
-                    TimeElement.FiveSeconds,
+                    TimeElement.SEC_5,
                     TimeElement.SixSeconds,
-                    TimeElement.SevenSeconds,
-                    TimeElement.EightHours,
-                    TimeElement.TenHours,
-                    TimeElement.TwelveHours,
-                    TimeElement.ThreeDays,
-                    TimeElement.FourDays,
-                    TimeElement.FiveDays
+                    TimeElement.SEC_7,
+                    TimeElement.HOUR_8,
+                    TimeElement.HOUR_10,
+                    TimeElement.HOUR_12,
+                    TimeElement.DAY_3,
+                    TimeElement.DAY_4,
+                    TimeElement.DAY_5
                 },
-                CustomValueType = TimeValue.TimeType.Seconds
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             _reportOffHookTimeLongerThan = new ComboBoxTimeItemModel()
@@ -120,20 +120,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     TimeElement.OneMinute40Seconds,
-                    TimeElement.TwoSecond,
-                    TimeElement.ThreeSeconds,
+                    TimeElement.SEC_2,
+                    TimeElement.SEC_3,
                     TimeElement.FourSeconds,
-                    TimeElement.FiveSeconds,
+                    TimeElement.SEC_5,
                     TimeElement.SixSeconds,
-                    TimeElement.SevenSeconds,
-                    TimeElement.EightHours,
-                    TimeElement.TenHours,
-                    TimeElement.TwelveHours,
-                    TimeElement.ThreeDays,
-                    TimeElement.FourDays,
-                    TimeElement.FiveDays
+                    TimeElement.SEC_7,
+                    TimeElement.HOUR_8,
+                    TimeElement.HOUR_10,
+                    TimeElement.HOUR_12,
+                    TimeElement.DAY_3,
+                    TimeElement.DAY_4,
+                    TimeElement.DAY_5
                 },
-                CustomValueType = TimeValue.TimeType.Seconds
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             _reportWhenIntervalsBetweenDialledDigits = new ComboBoxTimeItemModel()
@@ -142,20 +142,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     TimeElement.OneMinute40Seconds,
-                    TimeElement.TwoSecond,
-                    TimeElement.ThreeSeconds,
+                    TimeElement.SEC_2,
+                    TimeElement.SEC_3,
                     TimeElement.FourSeconds,
-                    TimeElement.FiveSeconds,
+                    TimeElement.SEC_5,
                     TimeElement.SixSeconds,
-                    TimeElement.SevenSeconds,
-                    TimeElement.EightHours,
-                    TimeElement.TenHours,
-                    TimeElement.TwelveHours,
-                    TimeElement.ThreeDays,
-                    TimeElement.FourDays,
-                    TimeElement.FiveDays
+                    TimeElement.SEC_7,
+                    TimeElement.HOUR_8,
+                    TimeElement.HOUR_10,
+                    TimeElement.HOUR_12,
+                    TimeElement.DAY_3,
+                    TimeElement.DAY_4,
+                    TimeElement.DAY_5
                 },
-                CustomValueType = TimeValue.TimeType.Seconds
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             _isGenerateDialtone = new CheckableListItemModel()
@@ -179,20 +179,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.DetectOffHookAfter,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.TenMiliseconds,
+                    TimeElement.MS_10,
                     TimeElement.TwentyMiliseconds,
-                    TimeElement.FiftyMiliseconds,
-                    TimeElement.HundredMiliseconds,
-                    TimeElement.FiveHundredMiliseconds,
-                    TimeElement.OneSecond,
-                    TimeElement.TwoSecond,
-                    TimeElement.ThreeSeconds,
+                    TimeElement.MS_50,
+                    TimeElement.MS_100,
+                    TimeElement.MS_500,
+                    TimeElement.SEC_1,
+                    TimeElement.SEC_2,
+                    TimeElement.SEC_3,
                     TimeElement.FourSeconds,
-                    TimeElement.FiveSeconds,
+                    TimeElement.SEC_5,
                     TimeElement.SixSeconds,
-                    TimeElement.SevenSeconds
+                    TimeElement.SEC_7
                 },
-                CustomValueType = TimeValue.TimeType.Miliseconds
+                CustomValueType = TimeValue.TimeType.MS
             };
 
             _dtmfPhoneNumbers = new GroupListItemModel()
@@ -218,19 +218,19 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.HandshakeDelay,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.FiftyMiliseconds,
-                    TimeElement.HundredMiliseconds,
-                    TimeElement.FiveHundredMiliseconds,
-                    TimeElement.OneSecond,
-                    TimeElement.TwoSecond,
-                    TimeElement.ThreeSeconds,
+                    TimeElement.MS_50,
+                    TimeElement.MS_100,
+                    TimeElement.MS_500,
+                    TimeElement.SEC_1,
+                    TimeElement.SEC_2,
+                    TimeElement.SEC_3,
                     TimeElement.FourSeconds,
-                    TimeElement.FiveSeconds,
+                    TimeElement.SEC_5,
                     TimeElement.SixSeconds,
-                    TimeElement.SevenSeconds,
-                    TimeElement.TenSeconds
+                    TimeElement.SEC_7,
+                    TimeElement.SEC_10
                 },
-                CustomValueType = TimeValue.TimeType.Miliseconds
+                CustomValueType = TimeValue.TimeType.MS
             };
 
             _firstProtocol = new ComboBoxListItemModel()
@@ -239,7 +239,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     ProtocolType.Modem,
-                    ProtocolType.Ademco
+                    ProtocolType.ContactID
                 }
             };
 
@@ -274,19 +274,19 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.HandshakeDelay,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.FiftyMiliseconds,
-                    TimeElement.HundredMiliseconds,
-                    TimeElement.FiveHundredMiliseconds,
-                    TimeElement.OneSecond,
-                    TimeElement.TwoSecond,
-                    TimeElement.ThreeSeconds,
+                    TimeElement.MS_50,
+                    TimeElement.MS_100,
+                    TimeElement.MS_500,
+                    TimeElement.SEC_1,
+                    TimeElement.SEC_2,
+                    TimeElement.SEC_3,
                     TimeElement.FourSeconds,
-                    TimeElement.FiveSeconds,
+                    TimeElement.SEC_5,
                     TimeElement.SixSeconds,
-                    TimeElement.SevenSeconds,
-                    TimeElement.TenSeconds
+                    TimeElement.SEC_7,
+                    TimeElement.SEC_10
                 },
-                CustomValueType = TimeValue.TimeType.Miliseconds
+                CustomValueType = TimeValue.TimeType.MS
             };
 
             _secondProtocol = new ComboBoxListItemModel()
@@ -295,7 +295,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     ProtocolType.Modem,
-                    ProtocolType.Ademco
+                    ProtocolType.ContactID
                 }
             };
 

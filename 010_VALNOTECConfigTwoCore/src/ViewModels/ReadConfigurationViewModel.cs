@@ -13,7 +13,6 @@ using Application.Core.Exceptions;
 using Application.Core.Factories;
 using Application.Core.Interfaces.SerialPort;
 using Application.Core.Models;
-using Application.Core.MvvmApp.Constants;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.ViewModels;
@@ -79,7 +78,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _progressDialog = Mvx.IoCProvider.IoCConstruct<ProgressDialogViewModel>();
             _progressDialog.Title = Resources.ReadConfiguration;
             _progressDialog.CancelText = Resources.Cancel1;
-            _progressDialog.Steps = _connectionService.GetConnectionSteps().ToProgressSteps();
+            _progressDialog.Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.ReadConfig).ToProgressSteps();
             // Steps always start with the first one marked current, because failure handling later
             // marks whichever step is current as failed.
             _progressDialog.Steps.First().IsCurrent = true;
@@ -115,7 +114,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 return new List<SectionValue>();
             }
             _progressDialog.Title = Resources.ReadDevice;
-            _progressDialog.Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.ReadSnapSmart).ToProgressSteps();
+            _progressDialog.Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.ReadSingleSmart).ToProgressSteps();
             _progressDialog.Steps.First().IsCurrent = true;
             _progressDialog.Mode = mode;
             _smartDeviceReadId = id;
@@ -306,12 +305,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                     SerialNumber = serialNumber.ToString(),
                                     IsFirstTry = _isFirstTry,
                                     DialogType = _deviceTemporarilyBlocked
-                                        ? PasswordDialogType.NG200Block
-                                        : PasswordDialogType.Common
+                                        ? PasswordDialogType.DeviceTemporarilyBlocked
+                                        : PasswordDialogType.ServiceCode
                                 };
                                 var dialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
 
-                                var outParam = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, passwordModel, token: token);
+                                var outParam = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, passwordModel, cancellationToken: token);
                                 if (outParam == null)
                                 {
                                     // A dismissed dialog cancels the whole read, and the null code
@@ -360,7 +359,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var passwordModel = new PasswordDialogParams
                             {
-                                DialogType = PasswordDialogType.Osm,
+                                DialogType = PasswordDialogType.OsmData,
                                 IsFirstTry = _isFirstTry,
                                 SerialNumber = _appConfigurationService.GetOsmSerial(),
                                 DeviceCode = _appConfigurationService.GetOsmDeviceCode(),
@@ -369,7 +368,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             var dialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
                             dialog.ExtraInfo = extraInfo;
 
-                            var outParam = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, passwordModel, token: token);
+                            var outParam = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, passwordModel, cancellationToken: token);
                             if (outParam == null)
                             {
                                 // Cancelling leaves the result null, so the caller gets null along
@@ -406,7 +405,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             };
                             var dialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
 
-                            var outParam = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, passwordModel, token: token);
+                            var outParam = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, passwordModel, cancellationToken: token);
                             if (outParam == null)
                             {
                                 viewModel.TokenSource.Cancel();
@@ -519,7 +518,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private async void CloseConnection()
         {
-            if (_appConfigurationService.GetConnectionType() == ConnectionType.Tcp)
+            if (_appConfigurationService.GetConnectionType() == ConnectionType.OsmServer)
             {
                 var connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
                 try

@@ -1,7 +1,6 @@
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Factories;
 using Application.Core.Interfaces;
-using Application.Core.MvvmApp.Defaults;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.Models.ListModels;
@@ -141,6 +140,23 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// <param name="sender"></param>
         /// <param name="message"></param>
         /// <param name="searchedElementGroup"></param>
+        /// <summary>
+        /// Builds the user selection once; Initialize adds one button row per button of the remote
+        /// controller and fills the groups.
+        /// </summary>
+        public RemoteControllerViewModel(IDataContext context, IMemoryMapService memoryMapService)
+        {
+            _context = context;
+            _memoryMapService = memoryMapService;
+            _unassignedUserObservable = UserFactory.GetUnassignedUser();
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _buttonFunctionsGroup = new GroupListItemModel { Text = Resource.Button };
+            _user = new ComboBoxListItemModel { Text = Resource.User };
+            Group = new ModelGroup { GroupId = (long)GroupType.Remote, GroupTitle = Functions.EnumDescriptionToString(GroupType.Remote) };
+
+            AddActions();
+        }
+
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
             string facetInterfaceString = ((UserObservable)RemoteController.User).DisplayName;

@@ -85,7 +85,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             // Restoring defaults over a server connection is refused before any dialog or
             // connection is opened.
-            if (_appConfigurationService.GetConnectionType() == ConnectionType.ServerOsm)
+            if (_appConfigurationService.GetConnectionType() == ConnectionType.OsmServer)
             {
                 await ShowInfoDialog(Resources.Resource.RestoreDefaultsOsmServerConnectionNotSupported, false);
                 return false;
@@ -100,7 +100,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The connection service is resolved again here rather than reusing the injected one,
             // so the steps come from the service registered at the time of the command.
             _connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
-            _progressDialog.Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.RestoreDefaults, null).ToProgressSteps();
+            _progressDialog.Steps = _connectionService.GetConnectionSteps(ConnectionTaskType.RestoreDefault, null).ToProgressSteps();
             var firstStep = _progressDialog.Steps.First();
             firstStep.IsCurrent = true;
 
@@ -303,7 +303,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                 {
                                     SerialNumber = serialNumber.ToString(),
                                     IsFirstTry = _isFirstTry,
-                                    DialogType = _deviceTemporarilyBlocked ? PasswordDialogType.PinInvalidDeviceBlocked : PasswordDialogType.PinInvalid
+                                    DialogType = _deviceTemporarilyBlocked ? PasswordDialogType.DeviceTemporarilyBlocked : PasswordDialogType.ServiceCode
                                 };
                                 var passwordDialogViewModel = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
                                 var passwordString = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialogViewModel, password, null, token);
@@ -352,7 +352,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private async void CloseConnection()
         {
-            if (_appConfigurationService.GetConnectionType() == ConnectionType.SerialPort)
+            if (_appConfigurationService.GetConnectionType() == ConnectionType.MiniProg)
             {
                 var connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
                 try

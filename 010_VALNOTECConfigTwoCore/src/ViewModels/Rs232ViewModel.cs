@@ -62,7 +62,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                                    {
                                                        Text = Resource.AfterTime,
                                                        ComboBoxItems = TimeValue.AllTimeElementsSortedByValueInMilliseconds(),
-                                                       CustomValueType = TimeValue.TimeType.Seconds
+                                                       CustomValueType = TimeValue.TimeType.SEC
                                                    };
         /// <summary>
         /// Number of characters after which the buffer is flushed, limited to 1 to 255.
@@ -83,7 +83,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                                    {
                                                        Text = Resource.TestPresenceEvery,
                                                        ComboBoxItems = TimeValue.AllTimeElementsSortedByValueInMilliseconds(),
-                                                       CustomValueType = TimeValue.TimeType.Seconds,
+                                                       CustomValueType = TimeValue.TimeType.SEC,
                                                        IsVisible = false
                                                    };
         private CheckableListItemModel _isRetransmitTestMessageToTheServer = new CheckableListItemModel { Text = Resource.RetransmitTestMessageToTheServer, IsVisible = false };

@@ -154,7 +154,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
         /// </summary>
         public override void Prepare(ConnectionTaskType connMode) {
             _connectionMode = connMode;
-            ControlMode = SnapL_ControlPanelMode.Unknown;
+            ControlMode = SnapL_ControlPanelMode.Normal;
             CancelText = Resource.Cancel1;
             Reset();
         }
@@ -249,13 +249,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
         /// </summary>
         public async Task<bool> ChangeSmartDevicesCommand() {
             _connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
-            if (ControlMode == SnapL_ControlPanelMode.PairZidInKL) {
+            if (ControlMode == SnapL_ControlPanelMode.PairSmart) {
                 Title = Resource.PairingDevices;
-            } else if (ControlMode == SnapL_ControlPanelMode.UnpairZidInKL) {
+            } else if (ControlMode == SnapL_ControlPanelMode.UnpairSmart) {
                 Title = Resource.UnpairingDevices;
-            } else if (_connectionMode == ConnectionTaskType.RemoveDevice) {
+            } else if (_connectionMode == ConnectionTaskType.RemoveDevices) {
                 Title = Resource.RemoveDevices;
-            } else if (_connectionMode == ConnectionTaskType.RefreshPairedDevices) {
+            } else if (_connectionMode == ConnectionTaskType.RefreshSmart) {
                 Title = Resource.ConnectionStepReadingDevices;
             }
 
@@ -313,8 +313,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
                                     SerialNumber = serialNumber.ToString(),
                                     IsFirstTry = _isFirstTry,
                                     DialogType = _deviceTemporarilyBlocked
-                                        ? PasswordDialogType.ServiceOrInstallerBlocked
-                                        : PasswordDialogType.ServiceOrInstaller
+                                        ? PasswordDialogType.DeviceTemporarilyBlocked
+                                        : PasswordDialogType.ServiceCode
                                 };
                                 var dialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
                                 var response = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, param, null, TokenSource.Token);
@@ -349,7 +349,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
                         OsmDataModel result = null;
                         await AsyncDispatcher.ExecuteOnMainThreadAsync(async () => {
                             var param = new PasswordDialogParams {
-                                DialogType = PasswordDialogType.Osm,
+                                DialogType = PasswordDialogType.OsmData,
                                 IsFirstTry = _isFirstTry,
                                 SerialNumber = _appConfigurationService.GetOsmSerial(),
                                 DeviceCode = _appConfigurationService.GetOsmDeviceCode(),
@@ -371,7 +371,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
                     GetOsmPassword = async () => {
                         string result = null;
                         await AsyncDispatcher.ExecuteOnMainThreadAsync(async () => {
-                            var param = new PasswordDialogParams {DialogType = PasswordDialogType.Password, IsFirstTry = _isFirstTryOsmPassword, Password = _appConfigurationService.GetOsmPassword()};
+                            var param = new PasswordDialogParams {DialogType = PasswordDialogType.OsmPassword, IsFirstTry = _isFirstTryOsmPassword, Password = _appConfigurationService.GetOsmPassword()};
                             var dialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
                             var response = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(dialog, param, null, TokenSource.Token);
                             if (response == null) {
@@ -393,7 +393,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
             var result = connectionService.WritePairUnpairSmart(basicWriteMemoryInputModel, ControlMode);
             // Pairing reads the new device from the returned packet data; unpairing takes the
             // first returned device and keeps the old id when none is returned.
-            if (ControlMode == SnapL_ControlPanelMode.PairZidInKL) {
+            if (ControlMode == SnapL_ControlPanelMode.PairSmart) {
                 var newPairedDevice = _smartDeviceService.CreateSmartDeviceFromSections(result.PacketData);
                 ChangedDeviceId = newPairedDevice.SerialNumber;
             } else {
@@ -408,7 +408,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
         private void WriteRemoveDevices() {
             var connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
             var basicWriteMemoryInputModel = GetBasicWriteMemoryInputModel();
-            var index = connectionService.RemoveDevices(basicWriteMemoryInputModel, DevicesToRemove);
+            var index = connectionService.RemoveDevices(basicWriteMemoryInputModel, DevicesToRemove, SnapL_DeviceType.DEVICE_h);
             // The result is kept only when it is a device collection; any other type leaves
             // NewSmartDevices null.
             NewSmartDevices = index as ICollection<SmartDevice>;

@@ -498,7 +498,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         private bool CheckForOSMConnection()
         {
-            if (_appConfigurationService.GetConnectionType() != ConnectionType.OSM) return false;
+            if (_appConfigurationService.GetConnectionType() != ConnectionType.OsmServer) return false;
 
             ShowErrorDialog(Resource.SmartActionOsmServerConnectionNotSupported);
             return true;

@@ -7,12 +7,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
     using Application.Core.MvvmApp.ViewModels;
     using Application.Core.Services;
     using Application.Core.Tcl.Domain.Actions;
-    using Application.Core.Tcl.Domain.Settings;
-    using Application.Core.Tcl.Enums.Settigns.Actions;
-    using Application.Core.Tcl.Services;
     using Application.Core.Utils.Attributes;
     using Application.Core.Resources;
-    using Application.Core.Domain.Devices;
     using MvvmCross.Core;
     using MvvmCross.Localization;
     using ObservableDevice.ObservableModels;

@@ -2,12 +2,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 {
     using Application.Core.MvvmApp.ViewModels;
     using System;
-    using Application.Core.Domain.Devices;
-    using Application.Core.Tcl.Enums;
     using Application.Core.Utils.Attributes;
     using Application.Core.Resources;
     using Application.Core.Tcl.Domain.Actions;
-    using Application.Core.Tcl.Domain.Devices;
     using ObservableDevice.ObservableModels;
     using System.Collections.ObjectModel;
     using System.Linq;

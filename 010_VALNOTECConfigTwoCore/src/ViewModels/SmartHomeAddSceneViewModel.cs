@@ -10,7 +10,6 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
     using Application.Core.DataContext;
     using Application.Core.MvvmApp.Models.ListModels;
     using Application.Core.MvvmApp.Models.ListModels.Wrappers;
-    using Application.Core.Tcl.Services;
     using Application.Core.Utils.Attributes;
     using MvvmCross.Core;
     using MvvmCross.Localization;

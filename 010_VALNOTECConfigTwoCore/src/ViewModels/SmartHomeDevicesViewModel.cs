@@ -328,7 +328,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 			if (modelsCollection.Length > 0)
 			{
-				var confirm = DialogAssistant.AskUser(DialogType.RemovingConfirmation, modelsCollection.Length);
+				var confirm = DialogAssistant.AskUser(DialogType.RemoveItems, modelsCollection.Length);
 
 				var dialogResult = await _navigationService.Navigate<DialogResult>(confirm);
 
@@ -450,7 +450,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			}
 
 			var viewModelDialog = Mvx.IoCProvider.IoCConstruct<SmartDeviceChangeDialogViewModel>();
-			viewModelDialog.Prepare(ConnectionTaskType.UpdateDevicesFromPanel);
+			viewModelDialog.Prepare(ConnectionTaskType.RefreshSmart);
 			viewModelDialog.ControlMode = SnapL_ControlPanelMode.Normal;
 
 			var newSmartDevices = await _navigationService.Navigate<ICollection<SmartDevice>>(viewModelDialog);
@@ -472,12 +472,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 		public async void UnpairDeviceCommand()
 		{
-			await StartPairUnpair(SnapL_ControlPanelMode.UNPAIRING);
+			await StartPairUnpair(SnapL_ControlPanelMode.UnpairSmart);
 		}
 
 		public async void PairDeviceCommand()
 		{
-			await StartPairUnpair(SnapL_ControlPanelMode.PAIRING);
+			await StartPairUnpair(SnapL_ControlPanelMode.PairSmart);
 		}
 
 		private async Task<bool> StartPairUnpair(SnapL_ControlPanelMode mode)
@@ -490,7 +490,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			}
 
 			var viewModelDialog = Mvx.IoCProvider.IoCConstruct<SmartDeviceChangeDialogViewModel>();
-			viewModelDialog.Prepare(ConnectionTaskType.PairingDevices);
+			viewModelDialog.Prepare(ConnectionTaskType.PairUnpairSmart);
 			viewModelDialog.ControlMode = mode;
 
 			var newDevices = await _navigationService.Navigate<ICollection<SmartDevice>>(viewModelDialog);
@@ -507,7 +507,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			// cancelled.
 			if (viewModelDialog.ChangedDeviceId != 0 || (newDevices != null && newDevices.Count == 0))
 			{
-				var resource = mode == SnapL_ControlPanelMode.PAIRING
+				var resource = mode == SnapL_ControlPanelMode.PairSmart
 					? Resource.CorrectlyPairedDevice
 					: Resource.CorretlyUnpairedDevice;
 				_messenger.Publish(new SnackBarMessage(this, SnackBarMessageFactory.CorrectMessage(resource)));
@@ -549,7 +549,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 		private bool CheckForOSMConnection()
 		{
-			if (_appConfigurationService.GetConnectionType() == ConnectionType.NETWORK_OSM)
+			if (_appConfigurationService.GetConnectionType() == ConnectionType.OsmServer)
 			{
 				ShowErrorDialog(Resource.SmartActionOsmServerConnectionNotSupported);
 				return true;

@@ -426,7 +426,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     // The displayed name from the helper replaces the Name set above, and
                     // IsVisibleExpanded from the same call decides later whether a checked item is
                     // collected at all.
-                    var controlName = _monitoringHelper.GetMonitoringEventControlName(monitoringEvent.DeviceEvent, false, out bool isVisibleExpanded);
+                    var controlName = _monitoringHelper.GetMonitoringEventControlName(monitoringEvent, false, out bool isVisibleExpanded);
                     checkBoxItemModel.Text = controlName;
                     checkBoxItemModel.IsVisibleExpanded = isVisibleExpanded;
                     mainGroup.Items.Add(checkBoxItemModel);

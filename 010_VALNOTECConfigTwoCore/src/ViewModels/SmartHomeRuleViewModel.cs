@@ -109,7 +109,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             ISmartHomeService smartHomeService)
         {
             _generalOptionsGroup = new GroupListItemModel{ Text = Resource.Details };
-            _name = new TextListItemModel(TextListItemModel.ListItemTextType.Name) { Text = Resource.Name, Hint = Resource.EnterName };
+            _name = new TextListItemModel(15) { Text = Resource.Name, Hint = Resource.EnterName };
             _monitoringHelper = new MonitoringHelper(context.ObservableDevice);
             _smartHomeService = smartHomeService;
             _context = context;

@@ -110,6 +110,21 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// <param name="sender"></param>
         /// <param name="message"></param>
         /// <param name="searchedElementGroup"></param>
+        /// <summary>
+        /// Builds the user selection once; ViewAppearing fills it with the device's users.
+        /// </summary>
+        public SmartTagPastilleViewModel(IDataContext context)
+        {
+            _context = context;
+            _unassignedUserObservable = UserFactory.GetUnassignedUser();
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _user = new ComboBoxListItemModel { Text = Resource.User };
+            Group = new ModelGroup { GroupId = (long)GroupType.SmartTag, GroupTitle = Functions.EnumDescriptionToString(GroupType.SmartTag) };
+
+            InitializeGroups();
+            AddActions();
+        }
+
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
             string facetInterfaceString = ((UserObservable)SmartTag.User).DisplayName;

@@ -109,20 +109,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     TimeElement.Infinity,
-                    TimeElement.TimeElement1Min,
-                    TimeElement.TimeElement2Min,
-                    TimeElement.TimeElement3Min,
-                    TimeElement.TimeElement5Min,
-                    TimeElement.TimeElement10Min,
-                    TimeElement.TimeElement15Min,
-                    TimeElement.TimeElement20Min,
+                    TimeElement.MIN_1,
+                    TimeElement.MIN_2,
+                    TimeElement.MIN_3,
+                    TimeElement.MIN_5,
+                    TimeElement.MIN_10,
+                    TimeElement.MIN_15,
+                    TimeElement.MIN_20,
                     TimeElement.TimeElement25Min,
-                    TimeElement.TimeElement30Min,
-                    TimeElement.TimeElement60Min,
-                    TimeElement.TimeElement90Min,
-                    TimeElement.TimeElement120Min,
-                    TimeElement.TimeElement240Min,
-                    TimeElement.CustomValue
+                    TimeElement.MIN_30,
+                    TimeElement.HOUR_1,
+                    TimeElement.HOUR_1_MIN_30,
+                    TimeElement.HOUR_2,
+                    TimeElement.HOUR_4,
+                    TimeElement.CUSTOM
                 },
                 CustomValueSelector = new NumericListItemModel()
                 {
@@ -131,7 +131,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 65535,
                     Sufix = Resource.UnitMinuteSufix
                 },
-                CustomValueType = TimeValue.TimeType.Minute,
+                CustomValueType = TimeValue.TimeType.MIN,
             };
 
             _isFastEventMode = new CheckableListItemModel()

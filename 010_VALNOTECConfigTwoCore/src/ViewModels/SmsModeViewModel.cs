@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Application.Core.DataContext;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Exceptions;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Domain.MemoryMap.Params;
 using Application.Core.Domain.MemoryMap.Params.ParamTypes;
@@ -77,21 +76,21 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.TestEventsPeriod,
                 ComboBoxItems = new List<object>
                 {
-                    TimeElement.Disable,
-                    TimeElement.S20,
+                    TimeElement.INACTIVE,
+                    TimeElement.SEC_20,
                     TimeElement.S40,
                     TimeElement.S50,
-                    TimeElement.S60,
+                    TimeElement.MIN_1,
                     TimeElement.S80,
-                    TimeElement.S90,
+                    TimeElement.MIN_1_SEC_30,
                     TimeElement.S100,
-                    TimeElement.S120,
-                    TimeElement.S180,
-                    TimeElement.S300,
+                    TimeElement.MIN_2,
+                    TimeElement.MIN_3,
+                    TimeElement.MIN_5,
                     TimeElement.S420,
-                    TimeElement.S600,
+                    TimeElement.MIN_10,
                     TimeElement.S780,
-                    TimeElement.Custom
+                    TimeElement.CUSTOM
                 },
                 CustomValueSelector = new NumericListItemModel
                 {
@@ -100,7 +99,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = ushort.MaxValue,
                     Sufix = Resource.UnitMinuteSufix
                 },
-                CustomValueType = TimeValue.TimeType.M40To65535
+                CustomValueType = TimeValue.TimeType.MIN
             };
             _isFastEventMode = new CheckableListItemModel {Text = Resource.FastEventMode};
 
@@ -201,7 +200,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             if (seconds == 0)
             {
-                _testEventsPeriod.SelectedItem = TimeElement.Disable;
+                _testEventsPeriod.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {

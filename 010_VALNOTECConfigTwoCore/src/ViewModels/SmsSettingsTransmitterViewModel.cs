@@ -15,6 +15,7 @@ using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
 using Application.Core.Utils;
+using VALNOTEC.Config.Two.Core.Factories;
 using VALNOTEC.Config.Two.Core.Messages;
 using VALNOTEC.Config.Two.Core.Models;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
@@ -234,12 +235,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			{
 				// NaN lets the list size itself to its content; 0 hides it when commands are not
 				// limited to listed numbers.
-				return (RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.AcceptNumbersBelow ? double.NaN : 0;
+				return (RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.FromSelectedNumbers ? double.NaN : 0;
 			}
 		}
 		public bool IsAuthorizedPhoneNumbers
 		{
-			get { return (RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.AcceptNumbersBelow; }
+			get { return (RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.FromSelectedNumbers; }
 		}
 
 		/// <summary>
@@ -280,6 +281,41 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 		#endregion
 
 		#region Methods
+
+		/// <summary>
+		/// Creates all item models once; the page loads when a NewConfigurationMessage arrives.
+		/// </summary>
+		public SmsSettingsTransmitterViewModel(IMemoryMapService memoryMapService, IDataContext context)
+		{
+			_memoryMapService = memoryMapService;
+			_context = context;
+			_comboBoxesWithActions = new List<ComboBoxListItemModel>();
+
+			_restrictionKind = ComboBoxListItemFactory.SmsRestrictionKind(ComboBoxListItemFactory.SmsRestrictionKindTypes.All);
+			_testsSentToServerPeriodically = ComboBoxListItemFactory.TestsSentToServerPeriodically();
+			_eventsSentToServerPeriod = ComboBoxListItemFactory.EventsSentToServerPeriod();
+			_eventsSentToUserPeriod = ComboBoxListItemFactory.EventsSentToUserPeriod();
+			_answersForSMSCommandsPeriod = ComboBoxListItemFactory.AnswersForSMSCommandsPeriod();
+
+			_isLimits = CheckableListItemFactory.IsLimits();
+			_isCyclicTestsSendToServer = CheckableListItemFactory.IsCyclicTestsSentToServer();
+			_isEventsSentToServer = CheckableListItemFactory.IsEventsSentToServer();
+			_isEventsSentToUser = CheckableListItemFactory.IsEventsSentToUser();
+			_isAnswersForSMSCommands = CheckableListItemFactory.IsAnswersForSMSCommands();
+			_maxQuantity = SliderListItemFactory.SmsMaxQuantity();
+			_counterReset = ComboBoxTimeItemFactory.SmsCounterReset();
+
+			OptionsGroup = GroupListItemFactory.Options();
+			StatusMessagesGroup = GroupListItemFactory.SmsEvents();
+			ValidityPeriodGroup = GroupListItemFactory.ValidityPeriod();
+			LimitsGroup = GroupListItemFactory.Limits();
+
+			InitializeGroups();
+			InitializeCollections();
+
+			_messenger.Subscribe<SearchMessage>(Search);
+			_messenger.Subscribe<NewConfigurationMessage>(Initialize);
+		}
 
 		private void AddActions()
 		{
@@ -750,7 +786,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			var numbers = _memoryMapService.GetDtaParam<TransmitterSmsAuthorizedNumbers>(config);
 			// An empty list means commands are accepted from any number; a non-empty list means
 			// only the listed numbers, unless it contains the marker value handled below.
-			_restrictionKind.SelectedItem = numbers.Messages.Count > 0 ? RestrictionKind.AcceptNumbersBelow : RestrictionKind.FromAnyone;
+			_restrictionKind.SelectedItem = numbers.Messages.Count > 0 ? RestrictionKind.FromSelectedNumbers : RestrictionKind.FromAnyone;
 			foreach (var authorizedNumber in numbers.Messages)
 			{
 				// The marker value means SMS commands are refused entirely; loading stops at this

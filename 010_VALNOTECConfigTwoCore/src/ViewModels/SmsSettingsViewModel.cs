@@ -1,14 +1,10 @@
 using Application.Core.Domain.Device.Events;
 using Application.Core.Domain.Monitoring.MonitoringEvent;
-using Application.Core.Domain.Monitoring.MonitoringEvent.MonitoringEventGpt;
-using Application.Core.Domain.MemoryMap.Parameters.Basic;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
-using Application.Core.Domain.MemoryMap.Parameters.PropertyInterfaces;
 using Application.Core.Domain.Sms;
 using Application.Core.Factories;
 using Application.Core.Models;
 using Application.Core.Models.MonitoringEvent;
-using Application.Core.MvvmApp.Factories;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.Models.ListModels;
@@ -17,13 +13,11 @@ using Application.Core.MvvmApp.ViewModels;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
 using Application.Core.Resources;
 using Application.Core.Services;
-using Application.Core.Services.Version;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Core.Messages;
+using VALNOTEC.Config.Two.Core.Factories;
 using VALNOTEC.Config.Two.Core.Models;
-using VALNOTEC.Config.Two.Core.Services.Dialog;
 using VALNOTEC.Config.Two.Core.Utils;
-using VALNOTEC.Config.Two.Core.ViewModels.DeviceSettings;
 using MvvmCross;
 using MvvmCross.ViewModels;
 using System;
@@ -36,9 +30,6 @@ using System.Threading.Tasks;
 using static Application.Core.Domain.Monitoring.MonitoringEvent.MonitoringEventBase;
 using Application.Core.Domain.MemoryMap.Parameters;
 using Application.Core.DataContext;
-using Application.Core.MvvmApp.Messages.Dialogs.Requests;
-using Application.Core.MvvmApp.Messages.Dialogs.Results;
-using Application.Core.MvvmApp.Messages.Dialogs.Viewmodels;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Connection;
 
@@ -253,7 +244,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 // The authorized number list has zero height unless the numbers restriction is
                 // selected.
-                if ((RestrictionKind)_restrictionKind.SelectedItem != RestrictionKind.Numbers)
+                if ((RestrictionKind)_restrictionKind.SelectedItem != RestrictionKind.FromSelectedNumbers)
                 {
                     return 0;
                 }
@@ -265,7 +256,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             get
             {
-                if ((RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.Numbers)
+                if ((RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.FromSelectedNumbers)
                 {
                     return true;
                 }
@@ -990,7 +981,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             AuthorizedPhoneNumbers.Clear();
             // The default is "all" unless a slot says otherwise.
-            _restrictionKind.SelectedItem = _restrictionKind.ComboBoxItems.Single(e => (RestrictionKind)e == RestrictionKind.All);
+            _restrictionKind.SelectedItem = _restrictionKind.ComboBoxItems.Single(e => (RestrictionKind)e == RestrictionKind.FromAnyone);
 
             for (int index = 0; index < _context.ObservableDevice.Counts.AuthorizedSmsPhoneNumbers; index++)
             {
@@ -1008,7 +999,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                     // Any other non-empty value turns on the numbers restriction and is kept as an
                     // authorized number.
-                    _restrictionKind.SelectedItem = _restrictionKind.ComboBoxItems.Single(e => (RestrictionKind)e == RestrictionKind.Numbers);
+                    _restrictionKind.SelectedItem = _restrictionKind.ComboBoxItems.Single(e => (RestrictionKind)e == RestrictionKind.FromSelectedNumbers);
                     AuthorizedPhoneNumbers.Add(new AuthorizedPhoneNumberModel()
                     {
                         PhoneNumber = phoneNumber
@@ -1315,7 +1306,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 switch (restrictionKindValue)
                 {
-                    case RestrictionKind.All:
+                    case RestrictionKind.FromAnyone:
                         // In "all" mode every slot is emptied.
                         for (int i = 0; i < _context.CurrentContext.Counts.AuthorizedSmsPhoneNumbers; i++)
                         {
@@ -1331,7 +1322,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             _memoryMapService.SetParam<TalrolorAuthorizedSmsPhoneNumbers>(config, "B", i);
                         }
                         break;
-                    case RestrictionKind.Numbers:
+                    case RestrictionKind.FromSelectedNumbers:
                         int index = 0;
                         for (; index < AuthorizedPhoneNumbers.Count; index++)
                         {

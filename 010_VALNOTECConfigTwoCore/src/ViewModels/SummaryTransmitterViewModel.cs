@@ -248,7 +248,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         private void RefreshSmsModeChannel()
         {
             var channel = _context.ObservableDevice.MonitoringChannels
-                .SingleOrDefault(e => e.Type == ChannelType.SmsMode) as SmsModeChannel;
+                .SingleOrDefault(e => e.Type == ChannelType.Sms) as SmsModeChannel;
             if (channel != null)
             {
                 // For SMS, the primary server has no IsActive flag; it counts as active whenever

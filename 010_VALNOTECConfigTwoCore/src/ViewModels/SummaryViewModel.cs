@@ -441,7 +441,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private void RefreshSmsModeChannel()
         {
-            var data = (SmsModeChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.SmsMode);
+            var data = (SmsModeChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.Sms);
 
             if (data != null)
             {

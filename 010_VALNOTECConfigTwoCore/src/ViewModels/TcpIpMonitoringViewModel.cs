@@ -83,13 +83,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (support.Wifi)
                 channels.Add(ChannelType.Wifi);
             if (support.CellularNetwork)
-                channels.Add(ChannelType.Gprs);
+                channels.Add(ChannelType.CellularNetwork);
             var channelsString = channels.Select(c => Functions.EnumDescriptionToString(c));
             // Only the "{1}" placeholder is replaced, e.g. "Ethernet, Wi-Fi".
             NoChannelsInfo = Resource.NoConnectionChannelsUsingTcpIp.Replace("{1}", string.Join(", ", channelsString));
             // The page is shown only when the device has an Ethernet, GPRS or Wi-Fi monitoring
             // channel.
-            IsVisible = _context.ObservableDevice.MonitoringChannels.Any(e => e.Type == ChannelType.Ethernet || e.Type == ChannelType.Gprs || e.Type == ChannelType.Wifi);
+            IsVisible = _context.ObservableDevice.MonitoringChannels.Any(e => e.Type == ChannelType.Ethernet || e.Type == ChannelType.CellularNetwork || e.Type == ChannelType.Wifi);
         }
 
         public void UpdateContext(IDevice device, bool validates = true)

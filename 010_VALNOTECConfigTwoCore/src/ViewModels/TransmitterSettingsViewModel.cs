@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Application.Core.Constants.Autofill;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.MemoryMap;
@@ -10,7 +9,6 @@ using Application.Core.Domain.MemoryMap.Params.ParamTypes.CustomParams;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter.CustomParams;
 using Application.Core.Factories;
-using Application.Core.Messages;
 using Application.Core.Models;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
@@ -87,27 +85,27 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Text = Resource.ReportPowerFailureLongerThan,
             ComboBoxItems = new List<object>
             {
-                TimeElement.ThirtySeconds,
-                TimeElement.OneMinute,
-                TimeElement.FiveMinutes,
-                TimeElement.FifteenMinutes,
-                TimeElement.TwentyMinutes,
-                TimeElement.ThirtyMinutes,
-                TimeElement.OneHour,
-                TimeElement.TwoHours,
-                TimeElement.ThreeHours,
-                TimeElement.FourHours,
-                TimeElement.FiveHours,
-                TimeElement.SixHours,
-                TimeElement.TwelweHours,
-                TimeElement.OneDay,
-                TimeElement.TwoDays,
-                TimeElement.ThreeDays,
-                TimeElement.FourDays,
-                TimeElement.FiveDays,
-                TimeElement.SixDays
+                TimeElement.SEC_30,
+                TimeElement.MIN_1,
+                TimeElement.MIN_5,
+                TimeElement.MIN_15,
+                TimeElement.MIN_20,
+                TimeElement.MIN_30,
+                TimeElement.HOUR_1,
+                TimeElement.HOUR_2,
+                TimeElement.HOUR_3,
+                TimeElement.HOUR_4,
+                TimeElement.HOUR_5,
+                TimeElement.HOUR_6,
+                TimeElement.HOUR_12,
+                TimeElement.HOUR_24,
+                TimeElement.DAY_2,
+                TimeElement.DAY_3,
+                TimeElement.DAY_4,
+                TimeElement.DAY_5,
+                TimeElement.DAY_6
             },
-            CustomValueType = TimeValue.TimeType.Seconds
+            CustomValueType = TimeValue.TimeType.SEC
         };
 
         private readonly CheckableListItemModel _isSleepWhenBatteryVoltageLessThan = new CheckableListItemModel
@@ -131,7 +129,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             Text = Resource.AfterTime,
             ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-            CustomValueType = TimeValue.TimeType.Hours
+            CustomValueType = TimeValue.TimeType.HOUR
         };
 
         private readonly CheckableListItemModel _gsmResetDevice = new CheckableListItemModel

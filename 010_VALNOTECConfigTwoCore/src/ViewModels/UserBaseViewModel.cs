@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using Application.Core.DataContext;
 using Application.Core.Domain;
-using Application.Core.Domain.AccessDeviceController;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Partitions;
 using Application.Core.Domain.RemoteController;
@@ -19,8 +18,6 @@ using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.MvvmApp.Models;
-using Application.Core.MvvmApp.Models.AssistThumbModels;
-using Application.Core.MvvmApp.Services.TrinaConfiguration;
 using Application.Core.MvvmApp.Utils;
 using Application.Core.Resources;
 using Application.Core.Services;
@@ -371,7 +368,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             // An invalid code, or one whose length differs from the panel's length when length is
             // supported, fails with the validation message.
-            if (!code.IsCodeText() ||
+            if (!Functions.IsCodeText(code) ||
                 _context.CurrentContext.Properties.Support.AccessCodeLength &&
                 _context.ObservableDevice.AccessCodeLength != code.Length)
             {
@@ -479,14 +476,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 return;
             // Null selections are ignored. Anything else opens the user device menu item for that
             // element.
-            _messenger.Publish(new LeftMenuSelectMessage(this, MenuItemType.UserVRC,element));
+            _messenger.Publish(new LeftMenuSelectMessage(this, MenuItemType.ZonesAndDevices,element));
         }
 
         public void NavigateConnectedPartitionCommand(object element)
         {
             if (element is null)
                 return;
-            _messenger.Publish(new LeftMenuSelectMessage(this, MenuItemType.UserPartition,element));
+            _messenger.Publish(new LeftMenuSelectMessage(this, MenuItemType.Partitions,element));
         }
 
         public void ConnectedDevicesGroupsChanged()

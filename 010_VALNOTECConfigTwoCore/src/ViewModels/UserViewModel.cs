@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Application.Core.DataContext;
-using Application.Core.Domain.MemoryMap.Params.ParamInfo;
 using Application.Core.Domain.Partitions;
 using Application.Core.Domain.Users;
 using Application.Core.MvvmApp.Messages;
@@ -32,7 +31,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.Category,
                 ComboBoxItems = new List<object>
                 {
-                    UserCategoryType.Service,
+                    UserCategoryType.Installer,
                     UserCategoryType.Regular
                 }
             };

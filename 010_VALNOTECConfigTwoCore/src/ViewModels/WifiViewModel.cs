@@ -192,7 +192,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 259200,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Other
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             _connectionPrimaryServerGroup = new HeaderListItemModel
@@ -214,7 +214,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Other
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             // The slider range of 1 to 100 attempts is also why a stored zero is replaced when the
@@ -250,7 +250,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 1275,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Other
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             _backupNumberOfConnectionAttempts = new SliderListItemModel()
@@ -275,7 +275,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     Max = 86400,
                     Sufix = Resource.UnitSecondSufix
                 },
-                CustomValueType = TimeValue.TimeType.Other
+                CustomValueType = TimeValue.TimeType.SEC
             };
 
             _isWatchdog = new CheckableListItemModel
@@ -288,7 +288,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 Text = Resource.AfterTime,
                 ComboBoxItems = TimeElementFactory.WatchdogElements.Cast<object>().ToList(),
-                CustomValueType = TimeValue.TimeType.Watchdog
+                CustomValueType = TimeValue.TimeType.MIN
             };
 
             _resetDevice = new CheckableListItemModel
@@ -575,7 +575,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
             else
             {
-                _backupIntervalBetweenSubsequentConnectionAttempts.LoadValueFrom(TimeValue.TimeType.Other, backupIntervalBetweenSubsequentConnectionAttemptsSec, false);
+                _backupIntervalBetweenSubsequentConnectionAttempts.LoadValueFrom(TimeValue.TimeType.SEC, backupIntervalBetweenSubsequentConnectionAttemptsSec, false);
             }
 
             uint backupServerNumberOfConnectionAttempts = _memoryMapService.GetParam<TalrolorWiFiBackupServerNumberOfConnectionAttempts>(config).Value;

@@ -1,3 +1,4 @@
+using Application.Core.DataContext;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,9 +13,10 @@ using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Utils;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.Resources.Strings;
 using Application.Core.Services;
 using Application.Core.Utils;
+using Application.Core.Factories;
+using Application.Core.Resources;
 using VALNOTEC.Config.Two.Core.Models.ListModels;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
 using IDevice = Application.Core.Domain.Device.IDevice;
@@ -33,13 +35,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         private static readonly List<object> _armedResponseTypes = new List<object>
         {
             (InputResponseType) (-1),
-            InputResponseType.Immediate
+            InputResponseType.Instant
         };
 
         private static readonly List<object> _unarmedResponseTypes = new List<object>
         {
             (InputResponseType) (-1),
-            InputResponseType.Immediate,
+            InputResponseType.Instant,
             InputResponseType.Delayed
         };
 
@@ -220,6 +222,73 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             RefreshPartitions();
         }
 
+        /// <summary>
+        /// Builds the edit fields once; Initialize fills them from the transmitter input and picks
+        /// the response types that fit its arming role.
+        /// </summary>
+        public WiredInputTransmitterViewModel(IDataContext context, IMemoryMapService memoryMapService) : base(context)
+        {
+            _memoryMapService = memoryMapService;
+
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _interlockinGroup = new GroupListItemModel { Text = Resource.Interlocking };
+
+            _responseType = new ComboBoxListItemModel { Text = Resource.ResponseType, ComboBoxItems = _unarmedResponseTypes };
+            _isLocked = new CheckableListItemModel { Text = Resource.Locked, IsVisible = false };
+            _mode = new ComboBoxListItemModel
+            {
+                Text = Resource.Mode,
+                ComboBoxItems = new List<object> { InputMode.NO, InputMode.NC, InputMode.EOL_NO, InputMode.EOL_NC, InputMode.DEOL_NO, InputMode.DEOL_NC }
+            };
+            _sensitivity = new ComboBoxTimeItemModel
+            {
+                Text = Resource.Sensitivity,
+                ComboBoxItems = new List<object>
+                {
+                    TimeElement.MS_50,
+                    TimeElement.MS_100,
+                    TimeElement.MS_200,
+                    TimeElement.MS_250,
+                    TimeElement.MS_300,
+                    TimeElement.MS_400,
+                    TimeElement.MS_500,
+                    TimeElement.MS_750,
+                    TimeElement.SEC_1,
+                    TimeElement.CUSTOM
+                },
+                CustomValueSelector = new NumericListItemModel { Min = 10, Max = 2550, Text = Resource.Sensitivity, Sufix = Resource.UnitMilisecondSufix },
+                CustomValueType = TimeValue.TimeType.MS
+            };
+            _isInterlocking = new CheckableListItemModel { Text = Resource.Interlocking };
+            _interlockingDisruptionsSlider = new SliderListItemModel { Text = Resource.AfterNumberOfViolations, Min = 0, Max = byte.MaxValue };
+            _interlockingDuration = new ComboBoxTimeItemModel
+            {
+                Text = Resource.Duration,
+                ComboBoxItems = new List<object>
+                {
+                    TimeElement.MIN_1,
+                    TimeElement.MIN_5,
+                    TimeElement.MIN_10,
+                    TimeElement.MIN_15,
+                    TimeElement.MIN_30,
+                    TimeElement.HOUR_1,
+                    TimeElement.HOUR_2,
+                    TimeElement.HOUR_4,
+                    TimeElement.HOUR_8,
+                    TimeElement.HOUR_12,
+                    TimeElement.HOUR_24,
+                    TimeElement.CUSTOM
+                },
+                CustomValueSelector = new NumericListItemModel { Min = 1, Max = 65535, Text = Resource.Duration, Sufix = Resource.UnitMinuteSufix },
+                CustomValueType = TimeValue.TimeType.MIN
+            };
+
+            Group = new ModelGroup { GroupId = (long)GroupType.WiredInput, GroupTitle = Functions.EnumDescriptionToString(GroupType.WiredInput) };
+
+            InitializeGroups();
+            AddActions();
+        }
+
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
             // The search covers only the general options group, so the interlocking rows cannot be
@@ -272,12 +341,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // row in each of the three expressions.
             noParam.Set(inputId + 1, (InputMode) _mode.SelectedItem == InputMode.Inverted ||
                                      (InputMode) _mode.SelectedItem == InputMode.DeviceIndicator
-                                     || (InputMode) _mode.SelectedItem == InputMode.NormalClosed);
+                                     || (InputMode) _mode.SelectedItem == InputMode.NC);
             eolParam.Set(inputId + 1, (InputMode) _mode.SelectedItem == InputMode.DeviceIndicator ||
-                                      (InputMode) _mode.SelectedItem == InputMode.NormalOpen ||
+                                      (InputMode) _mode.SelectedItem == InputMode.NO ||
                                       (InputMode) _mode.SelectedItem == InputMode.EndOfLine ||
-                                      (InputMode) _mode.SelectedItem == InputMode.NormalClosed);
-            deolParam.Set(inputId + 1, ((InputMode) _mode.SelectedItem == InputMode.NormalOpen) || ((InputMode)_mode.SelectedItem == InputMode.DeviceIndicator));
+                                      (InputMode) _mode.SelectedItem == InputMode.NC);
+            deolParam.Set(inputId + 1, ((InputMode) _mode.SelectedItem == InputMode.NO) || ((InputMode)_mode.SelectedItem == InputMode.DeviceIndicator));
 
             _memoryMapService.SetParam(config, noParam);
             _memoryMapService.SetParam(config, eolParam);

@@ -1,3 +1,4 @@
+using Application.Core.DataContext;
 using MvvmCross.ViewModels;
 using Application.Core.Services;
 using System;
@@ -78,7 +79,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         }
 
         private static List<object> ResponseTypesAll => Enum.GetValues(typeof(InputResponseType)).Cast<int>().OrderBy(e => e).Cast<InputResponseType>().Cast<object>().ToList();
-        private static List<object> ResponseTypesNonWireless => new List<object> { InputResponseType.InnerDoorTamper, InputResponseType.Default, InputResponseType.Perimeter, InputResponseType.EntryExitDelay1, InputResponseType.Entry, InputResponseType.InStay, InputResponseType.InAway, InputResponseType.Instant, InputResponseType.Emergency, InputResponseType.Chime, InputResponseType.InAlwaysFollower, InputResponseType.Soft };
+        private static List<object> ResponseTypesNonWireless => new List<object> { InputResponseType.Locked, InputResponseType.Default, InputResponseType.Perimeter, InputResponseType.EntryExitDelay1, InputResponseType.Entry, InputResponseType.InStay, InputResponseType.InAway, InputResponseType.Instant, InputResponseType.Emergency, InputResponseType.Chime, InputResponseType.InAlwaysFollower, InputResponseType.Soft };
 
         public TalrolorWiredInputObservable Input
         {
@@ -91,6 +92,66 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         public ModelGroup Group { get; set; }
         public object ConnectedTEOLModel { get; private set; }
         public event Action Reorder;
+
+        /// <summary>
+        /// Builds the edit fields once; Initialize fills them from the input being edited and adds
+        /// the panel-dependent choices (TEOL mode, response types, chime).
+        /// </summary>
+        public WiredInputViewModel(IDataContext context, IMemoryMapService memoryMapService) : base(context)
+        {
+            _memoryMapService = memoryMapService;
+
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _interlockinGroup = new GroupListItemModel { Text = Resource.Interlocking };
+
+            _name = new TextListItemModel(15) { Text = Resource.Name };
+            _zoneNumber = new ComboBoxListItemModel { Text = Resource.ZoneNumber };
+            _zoneNumberTEOL = new ComboBoxListItemModel { Text = Resource.ZoneNumber, IsVisible = false };
+            _mode = new ComboBoxListItemModel
+            {
+                Text = Resource.Mode,
+                ComboBoxItems = new List<object> { InputMode.NO, InputMode.NC, InputMode.EOL_NO, InputMode.EOL_NC, InputMode.DEOL_NO, InputMode.DEOL_NC }
+            };
+            _responseType = new ComboBoxListItemModel { Text = Resource.ResponseType, ComboBoxItems = ResponseTypesNonWireless };
+            _isLocked = new CheckableListItemModel { Text = Resource.Locked, IsVisible = false };
+            _isInterlocking = new CheckableListItemModel { Text = Resource.Interlocking };
+            _interlockingDisruptionsSlider = new SliderListItemModel { Text = Resource.AfterNumberOfViolations, Min = 0, Max = byte.MaxValue };
+            _isInterlockingAfterTimeForExit = new CheckableListItemModel { Text = Resource.AfterTimeForExit };
+            _delay = new ComboBoxTimeItemModel
+            {
+                Text = Resource.Delay,
+                ComboBoxItems = TimeElementFactory.DeviceDelayTimeElements.Cast<object>().ToList(),
+                CustomValueSelector = new NumericListItemModel { Min = 0, Max = 65535, Text = Resource.Delay, Sufix = Resource.UnitSecondSufix },
+                CustomValueType = TimeValue.TimeType.SEC
+            };
+            _sensitivity = new ComboBoxTimeItemModel
+            {
+                Text = Resource.Sensitivity,
+                ComboBoxItems = new List<object>
+                {
+                    TimeElement.MS_50,
+                    TimeElement.MS_100,
+                    TimeElement.MS_200,
+                    TimeElement.MS_250,
+                    TimeElement.MS_300,
+                    TimeElement.MS_400,
+                    TimeElement.MS_500,
+                    TimeElement.MS_750,
+                    TimeElement.SEC_1,
+                    TimeElement.CUSTOM
+                },
+                CustomValueSelector = new NumericListItemModel { Min = 10, Max = 2550, Text = Resource.Sensitivity, Sufix = Resource.UnitMilisecondSufix },
+                CustomValueType = TimeValue.TimeType.MS
+            };
+            _isAlarmAfterTimeForExit = new CheckableListItemModel { Text = Resource.AlarmAfterTimeForExit };
+            _isIgnoreDuringArming = new CheckableListItemModel { Text = Resource.IgnoreDuringArming };
+            _isChime = new CheckableListItemModel { Text = Resource.Chime };
+
+            Group = new ModelGroup { GroupId = (long)GroupType.WiredInput, GroupTitle = Functions.EnumDescriptionToString(GroupType.WiredInput) };
+
+            InitializeGroups();
+            AddActions();
+        }
 
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
@@ -194,7 +255,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // type is stored, because the memory map keeps that state as a mode flag rather
                 // than as a response type.
                 _responseType.SelectedItem = input.IsInterlockingPermanent
-                    ? InputResponseType.InnerDoorTamper
+                    ? InputResponseType.Locked
                     : _responseType.ComboBoxItems.SingleOrDefault(e => (InputResponseType)e == input.ResponseType);
                 _isInterlockingAfterTimeForExit.Checked = input.IsInterlockingAfterTimeForExit;
                 // A stored delay of zero is shown as the panel default, converted from tens of
@@ -317,7 +378,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // InnerDoorTamper becomes a permanent interlock: the input is locked and its other
                 // detection fields are hidden. The stored ResponseType is left unchanged so
                 // unlocking can restore it.
-                if (responseType == InputResponseType.InnerDoorTamper)
+                if (responseType == InputResponseType.Locked)
                 {
                     Input.IsInterlockingPermanent = true;
                     _isLocked.IsVisible = true;
@@ -579,7 +640,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             talrolorInputMode.Mode = (InputMode)_mode.SelectedItemObservable;
             // The permanent interlock flag is taken from the selected response type, not from the
             // input model.
-            talrolorInputMode.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.InnerDoorTamper;
+            talrolorInputMode.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.Locked;
             _memoryMapService.SetParam(device.Config, talrolorInputMode);
             Input.AddOrUpdateSection(new SectionValue(SectionType.InputMode, talrolorInputMode.Value));
 

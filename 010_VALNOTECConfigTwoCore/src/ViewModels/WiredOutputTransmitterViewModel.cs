@@ -1,14 +1,11 @@
 using Application.Core.DataContext;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Models.StateTransmitter;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter.DtaParams;
 using Application.Core.Domain.MemoryMap.Params.ParamTypes;
 using Application.Core.Domain.Monitoring.MonitoringEvent;
-using Application.Core.Domain.MonitoringSettings.SpecificSettings;
 using Application.Core.Domain.Outputs;
-using Application.Core.Domain.ParameterGroups;
 using Application.Core.Models;
 using Application.Core.Models.MonitoringEvent;
 using Application.Core.MvvmApp.Messages;
@@ -90,23 +87,23 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         public WiredOutputTransmitterViewModel()
         {
-            _context = ResolveService<IDataContext>();
-            _memoryMapService = ResolveService<IMemoryMapService>();
+            _context = MvvmCross.Mvx.IoCProvider.Resolve<IDataContext>();
+            _memoryMapService = MvvmCross.Mvx.IoCProvider.Resolve<IMemoryMapService>();
 
-            _reactionTime = new ComboBoxTimeItemModel(EditDeviceResources.ReactionsTime);
+            _reactionTime = new ComboBoxTimeItemModel { Text = Resource.OutputReactionTime };
 
-            _isWhenMobileDataWatchdog = new CheckableListItemModel(EditDeviceResources.IsWhenMobileDataWatchdog);
-            _isWhenMobileNetworkWatchdog = new CheckableListItemModel(EditDeviceResources.IsWhenMobileNetworkWatchdog);
-            _isWhenEthernetWatchdog = new CheckableListItemModel(EditDeviceResources.IsWhenEthernetWatchdog);
+            _isWhenMobileDataWatchdog = new CheckableListItemModel { Text = Resource.WhenMobileDataWatchdog };
+            _isWhenMobileNetworkWatchdog = new CheckableListItemModel { Text = Resource.WhenMobileNetworkWatchdog };
+            _isWhenEthernetWatchdog = new CheckableListItemModel { Text = Resource.WhenEthernetWatchdog };
 
-            _isNoGsmSignal = new CheckableListItemModel(EditDeviceResources.IsNoGsmSignal);
-            _isNoConnectionToServer = new CheckableListItemModel(EditDeviceResources.IsNoConnectionToServer);
+            _isNoGsmSignal = new CheckableListItemModel { Text = Resource.NoGsmSignal };
+            _isNoConnectionToServer = new CheckableListItemModel { Text = Resource.NoConectionToServer };
 
-            _isWhenIncomingCallDetectedFromNumber = new CheckableListItemModel(EditDeviceResources.IsWhenIncomingCallDetectedFromNumber);
-            _incomingPhoneNumber = new PhoneNumberListItemModel(EditDeviceResources.IncomingPhoneNumber) { IsVisible = false };
-            _isDepententOnStateTransitions = new CheckableListItemModel(EditDeviceResources.IsDependentOnStateTransitions);
+            _isWhenIncomingCallDetectedFromNumber = new CheckableListItemModel { Text = Resource.WhenIncomingCallDetectedFromNumber };
+            _incomingPhoneNumber = new PhoneNumberListItemModel(15) { Hint = Resource.EnterPhoneNumber, IsVisible = false };
+            _isDepententOnStateTransitions = new CheckableListItemModel { Text = Resource.DependentOnStateTransitions };
 
-            _timeOfOutputActivation = new ComboBoxTimeItemModel(EditDeviceResources.TimeOfOutputActivation);
+            _timeOfOutputActivation = new ComboBoxTimeItemModel { Text = Resource.TimeOfOutputActivation };
 
             _comboBoxesWithActions = new List<ComboBoxListItemModel>();
 
@@ -474,7 +471,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                 // Only combo boxes with a stored action need their parent summaries refreshed once
                 // loading is done.
-                if (outputControlAction != AdvancedOutputControlAction.NotSet)
+                if (outputControlAction != AdvancedOutputControlAction.DoNothing)
                 {
                     _comboBoxesWithActions.Add(extraInfo);
                 }
@@ -499,7 +496,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private void UpdateParentExtraInfo(ListItemModel sender)
         {
-            WindowHelper.Expander.UpdateParentExtraInfo(sender, cb => (AdvancedOutputControlAction)cb.SelectedItemObservable != AdvancedOutputControlAction.NotSet);
+            WindowHelper.Expander.UpdateParentExtraInfo(sender, cb => (AdvancedOutputControlAction)cb.SelectedItemObservable != AdvancedOutputControlAction.DoNothing);
         }
 
         #endregion

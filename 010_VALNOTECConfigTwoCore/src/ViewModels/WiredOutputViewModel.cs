@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Application.Core.Domain.SmartDevices;
+using Application.Core.DataContext;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Domain.MemoryMap.Params.ParamTypes;
@@ -12,12 +14,12 @@ using Application.Core.Models;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Utils;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.Resources.Helpers;
+using Application.Core.Resources;
+using Application.Core.Services;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Core.Messages;
 using VALNOTEC.Config.Two.Core.Messages.RemoveMessages;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
-using Core = Application.Core.Utils.Core;
 
 namespace VALNOTEC.Config.Two.Core.ViewModels
 {
@@ -72,21 +74,21 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var list = new List<object>
             {
                 TimeElement.ALWAYS_NO,
-                TimeElement.Seconds_1,
-                TimeElement.Seconds_3,
+                TimeElement.SEC_1,
+                TimeElement.SEC_3,
                 TimeElement.Seconds_4,
-                TimeElement.Seconds_5,
+                TimeElement.SEC_5,
                 TimeElement.Seconds_6,
-                TimeElement.Seconds_7,
+                TimeElement.SEC_7,
                 TimeElement.Seconds_8,
                 TimeElement.Seconds_9,
-                TimeElement.Seconds_10,
+                TimeElement.SEC_10,
                 TimeElement.Seconds_11,
                 TimeElement.Seconds_12,
-                TimeElement.Seconds_15,
+                TimeElement.SEC_15,
                 TimeElement.Seconds_17,
                 TimeElement.Seconds_19,
-                TimeElement.Seconds_20,
+                TimeElement.SEC_20,
                 TimeElement.CUSTOM
             };
 
@@ -127,6 +129,59 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             base.PartitionsChanged(obj);
             UpdatePartitionContext(_context.CurrentContext, Output.Id);
+        }
+
+        /// <summary>
+        /// Builds the edit fields once; Initialize fills them from the output being edited and the
+        /// duration list is set there, because it depends on the output type.
+        /// </summary>
+        public WiredOutputViewModel(IDataContext context, IMemoryMapService memoryMapService) : base(context)
+        {
+            _memoryMapService = memoryMapService;
+
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _emergencyButtonsGroup = new GroupListItemModel { Text = Resource.EmergencyButtons };
+
+            _name = new TextListItemModel(15) { Text = Resource.Name };
+            _outputNumber = new ComboBoxListItemModel { Text = Resource.OutputNumber };
+            _type = new ComboBoxListItemModel
+            {
+                Text = Resource.Type,
+                ComboBoxItems = Enum.GetValues(typeof(OutputType)).Cast<object>().ToList()
+            };
+            _reactionTime = new ComboBoxTimeItemModel
+            {
+                Text = Resource.OutputReactionTime,
+                CustomValueSelector = new NumericListItemModel { Min = 1, Max = 65535, Text = Resource.OutputReactionTime, Sufix = Resource.UnitSecondSufix },
+                CustomValueType = TimeValue.TimeType.SEC
+            };
+            _remoteReactionTime = new ComboBoxTimeItemModel
+            {
+                Text = Resource.OutputReactionTime,
+                ComboBoxItems = new List<object>
+                {
+                    TimeElement.SEC_1,
+                    TimeElement.SEC_3,
+                    TimeElement.SEC_5,
+                    TimeElement.SEC_7,
+                    TimeElement.SEC_10,
+                    TimeElement.SEC_15,
+                    TimeElement.SEC_20,
+                    TimeElement.CUSTOM
+                },
+                CustomValueSelector = new NumericListItemModel { Min = 1, Max = 65535, Text = Resource.OutputReactionTime, Sufix = Resource.UnitSecondSufix },
+                CustomValueType = TimeValue.TimeType.SEC,
+                IsVisible = false
+            };
+            _isEmergencyButtonFire = new CheckableWithIconListItemModel { Text = Resource.Fire };
+            _isEmergencyButtonHelp = new CheckableWithIconListItemModel { Text = Resource.Help };
+            _isEmergencyButtonPanic = new CheckableWithIconListItemModel { Text = Resource.Panic1 };
+
+            Group = new ModelGroup { GroupId = (long)GroupType.WiredOutput, GroupTitle = Functions.EnumDescriptionToString(GroupType.WiredOutput) };
+            CheckIfDoesntContainZoneNumber();
+
+            InitializeGroups();
+            AddActions();
         }
 
         public void Search(BaseViewModel sender, Application.Core.MvvmApp.Messages.SearchMessage message, Application.Core.MvvmApp.Models.SearchedElementsGroup searchedElementGroup)
@@ -207,8 +262,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             if (duration == 0 && !Output.IsBistable)
             {
-                _reactionTime.SelectedItem = TimeElement.Seconds_1;
-                _remoteReactionTime.SelectedItem = TimeElement.Seconds_1;
+                _reactionTime.SelectedItem = TimeElement.SEC_1;
+                _remoteReactionTime.SelectedItem = TimeElement.SEC_1;
             }
 
             // For bistable outputs the duration value is ignored, and the "always" entry for the
@@ -219,8 +274,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
             else
             {
-                _reactionTime.LoadValueFrom(TimeValue.TimeType.Seconds, duration);
-                _remoteReactionTime.LoadValueFrom(TimeValue.TimeType.Seconds, duration);
+                _reactionTime.LoadValueFrom(TimeValue.TimeType.SEC, duration);
+                _remoteReactionTime.LoadValueFrom(TimeValue.TimeType.SEC, duration);
             }
         }
 

@@ -1,3 +1,4 @@
+using Application.Core.DataContext;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Device.TalrolorDevice;
 using Application.Core.Domain.Inputs;
@@ -13,7 +14,6 @@ using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Utils;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.ListsViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
 using Application.Core.Utils;
@@ -118,6 +118,50 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             UpdateZoneNumberList();
         }
 
+        /// <summary>
+        /// Builds the edit fields once; Initialize fills them from the wireless input being edited
+        /// and adds the detector-dependent options.
+        /// </summary>
+        public WirelessInputViewModel(IDataContext context, IMemoryMapService memoryMapService) : base(context)
+        {
+            _memoryMapService = memoryMapService;
+
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _interlockinGroup = new GroupListItemModel { Text = Resource.Interlocking };
+
+            _type = new LabelListItemModel { Header = Resource.Type };
+            _name = new TextListItemModel(15) { Text = Resource.Name };
+            _zoneNumber = new ComboBoxListItemModel { Text = Resource.ZoneNumber };
+            _mode = new ComboBoxListItemModel { Text = Resource.Mode, ComboBoxItems = new List<object> { InputMode.NO, InputMode.NC } };
+            _responseType = new ComboBoxListItemModel
+            {
+                Text = Resource.ResponseType,
+                ComboBoxItems = Enum.GetValues(typeof(InputResponseType)).Cast<int>().OrderBy(e => e).Cast<InputResponseType>().Cast<object>().ToList()
+            };
+            _isLocked = new CheckableListItemModel { Text = Resource.Locked, IsVisible = false };
+            _isInterlocking = new CheckableListItemModel { Text = Resource.Interlocking };
+            _interlockingDisruptionsSlider = new SliderListItemModel { Text = Resource.AfterNumberOfViolations, Min = 0, Max = byte.MaxValue };
+            _isInterlockingAfterTimeForExit = new CheckableListItemModel { Text = Resource.AfterTimeForExit };
+            _delay = new ComboBoxTimeItemModel
+            {
+                Text = Resource.Delay,
+                ComboBoxItems = TimeElementFactory.DeviceDelayTimeElements.Cast<object>().ToList(),
+                CustomValueSelector = new NumericListItemModel { Min = 0, Max = 65535, Text = Resource.Delay, Sufix = Resource.UnitSecondSufix },
+                CustomValueType = TimeValue.TimeType.SEC
+            };
+            _isAlarmUsingLED = new CheckableListItemModel { Text = Resource.UseLEDWhenSignalingViolation };
+            _externalWiredDetector = new CheckableListItemModel { Text = Resource.ExternalWiredDetectorConnected };
+            _veryFrequentAlarms = new CheckableListItemModel { Text = Resource.VeryFrequentViolationsSignalling };
+            _isAlarmAfterTimeForExit = new CheckableListItemModel { Text = Resource.AlarmAfterTimeForExit };
+            _isIgnoreDuringArming = new CheckableListItemModel { Text = Resource.IgnoreDuringArming };
+            _isChime = new CheckableListItemModel { Text = Resource.Chime };
+
+            Group = new ModelGroup { GroupId = (long)GroupType.DevicesWithZones, GroupTitle = Functions.EnumDescriptionToString(GroupType.DevicesWithZones) };
+
+            InitializeGroups();
+            AddActions();
+        }
+
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
             SearchAssistant.AddGroup(sender, _generalOptionsGroup, searchedElementGroup, message.SearchText, Input.DisplayName, this);
@@ -151,7 +195,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // A zero delay is treated as unset and replaced with the default, converted from
             // ten-millisecond units to seconds.
             var delayInt = input.Delay == 0 ? TalrolorInputDelay.Default.TenMilisecondsToSeconds() : input.Delay;
-            _delay.LoadValueFrom(TimeValue.TimeType.S, delayInt, false);
+            _delay.LoadValueFrom(TimeValue.TimeType.SEC, delayInt, false);
 
             _isAlarmAfterTimeForExit.Checked = input.IsAlarmAfterTimeForExit;
             _isIgnoreDuringArming.Checked = input.IsIgnoreDuringArming;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Application.Core.Domain.SmartDevices;
 using Application.Core.Domain.Inputs;
 using Application.Core.Domain.Partitions;
 using Application.Core.Domain.Snap.Packets;
@@ -14,7 +15,6 @@ using Application.Core.Resources;
 using Application.Core.Services;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Core.Messages;
-using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableBase;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
 using VALNOTEC.Config.Two.Core.Utils;
 using MvvmCross.Plugin.Messenger;
@@ -87,6 +87,31 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             UpdatePartitionContext(_context.CurrentContext, Input.Id);
         }
 
+        /// <summary>
+        /// Builds the edit fields once; Initialize fills them from the keypad being edited and
+        /// ViewAppearing fills the zone and partition lists.
+        /// </summary>
+        public WirelessKeypadViewModel(Application.Core.DataContext.IDataContext context, IMemoryMapService memoryMapService)
+        {
+            _context = context;
+            _memoryMapService = memoryMapService;
+
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _name = new TextListItemModel(15) { Text = Resource.Name };
+            _zoneNumber = new ComboBoxListItemModel { Text = Resource.ZoneNumber };
+            _responseType = new ComboBoxListItemModel
+            {
+                Text = Resource.ResponseType,
+                ComboBoxItems = System.Enum.GetValues(typeof(InputResponseType)).Cast<int>().OrderBy(e => e).Cast<InputResponseType>().Cast<object>().ToList()
+            };
+            _isLocked = new CheckableListItemModel { Text = Resource.Locked, IsVisible = false };
+            _partition = new ComboBoxListItemModel { Text = Resource.Partition };
+            Group = new ModelGroup { GroupId = (long)GroupType.DevicesWithZones, GroupTitle = Functions.EnumDescriptionToString(GroupType.DevicesWithZones) };
+
+            InitializeGroups();
+            AddActions();
+        }
+
         public void Search(BaseViewModel sender, Application.Core.MvvmApp.Messages.SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
             SearchAssistant.AddGroup(sender, GeneralOptionsGroup, searchedElementGroup, message.SearchText, Input.DisplayName, this);
@@ -108,7 +133,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Input.ResponseType = input.ResponseType;
             // A permanent interlock overrides the stored response type, because Interlocking is
             // never written to Input.ResponseType.
-            _responseType.SelectedItem = input.IsInterlockingPermanent ? InputResponseType.Interlocking : _responseType.ComboBoxItems.SingleOrDefault(e => (InputResponseType)e == input.ResponseType);
+            _responseType.SelectedItem = input.IsInterlockingPermanent ? InputResponseType.Locked : _responseType.ComboBoxItems.SingleOrDefault(e => (InputResponseType)e == input.ResponseType);
             _name.Value = input.Name;
             _name.Hint = input.WirelessDevice.ToString();
             RefreshPartitions();
@@ -215,7 +240,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // Interlocking hides the response and partition pickers and shows the lock box.
                 // Input.ResponseType is left unchanged, so the previous type can be restored
                 // later.
-                if (type == InputResponseType.Interlocking)
+                if (type == InputResponseType.Locked)
                 {
                     Input.IsInterlockingPermanent = true;
                     _isLocked.IsVisible = true;
@@ -347,7 +372,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             mode.Mode = InputMode.WirelessKeypad;
             // This casts the selected item directly. It throws if the selection is not an
             // InputResponseType.
-            mode.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.Interlocking;
+            mode.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.Locked;
             _memoryMapService.SetParam(device.Config, mode);
             Input.AddOrUpdateSection(new SectionValue(SectionType.InputModeArg, mode.Value));
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Application.Core.DataContext;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Device.TalrolorDevice;
 using Application.Core.Domain.Inputs;
@@ -105,6 +106,42 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             UpdatePartitionContext(_context.CurrentContext, outputId);
         }
 
+        /// <summary>
+        /// Builds the edit fields once. Panels whose wireless sirens have no zones show no zone
+        /// number, and the output is listed in the outputs group instead.
+        /// </summary>
+        public WirelessOutputViewModel(IDataContext context, IMemoryMapService memoryMapService) : base(context)
+        {
+            _memoryMapService = memoryMapService;
+            _zonesAvailable = !context.CurrentContext.Properties.Support.WirelessSirenWithoutZones;
+
+            _generalOptionsGroup = new GroupListItemModel { Text = Resource.Details };
+            _emergencyButtonsGroup = new GroupListItemModel { Text = Resource.EmergencyButtons };
+
+            _name = new TextListItemModel(15) { Text = Resource.Name };
+            _zoneNumber = new ComboBoxListItemModel { Text = Resource.ZoneNumber };
+            _outputNumber = new ComboBoxListItemModel { Text = Resource.OutputNumber };
+            _type = new ComboBoxListItemModel
+            {
+                Text = Resource.Type,
+                ComboBoxItems = System.Enum.GetValues(typeof(OutputType)).Cast<object>().ToList()
+            };
+            _duration = new ComboBoxTimeItemModel
+            {
+                Text = Resource.Duration,
+                CustomValueSelector = new NumericListItemModel { Min = 1, Max = 65535, Text = Resource.Duration, Sufix = Resource.UnitSecondSufix },
+                CustomValueType = TimeValue.TimeType.SEC
+            };
+            _isEmergencyButtonFire = new CheckableWithIconListItemModel { Text = Resource.Fire };
+            _isEmergencyButtonHelp = new CheckableWithIconListItemModel { Text = Resource.Help };
+            _isEmergencyButtonPanic = new CheckableWithIconListItemModel { Text = Resource.Panic1 };
+
+            Group = new ModelGroup { GroupId = (long)GroupType.DevicesWithZones, GroupTitle = Functions.EnumDescriptionToString(GroupType.DevicesWithZones) };
+
+            InitializeGroups();
+            AddActions();
+        }
+
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
             SearchAssistant.AddGroup(sender, _generalOptionsGroup, searchedElementGroup,
@@ -121,17 +158,17 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             return new List<object>
             {
                 TimeElement.ALWAYS_DURATION,
-                TimeElement._100MS,
-                TimeElement._500MS,
-                TimeElement._1S,
-                TimeElement._2S,
-                TimeElement._5S,
-                TimeElement._10S,
-                TimeElement._30S,
-                TimeElement._1MIN,
-                TimeElement._3MIN,
-                TimeElement._5MIN,
-                TimeElement.custom
+                TimeElement.MS_100,
+                TimeElement.MS_500,
+                TimeElement.SEC_1,
+                TimeElement.SEC_2,
+                TimeElement.SEC_5,
+                TimeElement.SEC_10,
+                TimeElement.SEC_30,
+                TimeElement.MIN_1,
+                TimeElement.MIN_3,
+                TimeElement.MIN_5,
+                TimeElement.CUSTOM
             };
         }
 
@@ -250,7 +287,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // is loaded.
             if (duration == 0 && !output.IsBistable)
             {
-                _duration.SelectedItem = TimeElement._100MS;
+                _duration.SelectedItem = TimeElement.MS_100;
             }
 
             // A bistable output shows the type-specific "always" item rather than a time, so the
@@ -261,7 +298,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
             else
             {
-                _duration.LoadValueFrom(Application.Core.Models.TimeValue.TimeType.Seconds, duration);
+                _duration.LoadValueFrom(Application.Core.Models.TimeValue.TimeType.SEC, duration);
             }
 
             InitializeEmergencyButtons(output);
@@ -281,8 +318,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 if (!(_type.SelectedItemObservable is OutputType)) return;
                 var val = (OutputType) _type.SelectedItemObservable;
-                PartitionGroupIsVisible = val != OutputType.none;
-                EmergencyButtonsGroupIsVisible = Support.EmergencyButtons && val != OutputType.none;
+                PartitionGroupIsVisible = val != OutputType.Unused;
+                EmergencyButtonsGroupIsVisible = Support.EmergencyButtons && val != OutputType.Unused;
                 Output.Type = val;
 
                 RefreshOutputParams();
@@ -317,7 +354,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                 var tmp = (OutputType) _type.SelectedItemObservable;
                 // Duration has no meaning for the none and dry_contact types.
-                _duration.IsVisible = tmp != OutputType.none && tmp != OutputType.dry_contact;
+                _duration.IsVisible = tmp != OutputType.Unused && tmp != OutputType.dry_contact;
                 Output.Duration = (uint)_duration.SelectedValueObservableInCustomValueType.Value;
                 UpdateOutputDurationList();
 

@@ -1,7 +1,6 @@
 using Application.Core.DataContext;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.Device.DeviceData.Helpers;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.MemoryMap.Params;
 using Application.Core.Domain.Snap.Packets;
@@ -13,7 +12,6 @@ using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Utils;
-using Application.Core.MvvmApp.Utils.Connection;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
@@ -398,7 +396,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
 
             _progressDialog.Title = Resource.WriteDevice;
-            ConnectionSteps connectionSteps = _connectionService.GetConnectionSteps(ConnectionTaskType.WriteSmartHome, null);
+            ConnectionSteps connectionSteps = _connectionService.GetConnectionSteps(ConnectionTaskType.WriteSingleSmart, null);
             _progressDialog.Steps = connectionSteps.ToProgressSteps();
             _progressDialog.Steps.First().IsCurrent = true;
 
@@ -419,7 +417,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var result = false;
             try
             {
-                await Task.Run(async () => result = await TryWriteCommand(_progressDialog, ConnectionTaskType.WriteSmartHome), token)
+                await Task.Run(async () => result = await TryWriteCommand(_progressDialog, ConnectionTaskType.WriteSingleSmart), token)
                 .ContinueWith(async t =>
                 {
                     if (token.IsCancellationRequested || result)
@@ -472,7 +470,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _isFirstTryOsmPassword = true;
             _connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
 
-            var connectionSteps = _connectionService.GetConnectionSteps(ConnectionTaskType.WriteConfiguration, _context.CurrentContext);
+            var connectionSteps = _connectionService.GetConnectionSteps(ConnectionTaskType.WriteConfig, _context.CurrentContext);
             // The read-back step is shown only when the configuration service performs a re-read.
             if (!_configurationService.ConfigurationReRead)
             {
@@ -537,7 +535,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // Task<Task>, so the success and failure handling inside may still be running when
                 // this method reaches the restore step and returns. A cancelled token makes
                 // Task.Run or ContinueWith throw TaskCanceledException, which is caught below.
-                await Task.Run(async () => result = await TryWriteCommand(_progressDialog, ConnectionTaskType.WriteConfiguration), token)
+                await Task.Run(async () => result = await TryWriteCommand(_progressDialog, ConnectionTaskType.WriteConfig), token)
                 .ContinueWith(async t =>
                 {
                     if (token.IsCancellationRequested || result)
@@ -661,7 +659,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         // requests use the stored code.
                         if (!_codeGotFromControl)
                         {
-                            if (_serviceOrInstallerCode.Value.IsCodeText())
+                            if (Functions.IsCodeText(_serviceOrInstallerCode.Value))
                             {
                                 _appConfigurationService.SetServiceOrInstallerCode(serialNumber, _serviceOrInstallerCode.Value);
                             }
@@ -681,10 +679,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                 {
                                     SerialNumber = serialNumber.ToString(),
                                     IsFirstTry = _isFirstTry,
-                                    DialogType = _deviceTemporarilyBlocked ? PasswordDialogType.DeviceTemporarilyBlocked : PasswordDialogType.NumberCode
+                                    DialogType = _deviceTemporarilyBlocked ? PasswordDialogType.DeviceTemporarilyBlocked : PasswordDialogType.ServiceCode
                                 };
                                 var passwordDialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
-                                PasswordDialogParams result = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialog, dialogData, tokenSource: tokenSource.Token);
+                                PasswordDialogParams result = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialog, dialogData, cancellationToken: tokenSource.Token);
                                 // Closing the password dialog or returning no code cancels the
                                 // whole operation through the progress dialog's token source. In
                                 // that case null is returned as the code.
@@ -732,7 +730,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var dialogData = new PasswordDialogParams
                             {
-                                DialogType = PasswordDialogType.OsmDevice,
+                                DialogType = PasswordDialogType.OsmData,
                                 IsFirstTry = _isFirstTry,
                                 SerialNumber = _appConfigurationService.GetOsmSerial(),
                                 DeviceCode = _appConfigurationService.GetOsmDeviceCode(),
@@ -741,7 +739,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                             var passwordDialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
                             passwordDialog.ExtraInfo = extraInfo;
-                            var returnedParams = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialog, dialogData, tokenSource: tokenSource.Token);
+                            var returnedParams = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialog, dialogData, cancellationToken: tokenSource.Token);
                             // A null result means the dialog was dismissed. The operation is then
                             // cancelled and null is returned to the connection code.
                             if (returnedParams == null)
@@ -769,12 +767,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var dialogData = new PasswordDialogParams()
                             {
-                                DialogType = PasswordDialogType.OsmUserPassword,
+                                DialogType = PasswordDialogType.OsmPassword,
                                 IsFirstTry = _isFirstTryOsmPassword,
                                 Password = _appConfigurationService.GetOsmPassword()
                             };
                             var passwordDialog = Mvx.IoCProvider.IoCConstruct<PasswordDialogViewModel>();
-                            PasswordDialogParams returnedParams = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialog, dialogData, tokenSource: tokenSource.Token);
+                            PasswordDialogParams returnedParams = await _navigationService.Navigate<PasswordDialogParams, PasswordDialogParams>(passwordDialog, dialogData, cancellationToken: tokenSource.Token);
                             if (returnedParams == null)
                             {
                                 viewModel.TokenSource.Cancel();
@@ -807,9 +805,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                                         connectedDevice.Type.EnumDescriptionToString(), _firmwareService.ToString(deviceFirmwareHex.HexToUInt()),
                                         connectedDevice.Properties.MinimumRecommendedFirmwareVersion
                                     };
-                                var firmwareWarningDialog = DialogAssistant.AskUser(DialogType.FirmwareVersionWarning, data);
+                                var firmwareWarningDialog = DialogAssistant.AskUser(DialogType.FirmwareIncompatibleConfiguration, data);
                                 var userResult = await _navigationService.Navigate<DialogResult>(firmwareWarningDialog);
-                                if (userResult == DialogResult.Yes)
+                                if (userResult == DialogResult.Ok)
                                 {
                                     continueOperation = true;
                                 }
@@ -885,7 +883,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                     if (_isConfigWritten.Checked)
                     {
-                        _snapService.UpdateConfigPart(config, ParamGroup.General, _context.CurrentContext.Config);
+                        _snapService.UpdateConfigPart(config, ParamGroup.Settings, _context.CurrentContext.Config);
                     }
 
                     if (_isUsersWritten.Checked)
@@ -895,7 +893,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                     if (_isDevicesWritten.Checked)
                     {
-                        _snapService.UpdateConfigPart(config, ParamGroup.Zones, _context.CurrentContext.Config);
+                        _snapService.UpdateConfigPart(config, ParamGroup.DevicesWithZone, _context.CurrentContext.Config);
                     }
                     device.Config = config;
                 }
@@ -923,7 +921,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             // Only Bluetooth LE connections are ended here. Errors while ending are ignored,
             // because this is async void and an exception would otherwise have nowhere to go.
-            if (_appConfigurationService.GetConnectionType() == ConnectionType.Ble)
+            if (_appConfigurationService.GetConnectionType() == ConnectionType.MiniProg)
             {
                 var connectionService = Mvx.IoCProvider.Resolve<IConnectionService>();
                 try

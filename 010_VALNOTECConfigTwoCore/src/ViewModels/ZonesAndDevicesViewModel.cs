@@ -31,7 +31,6 @@ using Application.Core.Domain.Partitions;
 using Application.Core.Domain.Users;
 using Application.Core.Domain.SmartTag;
 using Application.Core.Domain.RemoteController;
-using Application.Core.MvvmApp.Messages.DialogMessages;
 
 using MvvmCross;
 using MvvmCross.ViewModels;
@@ -520,8 +519,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 return;
             }
-            var confirmationDialog = DialogAssistant.AskUser(DialogType.RemoveDevices, modelsCollection.Length);
-            if (await _navigationService.Navigate<DialogResult>(confirmationDialog) == DialogResult.Abort)
+            var confirmationDialog = DialogAssistant.AskUser(DialogType.RemoveItems, modelsCollection.Length);
+            if (await _navigationService.Navigate<DialogResult>(confirmationDialog) == DialogResult.Cancel)
             {
                 return;
             }
@@ -718,7 +717,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
             else if (message.NewZoneOrDevice is NewWirelessDevice newWirelessDevice)
             {
-                var wirelessDevice = _wirelessDeviceService.GetDeviceInstance(newWirelessDevice.SerialNumber, null);
+                var wirelessDevice = _wirelessDeviceService.GetDeviceInstance(newWirelessDevice.SerialNumber, null, 0);
 
                 if (wirelessDevice == null)
                 {

@@ -24,7 +24,7 @@ namespace Application.Core.MvvmApp.Models.ListModels
             {
 				// Hidden items report an undefined zero time so invisible settings do not
 				// contribute a real value.
-				if (!IsVisible) return new TimeValue(TimeValue.TimeType.Undefined, 0);
+				if (!IsVisible) return new TimeValue(TimeValue.TimeType.MS, 0);
 				// A custom value takes precedence over the selected list item.
 				if (CustomValue is TimeValue value) return value;
 				if (!(SelectedItem is TimeElement timeElement))
@@ -73,7 +73,7 @@ namespace Application.Core.MvvmApp.Models.ListModels
 			get
 			{
 				var tmp = TimeElementFactory.GetTimeElement(SelectedValueObservable);
-				if (tmp != TimeElement.Unknown)
+				if (tmp != TimeElement.UNKNOWN)
 					return tmp;
 
 				return CustomValue;
@@ -95,9 +95,9 @@ namespace Application.Core.MvvmApp.Models.ListModels
 			}
         }
 
-		public object CustomListItem { get; set; } = TimeElement.Periodically;
+		public object CustomListItem { get; set; } = TimeElement.CUSTOM;
 
-		public TimeValue.TimeType CustomValueType { get; set; } = TimeValue.TimeType.Minute;
+		public TimeValue.TimeType CustomValueType { get; set; } = TimeValue.TimeType.MIN;
 
 		private bool _unknownValue = false;
 		public bool UnknownValue
@@ -143,7 +143,7 @@ namespace Application.Core.MvvmApp.Models.ListModels
             }
 			set
             {
-				var total = TimeElement.Unknown;
+				var total = TimeElement.UNKNOWN;
 				if (value is TimeValue val)
 				{
 					total = TimeElementFactory.GetTimeElement(val);

@@ -41,6 +41,8 @@ namespace Application.Core.MvvmApp.Models.MenuModels
         //Devices
         InputsOutputs,
         //Advanced
-        MonitoringAdvanced
+        MonitoringAdvanced,
+        //Connection channel with no page of its own yet
+        Usb
     }
 }

@@ -7,6 +7,7 @@ namespace VALNOTEC.Config.Two.Core.Models.ListModels
 {
     public partial class ListItemPartitionModel : MvxNotifyPropertyChanged
     {
+        private readonly IColorService _colorService;
         private bool _isSet;
         private readonly Color TransparentColor = Color.FromArgb(0, 0, 0, 0);
         private readonly string _usedColor;

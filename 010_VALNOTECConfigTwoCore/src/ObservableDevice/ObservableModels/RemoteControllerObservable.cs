@@ -43,7 +43,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
             // The same array is shared with the source, so changes to its elements affect both.
             ButtonFunctions = remoteController.ButtonFunctions;
             // Stays null when the wrapped wireless device is not a RemoteController.
-            ButtonImageNames = (remoteController.WirelessDevice as RemoteController)?.ButtonsImageNames;
+            ButtonImageNames = (remoteController.WirelessDevice as Application.Core.Domain.WirelessDevices.RemoteControllers.RemoteController)?.ButtonsImageNames;
         }
 
         public override object Clone()

@@ -1,6 +1,5 @@
 using Application.Core.Domain.Users;
 using Application.Core.Domain.WirelessDevices;
-using Application.Core.Domain.WirelessDevices.Models;
 using Application.Core.Factories;
 using Application.Core.Models;
 using Application.Core.Resources;

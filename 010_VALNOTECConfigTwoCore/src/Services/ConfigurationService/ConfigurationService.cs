@@ -31,7 +31,6 @@ using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.MvvmApp.Converters;
 using Application.Core.Domain.Connection;
-using Application.Core.Utils.Interfaces;
 
 namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
 {
@@ -311,7 +310,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
                 _context.ObservableDevice = ObservableDeviceFactory.Create(device, eventsModel);
 
                 PublishNewConfiguration();
-                _messenger.Publish(new ConfigurationLoadedMessage(this, true));
+                _messenger.Publish(new ConfigurationLoadedMessage(this, true, false));
 
                 if (displayLoadMessage)
                 {
@@ -369,7 +368,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
                         // The second message is null when no wireless device changed type. The
                         // dialog is expected to show only the source type in that case.
                         string[] messages = { deviceToImportFrom.Type.ToString(), migrateDevicesTypes };
-                        ConfirmationDialogViewModel viewModel = DialogAssistant.AskUser(DialogType.MigratingConfigurationFromClassic, messages);
+                        ConfirmationDialogViewModel viewModel = DialogAssistant.AskUser(DialogType.ImportedConfiguration, messages);
                         // The user's answer is awaited but not checked. The configuration is
                         // applied after the dialog closes, whatever the user chose.
                         await _navigationService.Navigate<DialogResult>(viewModel);
@@ -543,7 +542,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
             }
 
             //DetectorsParameters
-            if (!firstDevice.Config.ParamsGroupMatches(secondDevice.Config, ParamGroup.Detectors))
+            if (!firstDevice.Config.ParamsGroupMatches(secondDevice.Config, ParamGroup.DevicesWithZone))
             {
                 return true;
             }
@@ -622,7 +621,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
                 }
             }
 
-            if (!firstDevice.Config.ParamsGroupMatches(secondDevice.Config, ParamGroup.System))
+            if (!firstDevice.Config.ParamsGroupMatches(secondDevice.Config, ParamGroup.Settings))
             {
                 return true;
             }
@@ -640,10 +639,10 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
             var deviceType = _deviceService.GetDeviceType(emiConfig.Config);
             var defaultDevice = _deviceService.CreateNewDevice(deviceType);
 
-            if ((defaultDevice is ITalrolorDevice && _memoryMapService.GetParam<TalrolorServiceCode>(emiConfig.Config).Value == Constants.DefaultTalrolorCode)
-                || (defaultDevice is ITransmitterDevice && _memoryMapService.GetParam<TransmitterServiceCode>(emiConfig.Config).Value == Constants.DefaultTransmitterCode))
+            if ((defaultDevice is ITalrolorDevice && _memoryMapService.GetParam<TalrolorServiceCode>(emiConfig.Config).Value == VALNOTEC.Config.Two.Core.Utils.Constants.DefaultTalrolorCode)
+                || (defaultDevice is ITransmitterDevice && _memoryMapService.GetParam<TransmitterServiceCode>(emiConfig.Config).Value == VALNOTEC.Config.Two.Core.Utils.Constants.DefaultTransmitterCode))
             {
-                return new AccessToEmiFileResult { AuthorizationType = AuthorizationType.Service, IsCorrectCode = true };
+                return new AccessToEmiFileResult { AuthorizationType = AuthorizationType.Installer, IsCorrectCode = true };
             }
 
             var viewModel = Mvx.IoCProvider.IoCConstruct<AccessToEmiFileDialogViewModel>();
@@ -683,7 +682,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
             }
             else if (code == serviceCode)
             {
-                result = new AccessToEmiFileResult { IsCorrectCode = true, AuthorizationType = AuthorizationType.Service };
+                result = new AccessToEmiFileResult { IsCorrectCode = true, AuthorizationType = AuthorizationType.Installer };
             }
             else
             {

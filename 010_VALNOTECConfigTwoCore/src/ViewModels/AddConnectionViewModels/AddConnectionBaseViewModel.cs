@@ -237,14 +237,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels.AddConnectionViewModels
 
             if (Ports.IsVisible)
             {
-                Ports.Text = connectionType == ConnectionType.SpoolPlus
+                Ports.Text = connectionType == ConnectionType.SpProg
                     ? Resource.ConfigurationPort
                     : Resource.Port;
                 SetPortComboBoxCollection(Ports);
             }
 
             // Overrides the earlier assignment, so the information port shows for SpoolPlus only.
-            InformationPorts.IsVisible = connectionType == ConnectionType.SpoolPlus;
+            InformationPorts.IsVisible = connectionType == ConnectionType.SpProg;
 
             if (InformationPorts.IsVisible)
             {

@@ -18,7 +18,7 @@ namespace Application.Core.Models
         /// </summary>
         public OsmConnection()
         {
-            Type = Domain.Connection.ConnectionType.OnlineServiceManager;
+            Type = Domain.Connection.ConnectionType.OsmServer;
 
             Group = new ModelGroup
             {
