@@ -14,6 +14,7 @@ namespace Panel
     ///       [--code 1234] [--installer-code C] [--firmware-code 0000] [--serial 12345 (hex)]
     ///       [--firmware 30187 (hex)] [--ident prodId,prodVer,softModules (hex)]
     ///       [--defaults-unlocked] [--monitor-key K]
+    ///       [--osm-port 47010 --osm-analyzer NAME [--osm-password P] [--osm-connector GPRS]]
     /// Lines on standard input while it runs: "heard SERIAL" (a transmitter in range, hex),
     /// "smart SECTIONS" (a smart device in range for pairing), "quit".
     /// </summary>
@@ -80,6 +81,20 @@ namespace Panel
             };
             server.Start();
 
+            OsmRelayServer relay = null;
+            if (options.TryGetValue("osm-port", out string osmPort))
+            {
+                relay = new OsmRelayServer(state,
+                    options.TryGetValue("osm-analyzer", out string analyzer) ? analyzer : string.Empty,
+                    options.TryGetValue("osm-password", out string osmPassword) ? osmPassword : null,
+                    int.Parse(osmPort))
+                {
+                    Log = Console.WriteLine
+                };
+                if (options.TryGetValue("osm-connector", out string connector)) relay.ConnectorName = connector;
+                relay.Start();
+            }
+
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
@@ -103,6 +118,7 @@ namespace Panel
                 System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             }
 
+            relay?.Stop();
             server.Stop();
             return 0;
         }

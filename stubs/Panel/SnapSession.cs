@@ -337,10 +337,11 @@ namespace Panel
         {
             _state.FirmwareAccepted = _state.SwapPending;
             _state.SwapPending = false;
+            _state.Restarts++;
             _state.Mode = 'n';
             Level = (char)AuthorizationType.None;
             _firmwareUnlocked = false;
-            _state.AddEvent(MonitoringEventType.StateBegin, 0);
+            _state.AddEvent(MonitoringEventType.Notification, 0);
         }
 
         #endregion

@@ -117,6 +117,12 @@ namespace Application.Core.Services.OsmCommandClient
                     new DeviceAttribute(DeviceInfo.port),
                     new DeviceAttribute(DeviceInfo.vendor_specific, ""),
                     new DeviceAttribute(DeviceInfo.sim_provider),
+                    // The identity words OsmConnectionService reads to know the device.
+                    new DeviceAttribute(DeviceInfo.ScmdIdProdId),
+                    new DeviceAttribute(DeviceInfo.ScmdIdProdVer),
+                    new DeviceAttribute(DeviceInfo.ScmdIdSnapSoftModules),
+                    new DeviceAttribute(DeviceInfo.ScmdIdFlashSize),
+                    new DeviceAttribute(DeviceInfo.ScmdIdBoardVer),
                 };
             if (mode == OsmClientWorkingMode.Read)
             {
@@ -124,6 +130,9 @@ namespace Application.Core.Services.OsmCommandClient
                         new DeviceAttribute(DeviceInfo.digital_inputs, "0x00"),
                         new DeviceAttribute(DeviceInfo.digital_outputs, "0x00"),
                         new DeviceAttribute(DeviceInfo.analog_inputs, "0x00"),
+                        // Read by the users step (table size cap) and by the users decoding.
+                        new DeviceAttribute(DeviceInfo.ConfigSize, "0x00"),
+                        new DeviceAttribute(DeviceInfo.ScmdIdNvtableVersion, "0x00"),
                     });
             }
             if (mode == OsmClientWorkingMode.Write)
