@@ -1072,5 +1072,23 @@ namespace Application.Core.Resources {
                 return ResourceManager.GetString("ZoneType", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Deficiency of power. The firmware cannot be updated until the device has enough power.
+        /// </summary>
+        public static string DeficiencyOfPower {
+            get {
+                return ResourceManager.GetString("DeficiencyOfPower", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Updating failed. The device is in safe mode.
+        /// </summary>
+        public static string UpdatingFailedSafeMode {
+            get {
+                return ResourceManager.GetString("UpdatingFailedSafeMode", resourceCulture);
+            }
+        }
     }
 }

@@ -295,6 +295,16 @@ namespace Application.Core.Utils
             return attribute != null ? attribute.Description : name;
         }
 
+        /// <summary>
+        /// True when the enum member is marked [Delayed] (input response types that react with a
+        /// delay).
+        /// </summary>
+        public static bool GetAttributeDelayed(this Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            return field?.GetCustomAttribute<Attributes.DelayedAttribute>(false) != null;
+        }
+
         #endregion
 
         #region Collections

@@ -85,7 +85,43 @@ namespace Application.Core.Factories
             {TimeElement.DAY_4, new TimeValue(TimeValue.TimeType.DAY, 4)},
             {TimeElement.DAY_5, new TimeValue(TimeValue.TimeType.DAY, 5)},
             {TimeElement.DAY_6, new TimeValue(TimeValue.TimeType.DAY, 6)},
-            {TimeElement.DAY_7, new TimeValue(TimeValue.TimeType.DAY, 7)}
+            {TimeElement.DAY_7, new TimeValue(TimeValue.TimeType.DAY, 7)},
+            {TimeElement.ALWAYS_Disarm, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_Fault, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_Fire, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_Suspend, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_Alert, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_Warning, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_Evacuate, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.ALWAYS_MultipleEvacuate, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.IMMEDIATELY, new TimeValue(TimeValue.TimeType.MS, 0)},
+            {TimeElement.MS_20, new TimeValue(TimeValue.TimeType.MS, 20)},
+            {TimeElement.MS_600, new TimeValue(TimeValue.TimeType.MS, 600)},
+            {TimeElement.MS_700, new TimeValue(TimeValue.TimeType.MS, 700)},
+            {TimeElement.SEC_4, new TimeValue(TimeValue.TimeType.SEC, 4)},
+            {TimeElement.SEC_6, new TimeValue(TimeValue.TimeType.SEC, 6)},
+            {TimeElement.SEC_8, new TimeValue(TimeValue.TimeType.SEC, 8)},
+            {TimeElement.SEC_9, new TimeValue(TimeValue.TimeType.SEC, 9)},
+            {TimeElement.SEC_11, new TimeValue(TimeValue.TimeType.SEC, 11)},
+            {TimeElement.SEC_12, new TimeValue(TimeValue.TimeType.SEC, 12)},
+            {TimeElement.SEC_17, new TimeValue(TimeValue.TimeType.SEC, 17)},
+            {TimeElement.SEC_19, new TimeValue(TimeValue.TimeType.SEC, 19)},
+            {TimeElement.SEC_40, new TimeValue(TimeValue.TimeType.SEC, 40)},
+            {TimeElement.SEC_50, new TimeValue(TimeValue.TimeType.SEC, 50)},
+            {TimeElement.MIN_1_SEC_20, new TimeValue(TimeValue.TimeType.SEC, 80)},
+            {TimeElement.MIN_1_SEC_40, new TimeValue(TimeValue.TimeType.SEC, 100)},
+            {TimeElement.MIN_6, new TimeValue(TimeValue.TimeType.MIN, 6)},
+            {TimeElement.MIN_7, new TimeValue(TimeValue.TimeType.MIN, 7)},
+            {TimeElement.MIN_8, new TimeValue(TimeValue.TimeType.MIN, 8)},
+            {TimeElement.MIN_13, new TimeValue(TimeValue.TimeType.MIN, 13)},
+            {TimeElement.MIN_25, new TimeValue(TimeValue.TimeType.MIN, 25)},
+            {TimeElement.MIN_40, new TimeValue(TimeValue.TimeType.MIN, 40)},
+            {TimeElement.HOUR_9, new TimeValue(TimeValue.TimeType.HOUR, 9)},
+            {TimeElement.HOUR_11, new TimeValue(TimeValue.TimeType.HOUR, 11)},
+            {TimeElement.HOUR_13, new TimeValue(TimeValue.TimeType.HOUR, 13)},
+            {TimeElement.HOUR_36, new TimeValue(TimeValue.TimeType.HOUR, 36)},
+            {TimeElement.DAY_14, new TimeValue(TimeValue.TimeType.DAY, 14)},
+            {TimeElement.DAY_28, new TimeValue(TimeValue.TimeType.DAY, 28)}
          };
 
       /// <summary>
@@ -278,6 +314,18 @@ namespace Application.Core.Factories
          TimeElement.MIN_15,
          TimeElement.CUSTOM
       };
+
+      /// <summary>
+      /// Shown for a stored zero where zero means the time never runs out (e.g. never disconnect
+      /// from the backup server); it maps to zero milliseconds.
+      /// </summary>
+      public static readonly TimeElement InfiniteTime = TimeElement.INACTIVE;
+
+      /// <summary>
+      /// Shown for a stored zero where zero means at once (e.g. no pause between connection
+      /// attempts); it maps to zero milliseconds.
+      /// </summary>
+      public static readonly TimeElement StaticInstantValue = TimeElement.IMMEDIATELY;
 
       /// <summary>
       ///    Returns Time element from collection of time values;

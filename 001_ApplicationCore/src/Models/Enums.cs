@@ -103,6 +103,24 @@ namespace Application.Core.Models
 
         [Description("NoDisable")]
         NODISABLE = -246,
+        [Description("Always disarm")]
+        ALWAYS_Disarm,
+        [Description("Always fault")]
+        ALWAYS_Fault,
+        [Description("Always fire")]
+        ALWAYS_Fire,
+        [Description("Always suspend")]
+        ALWAYS_Suspend,
+        [Description("Always alert")]
+        ALWAYS_Alert,
+        [Description("Always warning")]
+        ALWAYS_Warning,
+        [Description("Always evacuate")]
+        ALWAYS_Evacuate,
+        [Description("Always multiple evacuate")]
+        ALWAYS_MultipleEvacuate,
+        [Description("Immediately")]
+        IMMEDIATELY,
 
         [Description("CustomValue")]
         CUSTOM = 0,
@@ -222,6 +240,60 @@ namespace Application.Core.Models
         [Description("DAY_6")]
         DAY_6,
         [Description("DAY_7")]
-        DAY_7
+        DAY_7,
+        [Description("20 ms")]
+        MS_20,
+        [Description("600 ms")]
+        MS_600,
+        [Description("700 ms")]
+        MS_700,
+        [Description("Sec 4")]
+        SEC_4,
+        [Description("Sec 6")]
+        SEC_6,
+        [Description("Sec 8")]
+        SEC_8,
+        [Description("Sec 9")]
+        SEC_9,
+        [Description("Sec 11")]
+        SEC_11,
+        [Description("Sec 12")]
+        SEC_12,
+        [Description("Sec 17")]
+        SEC_17,
+        [Description("Sec 19")]
+        SEC_19,
+        [Description("Sec 40")]
+        SEC_40,
+        [Description("Sec 50")]
+        SEC_50,
+        [Description("Min 1 sec 20")]
+        MIN_1_SEC_20,
+        [Description("Min 1 sec 40")]
+        MIN_1_SEC_40,
+        [Description("Min 6")]
+        MIN_6,
+        [Description("Min 7")]
+        MIN_7,
+        [Description("Min 8")]
+        MIN_8,
+        [Description("Min 13")]
+        MIN_13,
+        [Description("Min 25")]
+        MIN_25,
+        [Description("Min 40")]
+        MIN_40,
+        [Description("Hour 9")]
+        HOUR_9,
+        [Description("Hour 11")]
+        HOUR_11,
+        [Description("Hour 13")]
+        HOUR_13,
+        [Description("Hour 36")]
+        HOUR_36,
+        [Description("Day 14")]
+        DAY_14,
+        [Description("Day 28")]
+        DAY_28
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Application.Core.Factories;
 using Application.Core.Utils;
 using System.ComponentModel;
@@ -108,6 +110,19 @@ namespace Application.Core.Models
 
             // Names with no known prefix are looked up in this value's own unit.
             return TimeElementFactory.GetTimeElement(timeValue) == other;
+        }
+
+        /// <summary>
+        /// Every preset that has a duration, shortest first, as combo box items. The zero-length
+        /// choices (inactive, always, custom...) and the alarm-memory marker are left out.
+        /// </summary>
+        public static List<object> AllTimeElementsSortedByValueInMilliseconds()
+        {
+            return TimeElementFactory.TimeValues
+                .Where(e => e.Value.ValueInMS > 0 && e.Key != TimeElement.MEMORY)
+                .OrderBy(e => e.Value.ValueInMS)
+                .Select(e => (object)e.Key)
+                .ToList();
         }
 
         /// <summary>

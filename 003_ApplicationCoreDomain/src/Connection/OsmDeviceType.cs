@@ -27,5 +27,11 @@ namespace Application.Core.Domain.Connection
         [Description("KCS")]
         [OsmDeviceTypeAttribute("kcs")]
         KCS,
+        [Description("OGI")]
+        [OsmDeviceTypeAttribute("ogi")]
+        Ogi,
+        [Description("HORN")]
+        [OsmDeviceTypeAttribute("horn")]
+        Horn,
     }
 }

@@ -10,6 +10,8 @@ namespace Application.Core.Domain.Device
         [Description("ContactID")]
         ContactID,
         [Description("SIA")]
-        SIA = 3
+        SIA = 3,
+        [Description("Modem")]
+        Modem = 4,
     }
 }

@@ -35,5 +35,11 @@ namespace Application.Core.Domain.Inputs
         RNCOOEOLRNDEOL = 14,
         RNOOEOLRDEOL = 15,
         RNOOEOLRNDEOL = 16,
+        Normal = 17,
+        Inverted = 18,
+        EndOfLine = 19,
+        DeviceIndicator = 20,
+        ZoneOutput = 21,
+        SMART_DEVICE = 22,
     }
 }

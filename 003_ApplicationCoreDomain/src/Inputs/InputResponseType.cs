@@ -46,6 +46,41 @@ namespace Application.Core.Domain.Inputs
         [Delayed]
         NightWithPrealarm = 13, // "NightWithPrealarm"
         [Description("ArmingDisarmingByStateChange")]
-        ArmingDisarmingByStateChange = 14 // "ArmingDisarmingByStateChange"
+        ArmingDisarmingByStateChange = 14, // "ArmingDisarmingByStateChange"
+        [Description("AccessSecurityArming")]
+        AccessSecurityArming = 15, // "AccessSecurityArming"
+        [Description("AuxFastResponse")]
+        AuxFastResponse = 16, // "AuxFastResponse"
+        [Description("Auxiliary")]
+        Auxiliary = 17, // "Auxiliary"
+        [Description("Chime")]
+        Chime = 18, // "Chime"
+        [Description("Default")]
+        Default = 19, // "Default"
+        [Description("Emergency")]
+        Emergency = 20, // "Emergency"
+        [Description("Entry")]
+        [Delayed]
+        Entry = 21, // "Entry"
+        [Description("Exit")]
+        Exit = 22, // "Exit"
+        [Description("ExitFault")]
+        ExitFault = 23, // "ExitFault"
+        [Description("InAlwaysFollower")]
+        InAlwaysFollower = 24, // "InAlwaysFollower"
+        [Description("InAway")]
+        InAway = 25, // "InAway"
+        [Description("InStay")]
+        InStay = 26, // "InStay"
+        [Description("PanelTamper")]
+        PanelTamper = 27, // "PanelTamper"
+        [Description("RecoveryAmbulance")]
+        RecoveryAmbulance = 28, // "RecoveryAmbulance"
+        [Description("RecoveryFire")]
+        RecoveryFire = 29, // "RecoveryFire"
+        [Description("RecoveryPolice")]
+        RecoveryPolice = 30, // "RecoveryPolice"
+        [Description("Soft")]
+        Soft = 31, // "Soft"
     }
 }

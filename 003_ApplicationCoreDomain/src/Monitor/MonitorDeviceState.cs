@@ -23,5 +23,15 @@ namespace Application.Core.Domain.Monitor
         Off = 6,
         [Description("On2")]
         On = 7,
+        [Description("Armed")]
+        Armed = 8,
+        [Description("Disarmed")]
+        Disarmed = 9,
+        [Description("Bridged")]
+        Bridged = 10,
+        [Description("Failure")]
+        Failure = 11,
+        [Description("NoPartition")]
+        NoPartition = 12,
     }
 }

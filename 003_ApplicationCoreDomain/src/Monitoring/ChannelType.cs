@@ -17,5 +17,7 @@ namespace Application.Core.Domain.Monitoring
         Ethernet,
         PstnModem,
         DedicatedModem,
+        [Description("BackupSms")]
+        BackupSms,
     }
 }

@@ -63,5 +63,21 @@ namespace Application.Core.Domain.MonitoringEvent
         /// 0xFF, the top of the byte range, is used for unknown events.
         /// </summary>
         Unknown = 0xFF,
+        InputActive = 0x36,
+        InputInactive = 0x37,
+        WirelessDeviceTamper = 0x38,
+        WirelessDeviceTamperRestore = 0x39,
+        LowVoltageControlUnitWired = 0x3A,
+        LowVoltageControlUnitWiredRestore = 0x3B,
+        PartitionActivatedWithAlarm = 0x3C,
+        PartitionActivatedWithAlarmMemory = 0x3D,
+        PartitionReinitialization = 0x3E,
+        PartitionReinitializationWithAlarm = 0x3F,
+        WirelessSirenProblem = 0x40,
+        WirelessSirenProblemRestore = 0x41,
+        TransponderPathBreak = 0x42,
+        TransponderPathBreakRestoration = 0x43,
+        ModulePathBreak = 0x44,
+        ModulePathBreakRestoration = 0x45,
     }
 }

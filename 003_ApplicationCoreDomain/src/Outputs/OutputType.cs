@@ -29,5 +29,25 @@ namespace Application.Core.Domain.Outputs
         PulseMode = 8,
         StatusMode = 9,
         FaultMode = 10,
+        [Description("Disarm")]
+        Disarm = 11,
+        [Description("Fault")]
+        Fault = 12,
+        [Description("Fire")]
+        Fire = 13,
+        [Description("Suspend")]
+        Suspend = 14,
+        [Description("Thermostat")]
+        Thermostat = 15,
+        [Description("Alert")]
+        Alert = 16,
+        [Description("Warning")]
+        Warning = 17,
+        [Description("Evacuate")]
+        Evacuate = 18,
+        [Description("MultipleEvacuate")]
+        MultipleEvacuate = 19,
+        [Description("DryContact")]
+        DryContact = 20,
     }
 }

@@ -14,6 +14,8 @@ namespace Application.Core.Domain.Sms
         DoNotAccept = 1,
 
         [Description("FromSelectedNumbers")]
-        FromSelectedNumbers = 2
+        FromSelectedNumbers = 2,
+        [Description("Installer")]
+        Installer = 3,
     }
 }

@@ -7,6 +7,8 @@ namespace Application.Core.Domain.WirelessDevices
     {
         Radio433 = 0,
         Radio868 = 1,
-        Wired = 2
+        Wired = 2,
+        OldType = 3,
+        Undefined = 4,
     }
 }

@@ -25,7 +25,13 @@ namespace Application.Core.Domain.WirelessDevices
         Siren = 7,
         FlameDetector = 8,
         GlassBreakDetector = 9,
-        SmokeDetector = 10
+        SmokeDetector = 10,
+        DetectorCurtain = 11,
+        OpenCollectorDetector = 12,
+        SingleButton = 13,
+        DoubleButton = 14,
+        SmartWireless = 15,
+        RepeaterWithSirenWired = 16,
     }
 
 }

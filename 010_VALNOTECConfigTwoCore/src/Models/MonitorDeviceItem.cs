@@ -199,7 +199,7 @@ namespace VALNOTEC.Config.Two.Core.Models
         /// Reads the OutputNumber section from the parsed extra data. The default is 0, so a zone
         /// with no such section has no output number.
         /// </summary>
-        public int OutputNumber => SectionValue.GetValueIfAny(ExtraSections, SectionType.OutputNumber, 0, 1, 0);
+        public int OutputNumber => SectionValue.GetValueIfAny(ExtraSections, SectionType.LineOut, 0, 1, 0);
 
         public bool DisplayOutputNumber => OutputNumber > 0;
 
@@ -431,7 +431,7 @@ namespace VALNOTEC.Config.Two.Core.Models
         {
             switch (responseType)
             {
-                case InputResponseType.Detector24h:
+                case InputResponseType.Burglary24h:
                 case InputResponseType.ExitFault:
                 case InputResponseType.PanelTamper:
                 case InputResponseType.RecoveryAmbulance:

@@ -30,27 +30,27 @@ namespace VALNOTEC.Config.Two.Core.Utils
             // Inputs
             { MonitoringEventType.InputInactive, MonitoringEventClass.Input },
             { MonitoringEventType.InputActive, MonitoringEventClass.Input },
-            { MonitoringEventType.InputPhysicalShort, MonitoringEventClass.Input },
-            { MonitoringEventType.InputPhysicalShortRestore, MonitoringEventClass.Input },
-            { MonitoringEventType.InputTamper, MonitoringEventClass.Input },
-            { MonitoringEventType.InputTamperRestore, MonitoringEventClass.Input },
+            { MonitoringEventType.MalfunctionOfZone, MonitoringEventClass.Input },
+            { MonitoringEventType.MalfunctionEndInZone, MonitoringEventClass.Input },
+            { MonitoringEventType.ZoneTamper, MonitoringEventClass.Input },
+            { MonitoringEventType.ZoneTamperRestore, MonitoringEventClass.Input },
             { MonitoringEventType.WirelessDeviceTamper, MonitoringEventClass.WirelessInput },
             { MonitoringEventType.WirelessDeviceTamperRestore, MonitoringEventClass.WirelessInput },
-            { MonitoringEventType.WirelessDeviceSupervisoryLost, MonitoringEventClass.WirelessInput },
-            { MonitoringEventType.WirelessDeviceSupervisoryLostRestore, MonitoringEventClass.WirelessInput },
-            { MonitoringEventType.LowVoltageWirelessSensor, MonitoringEventClass.WirelessInput },
-            { MonitoringEventType.LowVoltageWirelessSensorRestore, MonitoringEventClass.WirelessInput },
-            { MonitoringEventType.LowVoltageKeypadsWireless, MonitoringEventClass.Input },
-            { MonitoringEventType.LowVoltageKeypadsWiredRestore, MonitoringEventClass.Input },
+            { MonitoringEventType.InputLost, MonitoringEventClass.WirelessInput },
+            { MonitoringEventType.InputRestore, MonitoringEventClass.WirelessInput },
+            { MonitoringEventType.InputPowerFailure, MonitoringEventClass.WirelessInput },
+            { MonitoringEventType.InputPowerRestore, MonitoringEventClass.WirelessInput },
+            { MonitoringEventType.KeypadPowerFailure, MonitoringEventClass.Input },
+            { MonitoringEventType.KeypadPowerRestore, MonitoringEventClass.Input },
             { MonitoringEventType.LowVoltageControlUnitWired, MonitoringEventClass.Input },
             { MonitoringEventType.LowVoltageControlUnitWiredRestore, MonitoringEventClass.Input },
             // Outputs
-            { MonitoringEventType.OutputInactive, MonitoringEventClass.Output },
-            { MonitoringEventType.OutputActive, MonitoringEventClass.Output },
-            { MonitoringEventType.OutputShort, MonitoringEventClass.Output },
-            { MonitoringEventType.OutputShortRestore, MonitoringEventClass.Output },
+            { MonitoringEventType.OutputOff, MonitoringEventClass.Output },
+            { MonitoringEventType.OutputOn, MonitoringEventClass.Output },
+            { MonitoringEventType.OutputFailure, MonitoringEventClass.Output },
+            { MonitoringEventType.OutputRestore, MonitoringEventClass.Output },
             // Partitions
-            { MonitoringEventType.PartitionActivated, MonitoringEventClass.Partition },
+            { MonitoringEventType.PartitionArm, MonitoringEventClass.Partition },
             { MonitoringEventType.PartitionActivatedWithAlarm, MonitoringEventClass.Partition },
             { MonitoringEventType.PartitionActivatedWithAlarmMemory, MonitoringEventClass.Partition },
             { MonitoringEventType.PartitionReinitialization, MonitoringEventClass.Partition },
@@ -63,8 +63,8 @@ namespace VALNOTEC.Config.Two.Core.Utils
             { MonitoringEventType.TransponderPathBreakRestoration, MonitoringEventClass.Peripheral },
             { MonitoringEventType.ModulePathBreak, MonitoringEventClass.Peripheral },
             { MonitoringEventType.ModulePathBreakRestoration, MonitoringEventClass.Peripheral },
-            { MonitoringEventType.KeypadPathBreak, MonitoringEventClass.Peripheral },
-            { MonitoringEventType.KeypadPathBreakRestoration, MonitoringEventClass.Peripheral }
+            { MonitoringEventType.KeypadCommunicationLost, MonitoringEventClass.Peripheral },
+            { MonitoringEventType.KeypadCommunicationRestore, MonitoringEventClass.Peripheral }
         };
 
         private IEnumerable<IInput> _deviceInputs;

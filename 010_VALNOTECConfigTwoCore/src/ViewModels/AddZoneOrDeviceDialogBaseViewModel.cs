@@ -178,7 +178,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					switch (CurrentWirelessDeviceType)
 					{
 						case WirelessDeviceType.Detector:
-						case WirelessDeviceType.DetectorPetCam:
+						case WirelessDeviceType.MotionDetectorPircam:
 						case WirelessDeviceType.DetectorCurtain:
 						case WirelessDeviceType.GlassBreakDetector:
 						case WirelessDeviceType.Keypad:
@@ -192,7 +192,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 									ZonesInfo += $"\r\n{ Resource.AllInputZonesOccupied }";
 									isCorrectDevice = false;
 								}
-								else if (CurrentWirelessDeviceType == WirelessDeviceType.DetectorPetCam && !isAvailableDetectorsPircam ||
+								else if (CurrentWirelessDeviceType == WirelessDeviceType.MotionDetectorPircam && !isAvailableDetectorsPircam ||
 										 CurrentWirelessDeviceType == WirelessDeviceType.Keypad && !isAvailableKeypads)
 								{
 									IsValid = false;
@@ -203,7 +203,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 								{
 									ZonesInfo += KeypadsInfo;
 								}
-								else if (CurrentWirelessDeviceType == WirelessDeviceType.DetectorPetCam)
+								else if (CurrentWirelessDeviceType == WirelessDeviceType.MotionDetectorPircam)
 								{
 									ZonesInfo += DetectorsPircamInfo;
 								}

@@ -513,7 +513,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // both ends use 0 to mean "never disconnect from the backup server".
             if (backupDisconnect == 0)
             {
-                _backupDisconnectAfter.SelectedItem = TimeElement.Off;
+                _backupDisconnectAfter.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {

@@ -67,18 +67,18 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Text = Application.Core.Resources.Resource.TimeToDetect,
             ComboBoxItems = new List<object>
             {
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_0,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_1,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_2,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_3,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_4,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_5,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_7,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_8,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_9,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_11,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_12,
-                    Application.Core.Models.TimeElement.TimeElementTh_Value_13
+                    Application.Core.Models.TimeElement.INACTIVE,
+                    Application.Core.Models.TimeElement.HOUR_1,
+                    Application.Core.Models.TimeElement.HOUR_2,
+                    Application.Core.Models.TimeElement.HOUR_3,
+                    Application.Core.Models.TimeElement.HOUR_4,
+                    Application.Core.Models.TimeElement.HOUR_5,
+                    Application.Core.Models.TimeElement.HOUR_7,
+                    Application.Core.Models.TimeElement.HOUR_8,
+                    Application.Core.Models.TimeElement.HOUR_9,
+                    Application.Core.Models.TimeElement.HOUR_11,
+                    Application.Core.Models.TimeElement.HOUR_12,
+                    Application.Core.Models.TimeElement.HOUR_13
             },
             CustomValueType = Application.Core.Models.TimeValue.TimeType.HOUR,
         };
@@ -157,14 +157,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Application.Core.Models.TimeElement.MIN_30,
                 Application.Core.Models.TimeElement.HOUR_1,
                 Application.Core.Models.TimeElement.HOUR_12,
-                Application.Core.Models.TimeElement.TimeElementHh_Value_36,
+                Application.Core.Models.TimeElement.HOUR_36,
                 Application.Core.Models.TimeElement.HOUR_24,
                 Application.Core.Models.TimeElement.DAY_2,
                 Application.Core.Models.TimeElement.DAY_3,
                 Application.Core.Models.TimeElement.DAY_5,
                 Application.Core.Models.TimeElement.DAY_7,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_14,
-                Application.Core.Models.TimeElement.TimeElementDd_Value_28
+                Application.Core.Models.TimeElement.DAY_14,
+                Application.Core.Models.TimeElement.DAY_28
             },
             CustomValueType = Application.Core.Models.TimeValue.TimeType.SEC,
         };
@@ -184,17 +184,17 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Text = Application.Core.Resources.Resource.AlarmHistoryNotificationDisablingDelay,
             ComboBoxItems = new List<object>
             {
-                Application.Core.Models.TimeElement.NoChange,
+                Application.Core.Models.TimeElement.INACTIVE,
                 Application.Core.Models.TimeElement.SEC_1,
                 Application.Core.Models.TimeElement.SEC_10,
                 Application.Core.Models.TimeElement.SEC_20,
-                Application.Core.Models.TimeElement.TimeElementSs_Value_40,
+                Application.Core.Models.TimeElement.SEC_40,
                 Application.Core.Models.TimeElement.MIN_1,
                 Application.Core.Models.TimeElement.MIN_5,
                 Application.Core.Models.TimeElement.MIN_10,
                 Application.Core.Models.TimeElement.MIN_15,
                 Application.Core.Models.TimeElement.MIN_30,
-                Application.Core.Models.TimeElement.TimeElementMm_Value_40,
+                Application.Core.Models.TimeElement.MIN_40,
                 Application.Core.Models.TimeElement.MIN_3,
                 Application.Core.Models.TimeElement.HOUR_1,
                 Application.Core.Models.TimeElement.HOUR_12
@@ -956,7 +956,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // shows NoChange. UpdateContext turns NoChange back into that flag being false.
             if (!talrolorSystemOptions.IsAfterDisarmingDisableAlarmHistoryNotification)
             {
-                _alarmHistoryNotificationDisablingDelay.SelectedItem = Application.Core.Models.TimeElement.NoChange;
+                _alarmHistoryNotificationDisablingDelay.SelectedItem = Application.Core.Models.TimeElement.INACTIVE;
             }
 
             if (Support.AccessCodeLength)
@@ -1208,7 +1208,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // This flag is not stored on its own. It is derived from the combo: any choice other
             // than NoChange turns the option on, and the delay itself is written below only when
             // the panel supports it.
-            talrolorSystemOptions.IsAfterDisarmingDisableAlarmHistoryNotification = (Application.Core.Models.TimeElement)_alarmHistoryNotificationDisablingDelay.SelectedItem != Application.Core.Models.TimeElement.NoChange;
+            talrolorSystemOptions.IsAfterDisarmingDisableAlarmHistoryNotification = (Application.Core.Models.TimeElement)_alarmHistoryNotificationDisablingDelay.SelectedItem != Application.Core.Models.TimeElement.INACTIVE;
             _memoryMapService.SetParam(config, talrolorSystemOptions);
 
             if (Support.Locks)

@@ -266,13 +266,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     SerialNumber = descMonitorEvent.SerialNumber;
                     Hardware = _firmwareService.ParseVersionNumber(_firmwareService.GetFirmware(descMonitorEvent.HardwareVersion));
                     Firmware = _firmwareService.ParseVersionNumber(_firmwareService.GetFirmware(descMonitorEvent.FirmwareVersion));
-                    Type = _deviceService.GetDeviceTypeUsingBasicInfo(descMonitorEvent.ProductId, descMonitorEvent.ProductVersion, descMonitorEvent.SoftModules);
+                    Type = _deviceService.GetDeviceTypeUsingBasicInfo(descMonitorEvent.ProductId, descMonitorEvent.ProductVersion, descMonitorEvent.SoftModules, 0u);
 
                     // The full device is built only for a recognised type, to read its supported
                     // properties.
                     if (IsDeviceDetected)
                     {
-                        DeviceBase device = _deviceService.GetDeviceUsingBasicInfo(descMonitorEvent.ProductId, descMonitorEvent.ProductVersion, descMonitorEvent.SoftModules, addGeneralCategory: false);
+                        IDevice device = _deviceService.GetDeviceUsingBasicInfo(descMonitorEvent.ProductId, descMonitorEvent.ProductVersion, descMonitorEvent.SoftModules, 0u);
 
                         Support = device.Properties.Support;
                     }

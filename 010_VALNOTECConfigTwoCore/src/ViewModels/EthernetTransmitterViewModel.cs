@@ -576,7 +576,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                 var testEventsIntervalElements = new List<TimeElement>
                 {
-                    TimeElement.MS_100, TimeElement.MS_200, TimeElement.MS_300, TimeElement.MS_400, TimeElement.MS_500, TimeElement.T600Milisecond
+                    TimeElement.MS_100, TimeElement.MS_200, TimeElement.MS_300, TimeElement.MS_400, TimeElement.MS_500, TimeElement.MS_600
                 };
 
                 (_primaryIntervalBetweenSubsequentConnectionAttempts.CustomValueSelector as NumericListItemModel).Min = 10;
@@ -603,7 +603,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // T700Milisecond is used only if that entry is null.
             if (backupIntervalBetweenConnections == 0)
             {
-                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = _backupIntervalBetweenSubsequentConnectionAttempts.ComboBoxItems.First() ?? TimeElement.T700Milisecond;
+                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = _backupIntervalBetweenSubsequentConnectionAttempts.ComboBoxItems.First() ?? TimeElement.MS_700;
             }
             else
             {
@@ -622,7 +622,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // backup server. Writing Infinity back is expected to give 0 again.
             if (backupDisconnectAfter == 0)
             {
-                _backupDisconnectAfter.SelectedItem = TimeElement.Infinity;
+                _backupDisconnectAfter.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {

@@ -111,7 +111,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         private readonly ComboBoxListItemModel _networkParameterIP = new ComboBoxListItemModel
         {
             Text = Resource.Ip,
-            ComboBoxItems = new List<object> { IpType.DHCP, IpType.IP }
+            ComboBoxItems = new List<object> { IpType.DHCP, IpType.Static }
         };
 
         private readonly TextListItemModel _networkParameterAddress = new TextListItemModel(15)
@@ -513,7 +513,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // a custom value, so the control never displays zero.
             if (backupInterval == 0)
             {
-                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = TimeElement.BackupServerInterval_70s;
+                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = TimeElement.MIN_1_SEC_10;
             }
             else
             {
@@ -530,7 +530,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // custom 0 s value.
             if (backupDisconnectAfterTime == 0)
             {
-                _backupDisconnectAfter.SelectedItem = TimeElement.BackupServerDisconnectTime_NotDisconnect;
+                _backupDisconnectAfter.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {

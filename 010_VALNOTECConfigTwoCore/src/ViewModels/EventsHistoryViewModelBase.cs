@@ -941,7 +941,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                     foreach (var parsedEvent in events)
                     {
-                        var eventsToAdd = _logService.GetEventName(parsedEvent, EventsDirection.History);
+                        var eventsToAdd = _logService.GetEventName(parsedEvent, EventsDirection.Reversed);
 
                         if (eventsToAdd != null && eventsToAdd.Any())
                         {
@@ -987,7 +987,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     isCorrect = false;
                     int eventsInserted = 0;
                     // если пришел не тот блок, то отдать события с пустыми данными из истории
-                    var leftEvents = _logService.GetEventName(null, EventsDirection.LastUnprocessedSector);
+                    var leftEvents = _logService.GetEventName(null, EventsDirection.Reversed);
 
                     if (leftEvents != null && leftEvents.Any())
                     {
@@ -1108,7 +1108,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _logService.LoadEventsListForDevice(type); // preload events dictionary
             foreach (var parsedEvent in baseEvents)
             {
-                var ses = _logService.GetEventName(parsedEvent, EventsDirection.LastUnprocessedSector);
+                var ses = _logService.GetEventName(parsedEvent, EventsDirection.Reversed);
                 if (ses != null)
                 {
                     foreach (var se in ses)

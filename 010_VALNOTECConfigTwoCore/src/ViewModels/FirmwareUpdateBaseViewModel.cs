@@ -337,13 +337,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 // Power and safe-mode failures end the connection first so the device is free
                 // again while the message is shown.
-                _connectionService.EndConnection(_connectionService.IsVepConnected);
+                _connectionService.EndConnection();
                 await ShowInfoDialog(Resource.DeficiencyOfPower, state: null);
                 return false;
             }
             catch (UpdateInSafeModeException)
             {
-                _connectionService.EndConnection(_connectionService.IsVepConnected);
+                _connectionService.EndConnection();
                 await ShowInfoDialog(Resource.UpdatingFailedSafeMode);
                 return false;
             }
@@ -369,7 +369,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             //retry with new code
                             if (connectionService != null)
                             {
-                                connectionService.EndConnection(connectionService.IsVepConnected);
+                                connectionService.EndConnection();
                             }
                             return await TryUpdateFirmware(firmwareData, closeAction, fx.Code);
                         }

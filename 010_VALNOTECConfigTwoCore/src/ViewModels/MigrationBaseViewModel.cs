@@ -132,8 +132,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     config = emiConfig.Config;
                     device = DeviceService.CreateNewDevice(
                         emiConfig,
-                        AuthorizationType.Installer,
-                        skipCoInit: true);
+                        AuthorizationType.Installer);
                     FromEmiConfig = emiConfig;
                 }
                 else

@@ -106,12 +106,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				ComboBoxItems = new List<object>
 				{
 					TimeElement.INACTIVE,
-					TimeElement.Temporal_1,
-					TimeElement.Temporal_5,
-					TimeElement.Temporal_10,
-					TimeElement.Temporal_15,
-					TimeElement.Temporal_30,
-					TimeElement.Temporal_45,
+					TimeElement.SEC_1,
+					TimeElement.SEC_5,
+					TimeElement.SEC_10,
+					TimeElement.SEC_15,
+					TimeElement.SEC_30,
+					TimeElement.SEC_45,
 					TimeElement.MIN_1,
 					TimeElement.MIN_30,
 					TimeElement.HOUR_1,
@@ -122,7 +122,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					TimeElement.HOUR_24,
 					TimeElement.DAY_2,
 					TimeElement.DAY_3,
-					TimeElement.YourCode
+					TimeElement.CUSTOM
 				},
 				CustomValueSelector = new NumericListItemModel
 				{
@@ -139,12 +139,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				ComboBoxItems = new List<object>
 				{
 					TimeElement.INACTIVE,
-					TimeElement.Temporal_1,
-					TimeElement.Temporal_5,
-					TimeElement.Temporal_10,
-					TimeElement.Temporal_15,
-					TimeElement.Temporal_30,
-					TimeElement.Temporal_45,
+					TimeElement.SEC_1,
+					TimeElement.SEC_5,
+					TimeElement.SEC_10,
+					TimeElement.SEC_15,
+					TimeElement.SEC_30,
+					TimeElement.SEC_45,
 					TimeElement.MIN_1,
 					TimeElement.MIN_30,
 					TimeElement.HOUR_1,
@@ -155,7 +155,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					TimeElement.HOUR_24,
 					TimeElement.DAY_2,
 					TimeElement.DAY_3,
-					TimeElement.YourCode
+					TimeElement.CUSTOM
 				},
 				CustomValueSelector = new NumericListItemModel
 				{
@@ -355,7 +355,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			// as its arming input, it is assigned to no partition at all, and it is not a
 			// twenty-four-hour input. The lambda also yields false for any partition that is not a
 			// PartitionTransmitterObservable, which excludes every input.
-			var armingInputs = device.WiredInputs.Where(w => device.Partitions.All(p => p is PartitionTransmitterObservable pt && (pt.ArmingInput?.Equals(w) != true || pt.Equals(Partition)) && w.Partitions.All(e => !e.Value) && !(w is ITransmitterWiredInput twi && twi.ResponseType == InputResponseType.twenty_four_hours)));
+			var armingInputs = device.WiredInputs.Where(w => device.Partitions.All(p => p is PartitionTransmitterObservable pt && (pt.ArmingInput?.Equals(w) != true || pt.Equals(Partition)) && w.Partitions.All(e => !e.Value) && !(w is ITransmitterWiredInput twi && twi.ResponseType == InputResponseType.Burglary24h)));
 			_armingInput.ComboBoxItems = new List<object> { Resource.None }.Concat(armingInputs).ToList();
 
 			_armingInput.SelectedItem = selectedArmingInput ?? _armingInput.ComboBoxItems.First();

@@ -65,9 +65,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 TimeElement.MIN_3,
                 TimeElement.MIN_4,
                 TimeElement.MIN_5,
-                TimeElement.ElementMin6,
-                TimeElement.ElementMin7,
-                TimeElement.ElementMin8,
+                TimeElement.MIN_6,
+                TimeElement.MIN_7,
+                TimeElement.MIN_8,
                 TimeElement.CUSTOM
             },
             CustomValueSelector = new NumericListItemModel { Min = 0, Max = 1000, Text = Resource.ArmingDelayTimeForExit, Sufix = Resource.UnitSecondSufix },
@@ -88,7 +88,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 TimeElement.MIN_3,
                 TimeElement.MIN_4,
                 TimeElement.MIN_5,
-                TimeElement.ElementMin8,
+                TimeElement.MIN_8,
                 TimeElement.MIN_15
             },
             CustomValueType = TimeType.SEC

@@ -97,12 +97,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.MinimalTimeOfExternalPhoneLineVoltageAbsence,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.OneMinute40Seconds,
+                    TimeElement.INACTIVE,
                     TimeElement.SEC_2,
                     TimeElement.SEC_3,
-                    TimeElement.FourSeconds,
+                    TimeElement.SEC_4,
                     TimeElement.SEC_5,
-                    TimeElement.SixSeconds,
+                    TimeElement.SEC_6,
                     TimeElement.SEC_7,
                     TimeElement.HOUR_8,
                     TimeElement.HOUR_10,
@@ -119,12 +119,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.ReportOffHookTimeLongerThan,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.OneMinute40Seconds,
+                    TimeElement.INACTIVE,
                     TimeElement.SEC_2,
                     TimeElement.SEC_3,
-                    TimeElement.FourSeconds,
+                    TimeElement.SEC_4,
                     TimeElement.SEC_5,
-                    TimeElement.SixSeconds,
+                    TimeElement.SEC_6,
                     TimeElement.SEC_7,
                     TimeElement.HOUR_8,
                     TimeElement.HOUR_10,
@@ -141,12 +141,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.ReportWhenIntervalsBetweenDialledDigits,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.OneMinute40Seconds,
+                    TimeElement.INACTIVE,
                     TimeElement.SEC_2,
                     TimeElement.SEC_3,
-                    TimeElement.FourSeconds,
+                    TimeElement.SEC_4,
                     TimeElement.SEC_5,
-                    TimeElement.SixSeconds,
+                    TimeElement.SEC_6,
                     TimeElement.SEC_7,
                     TimeElement.HOUR_8,
                     TimeElement.HOUR_10,
@@ -180,16 +180,16 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object>()
                 {
                     TimeElement.MS_10,
-                    TimeElement.TwentyMiliseconds,
+                    TimeElement.MS_20,
                     TimeElement.MS_50,
                     TimeElement.MS_100,
                     TimeElement.MS_500,
                     TimeElement.SEC_1,
                     TimeElement.SEC_2,
                     TimeElement.SEC_3,
-                    TimeElement.FourSeconds,
+                    TimeElement.SEC_4,
                     TimeElement.SEC_5,
-                    TimeElement.SixSeconds,
+                    TimeElement.SEC_6,
                     TimeElement.SEC_7
                 },
                 CustomValueType = TimeValue.TimeType.MS
@@ -224,9 +224,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     TimeElement.SEC_1,
                     TimeElement.SEC_2,
                     TimeElement.SEC_3,
-                    TimeElement.FourSeconds,
+                    TimeElement.SEC_4,
                     TimeElement.SEC_5,
-                    TimeElement.SixSeconds,
+                    TimeElement.SEC_6,
                     TimeElement.SEC_7,
                     TimeElement.SEC_10
                 },
@@ -280,9 +280,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     TimeElement.SEC_1,
                     TimeElement.SEC_2,
                     TimeElement.SEC_3,
-                    TimeElement.FourSeconds,
+                    TimeElement.SEC_4,
                     TimeElement.SEC_5,
-                    TimeElement.SixSeconds,
+                    TimeElement.SEC_6,
                     TimeElement.SEC_7,
                     TimeElement.SEC_10
                 },
@@ -479,7 +479,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // is used for the two report timers below.
                 if (timerExternalPhoneLineVoltageAbsence == 0)
                 {
-                    _minimalTimeOfExternalPhoneLineVoltageAbsence.SelectedItem = TimeElement.OneMinute40Seconds;
+                    _minimalTimeOfExternalPhoneLineVoltageAbsence.SelectedItem = TimeElement.INACTIVE;
                 }
                 else
                 {
@@ -494,7 +494,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 _memoryMapService.GetParam<TransmitterReportOffHookTimeLongerThan>(config).Value.TenMilisecondsToSeconds();
             if (timeReportOffHookTimeLongerThan == 0)
             {
-                _reportOffHookTimeLongerThan.SelectedItem = TimeElement.OneMinute40Seconds;
+                _reportOffHookTimeLongerThan.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {
@@ -505,7 +505,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 .GetParam<TransmitterReportWhenIntervalsBetweenDialledDigits>(config).Value.TenMilisecondsToSeconds();
             if (timerReportWhenIntervalsBetweenDialledDigits == 0)
             {
-                _reportWhenIntervalsBetweenDialledDigits.SelectedItem = TimeElement.OneMinute40Seconds;
+                _reportWhenIntervalsBetweenDialledDigits.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {

@@ -420,13 +420,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // do not linger.
             RemoteController.SnapLSections.Clear();
 
-            RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessRemoteControllerMac,
+            RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SerialNumber,
                         Functions.WirelessDeviceSerialNumberToString(RemoteController.WirelessDevice.SerialNumber, true)));
 
             // The user number section is written only for an assigned user.
             if (RemoteController.User.Id != UserFactory.UnassignedUserId)
             {
-                RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessRemoteControllerUserNumber,
+                RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.UserNumber,
                     RemoteController.User.Id));
             }
 
@@ -454,21 +454,21 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _memoryMapService.SetParam(device.Config, buttonParam);
 
             //update TALROLOR remoteController button functions in snap
-            RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessRemoteControllerButtonsFunctions,
+            RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.RemoteFunctionsMasked,
                 buttonParam.Value));
 
             // Each button also gets its own section, numbered from 1, which covers buttons beyond
             // MaxButtons too.
             for (var i = 0; i < RemoteController.ButtonFunctions.Length; i++)
             {
-                RemoteController.SnapLSections.Add(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessRemoteControllerButtonFunction,
+                RemoteController.SnapLSections.Add(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.RemoteFunction,
                     i + 1, RemoteController.ButtonFunctions[i].Value));
             }
 
             // The sync code is written only when it is non-zero and the radio type is known.
             if (RemoteController.WirelessDevice.KeeloqCounter.Sync != 0 && RemoteController.WirelessDevice.RadioType != RadioType.Undefined)
             {
-                RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessControlSyncCode,
+                RemoteController.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SyncNumber,
                     RemoteController.WirelessDevice.KeeloqCounter.Sync));
             }
 

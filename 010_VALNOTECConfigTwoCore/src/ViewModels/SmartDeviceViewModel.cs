@@ -404,7 +404,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var data = await vm.StartReadSmartDevice((uint)SmartDevice.SerialNumber, null, ReadSmartDeviceBasicParams);
             // Only the first section's type decides failure. An empty result also counts as
             // failure, and both cases return silently.
-            if (!data.Any() || data.First().Type == SectionType.NotSuccessfull)
+            if (!data.Any() || data.First().Type == SectionType.NotSuccessful)
             {
                 return;
             }
@@ -452,12 +452,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             var vm = Mvx.IoCProvider.IoCConstruct<ReadConfigurationViewModel>();
             var data = await vm.StartReadSmartDevice((uint)SmartDevice.SerialNumber, deviceParamIds);
-            if (!data.Any() || data.First().Type == SectionType.NotSuccessfull)
+            if (!data.Any() || data.First().Type == SectionType.NotSuccessful)
             {
                 return;
             }
 
-            foreach (var value in data.Where(s => s.Type == SectionType.SmartActionDriverOption))
+            foreach (var value in data.Where(s => s.Type == SectionType.Z_WAVE_AdvancedParameter))
             {
                 var readParamFromPacket = _smartDeviceService.SectionValueToAdvancedParameter(value, SmartDevice.BaseDevice);
 

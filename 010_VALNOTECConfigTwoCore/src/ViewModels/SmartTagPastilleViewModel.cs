@@ -218,14 +218,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // are added.
             SmartTag.SnapLSections.Clear();
 
-            SmartTag.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessSmartTagMac,
+            SmartTag.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SerialNumber,
                 Functions.WirelessDeviceSerialNumberToString(SmartTag.WirelessDevice.SerialNumber, true)));
 
             // The configuration number section is written only when a user is assigned; otherwise
             // the section is left out.
             if (SmartTag.User.Id != UserFactory.UnassignedUserId)
             {
-                SmartTag.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.WirelessSmartTagConfigurationNumber,
+                SmartTag.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.UserNumber,
                     SmartTag.User.Id));
             }
 

@@ -108,7 +108,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 Text = Resource.TestEventsPeriod,
                 ComboBoxItems = new List<object>()
                 {
-                    TimeElement.Infinity,
+                    TimeElement.INACTIVE,
                     TimeElement.MIN_1,
                     TimeElement.MIN_2,
                     TimeElement.MIN_3,
@@ -116,7 +116,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     TimeElement.MIN_10,
                     TimeElement.MIN_15,
                     TimeElement.MIN_20,
-                    TimeElement.TimeElement25Min,
+                    TimeElement.MIN_25,
                     TimeElement.MIN_30,
                     TimeElement.HOUR_1,
                     TimeElement.HOUR_1_MIN_30,
@@ -217,7 +217,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _isFastEventMode.IsVisible = increasedSecurityLevel;
 
             var isDualSim = _context.ObservableDevice.IsDualSim;
-            var containsGsm = _context.ObservableDevice.MonitoringChannels.Any(e => e.Type == ChannelType.GsmDual);
+            var containsGsm = _context.ObservableDevice.MonitoringChannels.Any(e => e.Type == ChannelType.CellularNetwork);
             // The backup server is shown only on a dual-SIM device that also has a GsmDual
             // channel.
             _backupServerGroup.IsVisible = isDualSim && containsGsm;
@@ -249,7 +249,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var testEventsPeriod = Converters.TenMilisecondsToMinutes(_memoryMapService.GetParam<TransmitterSmsTestPeriod>(config).Value);
             if (testEventsPeriod == 0)
             {
-                _testEventsPeriod.SelectedItem = TimeElement.Infinity;
+                _testEventsPeriod.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {
@@ -339,7 +339,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     // On a dual-SIM device without a GsmDual channel the backup field is hidden,
                     // so the backup number written to memory is a copy of the primary one rather
                     // than the stale hidden value.
-                    if (_context.ObservableDevice.MonitoringChannels.All(e => e.Type != ChannelType.GsmDual))
+                    if (_context.ObservableDevice.MonitoringChannels.All(e => e.Type != ChannelType.CellularNetwork))
                     {
                         transmitterSmsBackupPhoneNumber = transmitterSmsPrimaryPhoneNumber;
                     }

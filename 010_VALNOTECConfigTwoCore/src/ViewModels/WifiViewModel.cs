@@ -571,7 +571,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // minimum of the custom selector.
             if (backupIntervalBetweenSubsequentConnectionAttemptsSec == 0)
             {
-                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = TimeElement.Never;
+                _backupIntervalBetweenSubsequentConnectionAttempts.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {
@@ -590,7 +590,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // value, which would fall below the 15 s minimum.
             if (backupServerDisconnectAfterTimeSec == 0)
             {
-                _backupDisconnectAfter.SelectedItem = TimeElement.AskMeAlways;
+                _backupDisconnectAfter.SelectedItem = TimeElement.INACTIVE;
             }
             else
             {

@@ -79,7 +79,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         }
 
         private static List<object> ResponseTypesAll => Enum.GetValues(typeof(InputResponseType)).Cast<int>().OrderBy(e => e).Cast<InputResponseType>().Cast<object>().ToList();
-        private static List<object> ResponseTypesNonWireless => new List<object> { InputResponseType.Locked, InputResponseType.Default, InputResponseType.Perimeter, InputResponseType.EntryExitDelay1, InputResponseType.Entry, InputResponseType.InStay, InputResponseType.InAway, InputResponseType.Instant, InputResponseType.Emergency, InputResponseType.Chime, InputResponseType.InAlwaysFollower, InputResponseType.Soft };
+        private static List<object> ResponseTypesNonWireless => new List<object> { InputResponseType.Locked, InputResponseType.Default, InputResponseType.Perimeter, InputResponseType.Delayed, InputResponseType.Entry, InputResponseType.InStay, InputResponseType.InAway, InputResponseType.Instant, InputResponseType.Emergency, InputResponseType.Chime, InputResponseType.InAlwaysFollower, InputResponseType.Soft };
 
         public TalrolorWiredInputObservable Input
         {
@@ -200,7 +200,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                     // A sensitivity that matches no predefined time element is shown as a single
                     // custom value.
-                    if (timeElement == TimeElement.NonExist)
+                    if (timeElement == TimeElement.UNKNOWN)
                     {
                         var timeValue = new TimeValue(_sensitivity.CustomValueType, sensitivity).AsTimeType(_sensitivity.CustomValueType);
                         _sensitivity.CustomValue = timeValue;
@@ -363,7 +363,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 _delay.IsVisible = responseType == InputResponseType.Perimeter || 
                                    responseType == InputResponseType.InAway || 
                                    responseType == InputResponseType.InAlwaysFollower || 
-                                   responseType == InputResponseType.EntryExitDelay2;
+                                   responseType == InputResponseType.InteriorDelayed;
 
                 _isIgnoreDuringArming.IsVisible =
                     responseType != InputResponseType.Chime &&
@@ -588,11 +588,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // are not kept.
             Input.SnapLSections.Clear();
             // The object list entry is 1000 plus the Id, and the position entry is 1-based.
-            Input.AddOrUpdateSection(new SectionValue(SectionType.ObjList, 1000 + inputId));
-            Input.AddOrUpdateSection(new SectionValue(SectionType.ObjPos, 1, inputId + 1));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.Number, 1000 + inputId));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.LineIn, 1, inputId + 1));
             if (Input.IsInterlockingPermanent) // innerdoortamper
             {
-                Input.AddOrUpdateSection(new SectionValue(SectionType.AxInterface));
+                Input.AddOrUpdateSection(new SectionValue(SectionType.Locked));
             }
 
             var talrolorInputDelay = _memoryMapService.GetParam<TalrolorInputDelay>(device.Config, inputId);
@@ -608,7 +608,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // is stored as 1500.
             talrolorInputDelay.Value = (uint) Converters.SecondsToTenMiliseconds(valueInSeconds);
             _memoryMapService.SetParam(device.Config, talrolorInputDelay);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputDelay, talrolorInputDelay.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Delay, talrolorInputDelay.Value));
             
             var talrolorInputOptions = _memoryMapService.GetParam<TalrolorInputOptions>(device.Config, inputId);
             talrolorInputOptions.IsInterlockingAfterTimeForExit = _isInterlockingAfterTimeForExit.Checked;
@@ -618,7 +618,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // Saving an input always marks it enabled.
             talrolorInputOptions.IsDisabled = false;
             _memoryMapService.SetParam(device.Config, talrolorInputOptions);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputOptions, talrolorInputOptions.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Options, talrolorInputOptions.Value));
 
             // Partition bits are in the same options parameter, so they are written after the
             // other option flags. Otherwise SetParam above would not yet hold them.
@@ -634,7 +634,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // example, 300 ms is stored as 30.
                 talrolorInputSensitivity.Value = (uint) Converters.MilisecondsToTenMiliseconds(valueInMiliseconds);
                 _memoryMapService.SetParam(device.Config, talrolorInputSensitivity);
-                Input.AddOrUpdateSection(new SectionValue(SectionType.InputSensitivity, talrolorInputSensitivity.Value));
+                Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Sensitivity, talrolorInputSensitivity.Value));
             }
             var talrolorInputMode = _memoryMapService.GetParam<TalrolorInputMode>(device.Config, inputId);
             talrolorInputMode.Mode = (InputMode)_mode.SelectedItemObservable;
@@ -642,23 +642,23 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // input model.
             talrolorInputMode.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.Locked;
             _memoryMapService.SetParam(device.Config, talrolorInputMode);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputMode, talrolorInputMode.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Mode, talrolorInputMode.Value));
 
             var talrolorInputResponseType = _memoryMapService.GetParam<TalrolorInputResponseType>(device.Config, inputId);
             talrolorInputResponseType.Value = (byte) Input.ResponseType;
             _memoryMapService.SetParam(device.Config, talrolorInputResponseType);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputResponseType, talrolorInputDelay.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, talrolorInputDelay.Value));
 
             var talrolorInputInputInterlockingDisruptions = _memoryMapService.GetParam<TalrolorInputInterlockingDisruptions>(device.Config, inputId);
             talrolorInputInputInterlockingDisruptions.Value = (byte) _interlockingDisruptionsSlider.Value;
             _memoryMapService.SetParam(device.Config, talrolorInputInputInterlockingDisruptions);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputInterlockingDisruptions, talrolorInputInputInterlockingDisruptions.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_InterlockingDisruptions, talrolorInputInputInterlockingDisruptions.Value));
 
             var talrolorInputName = _memoryMapService.GetParam<TalrolorInputName>(device.Config, inputId);
             talrolorInputName.Value = _name.Value;
             _memoryMapService.SetParam(device.Config, talrolorInputName);
 
-            Input.AddOrUpdateSection(new SectionValue(SectionType.StrList, talrolorInputName.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.Name, talrolorInputName.Value));
 
                 var input = InputFactory.GetTalrolorWiredInput(Input);
                 input.SnapLSections = Input.SnapLSections;
@@ -679,9 +679,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
             _memoryMapService.SetParam(device.Config, talrolorInputOptions);
 
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputOptions, talrolorInputOptions.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Options, talrolorInputOptions.Value));
 
-            Input.AddOrUpdateSection(new SectionValue(SectionType.BitsOn, Functions.GetPartitionsMask(Input.Partitions)));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.Partitions, Functions.GetPartitionsMask(Input.Partitions)));
         }
     }
 }

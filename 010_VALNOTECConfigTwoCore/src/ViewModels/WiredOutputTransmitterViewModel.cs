@@ -190,7 +190,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             // event control sections
             _reactionTime.ChangeStateAction =
-                () => { Output.ReactionTime = ((TimeElement)_reactionTime.SelectedItem == TimeElement.Immediately) ? 0 : (uint)Converters.MilisecondsToTenMiliseconds(_reactionTime.SelectedValueInCustomValueType.Value); };
+                () => { Output.ReactionTime = ((TimeElement)_reactionTime.SelectedItem == TimeElement.IMMEDIATELY) ? 0 : (uint)Converters.MilisecondsToTenMiliseconds(_reactionTime.SelectedValueInCustomValueType.Value); };
 
             // Turning the option off clears the stored number by setting it to null; turning it on
             // takes whatever is in the number field.
@@ -269,13 +269,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // Each input j maps to bit j+1 of this output's word (2U << j), so input 0 sets
                 // bit 1 and input 2 sets bit 3; bit 0 is never touched here. Open and OpenAndClose
                 // set the bit in the network-available table, every other state clears it.
-                active.Values[(int)Output.Id] = (Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.Open || Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.OpenAndClose)
+                active.Values[(int)Output.Id] = (Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.ActiveOutput || Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.ActiveOnOutput)
                     ? active.Values[(int)Output.Id] | (2U << j)
                     : active.Values[(int)Output.Id] & ~(2U << j);
                 // The network-not-available table sets the same bit for Open and Closed, so
                 // OpenAndClose and the zero state leave it cleared. Both tables are rewritten bit
                 // by bit, so bits owned by other outputs keep their values.
-                notActive.Values[(int)Output.Id] = (Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.Open || Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.Closed)
+                notActive.Values[(int)Output.Id] = (Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.ActiveOutput || Output.ActiveOutputByInputStates[j] == ActiveOutputByInputStates.ActiveOffOutput)
                     ? notActive.Values[(int)Output.Id] | (2U << j)
                     : notActive.Values[(int)Output.Id] & ~(2U << j);
             }

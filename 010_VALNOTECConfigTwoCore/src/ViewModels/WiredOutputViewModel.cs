@@ -73,21 +73,21 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             var list = new List<object>
             {
-                TimeElement.ALWAYS_NO,
+                TimeElement.ALWAYS,
                 TimeElement.SEC_1,
                 TimeElement.SEC_3,
-                TimeElement.Seconds_4,
+                TimeElement.SEC_4,
                 TimeElement.SEC_5,
-                TimeElement.Seconds_6,
+                TimeElement.SEC_6,
                 TimeElement.SEC_7,
-                TimeElement.Seconds_8,
-                TimeElement.Seconds_9,
+                TimeElement.SEC_8,
+                TimeElement.SEC_9,
                 TimeElement.SEC_10,
-                TimeElement.Seconds_11,
-                TimeElement.Seconds_12,
+                TimeElement.SEC_11,
+                TimeElement.SEC_12,
                 TimeElement.SEC_15,
-                TimeElement.Seconds_17,
-                TimeElement.Seconds_19,
+                TimeElement.SEC_17,
+                TimeElement.SEC_19,
                 TimeElement.SEC_20,
                 TimeElement.CUSTOM
             };
@@ -97,7 +97,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (Support.AlarmMemory && _type.SelectedItem is OutputType outputType &&
                 (outputType == OutputType.Alarm || outputType == OutputType.Fire))
             {
-                list.Add(TimeElement.ALWAYS_YES);
+                list.Add(TimeElement.MEMORY);
             }
 
             return list;
@@ -334,25 +334,25 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             if (!(_type.SelectedItem is OutputType outputType))
             {
-                return TimeElement.ALWAYS_NO;
+                return TimeElement.ALWAYS;
             }
 
             switch (outputType)
             {
                 case OutputType.Alarm:
-                    return TimeElement.ALWAYS_SIREN;
-                case OutputType.Arm:
-                    return TimeElement.ALWAYS_ARMED;
+                    return TimeElement.ALWAYS_Alarm;
+                case OutputType.ArmedStatus:
+                    return TimeElement.ALWAYS_ArmedStatus;
                 case OutputType.Disarm:
-                    return TimeElement.ALWAYS_DISARMED;
+                    return TimeElement.ALWAYS_Disarm;
                 case OutputType.Fault:
-                    return TimeElement.ALWAYS_FAULT;
+                    return TimeElement.ALWAYS_Fault;
                 case OutputType.Fire:
-                    return TimeElement.ALWAYS_FIRE;
+                    return TimeElement.ALWAYS_Fire;
                 case OutputType.Suspend:
-                    return TimeElement.ALWAYS_SUSPENDED;
+                    return TimeElement.ALWAYS_Suspend;
                 default:
-                    return TimeElement.ALWAYS_NO;
+                    return TimeElement.ALWAYS;
             }
         }
 
@@ -497,34 +497,34 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var index = Output.Id;
             Output.SnapLSections.Clear();
             // Name sections are addressed from 2000 plus the output index; output 0 uses 2000.
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputName, 2000 + index));
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputNumberTalrolor, 1, index + 1));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.Number, 2000 + index));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.LineOut, 1, index + 1));
 
             var optionsParam = _memoryMapService.GetParam<TalrolorOutputOptions>(device.Config, index);
             optionsParam.IsDisabled = false;
             _memoryMapService.SetParam(device.Config, optionsParam);
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputOptionsTalrolor, optionsParam.Value));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputData_Options, optionsParam.Value));
 
             UpdatePartitionContext(device, index);
 
             var outputNameParam = _memoryMapService.GetParam<TalrolorOutputName>(device.Config, index);
             outputNameParam.Value = _name.Value;
             _memoryMapService.SetParam(device.Config, outputNameParam);
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputNameTalrolor, outputNameParam.Value));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.NameOutputWired, outputNameParam.Value));
 
             var durParam = _memoryMapService.GetParam<TalrolorOutputDuration>(device.Config, index);
             var durationTimeSec = IsRemote ? _remoteReactionTime.SelectedValueInCustomValueType.Value : _reactionTime.SelectedValueInCustomValueType.Value;
             // The panel stores the duration in 10 ms units, so 5 seconds becomes 500.
             durParam.Value = (uint)Converters.SecondsToTenMiliseconds(durationTimeSec);
             _memoryMapService.SetParam(device.Config, durParam);
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputDurationTalrolor, durParam.Value));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputData_Duration, durParam.Value));
 
             var typeParam = _memoryMapService.GetParam<TalrolorOutputType>(device.Config, index);
             // A negative type value, such as a special enum member, is stored as 0 because the
             // field is a byte.
             typeParam.Value = (byte)((int) _type.SelectedItemObservable < 0 ? 0 : (int) _type.SelectedItemObservable);
             _memoryMapService.SetParam(device.Config, typeParam);
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputTypeTalrolor, typeParam.Value));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputData_Type, typeParam.Value));
 
             var output = OutputFactory.GetTalrolorWiredOutput(Output);
             output.SnapLSections = Output.SnapLSections;
@@ -547,8 +547,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
 
             _memoryMapService.SetParam(device.Config, optionsParam);
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputOptionsTalrolor, optionsParam.Value));
-            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputPartitionsTalrolor, Functions.GetPartitionsMask(Output.Partitions)));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.OutputData_Options, optionsParam.Value));
+            Output.AddOrUpdateSection(new SectionValue(SectionType.Partitions, Functions.GetPartitionsMask(Output.Partitions)));
         }
     }
 }

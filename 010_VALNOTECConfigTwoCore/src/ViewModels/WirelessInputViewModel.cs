@@ -293,7 +293,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                 switch (responseType)
                 {
-                    case InputResponseType.Direct:
+                    case InputResponseType.Instant:
                     case InputResponseType.Entry:
                     case InputResponseType.Exit:
                     case InputResponseType.AuxFastResponse:
@@ -307,7 +307,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 _isIgnoreDuringArming.IsVisible = responseType != InputResponseType.Auxiliary &&
                                                   responseType != InputResponseType.AuxFastResponse &&
                                                   responseType != InputResponseType.AccessSecurityArming &&
-                                                  responseType != InputResponseType.DelayedEntrance;
+                                                  responseType != InputResponseType.Delayed;
 
                 _isAlarmAfterTimeForExit.IsVisible = responseType != InputResponseType.Auxiliary && responseType != InputResponseType.AuxFastResponse;
 
@@ -537,20 +537,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             short id = (short)(Input.Id);
 
             Input.SnapLSections.Clear();
-            Input.AddOrUpdateSection(new SectionValue(SectionType.Serial, Input.WirelessDevice.SerialNumber.WirelessDeviceSerialNumberToString(true)));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.SerialNumber, Input.WirelessDevice.SerialNumber.WirelessDeviceSerialNumberToString(true)));
             // Zone numbers in sync sections are one-based while Input.Id is zero-based: Id 0 is
             // written as line 1.
-            Input.AddOrUpdateSection(new SectionValue(SectionType.Type, WirelessInputTypeValue, Input.Id + 1));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.LineIn, WirelessInputTypeValue, Input.Id + 1));
             if (_externalWiredDetector.CheckedObservable)
             {
                 // Added directly rather than through AddOrUpdateSection so it sits next to the
                 // wireless Type section instead of replacing it; both share SectionType.Type. The
                 // line number is stored one-based, so ExternalWiredDetector 4 is written as 5.
-                Input.SnapLSections.Add(new SectionValue(SectionType.Type, WiredInputTypeValue, Input.ExternalWiredDetector + 1));
+                Input.SnapLSections.Add(new SectionValue(SectionType.LineIn, WiredInputTypeValue, Input.ExternalWiredDetector + 1));
             }
 
-            Input.AddOrUpdateSection(new SectionValue(SectionType.IsOldDetector, Input.VeryFrequentAlarms ? 1 : 0));
-            Input.AddOrUpdateSection(new SectionValue(SectionType.IsFastOutputSignaliztion, Input.SignalAlarmWithLED ? 1 : 0));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.VeryFrequentAlarms, Input.VeryFrequentAlarms ? 1 : 0));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.SignalLED, Input.SignalAlarmWithLED ? 1 : 0));
 
             if (Input.IsInterlockingPermanent)
             {
@@ -560,7 +560,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // A zero sync counter produces no section at all.
             if (Input.WirelessDevice.KeeloqCounter.Sync != 0)
             {
-                Input.AddOrUpdateSection(new SectionValue(SectionType.KeeloqConter, Input.WirelessDevice.KeeloqCounter.Sync));
+                Input.AddOrUpdateSection(new SectionValue(SectionType.SyncNumber, Input.WirelessDevice.KeeloqCounter.Sync));
             }
 
             #region delay
@@ -575,7 +575,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // ten-millisecond units before storing.
             delayParam.Value = (uint)(delay).SecondsToTenMiliseconds();
             _memoryMapService.SetParam(device.Config, delayParam);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.Delay, delayParam.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Delay, delayParam.Value));
             #endregion
 
 
@@ -604,7 +604,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // Saving this screen always re-enables the input in the memory map.
             options.IsDisabled = false;
             _memoryMapService.SetParam(device.Config, options);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.Options, options.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Options, options.Value));
             #endregion
 
             // Runs after the options block so that its partition bits land on the options value
@@ -623,20 +623,20 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             modes.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.Locked;
 
             _memoryMapService.SetParam(device.Config, modes);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.Modes, modes.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Mode, modes.Value));
             #endregion
 
             #region responseType
             responseType = _memoryMapService.GetParam<TalrolorInputResponseType>(device.Config, id);
             responseType.Value = (byte)Input.ResponseType;
             _memoryMapService.SetParam(device.Config, responseType);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.ResponseType, responseType.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, responseType.Value));
             #endregion
             #region interlocking disruption
             disruptions = _memoryMapService.GetParam<TalrolorInputInterlockingDisruptions>(device.Config, id);
             disruptions.Value = (byte)_interlockingDisruptionsSlider.Value;
             _memoryMapService.SetParam(device.Config, disruptions);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InterlockinDisruption, disruptions.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_InterlockingDisruptions, disruptions.Value));
             #endregion
 
             #region Name
@@ -666,11 +666,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 options.SetPartition(i, part);
             }
             _memoryMapService.SetParam(device.Config, options);
-            this.Input.AddOrUpdateSection(new SectionValue((SectionType.Options), options.Value));
+            this.Input.AddOrUpdateSection(new SectionValue((SectionType.InputData_Options), options.Value));
 
             #region RF Input Partitions
 
-            Input.AddOrUpdateSection(new SectionValue(SectionType.Partition, Input.Partitions.GetPartitionsMask()));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.Partitions, Input.Partitions.GetPartitionsMask()));
             #endregion
         }
 

@@ -344,24 +344,24 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Input.AddOrUpdateSection(new SectionValue(SectionType.SerialNumber,
                 Functions.WirelessDeviceSerialNumberToString(Input.WirelessDevice.SerialNumber, true)));
             // The packet takes the one-based zone number.
-            Input.AddOrUpdateSection(new SectionValue(SectionType.NumberArg,
+            Input.AddOrUpdateSection(new SectionValue(SectionType.LineIn,
                 1, Input.Id + 1));
-            Input.AddOrUpdateSection(new SectionValue(SectionType.ExtraLedArg,
+            Input.AddOrUpdateSection(new SectionValue(SectionType.SignalLED,
                 Input.SignalAlarmWithLED ? 1 : 0));
 
             if (Input.IsInterlockingPermanent)
             {
-                Input.AddOrUpdateSection(new SectionValue(SectionType.InterlockArg));
+                Input.AddOrUpdateSection(new SectionValue(SectionType.Locked));
             }
 
             // The keeloq section is written only for a nonzero sync value.
             if (Input.WirelessDevice.KeeloqCounter.Sync != 0)
-                Input.AddOrUpdateSection(new SectionValue(SectionType.InputKeeloqNumArg, Input.WirelessDevice.KeeloqCounter.Sync));
+                Input.AddOrUpdateSection(new SectionValue(SectionType.SyncNumber, Input.WirelessDevice.KeeloqCounter.Sync));
 
             var inputOpts = _memoryMapService.GetParam<TalrolorInputOptions>(device.Config, id);
             inputOpts.IsDisabled = false;
             _memoryMapService.SetParam(device.Config, inputOpts);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputOptionsArg, inputOpts.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Options, inputOpts.Value));
 
             // Applies the partition flags to the input options read back from the memory map after
             // IsDisabled was written. It then replaces the InputOptionsArg section just added, so
@@ -369,22 +369,22 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             UpdatePartitionContext(device, id);
 
             var mode = _memoryMapService.GetParam<TalrolorInputMode>(device.Config, id);
-            mode.Mode = InputMode.WirelessKeypad;
+            mode.Mode = InputMode.Wireless;
             // This casts the selected item directly. It throws if the selection is not an
             // InputResponseType.
             mode.IsInterlockingPermanent = (InputResponseType)_responseType.SelectedItemObservable == InputResponseType.Locked;
             _memoryMapService.SetParam(device.Config, mode);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputModeArg, mode.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Mode, mode.Value));
 
             TalrolorInputResponseType respMode = _memoryMapService.GetParam<TalrolorInputResponseType>(device.Config, id);
             respMode.Value = (byte)Input.ResponseType;
             _memoryMapService.SetParam(device.Config, respMode);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputFunctionArg, 0));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, 0));
 
             var nameParam = _memoryMapService.GetParam<TalrolorInputName>(device.Config, id);
             nameParam.Value = _name.Value;
             _memoryMapService.SetParam(device.Config, nameParam);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.StrNameArg, nameParam.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.Name, nameParam.Value));
 
 
             var newInputStateArr = Application.Core.Factories.InputFactory.GetWirelessInput(Input);
@@ -405,8 +405,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
 
             _memoryMapService.SetParam(device.Config, talrolorSection);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputOptionsArg, talrolorSection.Value));
-            Input.AddOrUpdateSection(new SectionValue(SectionType.PartitionsArg, Functions.GetPartitionsMask(Input.Partitions)));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_Options, talrolorSection.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.Partitions, Functions.GetPartitionsMask(Input.Partitions)));
         }
     }
 }

@@ -157,7 +157,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             return new List<object>
             {
-                TimeElement.ALWAYS_DURATION,
+                TimeElement.ALWAYS,
                 TimeElement.MS_100,
                 TimeElement.MS_500,
                 TimeElement.SEC_1,
@@ -245,23 +245,23 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private TimeElement GetAlwaysElementValue()
         {
-            if (!(_type.SelectedItem is OutputType)) return TimeElement.ALWAYS_DURATION;
+            if (!(_type.SelectedItem is OutputType)) return TimeElement.ALWAYS;
             switch ((OutputType)_type.SelectedItem)
             {
-                case OutputType.alert:
-                    return TimeElement.ALWAYS_DURATION_ALERT;
-                case OutputType.warning:
-                    return TimeElement.ALWAYS_DURATION_WARNING;
-                case OutputType.fire:
-                    return TimeElement.ALWAYS_DURATION_FIRE;
-                case OutputType.general_alarm:
-                    return TimeElement.ALWAYS_DURATION_GENERAL_ALARM;
-                case OutputType.evacuate:
-                    return TimeElement.ALWAYS_DURATION_EVACUATE;
-                case OutputType.multiple_evacuate:
-                    return TimeElement.ALWAYS_DURATION_MULTIPLE_EVACUATE;
+                case OutputType.Alert:
+                    return TimeElement.ALWAYS_Alert;
+                case OutputType.Warning:
+                    return TimeElement.ALWAYS_Warning;
+                case OutputType.Fire:
+                    return TimeElement.ALWAYS_Fire;
+                case OutputType.Alarm:
+                    return TimeElement.ALWAYS_Alarm;
+                case OutputType.Evacuate:
+                    return TimeElement.ALWAYS_Evacuate;
+                case OutputType.MultipleEvacuate:
+                    return TimeElement.ALWAYS_MultipleEvacuate;
                 default:
-                    return TimeElement.ALWAYS_DURATION;
+                    return TimeElement.ALWAYS;
             }
         }
 
@@ -354,7 +354,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
                 var tmp = (OutputType) _type.SelectedItemObservable;
                 // Duration has no meaning for the none and dry_contact types.
-                _duration.IsVisible = tmp != OutputType.Unused && tmp != OutputType.dry_contact;
+                _duration.IsVisible = tmp != OutputType.Unused && tmp != OutputType.DryContact;
                 Output.Duration = (uint)_duration.SelectedValueObservableInCustomValueType.Value;
                 UpdateOutputDurationList();
 
@@ -578,12 +578,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // Sections are rebuilt from scratch on every update, so none from an earlier state
             // remain.
             Output.SnapLSections.Clear();
-            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS03, new object[]
+            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SerialNumber, new object[]
             {
                 Functions.WirelessDeviceSerialNumberToString(Output.WirelessDevice.SerialNumber, true)
             }));
 
-            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS07, new object[]
+            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.LineOut, new object[]
             {
                 1,
                 talrolorDevice.WirelessOutputIdToNumber(Output.Id)
@@ -592,7 +592,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The S09 section is added only when the counter sync value is nonzero.
             if (Output.WirelessDevice.KeeloqCounter.Sync != 0)
             {
-                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS09, new object[]
+                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.RadioNumber, new object[]
                 {
                     Output.WirelessDevice.KeeloqCounter.Sync
                 }));
@@ -603,7 +603,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var talrolor_wouts_o12 = _memoryMapService.GetParam<Application.Core.Domain.MemoryMap.Parameters.TALROLOR.TalrolorWirelessOutputName>(device.Config, outputId);
             talrolor_wouts_o12.Value = _name.Value;
             _memoryMapService.SetParam(device.Config, talrolor_wouts_o12);
-            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS0G, new object[]
+            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.NameOutputWireless, new object[]
             {
                     talrolor_wouts_o12.Value
             }));
@@ -617,7 +617,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             //UTILS: Na temelju OUTPUTTYPE enuma zapisuje se tip izlaza (buzzer, LED ...)
             talrolor_wouts_o06.Value = (byte)(int)_type.SelectedItemObservable;
             _memoryMapService.SetParam(device.Config, talrolor_wouts_o06);
-            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS0L, new object[]
+            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.OutputData_Type, new object[]
             {
                 talrolor_wouts_o06.Value
             }));
@@ -628,7 +628,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 int output_device_number = (int) Output.WirelessDevice.Number;
 
-                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS06, new object[]
+                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.LineIn, new object[]
                 {
                     1,
                     output_device_number + 1
@@ -637,7 +637,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 var talrolor_inps_i06 = _memoryMapService.GetParam<Application.Core.Domain.MemoryMap.Parameters.TALROLOR.TalrolorInputMode>(device.Config, output_device_number);
                 talrolor_inps_i06.Mode = InputMode.ZoneOutput;
                 _memoryMapService.SetParam(device.Config, talrolor_inps_i06);
-                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS0Q, new object[]
+                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.InputData_Mode, new object[]
                 {
                     talrolor_inps_i06.Value
                 }));
@@ -645,7 +645,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 var talrolor_inps_i12 = _memoryMapService.GetParam<Application.Core.Domain.MemoryMap.Parameters.TALROLOR.TalrolorInputName>(device.Config, output_device_number);
                 talrolor_inps_i12.Value = _name.Value;
                 _memoryMapService.SetParam(device.Config, talrolor_inps_i12);
-                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS04, new object[]
+                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.Name, new object[]
                 {
                     talrolor_inps_i12.Value
                 }));
@@ -700,7 +700,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             _memoryMapService.SetParam(device.Config, talrolor_wouts_o02);
 
-            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS0K, new object[]
+            Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.OutputData_Options, new object[]
             {
                 talrolor_wouts_o02.Value
             }));
@@ -719,12 +719,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 // The zone input must be enabled for the siren's zone to act.
                 talrolor_inps_i02.IsDisabled = false;
                 _memoryMapService.SetParam(device.Config, talrolor_inps_i02);
-                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS0P, new object[]
+                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.InputData_Options, new object[]
                 {
                     talrolor_inps_i02.Value
                 }));
 
-                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.SectionS0B, new object[]
+                Output.AddOrUpdateSection(new Application.Core.Domain.Snap.Packets.SectionValue(Application.Core.Domain.Snap.Packets.SectionType.Partitions, new object[]
                 {
                     Functions.GetPartitionsMask(Output.Partitions)
                 }));

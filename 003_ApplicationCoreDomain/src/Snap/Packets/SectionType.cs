@@ -61,5 +61,7 @@ namespace Application.Core.Domain.Snap.Packets
         /// </summary>
         EndOfData = 0xFF,
         ProductCode = 0x2C,
+        Locked = 0x2D,
+        NotSuccessful = 0x2E,
     }
 }

@@ -40,9 +40,9 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
             };
             var setpointEvent = new SetpointEvent(device.Node);
 
-            // LowerValue is cast to double here and in the temperature trigger, while the battery
+            // LowerValue is cast to long here and in the temperature trigger, while the battery
             // trigger assigns it without a cast.
-            setpointListItemModel.ChangeStateAction = () => { setpointEvent.LowerValue = (double)setpointListItemModel.LowerValue; setpointEvent.UpperValue = setpointListItemModel.Value; };
+            setpointListItemModel.ChangeStateAction = () => { setpointEvent.LowerValue = (long)setpointListItemModel.LowerValue; setpointEvent.UpperValue = setpointListItemModel.Value; };
 
             var temperatureListItemModel = new RangeSliderListItemModel
             {
@@ -53,7 +53,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
             };
             var temperatureEvent = new TemperatureEvent(device.Node);
 
-            temperatureListItemModel.ChangeStateAction = () => { temperatureEvent.LowerValue = (double)temperatureListItemModel.LowerValue; temperatureEvent.UpperValue = temperatureListItemModel.Value; };
+            temperatureListItemModel.ChangeStateAction = () => { temperatureEvent.LowerValue = (long)temperatureListItemModel.LowerValue; temperatureEvent.UpperValue = temperatureListItemModel.Value; };
 
             var batteryLevelListItemModel = new RangeSliderListItemModel
             {

@@ -79,7 +79,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
                 string result = _mode.EnumDescriptionToString();
                 // Anti mode adds a suffix based on Id: Ids 0 to 7 get " A", and all later Ids get
                 // " B".
-                if (_mode == InputMode.Anti)
+                if (_mode == InputMode.AntimaskingAbsoluteNc)
                     result += Id < 8 ? " A" : " B";
 
                 return result;

@@ -159,7 +159,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		public bool GetPartitionDisarmAccess(int number)
 		{
 			// Guests never have disarm access, whatever bits are stored.
-			return (this._partitions[number] & PartitionsAccess.Disarm) > 0 && this._category != UserCategoryType.Guest;
+			return (this._partitions[number] & PartitionsAccess.Disarm) > 0 && this._category != UserCategoryType.NoDisarm;
 		}
 
 		public void SetPartitionArmAccess(int number, bool value)
@@ -192,7 +192,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 				this._partitions[number] = 0;
 			}
 			// Guests can never be given disarm rights; asking for it clears the bit instead.
-			bool flag2 = value && this._category != UserCategoryType.Guest;
+			bool flag2 = value && this._category != UserCategoryType.NoDisarm;
 			if (flag2)
 			{
 				this._partitions[number] |= PartitionsAccess.Disarm;

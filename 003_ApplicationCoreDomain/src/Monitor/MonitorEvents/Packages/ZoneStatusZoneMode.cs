@@ -27,5 +27,13 @@ namespace Application.Core.Domain.Monitor.MonitorEvents.Packages
                                 // strefy. Pojawia się to w zapytaniach z softu OSM dla systemu AG.
         [Description("Unused2")] Unused, // Punkt pomiarowy nie będący strefą (jeżeli wystąpi
                                  // problem techniczny uniemożliwiający wyznaczenie typu strefy).
+        [Description("TwoWireSmoke")] TwoWireSmoke,
+        [Description("OneWireSmoke")] OneWireSmoke,
+        [Description("WaterFlow")] WaterFlow,
+        [Description("EOL_1K")] EOL_1K,
+        [Description("EOL_2K")] EOL_2K,
+        [Description("EOL_4K7")] EOL_4K7,
+        [Description("BlindSpotIR")] BlindSpotIR,
+        [Description("Transmitter")] Transmitter,
     }
 }
