@@ -122,6 +122,39 @@ namespace VALNOTEC.Config.Two.Android {
 			// aapt resource value: 0x7f100022
 			public const int warningColor = 2131755042;
 			
+			// aapt resource value: 0x7f100023
+			public const int CSummarySegmentDetectors = 2131755043;
+			
+			// aapt resource value: 0x7f100024
+			public const int CSummarySegmentPartitions = 2131755044;
+			
+			// aapt resource value: 0x7f100025
+			public const int CSummarySegmentRemoteControllers = 2131755045;
+			
+			// aapt resource value: 0x7f100026
+			public const int CSummarySegmentSmartDevices = 2131755046;
+			
+			// aapt resource value: 0x7f100027
+			public const int CSummarySegmentSmartTagMarkers = 2131755047;
+			
+			// aapt resource value: 0x7f100028
+			public const int CSummarySegmentTotalFourGroups = 2131755048;
+			
+			// aapt resource value: 0x7f100029
+			public const int CSummarySegmentTotalSingleGroup = 2131755049;
+			
+			// aapt resource value: 0x7f10002a
+			public const int CSummarySegmentTotalThreeGroups = 2131755050;
+			
+			// aapt resource value: 0x7f10002b
+			public const int CSummarySegmentTotalTwoGroups = 2131755051;
+			
+			// aapt resource value: 0x7f10002c
+			public const int CSummarySegmentUsers = 2131755052;
+			
+			// aapt resource value: 0x7f10002d
+			public const int CSummarySegmentWiredOutputs = 2131755053;
+			
 		}
 		
 		public partial class Color {

@@ -216,6 +216,71 @@ namespace CA.Ixmenix.Widget.Recyclerview.Decoration
             return global::Android.Runtime.JNIEnv.ToLocalJniHandle (__ret);
         }
 
+        public unsafe long GetHeaderId (int p0)
+        {
+            if (id_getHeaderId_I == IntPtr.Zero)
+                id_getHeaderId_I = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "getHeaderId", "(I)J");
+            JValue* __args = stackalloc JValue [1];
+            __args [0] = new JValue (p0);
+            return global::Android.Runtime.JNIEnv.CallLongMethod (((global::Java.Lang.Object) this).Handle, id_getHeaderId_I, __args);
+        }
+
+        public unsafe long GetSubHeaderId (int p0)
+        {
+            if (id_getSubHeaderId_I == IntPtr.Zero)
+                id_getSubHeaderId_I = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "getSubHeaderId", "(I)J");
+            JValue* __args = stackalloc JValue [1];
+            __args [0] = new JValue (p0);
+            return global::Android.Runtime.JNIEnv.CallLongMethod (((global::Java.Lang.Object) this).Handle, id_getSubHeaderId_I, __args);
+        }
+
+        /// <summary>
+        /// The holder is lent to Java as a new local reference that is freed after the call.
+        /// </summary>
+        public unsafe void OnBindHeaderHolder (global::Java.Lang.Object p0, int p1)
+        {
+            if (id_onBindHeaderHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I == IntPtr.Zero)
+                id_onBindHeaderHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "onBindHeaderHolder", "(Landroidx/recyclerview/widget/RecyclerView$ViewHolder;I)V");
+            IntPtr native_p0 = global::Android.Runtime.JNIEnv.ToLocalJniHandle (p0);
+            JValue* __args = stackalloc JValue [2];
+            __args [0] = new JValue (native_p0);
+            __args [1] = new JValue (p1);
+            global::Android.Runtime.JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onBindHeaderHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I, __args);
+            global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
+        }
+
+        /// <summary>
+        /// The holder is lent to Java as a new local reference that is freed after the call.
+        /// </summary>
+        public unsafe void OnBindSubHeaderHolder (global::Java.Lang.Object p0, int p1)
+        {
+            if (id_onBindSubHeaderHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I == IntPtr.Zero)
+                id_onBindSubHeaderHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "onBindSubHeaderHolder", "(Landroidx/recyclerview/widget/RecyclerView$ViewHolder;I)V");
+            IntPtr native_p0 = global::Android.Runtime.JNIEnv.ToLocalJniHandle (p0);
+            JValue* __args = stackalloc JValue [2];
+            __args [0] = new JValue (native_p0);
+            __args [1] = new JValue (p1);
+            global::Android.Runtime.JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onBindSubHeaderHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I, __args);
+            global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
+        }
+
+        public unsafe global::Java.Lang.Object OnCreateHeaderHolder (global::Android.Views.ViewGroup p0)
+        {
+            if (id_onCreateHeaderHolder_Landroid_view_ViewGroup_ == IntPtr.Zero)
+                id_onCreateHeaderHolder_Landroid_view_ViewGroup_ = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "onCreateHeaderHolder", "(Landroid/view/ViewGroup;)Landroidx/recyclerview/widget/RecyclerView$ViewHolder;");
+            JValue* __args = stackalloc JValue [1];
+            __args [0] = new JValue (p0);
+            return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (global::Android.Runtime.JNIEnv.CallObjectMethod (((global::Java.Lang.Object) this).Handle, id_onCreateHeaderHolder_Landroid_view_ViewGroup_, __args), global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
+        }
+
+        public unsafe global::Java.Lang.Object OnCreateSubHeaderHolder (global::Android.Views.ViewGroup p0)
+        {
+            if (id_onCreateSubHeaderHolder_Landroid_view_ViewGroup_ == IntPtr.Zero)
+                id_onCreateSubHeaderHolder_Landroid_view_ViewGroup_ = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "onCreateSubHeaderHolder", "(Landroid/view/ViewGroup;)Landroidx/recyclerview/widget/RecyclerView$ViewHolder;");
+            JValue* __args = stackalloc JValue [1];
+            __args [0] = new JValue (p0);
+            return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (global::Android.Runtime.JNIEnv.CallObjectMethod (((global::Java.Lang.Object) this).Handle, id_onCreateSubHeaderHolder_Landroid_view_ViewGroup_, __args), global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
+        }
     }
 
     // Metadata.xml XPath interface reference: path="/api/package[@name='ca.ixmenix.widget.recyclerview.decoration']/interface[@name='StickyHeaderAdapter']"
@@ -347,6 +412,38 @@ namespace CA.Ixmenix.Widget.Recyclerview.Decoration
             return global::Android.Runtime.JNIEnv.ToLocalJniHandle (__ret);
         }
 
+        public unsafe long GetHeaderId (int p0)
+        {
+            if (id_getHeaderId_I == IntPtr.Zero)
+                id_getHeaderId_I = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "getHeaderId", "(I)J");
+            JValue* __args = stackalloc JValue [1];
+            __args [0] = new JValue (p0);
+            return global::Android.Runtime.JNIEnv.CallLongMethod (((global::Java.Lang.Object) this).Handle, id_getHeaderId_I, __args);
+        }
+
+        /// <summary>
+        /// The holder is lent to Java as a new local reference that is freed after the call.
+        /// </summary>
+        public unsafe void OnBindHeaderViewHolder (global::Java.Lang.Object p0, int p1)
+        {
+            if (id_onBindHeaderViewHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I == IntPtr.Zero)
+                id_onBindHeaderViewHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "onBindHeaderViewHolder", "(Landroidx/recyclerview/widget/RecyclerView$ViewHolder;I)V");
+            IntPtr native_p0 = global::Android.Runtime.JNIEnv.ToLocalJniHandle (p0);
+            JValue* __args = stackalloc JValue [2];
+            __args [0] = new JValue (native_p0);
+            __args [1] = new JValue (p1);
+            global::Android.Runtime.JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onBindHeaderViewHolder_Landroid_support_v7_widget_RecyclerView_ViewHolder_I, __args);
+            global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
+        }
+
+        public unsafe global::Java.Lang.Object OnCreateHeaderViewHolder (global::Android.Views.ViewGroup p0)
+        {
+            if (id_onCreateHeaderViewHolder_Landroid_view_ViewGroup_ == IntPtr.Zero)
+                id_onCreateHeaderViewHolder_Landroid_view_ViewGroup_ = global::Android.Runtime.JNIEnv.GetMethodID (class_ref, "onCreateHeaderViewHolder", "(Landroid/view/ViewGroup;)Landroidx/recyclerview/widget/RecyclerView$ViewHolder;");
+            JValue* __args = stackalloc JValue [1];
+            __args [0] = new JValue (p0);
+            return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (global::Android.Runtime.JNIEnv.CallObjectMethod (((global::Java.Lang.Object) this).Handle, id_onCreateHeaderViewHolder_Landroid_view_ViewGroup_, __args), global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
+        }
     }
 
     // Metadata.xml XPath class reference: path="/api/package[@name='ca.ixmenix.widget.recyclerview.decoration']/class[@name='StickyHeaderDecoration']"
@@ -385,6 +482,38 @@ namespace CA.Ixmenix.Widget.Recyclerview.Decoration
         static IntPtr id_ctor_Lca_ixmenix_widget_recyclerview_decoration_StickyHeaderAdapter_;
         // Metadata.xml XPath constructor reference: path="/api/package[@name='ca.ixmenix.widget.recyclerview.decoration']/class[@name='StickyHeaderDecoration']/constructor[@name='StickyHeaderDecoration' and count(parameter)=1 and parameter[1][@type='ca.ixmenix.widget.recyclerview.decoration.StickyHeaderAdapter']]"
 		static IntPtr id_ctor_Lca_ixmenix_widget_recyclerview_decoration_StickyHeaderAdapter_Z;
+
+		[Register (".ctor", "(Lca/ixmenix/widget/recyclerview/decoration/StickyHeaderAdapter;)V", "")]
+		public unsafe StickyHeaderDecoration (global::CA.Ixmenix.Widget.Recyclerview.Decoration.IStickyHeaderAdapter p0)
+			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		{
+			// A nonzero handle means Java created the object first and is activating this peer.
+			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+				return;
+
+			try {
+				JValue* __args = stackalloc JValue [1];
+				// The adapter is passed by reference; the decoration asks it for header ids and
+				// header views while drawing.
+				__args [0] = new JValue (p0);
+				// A managed subclass gets its own generated Java class, created by signature.
+				if (((object) this).GetType () != typeof (StickyHeaderDecoration)) {
+					SetHandle (
+							global::Android.Runtime.JNIEnv.StartCreateInstance (((object) this).GetType (), "(Lca/ixmenix/widget/recyclerview/decoration/StickyHeaderAdapter;)V", __args),
+							JniHandleOwnership.TransferLocalRef);
+					global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "(Lca/ixmenix/widget/recyclerview/decoration/StickyHeaderAdapter;)V", __args);
+					return;
+				}
+
+				if (id_ctor_Lca_ixmenix_widget_recyclerview_decoration_StickyHeaderAdapter_ == IntPtr.Zero)
+					id_ctor_Lca_ixmenix_widget_recyclerview_decoration_StickyHeaderAdapter_ = JNIEnv.GetMethodID (class_ref, "<init>", "(Lca/ixmenix/widget/recyclerview/decoration/StickyHeaderAdapter;)V");
+				SetHandle (
+						global::Android.Runtime.JNIEnv.StartCreateInstance (class_ref, id_ctor_Lca_ixmenix_widget_recyclerview_decoration_StickyHeaderAdapter_, __args),
+						JniHandleOwnership.TransferLocalRef);
+				JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, class_ref, id_ctor_Lca_ixmenix_widget_recyclerview_decoration_StickyHeaderAdapter_, __args);
+			} finally {
+			}
+		}
 	
 		/// <summary>
 		/// Referenced by name from the Register attribute on ClearHeaderCache. It lets Java
@@ -449,6 +578,26 @@ namespace CA.Ixmenix.Widget.Recyclerview.Decoration
 		}
 
 		static IntPtr id_findHeaderViewUnder_FF;
+		// Metadata.xml XPath method reference: path="/api/package[@name='ca.ixmenix.widget.recyclerview.decoration']/class[@name='StickyHeaderDecoration']/method[@name='findHeaderViewUnder' and count(parameter)=2 and parameter[1][@type='float'] and parameter[2][@type='float']]"
+		[Register ("findHeaderViewUnder", "(FF)Landroid/view/View;", "GetFindHeaderViewUnder_FFHandler")]
+		public virtual unsafe global::Android.Views.View FindHeaderViewUnder (float p0, float p1)
+		{
+			if (id_findHeaderViewUnder_FF == IntPtr.Zero)
+				id_findHeaderViewUnder_FF = JNIEnv.GetMethodID (class_ref, "findHeaderViewUnder", "(FF)Landroid/view/View;");
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (p1);
+
+				// Same virtual/nonvirtual choice as ClearHeaderCache. The returned local reference
+				// is handed to the wrapper; no header under the point gives null.
+				if (GetType () == ThresholdType)
+					return global::Java.Lang.Object.GetObject<global::Android.Views.View> (JNIEnv.CallObjectMethod (Handle, id_findHeaderViewUnder_FF, __args), JniHandleOwnership.TransferLocalRef);
+				else
+					return global::Java.Lang.Object.GetObject<global::Android.Views.View> (JNIEnv.CallNonvirtualObjectMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "findHeaderViewUnder", "(FF)Landroid/view/View;"), __args), JniHandleOwnership.TransferLocalRef);
+			} finally {
+			}
+		}
 	}
 }
 
