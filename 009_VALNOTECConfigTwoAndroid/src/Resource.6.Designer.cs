@@ -210,6 +210,15 @@ namespace VALNOTEC.Config.Two.Android {
 			// aapt resource value: 0x7f0901f5
 			public const int wirelessPendantSmartTag = 2131296757;
 			
+			// aapt resource value: 0x7f0901f6
+			public const int VerySoftGray = 2131296758;
+			
+			// aapt resource value: 0x7f0901f7
+			public const int Partition = 2131296759;
+			
+			// aapt resource value: 0x7f0901f8
+			public const int Thermostat = 2131296760;
+			
 		}
 		
 		public partial class Drawable {
