@@ -32,7 +32,13 @@ namespace Application.Core.Models
         Csv,
         [Description("EncryptedLogFile")]
         Elg,
-        Tmp
+        Tmp,
+        Cmf,
+        Upd,
+        Hst,
+        Txt,
+        Mm122,
+        Lzma
     }
 
     public enum MonitoringGroupType

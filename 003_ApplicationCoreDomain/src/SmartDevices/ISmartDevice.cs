@@ -17,6 +17,7 @@ namespace Application.Core.Domain.SmartDevices
         int Rule { get; set; }
 
         string DisplayName { get;}
+        string DisplayNameFull { get; }
         string IconResourceName { get; }
     }
 }

@@ -83,6 +83,11 @@ namespace Application.Core.Domain.SmartDevices
             }
         }
 
+        /// <summary>
+        /// The name when one is set, else the manufacturer-type-node DisplayName.
+        /// </summary>
+        public string DisplayNameFull => !string.IsNullOrWhiteSpace(Name) ? Name : DisplayName;
+
         public virtual string IconResourceName => "NoneImage";
 
         /// <summary>

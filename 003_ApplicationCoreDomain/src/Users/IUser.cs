@@ -10,6 +10,7 @@ namespace Application.Core.Domain.Users
     {
         byte Id { get; set; }
         string Name { get; set; }
+        string DisplayName { get; }
         bool IsActive { get; }
         UserCategoryType Category { get; set; }
         string Code { get; set; }

@@ -10,6 +10,7 @@ using Application.Core.Domain.Device;
 using Application.Core.Domain.Partitions;
 using Application.Core.Domain.RemoteController;
 using Application.Core.Domain.SmartTag;
+using Application.Core.Resources;
 using Application.Core.Utils;
 using NLog;
 
@@ -84,6 +85,21 @@ namespace Application.Core.Domain.Users
 		public UserCategoryType Category { get { return Id == 0 ? UserCategoryType.Administrator : _category; } set { _category = value; } }
 		public string Code { get; set; }
 		public string Name { get { return _name; } set { SetName(value); } }
+		/// <summary>
+		/// Admin (id 0) and the unassigned user (id 255) show the bare name; others are prefixed
+		/// with the id, e.g. id 3 named "Anna" shows "3. Anna". An empty name falls back to the
+		/// default user name.
+		/// </summary>
+		public string DisplayName
+		{
+			get
+			{
+				string name = !string.IsNullOrEmpty(Name?.Trim())
+					? Name
+					: (Id == 0 ? Resource.Admin : string.Format(Resource.UserDefaultNameTemplate, Id));
+				return Id == 0 || Id == 255 ? name : string.Format("{0}. {1}", Id, name);
+			}
+		}
 		public string PhoneNumber { get; set; }
 		public ICollection<ISmartTag> SmartTags { get; set; }
 		public ICollection<IRemoteController> RemoteControllers { get; set; }

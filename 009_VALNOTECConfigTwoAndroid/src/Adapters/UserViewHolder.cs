@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Application.Core.MvvmApp.Services;
+using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders.PartitionInfo;
 using VALNOTEC.Config.Two.Android.Decorators;
 using VALNOTEC.Config.Two.Android.Utils;

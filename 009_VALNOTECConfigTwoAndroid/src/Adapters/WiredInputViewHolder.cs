@@ -5,6 +5,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Application.Core.MvvmApp.Converters;
 using Application.Core.MvvmApp.Services;
+using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders.PartitionInfo;
 using VALNOTEC.Config.Two.Android.Decorators;
 using VALNOTEC.Config.Two.Android.Utils;

@@ -15,6 +15,7 @@ namespace VALNOTEC.Config.Two.Android.Services
     public class AppConfigurationAndroidService : AppConfigurationBaseService
     {
         private const string AppSettingsName = "settings";
+        private const string SkipVersionName = "skipVersion";
 
         private readonly IMvxMessenger _messenger;
         private readonly ISerializeService _serializeService;
@@ -40,7 +41,7 @@ namespace VALNOTEC.Config.Two.Android.Services
             }
 
             // A TCP connection has no Bluetooth name, so this returns null.
-            if (_baseConfig.ConnectionType == ConnectionType.Tcp)
+            if (_baseConfig.ConnectionType == ConnectionType.OsmServer)
             {
                 return null;
             }
@@ -86,6 +87,22 @@ namespace VALNOTEC.Config.Two.Android.Services
             var editor = PreferenceManager.GetDefaultSharedPreferences(_context).Edit();
             editor.PutString(AppSettingsName, jsonValue);
             // Apply writes to disk asynchronously.
+            editor.Apply();
+        }
+
+        /// <summary>
+        /// The application version the user chose to skip, kept in the same preferences as the
+        /// settings; null until one is skipped.
+        /// </summary>
+        public override string GetSkipVersion()
+        {
+            return PreferenceManager.GetDefaultSharedPreferences(_context).GetString(SkipVersionName, null);
+        }
+
+        public override void SetSkipVersion(string number)
+        {
+            var editor = PreferenceManager.GetDefaultSharedPreferences(_context).Edit();
+            editor.PutString(SkipVersionName, number);
             editor.Apply();
         }
 

@@ -114,5 +114,21 @@ namespace VALNOTEC.Config.Two.Android.Services
             outputStreamWriter.Flush();
             outputStreamWriter.Close();
         }
+
+        /// <summary>
+        /// Reads the extension after the last dot, case-insensitively; a path with no extension or
+        /// an extension the enum does not name gives Unknown.
+        /// </summary>
+        public FileExtension GetExtensionFromPath(string path)
+        {
+            var extension = Path.GetExtension(path)?.TrimStart('.');
+
+            if (string.IsNullOrEmpty(extension) || !System.Enum.TryParse(extension, true, out FileExtension fileExtension) || !System.Enum.IsDefined(typeof(FileExtension), fileExtension))
+            {
+                return FileExtension.Unknown;
+            }
+
+            return fileExtension;
+        }
     }
 }

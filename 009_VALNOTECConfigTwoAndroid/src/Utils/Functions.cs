@@ -29,7 +29,6 @@ using VALNOTEC.Config.Two.Android.Adapters.ViewHolders.PartitionInfo;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices;
 using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Decorators;
-using VALNOTEC.Config.Two.Android.ImagePool;
 using VALNOTEC.Config.Two.Android.Models;
 using VALNOTEC.Config.Two.Core.Models.ListModels;
 using VALNOTEC.Config.Two.Core.ViewModels;
@@ -705,17 +704,17 @@ namespace VALNOTEC.Config.Two.Android.Utils
         /// This must run before the activity's content view is created for the theme to take
         /// effect. Theme values other than Default and Orange leave the current theme in place.
         /// </summary>
-        public static void SetTheme(Activity activity)
+        public static void SetTheme(this Activity activity)
         {
             activity.Window.AddFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
             switch (((AppConfigurationAndroid)MvvmCross.Mvx.IoCProvider.Resolve<IAppConfigurationService>().GetConfiguration()).Theme)
             {
-                case Core.Models.ThemeColor.Default:
+                case Core.Models.ThemeColor.Light:
                 {
                     activity.SetTheme(Resource.Style.SplashTheme);
                     break;
                 }
-                case Core.Models.ThemeColor.Orange:
+                case Core.Models.ThemeColor.Dark:
                 {
                     activity.SetTheme(Resource.Style.SplashThemeOrange);
                     break;
@@ -737,7 +736,7 @@ namespace VALNOTEC.Config.Two.Android.Utils
             partitionInfo.SetAdapter(partitionInfoAdapter);
         }
 
-        public static void ChangeTooltipText(View view, string text)
+        public static void ChangeTooltipText(this View view, string text)
         {
             if (view == null)
             {

@@ -16,6 +16,7 @@ using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Views;
 using VALNOTEC.Config.Two.Core.Messages;
 using VALNOTEC.Config.Two.Core.Models;
+using VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models;
 using VALNOTEC.Config.Two.Core.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels

@@ -63,7 +63,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             else
             {
                 configuration.ConnectionId = default;
-                configuration.ConnectionType = ConnectionType.Default;
+                configuration.ConnectionType = ConnectionType.None;
             }
         }
 

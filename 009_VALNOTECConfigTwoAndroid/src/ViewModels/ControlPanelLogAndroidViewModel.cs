@@ -48,7 +48,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             saveEventsHistoryAndroidViewModel.FileName = DefaultSaveFileName;
             saveEventsHistoryAndroidViewModel.MonitorService = MonitorService;
             saveEventsHistoryAndroidViewModel.FileExtensions = new List<FileExtension>()
-                {FileExtension.csv, FileExtension.txt};
+                {FileExtension.Csv, FileExtension.Txt};
             saveEventsHistoryAndroidViewModel.SelectedFileExtension =
                 saveEventsHistoryAndroidViewModel.FileExtensions.First();
             _navigationService.Navigate(saveEventsHistoryAndroidViewModel);
@@ -65,7 +65,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
 
             startEventsListeningViewModel.Title = Application.Core.Resources.Resource.StartListeningEventsToFile;
             startEventsListeningViewModel.FileExtensions = new List<FileExtension>()
-                {FileExtension.csv, FileExtension.txt};
+                {FileExtension.Csv, FileExtension.Txt};
             startEventsListeningViewModel.SelectedFileExtension =
                 startEventsListeningViewModel.FileExtensions.First();
             

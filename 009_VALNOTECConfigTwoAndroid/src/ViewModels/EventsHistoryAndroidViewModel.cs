@@ -10,6 +10,8 @@ using MvvmCross.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     /// <summary>
     /// Вью модель истории событий под Android
     /// </summary>

@@ -7,6 +7,8 @@ using Application.Core.Resources;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     /// <summary>
     /// Filter dialog that edits a copy of the history filter settings and writes them back to the
     /// history view model only when closed.

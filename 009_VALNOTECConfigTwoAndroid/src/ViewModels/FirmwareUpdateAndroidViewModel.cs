@@ -36,6 +36,8 @@ using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Conf
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     public class FirmwareUpdateAndroidViewModel : FirmwareUpdateBaseViewModel, IFileViewModel
     {
         private ObservableCollection<FileBase> _firmwareFiles;

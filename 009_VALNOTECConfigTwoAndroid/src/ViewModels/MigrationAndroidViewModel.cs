@@ -28,6 +28,8 @@ using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Conf
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     public class MigrationAndroidViewModel : MigrationBaseViewModel, IFileViewModel
     {
         private ICollection<FileBase> _configurationFiels;
@@ -95,7 +97,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                 {
                     // Parsing the content before anything is written means unreadable input fails
                     // and is reported without a file or list entry being created.
-                    var config = MemoryMapService.Deserialize(result, true, DeviceType.GenericBasic);
+                    var config = MemoryMapService.Deserialize(result, true, DeviceType.None);
                     var deviceModel = DeviceService.CreateNewDevice(config, false);
                     deviceType = deviceModel.Type;
                 }
@@ -106,7 +108,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                     FilePath = $"Configurations/{filePath}",
                     FileName = filePath,
                     EditedTime = DateTime.Now,
-                    Extention = IsEmiFile(filePath) ? FileExtension.emi : FileExtension.mm122
+                    Extention = IsEmiFile(filePath) ? FileExtension.Emi : FileExtension.Mm122
                 };
 
                 _fileService.SaveBinaryFile(file.FilePath, result);

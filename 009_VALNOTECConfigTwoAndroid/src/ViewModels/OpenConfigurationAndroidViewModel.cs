@@ -26,6 +26,8 @@ using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Conf
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     public class OpenConfigurationAndroidViewModel
         : BaseViewModel, IOpenConfigurationViewModel, IContextChecker, IFileViewModel
     {
@@ -79,7 +81,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
 
             // The extension field alone decides between emi and memory-map parsing here, while
             // import decides by the path suffix.
-            if (await _configurationService.LoadConfiguration(result, file.Extention == FileExtension.emi, null, true))
+            if (await _configurationService.LoadConfiguration(result, file.Extention == FileExtension.Emi, null, true))
             {
                 _configurationService.UpdateTitle(file.FilePath, _context.CurrentContext.Type, true);
                 await CloseCommand();
@@ -132,7 +134,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                 {
                     // Content is parsed before saving so that unreadable files throw into the
                     // catch and are never written or listed.
-                    var config = _memoryMapService.Deserialize(result, true, DeviceType.GenericBasic);
+                    var config = _memoryMapService.Deserialize(result, true, DeviceType.None);
                     var deviceModel = _deviceService.CreateNewDevice(config, false);
                     deviceType = deviceModel.Type;
                 }
@@ -143,7 +145,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                     FilePath = $"Configurations/{filePath}",
                     FileName = filePath,
                     EditedTime = DateTime.Now,
-                    Extention = IsEmiFile(filePath) ? FileExtension.emi : FileExtension.mm122
+                    Extention = IsEmiFile(filePath) ? FileExtension.Emi : FileExtension.Mm122
                 };
 
                 _fileService.SaveBinaryFile(file.FilePath, result);

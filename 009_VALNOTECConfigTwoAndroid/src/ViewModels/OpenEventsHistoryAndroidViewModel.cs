@@ -11,6 +11,7 @@ using Application.Core.Resources;
 using Application.Core.Services;
 using Application.Core.Services.LogService;
 using VALNOTEC.Config.Two.Android.Models;
+using VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using MvvmCross;
 using MvvmCross.Navigation;
@@ -18,6 +19,8 @@ using MvvmCross.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     /// <summary>
     /// Вью модель открытия истории событий Android
     /// </summary>
@@ -258,7 +261,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
 
         FileExtension GetFileExtension(string filePath)
         {
-            var extention = FileExtension.Undefined;
+            var extention = FileExtension.Unknown;
             // Matching is by suffix and case-sensitive: "a.LOG" or "x.csvlog" do not map as
             // expected, and names like "catalog" count as Log. Anything else is Undefined, which
             // Open ignores.

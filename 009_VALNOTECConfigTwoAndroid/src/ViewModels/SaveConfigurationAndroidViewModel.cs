@@ -2,7 +2,6 @@ using Android.App;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Application.Core.Domain.File;
 using Application.Core.Models;
 using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.ViewModels;
@@ -20,6 +19,8 @@ using Application.Core.Domain.Device;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     /// <summary>
     /// Dialog that writes the current device configuration to a file. It can save the file under
     /// Configurations/ and add it to the app configuration, or hand the bytes to Android sharing.

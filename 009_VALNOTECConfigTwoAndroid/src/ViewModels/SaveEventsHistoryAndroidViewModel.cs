@@ -24,6 +24,8 @@ using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Conf
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     public class SaveEventsHistoryAndroidViewModel : BaseDialogViewModel
     {
         #region Propeties
@@ -130,7 +132,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             // only saving encrypts. A null FileName still yields ".log" and the like, so the ""
             // fallback only guards the concatenated string.
             Utils.Functions.ShareFile(activity, "shared_history_events", filePath ?? "",
-                Converters.ToBytes(textFileContent));
+                Application.Core.Utils.Converters.ToBytes(textFileContent));
         }
 
         public void ChangeAdvancedOptionsVisibilityCommand()

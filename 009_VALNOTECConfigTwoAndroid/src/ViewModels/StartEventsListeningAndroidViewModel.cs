@@ -6,10 +6,13 @@ using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
 using VALNOTEC.Config.Two.Android.Models;
+using VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models;
 using MvvmCross.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     /// <summary>
     /// Вью модель диалога запуска прослушки событий
     /// </summary>

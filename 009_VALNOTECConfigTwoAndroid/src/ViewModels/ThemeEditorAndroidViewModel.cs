@@ -4,6 +4,8 @@ using Application.Core.Resources;
 
 namespace VALNOTEC.Config.Two.Android.ViewModels
 {
+    using Resource = global::Application.Core.Resources.Resource;
+
     /// <summary>
     /// Dialog that only supplies its title and holds no other state.
     /// </summary>

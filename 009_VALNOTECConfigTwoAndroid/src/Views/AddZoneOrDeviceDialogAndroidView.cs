@@ -171,7 +171,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             var applicationContext = Mvx.IoCProvider.Resolve<IAndroidApplicationContext>();
             // The scanner is initialized with the main activity's application, not this activity.
-            MobileBarcodeScanner.Initialize(applicationContext.MainActivity.Application);
+            MobileBarcodeScanner.Initialize((global::Android.App.Application)global::Android.App.Application.Context);
 
             var scanner = new MobileBarcodeScanner();
             // Only QR codes are decoded.

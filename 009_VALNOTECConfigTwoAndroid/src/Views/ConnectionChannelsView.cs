@@ -7,7 +7,6 @@ using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.ViewModels;
-using VALNOTEC.Config.Two.Core.ViewModels.Base;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Button = Android.Widget.Button;

@@ -13,7 +13,6 @@ using Application.Core.Resources;
 using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Decorators;
 using VALNOTEC.Config.Two.Android.Models;
-using VALNOTEC.Config.Two.Android.Models.ControlPanel;
 using VALNOTEC.Config.Two.Android.Services;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Android.ViewModels;

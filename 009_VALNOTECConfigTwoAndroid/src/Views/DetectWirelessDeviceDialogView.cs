@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using VALNOTEC.Config.Two.Android.Adapters.Devices;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using VALNOTEC.Config.Two.Android.Decorators;
 using VALNOTEC.Config.Two.Android.Models;

@@ -111,7 +111,7 @@ namespace VALNOTEC.Config.Two.Android.Views
                 // it.
                 var datePickerFragment = DatePickerFragment.NewInstance(
                     (time) => ViewModel.FilterDateEnd = time,
-                    startDateTime: ViewModel.FilterDateStart);
+                    minDate: ViewModel.FilterDateStart);
                 datePickerFragment.Show(Activity.SupportFragmentManager, "dialog");
             };
 

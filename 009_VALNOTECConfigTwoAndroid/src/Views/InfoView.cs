@@ -14,6 +14,7 @@ using Uri = Android.Net.Uri;
 using VALNOTEC.Config.Two.Android.ApplicationContext;
 using Application.Core.MvvmApp.Services;
 using Application.Core.Utils;
+using Functions = VALNOTEC.Config.Two.Android.Utils.Functions;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {

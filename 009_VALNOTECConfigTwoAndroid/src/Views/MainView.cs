@@ -9,6 +9,7 @@ using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.MvvmApp.Services;
 using Application.Core.Services;
 using Application.Core.Utils;
+using Functions = VALNOTEC.Config.Two.Android.Utils.Functions;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Menu;
 using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Utils;

@@ -154,7 +154,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 			var deviceAdapter = new DeviceAdapter(device =>
             {
                 ViewModel.SetTargetDeviceCommand(device);
-            }, rvDevices);
+            }, rvDevices, null);
 
             deviceAdapter.ChangeCollection(ViewModel.Devices);
             rvDevices.SetAdapter(deviceAdapter);

@@ -3,7 +3,6 @@ using Android.OS;
 using AndroidX.AppCompat.Widget;
 using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Utils;
-using VALNOTEC.Config.Two.Android.Utils.Menu;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using MvvmCross;
 using Android.Widget;

@@ -103,7 +103,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             base.OnDestroy();
             ViewModel.PropertyChanged -= _viewModelChangedEventHandler;
-            _partitionsGroupEvents.OnDestroyBasicGroupSelectingButtons();
+            Functions.OnDestroyBasicGroupSelectingButtons(_partitionsGroupEvents);
         }
 
         public override void OnResume()

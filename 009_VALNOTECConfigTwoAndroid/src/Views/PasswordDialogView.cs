@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Application.Core.MvvmApp.ViewModels;
-using VALNOTEC.Config.Two.Android.Adapters.Menu;
 using Application.Core.Resources;
 using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Decorators;

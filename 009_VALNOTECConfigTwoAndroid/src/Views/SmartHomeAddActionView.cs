@@ -90,7 +90,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             var adapter = new SmartDevicesAdapter(this, (e) =>
             {
                 ViewModel.SetContent(e as SmartDeviceObservable);
-            }, devicesGroup);
+            }, devicesGroup, null);
             // The adapter holds the SmartDevice of each entry, not the view models themselves.
             adapter.ChangeCollection(ViewModel.SmartDeviceViewModels.Select(d => d.SmartDevice));
             

@@ -2,8 +2,6 @@ using Android.OS;
 using Google.Android.Material.AppBar;
 using Google.Android.Material.Tabs;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
-using Application.Core.MvvmApp.Enums;
-using VALNOTEC.Config.Two.Android.Views.Tabs;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.ViewModels;

@@ -101,7 +101,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             // Selected items picked with the group buttons are passed to the view model's remove
             // command.
             _zonesAndDevicesGroupEvents = Functions.InitBasicGroupSelectingButtons<Application.Core.MvvmApp.ViewModels.BaseViewModel>(_adapter,
-                view, removeElements: (items) => ViewModel.RemoveElementsCommand(items));
+                view, removeItems: (items) => ViewModel.RemoveElementsCommand(items));
         }
 
         public override void OnDestroy()
@@ -110,7 +110,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             // Unsubscribing keeps the view model from calling into this fragment's adapter after
             // the fragment is destroyed.
             ViewModel.PropertyChanged -= _viewModelChangedEventHandler;
-            _zonesAndDevicesGroupEvents.OnDestroyBasicGroupSelectingButtons();
+            Functions.OnDestroyBasicGroupSelectingButtons(_zonesAndDevicesGroupEvents);
         }
         
         private void InitLocale(View view)

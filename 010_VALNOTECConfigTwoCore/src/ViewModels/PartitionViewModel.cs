@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using Application.Core.DataContext;
 using Application.Core.Domain;
@@ -112,7 +113,54 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         public GroupListItemModel GeneralOptionsGroup { get => _generalOptionsGroup; set => SetProperty(ref _generalOptionsGroup, value); }
         public GroupListItemModel SoundSignallingGroup { get => _soundSignallingGroup; set => SetProperty(ref _soundSignallingGroup, value); }
 
-        public TalrolorPartitionObservable Partition { get => _partition; set => SetProperty(ref _partition, value); }
+        public TalrolorPartitionObservable Partition
+        {
+            get => _partition;
+            set
+            {
+                // The row shown in the partitions list binds this view model, so the partition's
+                // own change events are passed on under the same names.
+                if (_partition != null)
+                {
+                    _partition.PropertyChanged -= Partition_PropertyChanged;
+                }
+                SetProperty(ref _partition, value);
+                if (_partition != null)
+                {
+                    _partition.PropertyChanged += Partition_PropertyChanged;
+                }
+                RaisePropertyChanged(() => IconResourceName);
+                RaisePropertyChanged(() => DisplayNameFull);
+                RaisePropertyChanged(() => ArmingInputName);
+                RaisePropertyChanged(() => IsDefault);
+                RaisePropertyChanged(() => PartitionInfo);
+            }
+        }
+
+        public string IconResourceName => Partition?.IconResourceName;
+        public string DisplayNameFull => Partition?.DisplayNameFull;
+        public bool IsDefault => Partition?.IsDefault ?? false;
+        public IList<VALNOTEC.Config.Two.Core.Models.ListModels.ListItemPartitionModel> PartitionInfo => Partition?.PartitionInfo;
+
+        /// <summary>
+        /// A TALROLOR partition is armed through an input of this partition whose response type is
+        /// arming/disarming by violation; the first such input is named, else "no arming input".
+        /// </summary>
+        public string ArmingInputName
+        {
+            get
+            {
+                IObservableDevice observableDevice = _context?.ObservableDevice;
+                if (Partition == null || observableDevice == null)
+                {
+                    return Resource.NoArmingInput;
+                }
+                IInput armingInput = observableDevice.WiredInputs.Concat(observableDevice.WirelessInputs)
+                    .FirstOrDefault(i => i is ITalrolorInput ti && ti.ResponseType == InputResponseType.ArmingDisarming
+                        && i.Partitions.ContainsKey(Partition.Id) && i.Partitions[Partition.Id]);
+                return armingInput?.ToString() ?? Resource.NoArmingInput;
+            }
+        }
 
         public ObservableCollection<object> ConnectedDevicesViewModels { get => _connectedDevicesViewModels; set => SetProperty(ref _connectedDevicesViewModels, value); }
 
@@ -134,6 +182,26 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             ConnectedDevicesViewModels = new ObservableCollection<object>();
             ConnectedDevicesViewModels.CollectionChanged += ConnectedDevicesViewModels_CollectionChanged;
+        }
+
+        private void Partition_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                case nameof(TalrolorPartitionObservable.DisplayNameFull):
+                    RaisePropertyChanged(() => DisplayNameFull);
+                    break;
+                case nameof(TalrolorPartitionObservable.IsDefault):
+                    RaisePropertyChanged(() => IsDefault);
+                    break;
+                case nameof(TalrolorPartitionObservable.PartitionInfo):
+                    RaisePropertyChanged(() => PartitionInfo);
+                    break;
+                case nameof(TalrolorPartitionObservable.Id):
+                    // The arming input is looked up by the partition's Id.
+                    RaisePropertyChanged(() => ArmingInputName);
+                    break;
+            }
         }
 
         private void ConnectedDevicesViewModels_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -218,6 +286,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             ConnectedDevicesViewModels.CollectionChanged += ConnectedDevicesViewModels_CollectionChanged;
 
             UpdateConnectedDevicesGroups();
+            // Connected inputs may have changed, and with them the partition's arming input.
+            RaisePropertyChanged(() => ArmingInputName);
         }
 
         private void UpdateConnectedDevicesGroups()

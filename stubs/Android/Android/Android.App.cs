@@ -128,6 +128,14 @@ namespace Android.App
         /// <summary>Sends the task to the background; there is no launcher here, so nothing else happens.</summary>
         public bool MoveTaskToBack(bool nonRoot) => true;
 
+        private AndroidX.Fragment.App.FragmentManager _fragmentManager;
+
+        /// <summary>
+        /// The platform fragment manager (android.app.FragmentManager), typed here as the support one: the app puts
+        /// its fragments on SupportFragmentManager, so this one holds none.
+        /// </summary>
+        public AndroidX.Fragment.App.FragmentManager FragmentManager => _fragmentManager ??= new AndroidX.Fragment.App.FragmentManager(null, null);
+
         public virtual void Recreate()
         {
             PerformPause();

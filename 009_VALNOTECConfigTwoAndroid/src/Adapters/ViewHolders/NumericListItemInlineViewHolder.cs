@@ -17,7 +17,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 	/// Inline editor for a whole-number setting that checks the value against the model's Min and
 	/// Max and enables the dialog's confirm button only while it is in range.
 	/// </summary>
-	public class NumericListItemInlineViewHolder : RecyclerView.ViewHolder, ViewHolders.IBindableViewHolder
+	public class NumericListItemInlineViewHolder : RecyclerView.ViewHolder, IBindableViewHolder
 	{
 		private readonly MvxVisibilityValueConverter _visbilityConverter;
 		private readonly MvxVisibilityValueConverter _invertedVisibility;

@@ -6,14 +6,12 @@ using Android.Runtime;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using VALNOTEC.Config.Two.Android.Common.Fragments;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using Application.Core.MvvmApp.Models.ListModels;
 
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.Common;
 using MvvmCross.Converters;
 using MvvmCross.Plugin.Visibility;
 using MvvmCross.ViewModels;

@@ -5,7 +5,6 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using VALNOTEC.Config.Two.Android.Animations;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.Models;
 using System.ComponentModel;
@@ -13,7 +12,6 @@ using MvvmCross.Plugin.Visibility;
 using MvvmCross.Plugin.Color;
 using System.Globalization;
 using Application.Core.Resources;
-using static VALNOTEC.Config.Two.Android.Adapters.ListAdapters.ControlPanelOutputAdapterBase;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using Application.Core.MvvmApp.Services;
 

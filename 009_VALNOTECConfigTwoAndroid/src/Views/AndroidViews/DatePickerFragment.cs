@@ -5,6 +5,7 @@ using Android.Widget;
 using Application.Core.MvvmApp.Services;
 using Application.Core.Services;
 using VALNOTEC.Config.Two.Android.Models;
+using VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models;
 using Java.Util;
 using MvvmCross;
 using MvvmCross.Droid.Support.V7.AppCompat;
@@ -33,7 +34,7 @@ namespace VALNOTEC.Config.Two.Android.Views.AndroidViews
         /// <summary>
         /// Either bound may be null, and then the picker has no limit on that side.
         /// </summary>
-        public static DatePickerFragment NewInstance(Action<DateTime> onDateSelected, DateTime? maxDate, DateTime? minDate)
+        public static DatePickerFragment NewInstance(Action<DateTime> onDateSelected, DateTime? maxDate = null, DateTime? minDate = null)
         {
             return new DatePickerFragment {_dateSelectedHandler = onDateSelected, _minDate = minDate, _maxDate = maxDate};
         }

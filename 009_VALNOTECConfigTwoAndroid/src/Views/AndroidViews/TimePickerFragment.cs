@@ -6,6 +6,7 @@ using Android.Widget;
 using Application.Core.MvvmApp.Services;
 using Application.Core.Services;
 using VALNOTEC.Config.Two.Android.Models;
+using VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models;
 using Java.Util;
 using MvvmCross;
 using MvvmCross.Droid.Support.V7.AppCompat;

@@ -3,7 +3,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using VALNOTEC.Config.Two.Android.Adapters.GroupView;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using MvvmCross.Platforms.Android.Presenters.Attributes;

@@ -13,8 +13,18 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
         public ISmartDevice SmartDevice
         {
             get => _smartDevice;
-            set => SetProperty(ref _smartDevice, value);
+            set
+            {
+                SetProperty(ref _smartDevice, value);
+                // DisplayName is taken from the device, so it changes with it.
+                RaisePropertyChanged(() => DisplayName);
+            }
         }
+
+        /// <summary>
+        /// The device's full name (its own name, else the manufacturer-type-node name).
+        /// </summary>
+        public string DisplayName => SmartDevice?.DisplayNameFull;
 
         public string Name
         {

@@ -46,11 +46,11 @@ namespace VALNOTEC.Config.Two.Android.Adapters.Files.ViewHolders
 
 			switch (configurationFile.Extention)
 			{
-				case FileExtension.emi:
+				case FileExtension.Emi:
 					imageBytes = Assets.logo_emi_256;
 					break;
 
-				case FileExtension.cmi:
+				case FileExtension.Cmi:
 					imageBytes = Assets.logo_cmi_256;
 					break;
 			}

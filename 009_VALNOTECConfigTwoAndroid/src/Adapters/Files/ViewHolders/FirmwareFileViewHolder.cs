@@ -46,8 +46,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.Files.ViewHolders
 
 			switch (FirmwareFile.Extention)
 			{
-				case FileExtension.cmf:
-				case FileExtension.upd:
+				case FileExtension.Cmf:
+				case FileExtension.Upd:
 					imageBytes = Assets.logo_firmware_256;
 					break;
 			}

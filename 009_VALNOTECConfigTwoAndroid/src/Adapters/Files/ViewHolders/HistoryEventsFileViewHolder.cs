@@ -45,15 +45,15 @@ namespace VALNOTEC.Config.Two.Android.Adapters.Files.ViewHolders
 
 			switch (historyEventsFile.Extention)
 			{
-				case FileExtension.csv:
+				case FileExtension.Csv:
 					imageBytes = Assets.csv;
 					break;
 
-				case FileExtension.hst:
+				case FileExtension.Hst:
 					imageBytes = Assets.logo_history_256;
 					break;
 
-				case FileExtension.log:
+				case FileExtension.Log:
 					imageBytes = Assets.log;
 					break;
 			}

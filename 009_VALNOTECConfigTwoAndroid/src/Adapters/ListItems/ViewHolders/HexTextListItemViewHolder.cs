@@ -11,7 +11,6 @@ using AndroidX.AppCompat.App;
 using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.TextField;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
-using VALNOTEC.Config.Two.Android.Extensions;
 using VALNOTEC.Config.Two.Android.Utils;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Services;

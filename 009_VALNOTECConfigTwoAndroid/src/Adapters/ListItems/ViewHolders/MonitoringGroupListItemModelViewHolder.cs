@@ -176,7 +176,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
             // ExpandCommand once per bind it has had.
             ExpanderIconLayout.Click += (sender, e) =>
                 {
-                    _model.ExpandCommand.Execute();
+                    _model.ExpandCommand.Execute(null);
                 };
 
             // Binding as read-only never removes a ClickAction attached by an earlier bind, so a

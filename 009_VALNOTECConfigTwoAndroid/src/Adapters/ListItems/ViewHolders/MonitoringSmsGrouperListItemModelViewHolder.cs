@@ -136,7 +136,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
             // and flip the state back.
             ListItemLayout.Click += (sender, e) =>
                 {
-                    _model.ExpandCommand.Execute();
+                    _model.ExpandCommand.Execute(null);
                 };
             InitValues();
         }

@@ -10,7 +10,6 @@ using AndroidX.RecyclerView.Widget;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using Application.Core.MvvmApp.Converters;
 using Application.Core.MvvmApp.Models.ListModels;
-using VALNOTEC.Config.Two.Android.Extensions;
 using VALNOTEC.Config.Two.Android.Utils;
 using Application.Core.MvvmApp.Services;
 using Application.Core.Resources;

@@ -12,7 +12,6 @@ using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.TextField;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using Application.Core.MvvmApp.Converters;
-using VALNOTEC.Config.Two.Android.Extensions;
 using VALNOTEC.Config.Two.Android.Utils;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Services;

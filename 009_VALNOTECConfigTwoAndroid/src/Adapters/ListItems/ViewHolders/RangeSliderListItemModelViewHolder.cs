@@ -17,7 +17,6 @@ using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Services;
 using Application.Core.Resources;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
-using VALNOTEC.Config.Two.Android.CustomControls;
 using VALNOTEC.Config.Two.Android.Utils;
 using MvvmCross;
 using MvvmCross.Converters;

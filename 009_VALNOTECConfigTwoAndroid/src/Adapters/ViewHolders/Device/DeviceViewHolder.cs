@@ -33,7 +33,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Device
             }
 
             // Draws the device's logo as an SVG tinted black at size 200.
-            Image.AddSvgImage(device.Properties.LogoImageName, "#000000", 200);
+            Functions.AddSvgImage(Image, device.Properties.LogoImageName, "#000000", 200);
             // Shows the enum's description text rather than its raw name.
             Type.Text = Application.Core.Utils.Functions.EnumDescriptionToString(device.Type);
         }

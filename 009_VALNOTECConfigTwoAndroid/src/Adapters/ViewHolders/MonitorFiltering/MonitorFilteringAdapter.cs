@@ -2,7 +2,6 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Application.Core.Domain.Monitor;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders.MonitorFiltering.ViewHolders;
-using VALNOTEC.Config.Two.Android.Bindings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

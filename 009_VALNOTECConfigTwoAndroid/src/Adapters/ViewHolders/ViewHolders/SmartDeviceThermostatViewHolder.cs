@@ -11,6 +11,7 @@ using Application.Core.Utils;
 using AndroidX.RecyclerView.Widget;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
 using MvvmCross;
+using Color = VALNOTEC.Config.Two.Android.Resource.Color;
 
 namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ViewHolders
 {

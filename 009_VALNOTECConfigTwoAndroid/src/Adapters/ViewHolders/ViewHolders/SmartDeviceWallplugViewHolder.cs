@@ -12,6 +12,7 @@ using AndroidX.RecyclerView.Widget;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
 using FFImageLoading.Views;
 using MvvmCross;
+using Color = VALNOTEC.Config.Two.Android.Resource.Color;
 
 namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ViewHolders
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Android.Runtime;
 using Android.Views;
 using Application.Core.MvvmApp.ViewModels;
-using Application.Core.MvvmApp.ViewModels.Common;
 using RecyclerView = AndroidX.RecyclerView.Widget.RecyclerView;
 using View = Android.Views.View;
 using Object = Java.Lang.Object;

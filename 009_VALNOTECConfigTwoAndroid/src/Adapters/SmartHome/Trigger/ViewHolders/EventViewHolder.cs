@@ -6,7 +6,6 @@ using Application.Core.MvvmApp.Services;
 using Application.Core.Tcl.Domain.Events;
 using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using VALNOTEC.Config.Two.Android.Utils;
-using VALNOTEC.Config.Two.Core.Rules;
 using MvvmCross;
 
 namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Trigger.ViewHolders

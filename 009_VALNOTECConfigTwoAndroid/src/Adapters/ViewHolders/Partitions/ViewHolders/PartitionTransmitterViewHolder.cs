@@ -10,6 +10,7 @@ using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels;
 using FFImageLoading.Views;
 using MvvmCross;
+using Color = VALNOTEC.Config.Two.Android.Resource.Color;
 
 namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Partitions.ViewHolders
 {

@@ -9,13 +9,14 @@ using AndroidX.RecyclerView.Widget;
 using VALNOTEC.Config.Two.Android.Utils;
 using FFImageLoading.Views;
 using MvvmCross;
+using Color = VALNOTEC.Config.Two.Android.Resource.Color;
 
 namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Partitions.ViewHolders
 {
     /// <summary>
     /// Binds a partition row directly from its view model, which raises the change events itself.
     /// </summary>
-    public class PartitionViewHolder : RecyclerView.ViewHolder, IBindableViewHolder
+    public partial class PartitionViewHolder : RecyclerView.ViewHolder, IBindableViewHolder
     {
         public ImageViewAsync Image { get; }
         public TextView DisplayName { get; }

@@ -17,7 +17,6 @@ using MvvmCross.UI;
 using MvvmCross.ViewModels;
 using MvvmCross.Binding;
 using MvvmCross;
-using VALNOTEC.Config.Two.Android.CustomControls;
 using MvvmCross.Plugin.Color;
 using MvvmCross.Plugin.Visibility;
 using NLog;
