@@ -226,6 +226,9 @@ namespace VALNOTEC.Config.Two.Android {
 			// aapt resource value: 0x7f110000
 			public const int CommonListDivider = 2131820544;
 			
+			// aapt resource value: 0x7f110001
+			public const int menu = 2131820545;
+			
 		}
 		
 		public partial class Id {

@@ -41,6 +41,7 @@ namespace VALNOTEC.Config.Two.Core
             Mvx.IoCProvider.RegisterType<ITclService, TclService>();
             Mvx.IoCProvider.RegisterType<ILogService, LogService>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IConfigurationService, ConfigurationService>();
+            Mvx.IoCProvider.RegisterType(() => new Utils.MonitoringHelper(Mvx.IoCProvider.Resolve<IDataContext>().ObservableDevice));
 
             // The custom start object decides the first view model shown.
             RegisterCustomAppStart<AppStart>();
