@@ -42,7 +42,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         public string AttachmentPath
         {
             get => _attachmentPath;
-            set => SetProperty(ref _attachmentPath, value);
+            set
+            {
+                SetProperty(ref _attachmentPath, value);
+                // A chosen file over MaxAttachmentSize is left out of the report.
+                IsAttachmentTooBig = !string.IsNullOrEmpty(value) && _fileService.LoadBinaryFile(value).Length > MaxAttachmentSize;
+            }
         }
 
         private bool _isCriticalReportError;
@@ -125,8 +130,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private readonly int _readLastLogLines = 2000;
         /// <summary>
-        /// 1024 * 1024 = 1048576 bytes; the view model only reads IsAttachmentTooBig and never
-        /// compares a file against this value itself.
+        /// 1024 * 1024 = 1048576 bytes; the AttachmentPath setter compares the chosen file against it.
         /// </summary>
         protected readonly int MaxAttachmentSize = 1024 * 1024; //1 MB
 

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Application.Core.DataContext;
+using Application.Core.MvvmApp.Models.ListModels;
+using Application.Core.MvvmApp.Models.MenuModels;
+using Application.Core.Services;
+using Application.Core.Services.HttpService;
+using ConfigServer;
+using MvvmCross;
+using MvvmCross.Platforms.Android.Presenters;
+using Newtonsoft.Json.Linq;
+using VALNOTEC.Config.Two.Android.Views;
+using VALNOTEC.Config.Two.Core.ViewModels;
+using Xunit;
+using Resource = VALNOTEC.Config.Two.Android.Resource;
+
+namespace VALNOTEC.Config.Two.Tests
+{
+    [Collection("App")]
+    public class ReportIssueTests
+    {
+        private readonly AppFixture _app;
+
+        public ReportIssueTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        [Fact]
+        public void ReportArrivesWithConfigurationAndWithoutTooBigFile()
+        {
+            var folder = Path.Combine(_app.Home, "reports");
+            using var server = new ReportServer(FreePort(), folder);
+            server.Start();
+            // HttpService is a lazy singleton, first built when the report dialog is resolved.
+            Environment.SetEnvironmentVariable(HttpService.ServerApiUrlVariable, server.ApiUrl);
+
+            // A file over the 1 MB limit in the app's files folder.
+            Directory.CreateDirectory(Path.Combine(_app.Home, "files"));
+            File.WriteAllBytes(Path.Combine(_app.Home, "files", "big.bin"), new byte[1024 * 1024 + 1]);
+
+            var mainViewModel = (MainViewModel)((MainView)_app.MainView).ViewModel;
+            var info = (InfoViewModel)mainViewModel.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is InfoViewModel).Content;
+            info.ReportIssueCommand();
+
+            var view = Assert.IsType<ReportIssueView>(MvxAndroidActivityStack.Top);
+            var dialog = view.ViewModel;
+            dialog.Message = "Zone 3 does not save";
+            dialog.AdditionalOptionsGroup.OfType<TextListItemModel>().Single().Value = "installer@example.com";
+            dialog.AdditionalOptionsGroup.OfType<CheckableListItemModel>().Single().Checked = true;
+            dialog.AttachmentPath = "big.bin";
+            Assert.True(dialog.IsAttachmentTooBig);
+
+            view.PerformCreateOptionsMenu();
+            view.PerformOptionsItemSelected(Resource.Id.buttonConfirm);
+
+            var report = Path.Combine(folder, "report-1", "report.json");
+            for (var i = 0; i < 100 && !File.Exists(report); i++)
+                Thread.Sleep(100);
+            var summary = JObject.Parse(File.ReadAllText(report));
+            Assert.Equal("Zone 3 does not save", (string)summary["Message"]);
+            Assert.Equal("installer@example.com", (string)summary["Sender"]);
+            Assert.Equal(new[] { "config.emi" }, summary["Attachments"].Select(a => (string)a).ToArray());
+
+            // The dialog closes itself once the report is sent.
+            for (var i = 0; i < 50 && MvxAndroidActivityStack.Activities.Contains(view); i++)
+                Thread.Sleep(100);
+            Assert.DoesNotContain(view, MvxAndroidActivityStack.Activities);
+
+            var emi = Mvx.IoCProvider.Resolve<IEmiService>().Deserialize(File.ReadAllBytes(Path.Combine(folder, "report-1", "config.emi")));
+            Assert.Equal(Mvx.IoCProvider.Resolve<IDataContext>().CurrentContext.Type, emi.DeviceType);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
