@@ -3,6 +3,9 @@ using System.IO;
 using Android.App;
 using Xunit;
 
+// The app, the stand-ins' settings (environment variables) and the panels are process-wide: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace VALNOTEC.Config.Two.Tests
 {
     /// <summary>
