@@ -336,6 +336,12 @@ namespace Panel
         private void Reset()
         {
             _state.FirmwareAccepted = _state.SwapPending;
+            if (_state.SwapPending)
+            {
+                // The swapped image runs from now on: its version is the one the panel reports.
+                var firmwareService = new Application.Core.Services.FirmwareService();
+                _state.FirmwareVersion = firmwareService.ToUint(firmwareService.GetFirmwareVersion(_state.FirmwareImage.ToArray()));
+            }
             _state.SwapPending = false;
             _state.Restarts++;
             _state.Mode = 'n';
@@ -601,6 +607,15 @@ namespace Panel
                         return LReply(name, 'A', false, 'F');
                     }
                     string device = text.Substring(colon + 1);
+                    // Id 0 names a stored Z-Wave device by its address (N section): only the sent
+                    // sections change, the rest of its record stays.
+                    string address = device.Split(':').FirstOrDefault(s => s.StartsWith("N"));
+                    if (id == 0 && address != null && _state.SnapLDevices.TryGetValue(Convert.ToUInt32(address.Substring(1), 16), out var stored))
+                    {
+                        id = Convert.ToUInt32(address.Substring(1), 16);
+                        var sent = device.Split(':').ToList();
+                        device = string.Join(":", stored.Split(':').Where(o => !sent.Any(n => n.Length > 0 && o.Length > 0 && n[0] == o[0])).Concat(sent));
+                    }
                     _state.SnapLDevices[id] = device;
                     return LReply(name, GroupOf(device), true, 'F');
                 }
@@ -645,7 +660,7 @@ namespace Panel
         }
 
         /// <summary>
-        /// In pairing mode the next smart device in range joins under the next free id; in
+        /// In pairing mode the next smart device in range joins under its address (or the next free id); in
         /// unpairing mode the stored device with its serial number leaves. The reply carries
         /// "id:sections", or "0" while nothing happened.
         /// </summary>
@@ -659,7 +674,10 @@ namespace Panel
             string device = _state.SmartDevicesInRange.Dequeue();
             if (_state.Mode == 'p')
             {
-                uint id = _state.SnapLDevices.Count == 0 ? 1 : _state.SnapLDevices.Keys.Max() + 1;
+                // A Z-Wave device joins under its address, the serial number its N section gives.
+                string address = device.Split(':').FirstOrDefault(s => s.StartsWith("N"));
+                uint id = address != null ? Convert.ToUInt32(address.Substring(1), 16)
+                    : _state.SnapLDevices.Count == 0 ? 1 : _state.SnapLDevices.Keys.Max() + 1;
                 _state.SnapLDevices[id] = device;
                 return LReply(name, type, true, 'N', id + ":" + device).Concat(new byte[] { 0 }).ToArray();
             }

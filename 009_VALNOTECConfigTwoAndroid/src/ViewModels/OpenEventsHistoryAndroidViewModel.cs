@@ -155,7 +155,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                     await _navigationService.Close(this, result);
                     return;
                 }
-                else if (file.Extention == FileExtension.Lzma)
+                else if (file.Extention == FileExtension.Elg)
                 {
                     var dataForParse = _fileService.LoadBinaryFile(file.FilePath);
                     // Lzma files are stored AES-256 encrypted; decoding comes before text

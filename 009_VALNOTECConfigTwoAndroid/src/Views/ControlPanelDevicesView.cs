@@ -21,7 +21,7 @@ namespace VALNOTEC.Config.Two.Android.Views
     /// Portrait variant shown as a tab of the ControlPanelViewModel host; it matches the landscape
     /// fragment but takes its typed view model from the base class.
     /// </summary>
-    [MvxTabLayoutPresentation(ViewPagerResourceId = Resource.Id.viewpager, TabLayoutResourceId = Resource.Id.tabs,
+    [MvxTabLayoutPresentation(ViewPagerResourceId = Resource.Id.viewPager, TabLayoutResourceId = Resource.Id.tabLayout,
                               ActivityHostViewModelType = typeof(ControlPanelViewModel))]
     public class ControlPanelDevicesView : BaseFragment<ControlPanelDevicesViewModel>
     {

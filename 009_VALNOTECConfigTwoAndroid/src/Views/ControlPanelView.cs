@@ -72,7 +72,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             }
             else
             {
-                _tabLayout = FindViewById<TabLayout>(Resource.Id.tab_layout);
+                _tabLayout = FindViewById<TabLayout>(Resource.Id.tabLayout);
 
                 // The tabs are created only on a fresh start, or when none survived the restore.
                 if (bundle == null || _tabLayout.TabCount == 0)

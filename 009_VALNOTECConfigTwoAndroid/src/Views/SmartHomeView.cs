@@ -31,7 +31,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
-            _tabLayout = view.FindViewById<TabLayout>(Resource.Id.smart_home_tabs);
+            _tabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
 
             return view;
         }

@@ -356,12 +356,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     || e is WrongDataContentException
                     || e is InvalidOperationException
                     || e is WrongCodeException
+                    || e is FirmwareUpdateException { IsWrongCode: true }
                     || e is DeviceTemporarilyBlockedException)
                 {
                     // A wrong code with a code attached retries straight away with that code;
                     // without one the user is asked. An empty answer ends the update as failed.
                     // Every retry recurses, so each new wrong code adds one level.
-                    var fx = e as WrongCodeException;
+                    var fx = e as WrongCodeException ?? (e is FirmwareUpdateException { IsWrongCode: true } ? new WrongCodeException() : null);
                     if (fx != null)
                     {
                         if (!string.IsNullOrEmpty(fx.Code))
