@@ -479,6 +479,7 @@ namespace Application.Core.Services
                     }
                     // The per-event lists are written back only after the loop, so every index
                     // added above is stored together in one pass.
+                    _memoryMapService.SetDtaParam(config, eventList, true);
                     _memoryMapService.SetDtaParam(config, eventMonitoring, true);
                     _memoryMapService.SetDtaParam(config, eventStatus, true);
                     _memoryMapService.SetDtaParam(config, eventSmsNotifications, true);

@@ -22,7 +22,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             // Every enum value counts as a channel, so adding a ChannelType also needs a case in
             // GetChannelParam.
-            AllChannelTypes = new ReadOnlyCollection<ChannelType>(Enum.GetValues(typeof(ChannelType)).Cast<ChannelType>().ToList());
+            AllChannelTypes = new ReadOnlyCollection<ChannelType>(new[] { ChannelType.Sms, ChannelType.CellularNetwork, ChannelType.Wifi, ChannelType.Ethernet }.ToList());
             _channelsCount = AllChannelTypes.Count;
         }
 
@@ -89,7 +89,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ClearUnusedChannelsFromMap(device);
             }
 
-            _messenger.Publish(new RefreshSummaryMessage(this) { RefreshChannels = true });
+            _messenger.Publish(new RefreshSummaryMessage(this, false) { RefreshChannels = true });
 
             // The list is replaced and each channel cloned, so later edits to the observable
             // device's channels do not reach this device's list.

@@ -24,7 +24,7 @@ using System.Linq;
 
 namespace VALNOTEC.Config.Two.Core.ViewModels
 {
-    public class WiredOutputTransmitterViewModel : BaseViewModel, IOrderedViewModel<uint>, ISearchViewModel, IInitializableViewModel<WiredOutputTransmitterObservable>, IContextUpdater
+    public class WiredOutputTransmitterViewModel : BaseViewModel, IOrderedViewModel<uint>, ISearchViewModel, IInitializableViewModel<WiredOutputTransmitterObservable>, IContextUpdater, Application.Core.Interfaces.IGroupedModel
     {
         #region Private members
 

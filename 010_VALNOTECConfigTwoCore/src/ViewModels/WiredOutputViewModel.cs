@@ -25,7 +25,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 {
     public class WiredOutputViewModel : DeviceWithPartitionsViewModel,
         IOrderedViewModel<uint>,
-        IInitializableViewModel<TalrolorWiredOutputObservable>, ISearchViewModel, IContextUpdater
+        IInitializableViewModel<TalrolorWiredOutputObservable>, ISearchViewModel, IContextUpdater, IGroupedModel
     {
         GroupListItemModel _generalOptionsGroup;
 

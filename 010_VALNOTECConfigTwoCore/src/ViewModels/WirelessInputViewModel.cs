@@ -31,7 +31,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
     /// <summary>
     /// Edits one wireless detector and writes it into the panel memory map and sync sections.
     /// </summary>
-    public class WirelessInputViewModel : DeviceWithPartitionsViewModel, IOrderedViewModel<uint>, IInitializableViewModel<WirelessInputObservable>, ISearchViewModel, IContextUpdater
+    public class WirelessInputViewModel : DeviceWithPartitionsViewModel, IOrderedViewModel<uint>, IInitializableViewModel<WirelessInputObservable>, ISearchViewModel, IContextUpdater, IGroupedModel
     {
         private const int WirelessInputTypeValue = 1;
         private const int WiredInputTypeValue = 2;
