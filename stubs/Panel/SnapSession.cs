@@ -339,8 +339,15 @@ namespace Panel
             if (_state.SwapPending)
             {
                 // The swapped image runs from now on: its version is the one the panel reports.
+                // An image that carries no version (not an .efi2 file) keeps the version the panel had.
                 var firmwareService = new Application.Core.Services.FirmwareService();
-                _state.FirmwareVersion = firmwareService.ToUint(firmwareService.GetFirmwareVersion(_state.FirmwareImage.ToArray()));
+                try
+                {
+                    _state.FirmwareVersion = firmwareService.ToUint(firmwareService.GetFirmwareVersion(_state.FirmwareImage.ToArray()));
+                }
+                catch (Exception)
+                {
+                }
             }
             _state.SwapPending = false;
             _state.Restarts++;

@@ -95,15 +95,16 @@ namespace Application.Core.MvvmApp.ViewModels
 			// when read on the next line.
 			Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new SearchMessage(this, search, filteringText));
 
-            SearchedElementsGroups = search.Where(e => e.SearchedElements.Count > 0).ToList();
+            var found = search.Where(e => e.SearchedElements.Count > 0).ToList();
 
-			foreach (var group in SearchedElementsGroups)
+			foreach (var group in found)
 			{
 				foreach (var element in group.SearchedElements)
 				{
 					element.SearchPattern = filteringText;
 				}
 			}
+			SearchedElementsGroups = found;
 		}
     }
 }

@@ -313,8 +313,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			InitializeGroups();
 			InitializeCollections();
 
-			_messenger.Subscribe<SearchMessage>(Search);
-			_messenger.Subscribe<NewConfigurationMessage>(Initialize);
+			_subscriptionTokens.Add(_messenger.Subscribe<SearchMessage>(Search));
+			_subscriptionTokens.Add(_messenger.Subscribe<NewConfigurationMessage>(Initialize));
 		}
 
 		private void AddActions()

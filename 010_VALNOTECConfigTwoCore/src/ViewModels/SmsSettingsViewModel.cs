@@ -1146,8 +1146,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             // The page loads only when a NewConfigurationMessage arrives. Until then the
             // collections are null.
-            _messenger.Subscribe<SearchMessage>(Search);
-            _messenger.Subscribe<NewConfigurationMessage>(Initialize);
+            _subscriptionTokens.Add(_messenger.Subscribe<SearchMessage>(Search));
+            _subscriptionTokens.Add(_messenger.Subscribe<NewConfigurationMessage>(Initialize));
 
             _logger.Info(string.Format("{0} initialized", (object)this));
         }
