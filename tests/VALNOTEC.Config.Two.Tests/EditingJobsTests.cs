@@ -242,8 +242,16 @@ namespace VALNOTEC.Config.Two.Tests
             var queue = (IEnumerable)typeof(MainViewModel).GetField("_updateQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Main);
             for (int i = 0; i < 100; i++)
             {
-                var items = queue.Cast<object>().ToList();
-                if (items.Count == 1 && items[0] == viewModel)
+                List<object> items;
+                try
+                {
+                    items = queue.Cast<object>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                    items = null; // the app changed the queue while it was read: read it again
+                }
+                if (items != null && items.Count == 1 && items[0] == viewModel)
                 {
                     return;
                 }
