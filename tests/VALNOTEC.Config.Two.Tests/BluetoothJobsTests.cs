@@ -79,7 +79,7 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.IsType<SnapConnectionService>(Mvx.IoCProvider.Resolve<IConnectionService>());
         }
 
-        [Fact(Skip = "Passes on its own; in the full run a job left retrying by an earlier test takes the shared Bluetooth link")]
+        [Fact]
         public void ReadsTheConfigurationAndRefusesAWrongCode()
         {
             AddAndSelectBluetoothConnection();
@@ -98,7 +98,7 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Equal(7000u, _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(_context.CurrentContext.Config).Value);
         }
 
-        [Fact(Skip = "Passes on its own; in the full run a job left retrying by an earlier test takes the shared Bluetooth link")]
+        [Fact]
         public void WritesTheTickedPartsToThePanel()
         {
             AddAndSelectBluetoothConnection();
@@ -117,7 +117,7 @@ namespace VALNOTEC.Config.Two.Tests
             WaitUntil(() => Shown<WriteConfigurationDialogViewModel>(_ => true) == null);
         }
 
-        [Fact(Skip = "Passes on its own; in the full run a job left retrying by an earlier test takes the shared Bluetooth link")]
+        [Fact]
         public void RestoresThePanelsDefaults()
         {
             AddAndSelectBluetoothConnection();

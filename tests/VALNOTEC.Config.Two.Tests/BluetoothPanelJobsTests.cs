@@ -42,6 +42,7 @@ namespace VALNOTEC.Config.Two.Tests
 
         private readonly AppFixture _app;
         private PanelServer _panel;
+        private FirmwareUpdateAndroidViewModel _firmware;
 
         public BluetoothPanelJobsTests(AppFixture app)
         {
@@ -50,6 +51,13 @@ namespace VALNOTEC.Config.Two.Tests
 
         public void Dispose()
         {
+            // The firmware page stays open and retries its last file whenever connection settings are saved:
+            // leave it as the user does (its Close), so no later test's save runs it against another panel.
+            if (_firmware != null)
+            {
+                Wait(() => !_firmware.InProgress, "firmware update ended");
+                _firmware.CloseCommand().Wait();
+            }
             _panel?.Stop();
         }
 
@@ -85,13 +93,14 @@ namespace VALNOTEC.Config.Two.Tests
 
             Assert.Equal(read, history.LogEvents.Select(e => e.Text).ToList());
             Assert.Equal(DeviceType.TALROLOR300W, history.Type);
+            history.CloseCommand().Wait();
         }
 
         [Fact]
         public void FirmwareFromAnImportedFileIsTakenByThePanel()
         {
             var panel = StartPanel(DeviceType.TALROLOR300W);
-            var firmware = Open<FirmwareUpdateAndroidViewModel>();
+            var firmware = _firmware = Open<FirmwareUpdateAndroidViewModel>();
             firmware.ImportFirmware("talrolor300w_3_2_0.efi2", Efi2("TALROLOR300W_MAIN", "3.2.0"));
             var file = firmware.FirmwareFiles.Last();
             Assert.Equal("TALROLOR300W (MAIN)", file.Description);
@@ -107,7 +116,7 @@ namespace VALNOTEC.Config.Two.Tests
         public void WrongFirmwareCodeIsRefused()
         {
             var panel = StartPanel(DeviceType.TALROLOR300W);
-            var firmware = Open<FirmwareUpdateAndroidViewModel>();
+            var firmware = _firmware = Open<FirmwareUpdateAndroidViewModel>();
             firmware.ImportFirmware("talrolor300w_3_3_0.efi2", Efi2("TALROLOR300W_MAIN", "3.3.0"));
 
             firmware.Open(firmware.FirmwareFiles.Last());

@@ -12,6 +12,7 @@ using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Device.TalrolorDevice;
 using Application.Core.Domain.Users;
+using Application.Core.Domain.WirelessDevices.Sirens.Models;
 using Application.Core.Models;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
@@ -20,6 +21,7 @@ using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
+using Application.Core.Utils;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Platforms.Android.Views;
@@ -36,7 +38,7 @@ namespace VALNOTEC.Config.Two.Tests
     /// would, reaches the configuration file that Save writes.
     /// </summary>
     [Collection("App")]
-    public class EditingJobsTests
+    public partial class EditingJobsTests
     {
         private readonly AppFixture _app;
 
@@ -87,8 +89,11 @@ namespace VALNOTEC.Config.Two.Tests
             var context = Mvx.IoCProvider.Resolve<IDataContext>();
             var users = OpenArea<UsersViewModel>(DeviceType.TALROLOR300W, () =>
             {
-                // The admin-code gate: the admin user's code lets the user in.
+                // The admin-code gate: a wrong code keeps the dialog with its error; the admin user's code lets the user in.
                 var gate = WaitFor(() => Shown<AccessToModifyUsersDialogViewModel>(_ => true));
+                gate.Value = "0000000";
+                gate.OpenCommand();
+                Assert.True(gate.ErrorVisible);
                 gate.Value = context.ObservableDevice.Users.First(u => u.Category == UserCategoryType.Administrator).Code;
                 gate.OpenCommand();
             });
@@ -137,6 +142,24 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Equal("Porch", MemoryMap.GetParam<TalrolorInputName>(saved.Config, added.Input.Id).Value);
             Assert.False(MemoryMap.GetParam<TalrolorInputOptions>(saved.Config, added.Input.Id).IsDisabled);
             Assert.True(MemoryMap.GetParam<TalrolorInputOptions>(saved.Config, stillRemoved).IsDisabled);
+        }
+
+        [Fact]
+        public void WirelessSirenAddedBySerialIsSaved()
+        {
+            var zones = OpenArea<ZonesAndDevicesViewModel>(DeviceType.TALROLOR300W);
+            uint serial = new Bm8000c3wSiren().SerialNumberMin + 1;
+
+            zones.AddZoneOrDeviceCommand();
+            var add = WaitFor(() => Shown<AddZoneOrDeviceDialogBaseViewModel>(_ => true));
+            add.WirelessDeviceSelectedCommand();
+            add.SerialNumberGroup.Items.OfType<SerialTextListItemModel>().Single().Value = serial.WirelessDeviceSerialNumberToString();
+            Assert.True(add.IsCorrectDevice);
+            add.AddCommand();
+            WaitUntil(() => zones.ZonesAndDevicesViewModelsSortedAndFiltered.OfType<WirelessOutputViewModel>().Any());
+
+            var saved = (ITalrolorDevice)Save(true);
+            Assert.Contains(saved.WirelessOutputs, o => o.WirelessDevice.SerialNumber == serial);
         }
 
         [Fact]

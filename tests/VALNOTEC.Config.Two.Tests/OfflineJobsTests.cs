@@ -82,13 +82,14 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Equal(new[] { DeviceType.EPX400XC, DeviceType.LX20B }.OrderBy(t => t), newConfiguration.Transmitters.Select(d => d.Type).OrderBy(t => t));
         }
 
-        // A1: each supported control panel picked in the New dialog becomes the current configuration, with its left
-        // menu, the title "New" and the "created" snackbar. (The transmitters EPX400XC and LX20B are not listed yet:
-        // their new configuration fails in WiredOutputTransmitterViewModel, whose time lists are empty.)
+        // A1: each supported control panel and transmitter picked in the New dialog becomes the current configuration, with its left
+        // menu, the title "New" and the "created" snackbar.
         [Theory]
         [InlineData(DeviceType.TALROLOR200NB)]
         [InlineData(DeviceType.TALROLOR230NWB)]
         [InlineData(DeviceType.TALROLOR300W)]
+        [InlineData(DeviceType.EPX400XC)]
+        [InlineData(DeviceType.LX20B)]
         public void NewConfigurationOfEachSupportedType(DeviceType type)
         {
             var snackbars = new List<string>();

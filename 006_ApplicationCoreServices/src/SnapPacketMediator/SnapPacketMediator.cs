@@ -311,7 +311,7 @@ namespace Application.Core.Services.SnapPacketMediator
                 }
                 else
                 {
-                    buffer.Add(charRead[0]);
+                    buffer.AddRange(charRead);
                 }
             }
 

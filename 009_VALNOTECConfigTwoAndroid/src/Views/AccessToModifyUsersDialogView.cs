@@ -66,7 +66,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             // replaces it.
             if (e.PropertyName == nameof(ViewModel.ErrorVisible) && ViewModel.ErrorVisible)
             {
-                var editText = _view.FindViewById<TextInputEditText>(Resource.Id.passwordInputTextView);
+                var editText = _view.FindViewById<TextInputEditText>(Resource.Id.inline_text_input_edit_text);
                 editText.RequestFocus();
                 editText.SelectAll();
             }

@@ -69,6 +69,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         }
 
         #region -----Lifecycle-----
+        public override System.Threading.Tasks.Task Initialize()
+        {
+            InitializeGroups();
+            AddActions();
+            return base.Initialize();
+        }
+
         public override void Prepare(SmsForwardModel parameter)
         {
             _sender.Value = parameter.Sender;

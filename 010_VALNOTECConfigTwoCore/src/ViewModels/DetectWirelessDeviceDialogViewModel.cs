@@ -175,14 +175,19 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         }
 
         /// <summary>
-        /// Only this override unsubscribes. Closes through CloseCommand(result) from CloseDialog
-        /// and AddCommand do not go through it, so the subscription is left in place on those
-        /// paths.
+        /// Closes through CloseCommand(result) from CloseDialog and AddCommand do not go through
+        /// it; the CloseCommand(result) override below unsubscribes on those paths.
         /// </summary>
         public override Task CloseCommand()
         {
             this._messenger.Unsubscribe<ConnectionSettingsSavedMessage>(this._connectionSettingsToken);
             return base.CloseCommand();
+        }
+
+        public override Task CloseCommand(List<KeeloqFrameSBase> result)
+        {
+            this._messenger.Unsubscribe<ConnectionSettingsSavedMessage>(this._connectionSettingsToken);
+            return base.CloseCommand(result);
         }
 
         /// <summary>

@@ -620,7 +620,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 (uint)_reportWhenIntervalsBetweenDialledDigits.SelectedValueInCustomValueType.Value.SecondsToTenMiliseconds());
             // A stored 0 means no dial tone is generated. When the box is unchecked the frequency
             // field is ignored and 0 is written, so the frequency is lost on the next load.
-            _memoryMapService.SetParam<TransmitterGenerateDialtone>(config, _isGenerateDialtone.Checked ? (ushort)_generateDialtone.Value.MilisecondsToTenMiliseconds() : 0);
+            _memoryMapService.SetParam<TransmitterGenerateDialtone>(config, _isGenerateDialtone.Checked ? (ushort)_generateDialtone.Value : 0);
             double detectOffHookAfter = _detectOffHookAfter.SelectedValueInCustomValueType.Value;
             // A selected delay of exactly 100 ms is stored as 0. On load, a stored 0 becomes
             // DetectOffHookAfter.DefaultValue, so this pair of rules must stay in step with that

@@ -366,12 +366,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             rs232Options.IsHalfDuplexMode = _isHalfDuplexMode.Checked;
             rs232Options.IsRetransmitTestMessageToServer = _isRetransmitTestMessageToTheServer.Checked;
 
-            // When presence tests are unchecked, 1000 is written in tens of milliseconds, which is
-            // 10 seconds, instead of 0. That interval is still greater than zero, so on the next
-            // load the box comes back checked.
+            // When presence tests are unchecked, 0 is written, which the load reads back as
+            // presence tests off.
             var testPresenceEvery = (uint)(_isCheckTestsSendByDeviceConnectedToThePort.Checked ?
                                                   Converters.SecondsToTenMiliseconds(_testPresenceEvery.SelectedValueInCustomValueType.Value) :
-                                                  1000);
+                                                  0);
             _memoryMapService.SetParam<TransmitterRs232TestPresenceEvery>(config, testPresenceEvery);
 
             // DtaParam param

@@ -90,7 +90,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _context = MvvmCross.Mvx.IoCProvider.Resolve<IDataContext>();
             _memoryMapService = MvvmCross.Mvx.IoCProvider.Resolve<IMemoryMapService>();
 
-            _reactionTime = new ComboBoxTimeItemModel { Text = Resource.OutputReactionTime };
+            // Both times are stored in tens of milliseconds and handled here in milliseconds.
+            _reactionTime = new ComboBoxTimeItemModel
+            {
+                Text = Resource.OutputReactionTime,
+                ComboBoxItems = new List<object> { TimeElement.IMMEDIATELY, TimeElement.MS_100, TimeElement.MS_500, TimeElement.SEC_1, TimeElement.SEC_5, TimeElement.CUSTOM },
+                CustomValueSelector = new NumericListItemModel { Min = 10, Max = 655350, Text = Resource.OutputReactionTime, Sufix = Resource.UnitMilisecondSufix },
+                CustomValueType = TimeValue.TimeType.MS
+            };
 
             _isWhenMobileDataWatchdog = new CheckableListItemModel { Text = Resource.WhenMobileDataWatchdog };
             _isWhenMobileNetworkWatchdog = new CheckableListItemModel { Text = Resource.WhenMobileNetworkWatchdog };
@@ -103,7 +110,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _incomingPhoneNumber = new PhoneNumberListItemModel(15) { Hint = Resource.EnterPhoneNumber, IsVisible = false };
             _isDepententOnStateTransitions = new CheckableListItemModel { Text = Resource.DependentOnStateTransitions };
 
-            _timeOfOutputActivation = new ComboBoxTimeItemModel { Text = Resource.TimeOfOutputActivation };
+            _timeOfOutputActivation = new ComboBoxTimeItemModel
+            {
+                Text = Resource.TimeOfOutputActivation,
+                ComboBoxItems = new List<object> { TimeElement.MS_500, TimeElement.SEC_1, TimeElement.SEC_5, TimeElement.SEC_10, TimeElement.MIN_1, TimeElement.CUSTOM },
+                CustomValueSelector = new NumericListItemModel { Min = 10, Max = 655350, Text = Resource.TimeOfOutputActivation, Sufix = Resource.UnitMilisecondSufix },
+                CustomValueType = TimeValue.TimeType.MS
+            };
 
             _comboBoxesWithActions = new List<ComboBoxListItemModel>();
 
@@ -111,6 +124,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             AdditionalActivationConditionsGroup = new GroupListItemModel();
             AdvancedSettingsGroup = new GroupListItemModel();
             EventsControlGroup = new GroupListItemModel();
+
+            Group = new ModelGroup { GroupId = (long)GroupType.WiredOutput, GroupTitle = Functions.EnumDescriptionToString(GroupType.WiredOutput) };
 
             InitializeGroups();
             AddActions();

@@ -273,6 +273,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         public void Initialize(TalrolorWirelessOutputObservable output)
         {
             if (output == null) return;
+            Support = _context.CurrentContext.Properties.Support;
             Output = output;
             _name.Value = output.Name;
             _name.Hint = output.WirelessDevice.ToString();
