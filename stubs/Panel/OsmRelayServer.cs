@@ -15,12 +15,9 @@ namespace Panel
     /// every packet with one packet, relaying device commands to the panel kept in PanelState,
     /// the same memory the SNAP stand-in serves. Port 0 picks a free port.
     /// </summary>
-    public class OsmRelayServer : IDisposable
+    public class OsmRelayServer : LoopbackServer
     {
         private readonly int _requestedPort;
-        private TcpListener _listener;
-        private CancellationTokenSource _stop;
-        private readonly List<TcpClient> _clients = new List<TcpClient>();
 
         public PanelState State { get; }
         public int Port { get; private set; }
@@ -43,8 +40,6 @@ namespace Panel
         public string SmsKey { get; set; } = string.Empty;
         public DateTime ConnectTime { get; } = DateTime.Now;
 
-        public Action<string> Log { get; set; } = _ => { };
-
         public OsmRelayServer(PanelState state, string analyzerName, string password, int port = 47010)
         {
             State = state;
@@ -57,71 +52,9 @@ namespace Panel
         public OsmRelayServer Start()
         {
             _stop = new CancellationTokenSource();
-            _listener = new TcpListener(IPAddress.Loopback, _requestedPort);
-            _listener.Start();
-            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            new Thread(Accept) { IsBackground = true, Name = "osm-relay" }.Start();
+            Port = Listen(_requestedPort, "osm-relay", Serve);
             Log($"OSM relay listening on 127.0.0.1:{Port} for {DeviceType} {State.SerialNumber} on connector {ConnectorName}");
             return this;
-        }
-
-        public void Stop()
-        {
-            _stop?.Cancel();
-            _listener?.Stop();
-            lock (_clients)
-            {
-                foreach (var client in _clients)
-                {
-                    client.Close();
-                }
-                _clients.Clear();
-            }
-        }
-
-        public void Dispose()
-        {
-            Stop();
-        }
-
-        private void Accept()
-        {
-            while (!_stop.IsCancellationRequested)
-            {
-                TcpClient client;
-                try
-                {
-                    client = _listener.AcceptTcpClient();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-
-                lock (_clients)
-                {
-                    _clients.Add(client);
-                }
-                new Thread(() =>
-                {
-                    try
-                    {
-                        Serve(client);
-                    }
-                    catch (Exception ex)
-                    {
-                        Log("OSM session ended: " + ex.Message);
-                    }
-                    finally
-                    {
-                        client.Close();
-                        lock (_clients)
-                        {
-                            _clients.Remove(client);
-                        }
-                    }
-                }) { IsBackground = true }.Start();
-            }
         }
 
         /// <summary>

@@ -17,15 +17,11 @@ namespace Panel
     /// streams event frames the way the panel's information port does (0x5A 0xA5 mark, optional
     /// TEA-CFB with the monitor key, bit order of every byte reversed). Port 0 picks a free port.
     /// </summary>
-    public class PanelServer : IDisposable
+    public class PanelServer : LoopbackServer
     {
         private readonly ICrcService _crcService;
         private readonly int _requestedPort;
         private readonly int _requestedMonitorPort;
-        private TcpListener _listener;
-        private TcpListener _monitorListener;
-        private CancellationTokenSource _stop;
-        private readonly List<TcpClient> _clients = new List<TcpClient>();
 
         public PanelState State { get; }
         public int Port { get; private set; }
@@ -34,7 +30,6 @@ namespace Panel
         /// When set, monitor frames are encrypted with the key the app derives from the firmware code.
         /// </summary>
         public string MonitorKey { get; set; }
-        public Action<string> Log { get; set; } = _ => { };
 
         public PanelServer(PanelState state, ICrcService crcService, int port = 47001, int monitorPort = 47002)
         {
@@ -47,77 +42,10 @@ namespace Panel
         public PanelServer Start()
         {
             _stop = new CancellationTokenSource();
-            _listener = new TcpListener(IPAddress.Loopback, _requestedPort);
-            _listener.Start();
-            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            _monitorListener = new TcpListener(IPAddress.Loopback, _requestedMonitorPort);
-            _monitorListener.Start();
-            MonitorPort = ((IPEndPoint)_monitorListener.LocalEndpoint).Port;
-
-            new Thread(() => Accept(_listener, ServeConfiguration)) { IsBackground = true, Name = "panel-snap" }.Start();
-            new Thread(() => Accept(_monitorListener, ServeMonitor)) { IsBackground = true, Name = "panel-monitor" }.Start();
+            Port = Listen(_requestedPort, "panel-snap", ServeConfiguration);
+            MonitorPort = Listen(_requestedMonitorPort, "panel-monitor", ServeMonitor);
             Log($"Panel {State.Type} listening on 127.0.0.1:{Port} (SNAP) and 127.0.0.1:{MonitorPort} (monitor)");
             return this;
-        }
-
-        public void Stop()
-        {
-            _stop?.Cancel();
-            _listener?.Stop();
-            _monitorListener?.Stop();
-            lock (_clients)
-            {
-                foreach (var client in _clients)
-                {
-                    client.Close();
-                }
-                _clients.Clear();
-            }
-        }
-
-        public void Dispose()
-        {
-            Stop();
-        }
-
-        private void Accept(TcpListener listener, Action<TcpClient> serve)
-        {
-            while (!_stop.IsCancellationRequested)
-            {
-                TcpClient client;
-                try
-                {
-                    client = listener.AcceptTcpClient();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-
-                lock (_clients)
-                {
-                    _clients.Add(client);
-                }
-                new Thread(() =>
-                {
-                    try
-                    {
-                        serve(client);
-                    }
-                    catch (Exception ex)
-                    {
-                        Log("Connection ended: " + ex.Message);
-                    }
-                    finally
-                    {
-                        client.Close();
-                        lock (_clients)
-                        {
-                            _clients.Remove(client);
-                        }
-                    }
-                }) { IsBackground = true }.Start();
-            }
         }
 
         private void ServeConfiguration(TcpClient client)
