@@ -229,6 +229,9 @@ namespace VALNOTEC.Config.Two.Android {
 			// aapt resource value: 0x7f110001
 			public const int menu = 2131820545;
 			
+			// aapt resource value: 0x7f110002
+			public const int check = 2131820546;
+			
 		}
 		
 		public partial class Id {

@@ -215,6 +215,36 @@ namespace VALNOTEC.Config.Two.Tests
             WaitFor(() => Shown<MigrationAndroidViewModel>() == null, "the migration view closes");
         }
 
+        // A2 from a memory map: a TALROLOR 200NB .cmi (no EMI code) migrates into a TALROLOR 230NWB with its changed code;
+        // Migration stays disabled until a file and a target are picked.
+        [Fact]
+        public void MigrateSavedCmiIntoAnotherModel()
+        {
+            NewConfiguration(DeviceType.TALROLOR200NB);
+            Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is ControlPanelSettingsViewModel);
+            WaitForShown<ControlPanelSettingsViewModel>().AccessAndAuthorizationGroup.Items.OfType<PasswordTextListItemModel>()
+                .Single(i => i.Text == Resource.ServiceCode).Value = "4321";
+            Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Type == MenuItemType.Summary);
+            var memoryMap = Mvx.IoCProvider.Resolve<IMemoryMapService>();
+            WaitFor(() => memoryMap.GetParam<TalrolorServiceCode>(Context.CurrentContext.Config).Value == "4321", "the edited code in the configuration");
+            var source = SaveAs("a2-cmi", true);
+
+            RightMenu<NewConfigurationViewModel>().MigrateCommand();
+            var view = WaitForTop<MigrationAndroidView>();
+            var migration = (MigrationAndroidViewModel)((IMvxAndroidView)view).ViewModel;
+            var migrate = view.PerformCreateOptionsMenu().FindItem(AndroidResource.Id.migration_menu_item);
+            Assert.False(migrate.IsEnabled);
+            migration.ImportConfiguration("a2-source.cmi", source);
+            migration.Open(migration.ConfigurationFiles.Last(f => f.FileName == "a2-source.cmi"));
+            migration.SetTargetDeviceCommand(migration.Devices.Single(d => d.Type == DeviceType.TALROLOR230NWB));
+            Assert.True(migrate.IsEnabled);
+            view.PerformOptionsItemSelected(AndroidResource.Id.migration_menu_item);
+
+            WaitForShown<ConfirmationDialogViewModel>().CancelCommand();
+            WaitFor(() => Context.CurrentContext.Type == DeviceType.TALROLOR230NWB, "the migrated configuration is loaded");
+            Assert.Equal("4321", memoryMap.GetParam<TalrolorServiceCode>(Context.CurrentContext.Config).Value);
+        }
+
         // A12: language and theme chosen in the settings are kept in SharedPreferences (as the next start reads
         // them); the new theme re-themes the main view at once, the language change warns that it needs a restart.
         [Fact]

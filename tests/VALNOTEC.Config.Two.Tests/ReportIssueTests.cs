@@ -10,6 +10,7 @@ using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.Services;
 using Application.Core.Services.HttpService;
 using ConfigServer;
+using Google.Android.Material.Snackbar;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Presenters;
 using Newtonsoft.Json.Linq;
@@ -34,7 +35,7 @@ namespace VALNOTEC.Config.Two.Tests
         public void ReportArrivesWithConfigurationAndWithoutTooBigFile()
         {
             var folder = Path.Combine(_app.Home, "reports");
-            using var server = new ReportServer(FreePort(), folder);
+            using var server = new ReportServer(Port, folder);
             server.Start();
             // HttpService is a lazy singleton, first built when the report dialog is resolved.
             Environment.SetEnvironmentVariable(HttpService.ServerApiUrlVariable, server.ApiUrl);
@@ -74,6 +75,27 @@ namespace VALNOTEC.Config.Two.Tests
             var emi = Mvx.IoCProvider.Resolve<IEmiService>().Deserialize(File.ReadAllBytes(Path.Combine(folder, "report-1", "config.emi")));
             Assert.Equal(Mvx.IoCProvider.Resolve<IDataContext>().CurrentContext.Type, emi.DeviceType);
         }
+
+        // With the server stopped the post fails (RestSharp returns an error response): the user is told it can't send.
+        [Fact]
+        public void ReportWithTheServerStoppedSaysItCanNotSend()
+        {
+            Environment.SetEnvironmentVariable(HttpService.ServerApiUrlVariable, $"http://127.0.0.1:{Port}/api/");
+            var shown = Snackbar.ShownTexts.Count;
+            var mainViewModel = (MainViewModel)((MainView)_app.MainView).ViewModel;
+            ((InfoViewModel)mainViewModel.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is InfoViewModel).Content).ReportIssueCommand();
+
+            var view = Assert.IsType<ReportIssueView>(MvxAndroidActivityStack.Top);
+            view.PerformCreateOptionsMenu();
+            view.PerformOptionsItemSelected(Resource.Id.buttonConfirm);
+
+            for (var i = 0; i < 100 && Snackbar.ShownTexts.Count == shown; i++)
+                Thread.Sleep(100);
+            Assert.Equal(Application.Core.Resources.Resource.CanNotSendEmail, Snackbar.ShownTexts.Skip(shown).Single());
+        }
+
+        // Both tests use one port: HttpService is built once, with the address set by whichever test runs first.
+        private static readonly int Port = FreePort();
 
         private static int FreePort()
         {

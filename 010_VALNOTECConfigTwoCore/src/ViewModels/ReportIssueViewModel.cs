@@ -25,7 +25,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 {
     /// <summary>
     /// Dialog that posts a support report to the "ReportIssue" endpoint; the result is true when
-    /// the post returned, false when it threw, and null when nothing was sent.
+    /// the server took it, false when the post failed, and null when nothing was sent.
     /// </summary>
     public class ReportIssueViewModel : BaseDialogViewModel<object, bool?>, IReportIssueViewModel
     {
@@ -311,15 +311,15 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             try
             {
-                _httpService.Post("ReportIssue",
+                // RestSharp does not throw when the server is down: the response tells whether it was sent.
+                _emailSent = _httpService.Post("ReportIssue",
                 new ReportIssue
                 {
                     Sender = _emailAddress,
                     Attachments = attachments,
                     Message = Message
                 },
-                null);
-                _emailSent = true;
+                null).IsSuccessful;
             }
             catch (Exception ex)
             {

@@ -264,6 +264,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             }
         }
 
+        public override string Title => Resource.SmsSettings;
+
         /// <summary>
         /// The header shows the used count against the device capacity, for example "3/8".
         /// </summary>

@@ -336,7 +336,9 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
             {
                 try
                 {
-                    var authorizationResult = await this.CheckEmiAuthorizationType(emiConfigToImport, null);
+                    // A memory map (.cmi) carries no EMI code: it migrates without the code check, as LoadConfiguration opens it.
+                    var authorizationResult = emiConfigToImport == null ? new AccessToEmiFileResult { IsCorrectCode = true, AuthorizationType = deviceToImportFrom.AuthorizationType }
+                        : await this.CheckEmiAuthorizationType(emiConfigToImport, null);
                     if (authorizationResult == null)
                     {
                         return false;
@@ -349,7 +351,7 @@ namespace VALNOTEC.Config.Two.Core.Services.ConfigurationService
                     var blankFileContent = _assetsService.GetResourceTextAssets(blankFileName);
                     var blankDevice = _deviceService.DeserializeDevice(targetDevice.Type, blankFileContent);
 
-                    IDevice device = _deviceService.CreateNewDeviceWithImport(blankDevice.Config, emiConfigToImport, authorizationResult.AuthorizationType, out var wirelessDevicesWithNewType);
+                    IDevice device = _deviceService.CreateNewDeviceWithImport(blankDevice.Config, emiConfigToImport ?? new EmiConfig { Config = deviceToImportFrom.Config }, authorizationResult.AuthorizationType, out var wirelessDevicesWithNewType);
 
                     if(device != null)
                     {
