@@ -1,4 +1,4 @@
-// Stand-in for an alarm panel device: the TCP side (configuration port and monitor port).
+// Stand-in for an alarm panel device: the TCP side (its serial line: SNAP requests and the monitor stream).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,39 +12,41 @@ using Application.Core.Utils;
 namespace Panel
 {
     /// <summary>
-    /// Listens on 127.0.0.1: the configuration port takes SNAP frames and answers each request
-    /// frame with exactly one frame (nothing for packets without a reply); the monitor port
-    /// streams event frames the way the panel's information port does (0x5A 0xA5 mark, optional
-    /// TEA-CFB with the monitor key, bit order of every byte reversed). Port 0 picks a free port.
+    /// Listens on 127.0.0.1, one port for every connection, as the device has one serial line: a
+    /// connection that sends a request within 2 s takes SNAP frames and gets exactly one
+    /// frame for each request frame (nothing for packets without a reply); one that sends nothing
+    /// gets the monitor stream of event frames (0x5A 0xA5 mark, optional TEA-CFB with the monitor
+    /// key, bit order of every byte reversed). Port 0 picks a free port.
     /// </summary>
     public class PanelServer : LoopbackServer
     {
+        private const int RequestWaitMicroseconds = 2000000;
         private readonly ICrcService _crcService;
         private readonly int _requestedPort;
-        private readonly int _requestedMonitorPort;
 
         public PanelState State { get; }
         public int Port { get; private set; }
-        public int MonitorPort { get; private set; }
         /// <summary>
         /// When set, monitor frames are encrypted with the key the app derives from the firmware code.
         /// </summary>
         public string MonitorKey { get; set; }
 
-        public PanelServer(PanelState state, ICrcService crcService, int port = 47001, int monitorPort = 47002)
+        public PanelServer(PanelState state, ICrcService crcService, int port = 47001)
         {
             State = state;
             _crcService = crcService;
             _requestedPort = port;
-            _requestedMonitorPort = monitorPort;
         }
 
         public PanelServer Start()
         {
             _stop = new CancellationTokenSource();
-            Port = Listen(_requestedPort, "panel-snap", ServeConfiguration);
-            MonitorPort = Listen(_requestedMonitorPort, "panel-monitor", ServeMonitor);
-            Log($"Panel {State.Type} listening on 127.0.0.1:{Port} (SNAP) and 127.0.0.1:{MonitorPort} (monitor)");
+            Port = Listen(_requestedPort, "panel", client =>
+            {
+                if (client.Client.Poll(RequestWaitMicroseconds, SelectMode.SelectRead)) ServeConfiguration(client);
+                else ServeMonitor(client);
+            });
+            Log($"Panel {State.Type} listening on 127.0.0.1:{Port} (SNAP requests; the monitor stream where none come)");
             return this;
         }
 
@@ -118,7 +120,7 @@ namespace Panel
 
         /// <summary>
         /// The monitor starts with the Desc frame and then carries every event the panel logs.
-        /// The app never writes to this port.
+        /// The app never writes to the monitor's connection.
         /// </summary>
         private void ServeMonitor(TcpClient client)
         {

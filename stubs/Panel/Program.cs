@@ -10,7 +10,7 @@ using Application.Core.Services;
 namespace Panel
 {
     /// <summary>
-    /// Panel [--port 47001] [--monitor-port 47002] (--map file.cmi [--save] | --type TALROLOR300W)
+    /// Panel [--port 47001] (--map file.cmi [--save] | --type TALROLOR300W)
     ///       [--code 1234] [--installer-code C] [--firmware-code 0000] [--serial 12345 (hex)]
     ///       [--firmware 30187 (hex)] [--ident prodId,prodVer,softModules (hex)]
     ///       [--defaults-unlocked] [--monitor-key K]
@@ -73,8 +73,7 @@ namespace Panel
             }
 
             var server = new PanelServer(state, crcService,
-                int.Parse(options.TryGetValue("port", out string port) ? port : "47001"),
-                int.Parse(options.TryGetValue("monitor-port", out string monitorPort) ? monitorPort : "47002"))
+                int.Parse(options.TryGetValue("port", out string port) ? port : "47001"))
             {
                 MonitorKey = options.TryGetValue("monitor-key", out string key) ? key : null,
                 Log = Console.WriteLine

@@ -57,10 +57,9 @@ namespace VALNOTEC.Config.Two.Tests
             _state = PanelState.NewDevice(DeviceType.TALROLOR200NB, crcService);
             _state.SerialNumber = (uint)Interlocked.Increment(ref _nextSerial);
             _state.AdminCode = "2468";
-            _panel = new PanelServer(_state, crcService, 0, 0).Start();
+            _panel = new PanelServer(_state, crcService, 0).Start();
             Environment.SetEnvironmentVariable("ANDROID_STUB_BT_DEVICES", PanelName + "=" + PanelAddress);
             Environment.SetEnvironmentVariable("ANDROID_STUB_BT_PORT", _panel.Port.ToString());
-            Environment.SetEnvironmentVariable("ANDROID_STUB_BT_INFO_PORT", _panel.MonitorPort.ToString());
             WaitUntilLinkIsFree();
         }
 

@@ -133,9 +133,6 @@ namespace VALNOTEC.Config.Two.Tests
         public void ControlPanelShowsTheMonitorStream()
         {
             var panel = StartPanel(DeviceType.TALROLOR300W);
-            // The monitor is the only socket the app opens to the device here, so it is the first one.
-            Environment.SetEnvironmentVariable("ANDROID_STUB_BT_PORT", panel.MonitorPort.ToString());
-
             var monitor = Open<ControlPanelViewModel>();
             try
             {
@@ -271,11 +268,10 @@ namespace VALNOTEC.Config.Two.Tests
             state.SerialNumber = Interlocked.Increment(ref _nextSerial);
             state.AdminCode = PanelCode;
             state.FirmwareCode = FirmwareCode;
-            _panel = new PanelServer(state, crc, 0, 0).Start();
+            _panel = new PanelServer(state, crc, 0).Start();
 
             Environment.SetEnvironmentVariable("ANDROID_STUB_BT_DEVICES", "MiniProg B2=" + Address);
             Environment.SetEnvironmentVariable("ANDROID_STUB_BT_PORT", _panel.Port.ToString());
-            Environment.SetEnvironmentVariable("ANDROID_STUB_BT_INFO_PORT", _panel.MonitorPort.ToString());
 
             var settings = Mvx.IoCProvider.Resolve<IAppConfigurationService>();
             var configuration = (AppConfigurationAndroid)settings.GetConfiguration();

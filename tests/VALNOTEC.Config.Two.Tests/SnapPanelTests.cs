@@ -36,7 +36,7 @@ namespace VALNOTEC.Config.Two.Tests
 
             var state = PanelState.NewDevice(DeviceType.EPX400XC, crcService);
             state.AdminCode = PanelCode;
-            _panel = new PanelServer(state, crcService, 0, 0).Start();
+            _panel = new PanelServer(state, crcService, 0).Start();
 
             _connection = new SnapConnectionService(
                 new SnapService(crcService, deviceService, _memoryMapService),

@@ -1,10 +1,7 @@
 // Stand-in for Android (host): Android.Bluetooth. Bonded devices come from a setting and an RFCOMM (SPP) socket is a
 // TCP connection to 127.0.0.1 (e.g. to the panel stand-in):
 //   ANDROID_STUB_BT_DEVICES    "name=address;name=address" bonded devices (default: none)
-//   ANDROID_STUB_BT_PORT       TCP port the SPP socket connects to (default 20001)
-//   ANDROID_STUB_BT_INFO_PORT  TCP port for a second socket opened to the same address while the first one is still
-//                              connected (the monitor/information adapter); default: the same as ANDROID_STUB_BT_PORT.
-//                              (On Android 009 uses one connection name for both adapters and never keeps both open.)
+//   ANDROID_STUB_BT_PORT       TCP port every SPP socket connects to (default 20001): the device's one serial link
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -125,12 +122,10 @@ namespace Android.Bluetooth
         public override string ToString() => Address;
     }
 
-    /// <summary>SPP socket = TCP to 127.0.0.1 at ANDROID_STUB_BT_PORT (ANDROID_STUB_BT_INFO_PORT for a concurrent second socket).</summary>
+    /// <summary>SPP socket = TCP to 127.0.0.1 at ANDROID_STUB_BT_PORT.</summary>
     public sealed class BluetoothSocket : Java.Lang.Object
     {
         private const int DefaultPort = 20001;
-        private static readonly object Sync = new object();
-        private static readonly List<BluetoothSocket> Connected = new List<BluetoothSocket>();
 
         private TcpClient _client;
         private InputStreamInvoker _input;
@@ -153,13 +148,7 @@ namespace Android.Bluetooth
 
         public void Connect()
         {
-            int port;
-            lock (Sync)
-            {
-                Connected.RemoveAll(s => !s.IsConnected);
-                var second = Connected.Any(s => string.Equals(s.RemoteDevice.Address, RemoteDevice.Address, StringComparison.OrdinalIgnoreCase));
-                port = second ? ReadPort("ANDROID_STUB_BT_INFO_PORT", ReadPort("ANDROID_STUB_BT_PORT", DefaultPort)) : ReadPort("ANDROID_STUB_BT_PORT", DefaultPort);
-            }
+            int port = ReadPort("ANDROID_STUB_BT_PORT", DefaultPort);
             var client = new TcpClient();
             try
             {
@@ -176,14 +165,10 @@ namespace Android.Bluetooth
             _input = new InputStreamInvoker(stream);
             _output = new OutputStreamInvoker(stream);
             Port = port;
-            lock (Sync)
-                Connected.Add(this);
         }
 
         public void Close()
         {
-            lock (Sync)
-                Connected.Remove(this);
             _client?.Close();
             _client = null;
         }
