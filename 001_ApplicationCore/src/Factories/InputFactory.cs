@@ -15,7 +15,7 @@ namespace Application.Core.Factories
     public static class InputFactory
     {
         /// <summary>
-        /// Default TALROLOR wired zone: no name, NOIOINPUT mode, instantaneous response, sensitivity
+        /// Default TALROLOR wired zone: no name, NO mode, instantaneous response, sensitivity
         /// 250, no partitions, and every interlocking and arming flag left at its default.
         /// </summary>
         public static TalrolorWiredInput GetTalrolorWiredInput(short id)
@@ -23,7 +23,7 @@ namespace Application.Core.Factories
             return new TalrolorWiredInput {
                 Id = id,
                 Name = string.Empty,
-                Mode = InputMode.NOIOINPUT,
+                Mode = InputMode.NO,
                 ResponseType = InputResponseType.Instant,
                 IsInterlocking = default,
                 InterlockingDisruptions = default,
@@ -64,7 +64,7 @@ namespace Application.Core.Factories
         }
 
         /// <summary>
-        /// Default transmitter wired zone: NOIOINPUT mode and sensitivity 400, against 250 for a
+        /// Default transmitter wired zone: NO mode and sensitivity 400, against 250 for a
         /// TALROLOR zone. Response type and lock state keep the type's own defaults.
         /// </summary>
         public static TransmitterWiredInput GetTransmitterWiredInput(short id)
@@ -72,7 +72,7 @@ namespace Application.Core.Factories
             return new TransmitterWiredInput {
                 Id = id,
                 Name = string.Empty,
-                Mode = InputMode.NOIOINPUT,
+                Mode = InputMode.NO,
                 Sensitivity = 400,
                 Partitions = new Dictionary<short, bool>()
             };

@@ -28,7 +28,6 @@ namespace Application.Core.Domain.Inputs
         TEOL = 4,
         AntimaskingAbsoluteNc = 8,
         DeviceIsIgnored = 9,
-        NOIOINPUT = 10,
         RNOO = 11,
         RNCOO = 12,
         RNCOOEOLRDEOL = 13,
@@ -36,9 +35,6 @@ namespace Application.Core.Domain.Inputs
         RNOOEOLRDEOL = 15,
         RNOOEOLRNDEOL = 16,
         Normal = 17,
-        Inverted = 18,
-        EndOfLine = 19,
-        DeviceIndicator = 20,
         ZoneOutput = 21,
         SMART_DEVICE = 22,
     }

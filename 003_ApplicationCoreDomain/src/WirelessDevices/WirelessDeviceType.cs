@@ -26,7 +26,6 @@ namespace Application.Core.Domain.WirelessDevices
         FlameDetector = 8,
         GlassBreakDetector = 9,
         SmokeDetector = 10,
-        DetectorCurtain = 11,
         OpenCollectorDetector = 12,
         SingleButton = 13,
         DoubleButton = 14,

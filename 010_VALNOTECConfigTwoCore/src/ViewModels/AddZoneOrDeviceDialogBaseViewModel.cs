@@ -179,8 +179,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					{
 						case WirelessDeviceType.Detector:
 						case WirelessDeviceType.MotionDetectorPircam:
-						case WirelessDeviceType.DetectorCurtain:
-						case WirelessDeviceType.GlassBreakDetector:
+						case WirelessDeviceType.MotionDetector:
+						case WirelessDeviceType.MagneticContact:
 						case WirelessDeviceType.Keypad:
 							{
 								bool isAvailableDetectorsPircam = _inputService.GetCurrentCountDetectorsPircam() < _inputService.GetMaxCountDetectorsPircam();

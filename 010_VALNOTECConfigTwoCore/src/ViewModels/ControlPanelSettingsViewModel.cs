@@ -783,6 +783,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         private void Initialize(NewConfigurationMessage obj)
         {
+            // The network and APN fields are loaded as on appearing, so an UpdateContext before
+            // the page is shown writes back what was loaded.
+            ViewAppearing();
             var config = _context.CurrentContext.Config;
             Support = _context.CurrentContext.Properties.Support;
             IsIntallerMode = _context.CurrentContext.AuthorizationType == AuthorizationType.Installer;

@@ -704,14 +704,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         private void RefreshConnectionChannelsTabs()
         {
-            // The list is rebuilt in a fixed order: GSM, Ethernet, RS and USB. Types missing from
-            // the menu, or whose content is not a connection channel, are skipped.
+            // The list is rebuilt in a fixed order: cellular network, Ethernet, WiFi and SMS mode.
+            // Types missing from the menu, or whose content is not a connection channel, are skipped.
             _connectionChannelsTabs = new List<MenuItemModel>();
 
             AddConnectionChannel(MenuItemType.CellularNetwork);
             AddConnectionChannel(MenuItemType.Ethernet);
-            AddConnectionChannel(MenuItemType.Rs232);
-            AddConnectionChannel(MenuItemType.Usb);
+            AddConnectionChannel(MenuItemType.WiFi);
+            AddConnectionChannel(MenuItemType.SmsMode);
         }
         
         private void AddConnectionChannel(MenuItemType type)

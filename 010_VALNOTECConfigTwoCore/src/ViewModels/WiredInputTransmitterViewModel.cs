@@ -238,7 +238,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _mode = new ComboBoxListItemModel
             {
                 Text = Resource.Mode,
-                ComboBoxItems = new List<object> { InputMode.NO, InputMode.NC, InputMode.EOL_NO, InputMode.EOL_NC, InputMode.DEOL_NO, InputMode.DEOL_NC }
+                ComboBoxItems = new List<object> { InputMode.RNOO, InputMode.RNCOO, InputMode.RNCOOEOLRDEOL, InputMode.RNCOOEOLRNDEOL, InputMode.RNOOEOLRDEOL, InputMode.RNOOEOLRNDEOL }
             };
             _sensitivity = new ComboBoxTimeItemModel
             {
@@ -260,7 +260,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 CustomValueType = TimeValue.TimeType.MS
             };
             _isInterlocking = new CheckableListItemModel { Text = Resource.Interlocking };
-            _interlockingDisruptionsSlider = new SliderListItemModel { Text = Resource.AfterNumberOfViolations, Min = 0, Max = byte.MaxValue };
+            _interlockingDisruptionsSlider = new SliderListItemModel { Text = Resource.AfterNumberOfViolations, Min = 1, Max = byte.MaxValue };
             _interlockingDuration = new ComboBoxTimeItemModel
             {
                 Text = Resource.Duration,
@@ -336,17 +336,17 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var eolParam = _memoryMapService.GetParam<TransmitterEOLInput>(config);
             var deolParam = _memoryMapService.GetParam<TransmitterDEOLInput>(config);
 
-            // The wiring mode is split across three bit flags. For example, NormalOpen sets EOL
-            // and DEOL but not NO, and DeviceIndicator sets all three. Any new InputMode needs a
+            // The wiring mode is split across three bit flags. For example, RNCOOEOLRNDEOL sets EOL
+            // and DEOL but not NO, and RNOOEOLRDEOL sets all three. Any new InputMode needs a
             // row in each of the three expressions.
-            noParam.Set(inputId + 1, (InputMode) _mode.SelectedItem == InputMode.Inverted ||
-                                     (InputMode) _mode.SelectedItem == InputMode.DeviceIndicator
-                                     || (InputMode) _mode.SelectedItem == InputMode.NC);
-            eolParam.Set(inputId + 1, (InputMode) _mode.SelectedItem == InputMode.DeviceIndicator ||
-                                      (InputMode) _mode.SelectedItem == InputMode.NO ||
-                                      (InputMode) _mode.SelectedItem == InputMode.EndOfLine ||
-                                      (InputMode) _mode.SelectedItem == InputMode.NC);
-            deolParam.Set(inputId + 1, ((InputMode) _mode.SelectedItem == InputMode.NO) || ((InputMode)_mode.SelectedItem == InputMode.DeviceIndicator));
+            noParam.Set(inputId + 1, (InputMode) _mode.SelectedItem == InputMode.RNCOOEOLRDEOL ||
+                                     (InputMode) _mode.SelectedItem == InputMode.RNOOEOLRDEOL
+                                     || (InputMode) _mode.SelectedItem == InputMode.RNOOEOLRNDEOL);
+            eolParam.Set(inputId + 1, (InputMode) _mode.SelectedItem == InputMode.RNOOEOLRDEOL ||
+                                      (InputMode) _mode.SelectedItem == InputMode.RNCOOEOLRNDEOL ||
+                                      (InputMode) _mode.SelectedItem == InputMode.RNCOO ||
+                                      (InputMode) _mode.SelectedItem == InputMode.RNOOEOLRNDEOL);
+            deolParam.Set(inputId + 1, ((InputMode) _mode.SelectedItem == InputMode.RNCOOEOLRNDEOL) || ((InputMode)_mode.SelectedItem == InputMode.RNOOEOLRDEOL));
 
             _memoryMapService.SetParam(config, noParam);
             _memoryMapService.SetParam(config, eolParam);

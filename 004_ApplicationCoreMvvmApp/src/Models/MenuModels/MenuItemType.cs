@@ -41,8 +41,6 @@ namespace Application.Core.MvvmApp.Models.MenuModels
         //Devices
         InputsOutputs,
         //Advanced
-        MonitoringAdvanced,
-        //Connection channel with no page of its own yet
-        Usb
+        MonitoringAdvanced
     }
 }
