@@ -6,6 +6,7 @@ using System.Threading;
 using Android.Bluetooth;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
+using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Domain.MonitoringEvent;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
@@ -171,6 +172,28 @@ namespace VALNOTEC.Config.Two.Tests
             dialog.AddCommand();
             var context = Mvx.IoCProvider.Resolve<IDataContext>();
             Wait(() => context.ObservableDevice.AllWirelessDevices.Any(d => d.SerialNumber == detector), "device added");
+        }
+
+        [Fact]
+        public void ReadKeepsThePanelsApn()
+        {
+            var panel = StartPanel(DeviceType.TALROLOR300W);
+            var memoryMap = Mvx.IoCProvider.Resolve<IMemoryMapService>();
+            lock (panel.State)
+            {
+                var config = memoryMap.Deserialize(panel.State.Map.Take(panel.State.MapLength).ToArray());
+                memoryMap.SetParam<TalrolorPrimaryNameApn>(config, "apn.desk.one");
+                panel.State.SetMap(memoryMap.Serialize(config, panel.State.Map.Length));
+            }
+
+            Open<ReadConfigurationViewModel>();
+            AnswerCode(PanelCode);
+            var context = Mvx.IoCProvider.Resolve<IDataContext>();
+            // The device snapshot is taken after every page has written its fields back.
+            Wait(() => context.DeviceContext?.SerialNumber == panel.State.SerialNumber, "configuration read");
+            WaitIdle();
+
+            Assert.Equal("apn.desk.one", memoryMap.GetParam<TalrolorPrimaryNameApn>(context.CurrentContext.Config).Value);
         }
 
         [Fact]

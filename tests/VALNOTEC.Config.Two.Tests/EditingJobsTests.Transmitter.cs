@@ -1,5 +1,6 @@
 using System.Linq;
 using Application.Core.Domain.Device;
+using Application.Core.Domain.Inputs;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter.DtaParams;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter;
 using Application.Core.Domain.MemoryMap;
@@ -68,6 +69,23 @@ namespace VALNOTEC.Config.Two.Tests
         }
 
         [Fact]
+        public void TransmitterWiredInputModeAndInterlockingAreSaved()
+        {
+            var inputsOutputs = OpenArea<InputsOutputsTransmitterViewModel>(DeviceType.EPX400XC);
+            var input = inputsOutputs.InputsOutputsViewModels.OfType<WiredInputTransmitterViewModel>().First();
+            inputsOutputs.SetContentCommand(input);
+
+            var mode = FindItem<ComboBoxListItemModel>(input, Resource.Mode);
+            Assert.Contains(mode.SelectedItem, mode.ComboBoxItems);
+            mode.SelectedItem = InputMode.RNOOEOLRNDEOL;
+            FindItem<CheckableListItemModel>(input, Resource.Interlocking).Checked = true;
+
+            var saved = (TransmitterWiredInput)Save().WiredInputs.Single(i => i.Id == input.Input.Id);
+            Assert.Equal(InputMode.RNOOEOLRNDEOL, saved.Mode);
+            Assert.True(saved.IsInterlocking);
+        }
+
+        [Fact]
         public void TransmitterSmsForwardingIsSaved()
         {
             var sms = OpenArea<SmsSettingsTransmitterViewModel>(DeviceType.EPX400XC);
@@ -124,6 +142,25 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Equal("10.9.8.7", MemoryMap.GetParam<TransmitterEthernetPrimaryServerAddress>(saved.Config).Value);
             Assert.Equal("6000", MemoryMap.GetParam<TransmitterEthernetPrimaryServerPortNumber>(saved.Config).Value);
             Assert.NotEqual(0, (int)MemoryMap.GetParam<TransmitterEthernetPriority>(saved.Config).Value);
+        }
+
+        [Fact]
+        public void TransmitterSmsModeNumberAndFastEventModeAreSaved()
+        {
+            NewConfiguration(DeviceType.EPX400XC);
+            UseEthernetChannel();
+            Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuNodeModel>().Single(n => n.Content is ConnectionChannelsTransmitterViewModel);
+            var channels = WaitFor(() => Shown<ConnectionChannelsTransmitterViewModel>(_ => true));
+            FindItem<CheckableListItemModel>(channels, Resource.SmsMode).Checked = true;
+            channels.SaveCommand();
+
+            var sms = OpenItem<SmsModeTransmitterViewModel>();
+            FindItem<PhoneNumberListItemModel>(sms, Resource.PhoneNumber).Value = "+48123456789";
+            FindItem<CheckableListItemModel>(sms, Resource.FastEventMode).Checked = true;
+
+            var saved = Save();
+            Assert.Equal("+48123456789", MemoryMap.GetParam<TransmitterPrimaryServerPhoneNumber>(saved.Config).Value);
+            Assert.True(MemoryMap.GetParam<TransmitterGlobalOptions>(saved.Config).IsSendSMSImmediately);
         }
 
         [Fact]

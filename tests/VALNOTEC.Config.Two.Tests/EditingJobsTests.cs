@@ -11,7 +11,10 @@ using Application.Core.DataContext;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Device.TalrolorDevice;
+using Application.Core.Domain.Inputs;
 using Application.Core.Domain.Users;
+using Application.Core.Domain.WirelessDevices.MagneticContacts.Models;
+using Application.Core.Domain.WirelessDevices.MotionDetectors.Models;
 using Application.Core.Domain.WirelessDevices.Sirens.Models;
 using Application.Core.Models;
 using Application.Core.Domain.MemoryMap;
@@ -134,13 +137,12 @@ namespace VALNOTEC.Config.Two.Tests
             zoneNumber.SelectedItem = zoneNumber.ComboBoxItems.First();
             add.AddCommand();
             var added = (WiredInputViewModel)WaitFor(() => zones.ZonesAndDevicesViewModelsSortedAndFiltered.FirstOrDefault(z => !before.Contains(z)));
-            var mode = FindItem<ComboBoxListItemModel>(added, Resource.Mode);
-            mode.SelectedItem = mode.ComboBoxItems.First();
             var stillRemoved = removed.Select(r => r.Input.Id).Single(id => id != added.Input.Id);
 
             var saved = Save();
             Assert.Equal("Porch", MemoryMap.GetParam<TalrolorInputName>(saved.Config, added.Input.Id).Value);
             Assert.False(MemoryMap.GetParam<TalrolorInputOptions>(saved.Config, added.Input.Id).IsDisabled);
+            Assert.Equal(InputMode.NO, MemoryMap.GetParam<TalrolorInputMode>(saved.Config, added.Input.Id).Mode);
             Assert.True(MemoryMap.GetParam<TalrolorInputOptions>(saved.Config, stillRemoved).IsDisabled);
         }
 
@@ -160,6 +162,26 @@ namespace VALNOTEC.Config.Two.Tests
 
             var saved = (ITalrolorDevice)Save(true);
             Assert.Contains(saved.WirelessOutputs, o => o.WirelessDevice.SerialNumber == serial);
+        }
+
+        [Fact]
+        public void WirelessDetectorsAddedBySerialAreSaved()
+        {
+            var zones = OpenArea<ZonesAndDevicesViewModel>(DeviceType.TALROLOR300W);
+            var serials = new[] { new Pir10MotionDetector().SerialNumberMin + 1, new Mc10MagneticContact().SerialNumberMin + 1 };
+
+            foreach (uint serial in serials)
+            {
+                zones.AddZoneOrDeviceCommand();
+                var add = WaitFor(() => Shown<AddZoneOrDeviceDialogBaseViewModel>(_ => true));
+                add.WirelessDeviceSelectedCommand();
+                add.SerialNumberGroup.Items.OfType<SerialTextListItemModel>().Single().Value = serial.WirelessDeviceSerialNumberToString();
+                add.AddCommand();
+                WaitUntil(() => Shown<AddZoneOrDeviceDialogBaseViewModel>(_ => true) == null);
+            }
+
+            var saved = (ITalrolorDevice)Save(true);
+            Assert.All(serials, serial => Assert.Contains(saved.WirelessInputs, i => i.WirelessDevice.SerialNumber == serial));
         }
 
         [Fact]
@@ -228,6 +250,27 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.NotEqual(0, (int)MemoryMap.GetParam<TalrolorEthernetPriority>(saved.Config).Value);
             Assert.NotEqual(0, (int)MemoryMap.GetParam<TalrolorCellularNetworkPriority>(saved.Config).Value);
             Assert.Equal(0, (int)MemoryMap.GetParam<TalrolorWifiPriority>(saved.Config).Value);
+        }
+
+        [Fact]
+        public void WifiAndSmsModeChannelSettingsAreSaved()
+        {
+            NewConfiguration(DeviceType.TALROLOR300W);
+            Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuNodeModel>().Single(n => n.Content is ConnectionChannelsViewModel);
+            var channels = WaitFor(() => Shown<ConnectionChannelsViewModel>(_ => true));
+            FindItem<CheckableListItemModel>(channels, Resource.Wifi).Checked = true;
+            FindItem<CheckableListItemModel>(channels, Resource.SmsMode).Checked = true;
+            channels.SaveCommand();
+
+            var wifi = OpenItem<WifiViewModel>();
+            FindItem<TextListItemModel>(wifi, Resource.Address).Value = "10.4.4.4";
+            FindItem<TextListItemModel>(wifi, Resource.Port).Value = "7000";
+            var sms = OpenItem<SmsModeViewModel>();
+            FindItem<PhoneNumberListItemModel>(sms, Resource.PhoneNumber).Value = "+48123456789";
+
+            var saved = Save();
+            Assert.Equal("10.4.4.4", MemoryMap.GetParam<TalrolorWiFiPrimaryServerAddress>(saved.Config).Value);
+            Assert.Equal("+48123456789", MemoryMap.GetParam<TalrolorPrimaryServerPhoneNumber>(saved.Config).Value);
         }
 
         /// <summary>
