@@ -31,10 +31,11 @@ namespace Panel
 
         /// <summary>
         /// How the panel is registered on the relay: the connector it reaches the relay through,
-        /// its OSM type and the access code the relay keeps for it (editDevice changes it).
+        /// its OSM type (one the app's OSM-data prompt offers) and the access code the relay keeps
+        /// for it (editDevice changes it).
         /// </summary>
         public string ConnectorName { get; set; } = "GPRS";
-        public OsmDeviceType DeviceType { get; set; } = OsmDeviceType.CP;
+        public OsmDeviceType DeviceType { get; set; } = OsmDeviceType.Ogi;
         public string AccessCode { get; set; }
         public string Key { get; set; } = string.Empty;
         public string SmsKey { get; set; } = string.Empty;

@@ -35,6 +35,7 @@ namespace Panel
         private bool _authenticated;
         private byte[] _challenge;
         private bool _snapLoggedIn;
+        private bool _firmwareOpen;
         private byte[] _staging;
         private int _messagesIn;
         private int _messagesOut;
@@ -195,26 +196,28 @@ namespace Panel
 
         /// <summary>
         /// The entry of the panel when the type and serial number match, then the
-        /// empty entry that ends the list.
+        /// empty entry that ends the list; a device the relay doesn't know is an error.
         /// </summary>
         private IEnumerable<OsmMessage> QueryDevices(OsmMessage msg)
         {
-            if (IsThePanel(msg))
+            if (!IsThePanel(msg))
             {
-                yield return new OsmMessage
-                {
-                    Command = "deviceEntry",
-                    Schema = _server.DeviceType.ToString(),
-                    Type = _server.DeviceType.GetOsmDeviceType(),
-                    Sn = Serial,
-                    Ac = _server.AccessCode,
-                    Key = _server.Key,
-                    SMSkey = _server.SmsKey,
-                    Src = _server.ConnectorName,
-                    ConnectTime = _server.ConnectTime.ToString("yyyy-MM-dd HH:mm:ss"),
-                    Cipher = "AES"
-                };
+                yield return Error(msg, OsmCommandError.DeviceDoesNotExist, $"No device {msg.Type} {msg.Sn}");
+                yield break;
             }
+            yield return new OsmMessage
+            {
+                Command = "deviceEntry",
+                Schema = _server.DeviceType.ToString(),
+                Type = _server.DeviceType.GetOsmDeviceType(),
+                Sn = Serial,
+                Ac = _server.AccessCode,
+                Key = _server.Key,
+                SMSkey = _server.SmsKey,
+                Src = _server.ConnectorName,
+                ConnectTime = _server.ConnectTime.ToString("yyyy-MM-dd HH:mm:ss"),
+                Cipher = "AES"
+            };
             yield return new OsmMessage { Type = string.Empty, Sn = string.Empty };
         }
 
@@ -307,7 +310,7 @@ namespace Panel
                 {
                     // The firmware code opens the firmware update on the panel.
                     Snap("P" + parameter);
-                    bool unlocked = SnapText(Snap("u")) == "u1";
+                    bool unlocked = _firmwareOpen = SnapText(Snap("u")) == "u1";
                     return DeviceResult(msg, name + (unlocked ? ":EOK" : ":EPERMISIONS"));
                 }
                 case "SNAP":
@@ -558,10 +561,16 @@ namespace Panel
 
         /// <summary>
         /// Firmware frames go to the panel as SNAP firmware blocks; the end frame swaps the image
-        /// in, taken at the next reset.
+        /// in, taken at the next reset. The panel takes the relay's download without its firmware
+        /// code (TMPUNLOCKFRMW only lifts a lock), so with no code given the relay opens the update.
         /// </summary>
         private OsmMessage WriteFirmwareFrame(OsmMessage msg, string header, OsmHexCommand hex, bool last)
         {
+            if (!_firmwareOpen)
+            {
+                Snap("P" + _state.FirmwareCode);
+                _firmwareOpen = SnapText(Snap("u")) == "u1";
+            }
             int length = hex.bytes.Length;
             byte[] request = new[] { (byte)'b', (byte)(hex.iBegin >> 24), (byte)(hex.iBegin >> 16), (byte)(hex.iBegin >> 8), (byte)hex.iBegin, (byte)(length >> 8), (byte)length }
                 .Concat(hex.bytes).ToArray();

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
 using Application.Core.Services;
 
@@ -14,7 +15,7 @@ namespace Panel
     ///       [--code 1234] [--installer-code C] [--firmware-code 0000] [--serial 12345 (hex)]
     ///       [--firmware 30187 (hex)] [--ident prodId,prodVer,softModules (hex)]
     ///       [--defaults-unlocked] [--monitor-key K]
-    ///       [--osm-port 47010 --osm-analyzer NAME [--osm-password P] [--osm-connector GPRS]]
+    ///       [--osm-port 47010 --osm-analyzer NAME [--osm-password P] [--osm-connector GPRS] [--osm-type Ogi|Horn]]
     /// Lines on standard input while it runs: "heard SERIAL" (a transmitter in range, hex),
     /// "smart SECTIONS" (a smart device in range for pairing), "quit".
     /// </summary>
@@ -92,6 +93,7 @@ namespace Panel
                     Log = Console.WriteLine
                 };
                 if (options.TryGetValue("osm-connector", out string connector)) relay.ConnectorName = connector;
+                if (options.TryGetValue("osm-type", out string osmType)) relay.DeviceType = (OsmDeviceType)Enum.Parse(typeof(OsmDeviceType), osmType, true);
                 relay.Start();
             }
 
