@@ -390,10 +390,10 @@ namespace Application.Core.Services
         /// <inheritdoc />
         public bool WirelessDeviceDetectionSupported(ConnectionType connectionType)
         {
-            // Wireless device detection is reported as unsupported only for Ethernet connections.
-            // Every other connection type gets true.
+            // Wireless device detection is reported as unsupported only for the network (OSM
+            // server) connection. Every other connection type gets true.
             bool wirelessDeviceDetection = true;
-            if (connectionType == ConnectionType.Ethernet)
+            if (connectionType == ConnectionType.OsmServer)
             {
                 wirelessDeviceDetection = false;
             }

@@ -19,7 +19,6 @@ namespace Application.Core.Domain.Connection
         LxProg,
         [Description("Modem")]
         Modem,
-        None,
-        Ethernet,
+        None
     }
 }

@@ -16,6 +16,7 @@ using Application.Core.MvvmApp.Utils;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
+using Application.Core.Services.OsmCommandClient;
 using Application.Core.Utils;
 using VALNOTEC.Config.Two.Core.Utils;
 using MvvmCross;
@@ -347,6 +348,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 await ShowInfoDialog(Resource.UpdatingFailedSafeMode);
                 return false;
             }
+            catch (Exception e) when (e is WrongOsmPaswordException || e is OsmConnectionDataException)
+            {
+                // The relay's prompt (OSM password or data) was answered: try again with the answer.
+                return !token.IsCancellationRequested && await TryUpdateFirmware(firmwareData, closeAction, firmwareCode);
+            }
             catch (Exception e)
             {
                 Console.WriteLine($"FirmwareUpdateBaseViewModel exception type: {e.GetType()}");
@@ -466,7 +472,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         {
                             var dialogParams = new PasswordDialogParams
                             {
-                                DialogType = PasswordDialogType.OsmData,
+                                DialogType = PasswordDialogType.OsmPassword,
                                 IsFirstTry = _isFirstTryOsmPassword,
                                 Password = _appConfigurationService.GetOsmPassword()
                             };

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Application.Core.Exceptions;
+using Application.Core.Services.OsmCommandClient;
 using Application.Core.MvvmApp.ViewModels;
 using Resources = Application.Core.Resources.Resource;
 
@@ -10,8 +11,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
     {
         /// <summary>
         /// Runs one read (the configuration, or the smart device named by _smartDeviceReadId) and
-        /// returns true when it completes. A rejected code, a blocked device or a wrong relay
-        /// password starts the read again, so the next prompt opens in its error state; other
+        /// returns true when it completes. A rejected code, a blocked device, a wrong relay
+        /// password or the OSM data the relay asks for (first try) starts the read again,
+        /// so the next prompt opens in its error state; other
         /// failures are shown in the progress dialog and return false. A cancelled read returns
         /// false without an error text.
         /// </summary>
@@ -50,6 +52,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             catch (WrongOsmPaswordException e)
             {
                 _logger.Error($"Wrong relay server password {e}");
+                return await TryReadConfiguration(viewModel, smartDevice);
+            }
+            catch (OsmConnectionDataException e)
+            {
+                if (token.IsCancellationRequested) return false;
+                _logger.Error($"Wrong OSM data {e}");
                 return await TryReadConfiguration(viewModel, smartDevice);
             }
             catch (WrongDeviceTypeException e)

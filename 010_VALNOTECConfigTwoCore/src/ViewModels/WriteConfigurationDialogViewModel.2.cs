@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Application.Core.DataContext;
 using Application.Core.Exceptions;
+using Application.Core.Services.OsmCommandClient;
 using Application.Core.Interfaces.SerialPort;
 using Application.Core.Models;
 using Application.Core.MvvmApp.Models.ListModels;
@@ -65,8 +66,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         /// <summary>
         /// Runs one write of the given kind (the configuration, or the smart device sections) and
-        /// returns true when it completes. A rejected code, a blocked device or a wrong relay
-        /// password starts the write again so the next prompt shows its error state; other
+        /// returns true when it completes. A rejected code, a blocked device, a wrong relay
+        /// password or the OSM data the relay asks for (first try) starts the write again,
+        /// so the next prompt shows its error state; other
         /// failures are shown in the progress dialog and return false.
         /// </summary>
         private async Task<bool> TryWriteCommand(ProgressDialogViewModel viewModel, ConnectionTaskType taskType)
@@ -104,6 +106,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             catch (WrongOsmPaswordException e)
             {
                 _logger.Error($"Wrong relay server password {e}");
+                return await TryWriteCommand(viewModel, taskType);
+            }
+            catch (OsmConnectionDataException e)
+            {
+                if (token.IsCancellationRequested) return false;
+                _logger.Error($"Wrong OSM data {e}");
                 return await TryWriteCommand(viewModel, taskType);
             }
             catch (WrongDeviceTypeException e)
