@@ -215,7 +215,7 @@ namespace VALNOTEC.Config.Two.Tests
         /// <summary>
         /// A view model shown on the screen: an activity's or a (dialog) fragment's.
         /// </summary>
-        private static T Shown<T>(Func<T, bool> which) where T : class
+        internal static T Shown<T>(Func<T, bool> which) where T : class
         {
             var views = new List<object>();
             var managers = new Queue<FragmentManager>();
@@ -238,14 +238,14 @@ namespace VALNOTEC.Config.Two.Tests
             return views.OfType<IMvxAndroidView>().Select(v => v.ViewModel).OfType<T>().LastOrDefault(which);
         }
 
-        private static T WaitFor<T>(Func<T> find) where T : class
+        internal static T WaitFor<T>(Func<T> find) where T : class
         {
             T found = null;
             WaitUntil(() => (found = find()) != null);
             return found;
         }
 
-        private static void WaitUntil(Func<bool> condition)
+        internal static void WaitUntil(Func<bool> condition)
         {
             var watch = Stopwatch.StartNew();
             while (!condition())

@@ -157,7 +157,7 @@ namespace VALNOTEC.Config.Two.Tests
         {
             const uint detector = 0x05000123;
             var panel = StartPanel(DeviceType.TALROLOR300W);
-            var zones = NewConfigurationPage<ZonesAndDevicesViewModel>();
+            var zones = NewConfigurationPage<ZonesAndDevicesViewModel>(Main);
             lock (panel.State)
             {
                 panel.State.TransmittersInRange.Enqueue(detector);
@@ -177,7 +177,7 @@ namespace VALNOTEC.Config.Two.Tests
         public void SmartDeviceIsPairedReadAndWritten()
         {
             var panel = StartPanel(DeviceType.TALROLOR300W);
-            var smart = NewConfigurationPage<SmartHomeViewModel>().SmartHomeDevicesViewModel;
+            var smart = NewConfigurationPage<SmartHomeViewModel>(Main).SmartHomeDevicesViewModel;
             lock (panel.State)
             {
                 panel.State.SmartDevicesInRange.Enqueue(WallPlug);
@@ -207,7 +207,7 @@ namespace VALNOTEC.Config.Two.Tests
         public void SmartDevicesAreRefreshedAndUnpaired()
         {
             var panel = StartPanel(DeviceType.TALROLOR300W);
-            var smart = NewConfigurationPage<SmartHomeViewModel>().SmartHomeDevicesViewModel;
+            var smart = NewConfigurationPage<SmartHomeViewModel>(Main).SmartHomeDevicesViewModel;
             lock (panel.State)
             {
                 panel.State.SnapLDevices[WallPlugSerial] = WallPlug;
@@ -248,15 +248,15 @@ namespace VALNOTEC.Config.Two.Tests
         /// <summary>
         /// A new blank configuration (the default TALROLOR300W, as at first start) and its left-menu page of the type.
         /// </summary>
-        private T NewConfigurationPage<T>() where T : class
+        internal static T NewConfigurationPage<T>(MainViewModel main) where T : class
         {
             var context = Mvx.IoCProvider.Resolve<IDataContext>();
             var before = context.ObservableDevice;
-            ((NewConfigurationViewModel)Main.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is NewConfigurationViewModel).Content)
+            ((NewConfigurationViewModel)main.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is NewConfigurationViewModel).Content)
                 .NewConfigurationCommand(null);
-            Wait(() => context.ObservableDevice != before && Main.LeftMenuTabs.OfType<MenuItemModel>().Any(i => i.Content is T), "new configuration");
-            var item = Main.LeftMenuTabs.OfType<MenuItemModel>().First(i => i.Content is T);
-            Main.SetContent(item, true);
+            Wait(() => context.ObservableDevice != before && main.LeftMenuTabs.OfType<MenuItemModel>().Any(i => i.Content is T), "new configuration");
+            var item = main.LeftMenuTabs.OfType<MenuItemModel>().First(i => i.Content is T);
+            main.SetContent(item, true);
             return (T)(object)item.Content;
         }
 
@@ -372,7 +372,7 @@ namespace VALNOTEC.Config.Two.Tests
         /// <summary>
         /// An .efi2 image: name (zero-terminated) at byte 32, the version JSON at byte 288, then the code.
         /// </summary>
-        private static byte[] Efi2(string name, string version)
+        internal static byte[] Efi2(string name, string version)
         {
             var image = new byte[2048];
             new Random(7).NextBytes(image);

@@ -1,62 +1,63 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
+using Application.Core.DataContext;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
-using Application.Core.Domain.History;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Domain.MonitoringEvent;
-using Application.Core.Exceptions;
+using Application.Core.MvvmApp.Messages;
+using Application.Core.MvvmApp.Models.ListModels;
+using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.Models;
+using Application.Core.MvvmApp.ViewModels;
+using Application.Core.Resources;
 using Application.Core.Services;
-using DataContext = Application.Core.DataContext.DataContext;
+using MvvmCross;
+using MvvmCross.Plugin.Messenger;
 using Panel;
+using VALNOTEC.Config.Two.Android.ViewModels;
+using VALNOTEC.Config.Two.Android.Views;
+using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
+using static VALNOTEC.Config.Two.Tests.BluetoothJobsTests;
 
 namespace VALNOTEC.Config.Two.Tests
 {
     /// <summary>
-    /// The panel jobs over the OSM relay, through OsmConnectionService as the program joins it,
-    /// with the stand-in relay (in front of the stand-in panel) on a local port.
+    /// The panel jobs over the OSM relay, from the app's start as a new user runs them: the OSM connection added in
+    /// Connection settings, each job from the right menu, the prompts (OSM password, OSM data) answered as they come.
+    /// The stand-in relay (in front of the stand-in panel) listens on a local port.
     /// </summary>
+    [Collection("App")]
     public class OsmRelayTests : IDisposable
     {
         private const string Analyzer = "service-desk";
-        private const string Password = "relay-secret";
+        private const string Code = "2468";
+        private static uint _nextSerial = 0x00C30000;
+
+        private readonly MainViewModel _main;
+        private readonly IDataContext _context;
+        private readonly MemoryMapService _memoryMapService;
         private readonly PanelState _state;
         private readonly OsmRelayServer _relay;
-        private readonly MemoryMapService _memoryMapService;
-        private readonly OsmSettings _settings;
-        private readonly OsmConnectionService _connection;
+        // A password of its own for each relay, so the one the app keeps from an earlier test is refused as a wrong one.
+        private readonly string _password;
 
-        public OsmRelayTests()
+        public OsmRelayTests(AppFixture app)
         {
+            _main = (MainViewModel)((MainView)app.MainView).ViewModel;
+            _context = Mvx.IoCProvider.Resolve<IDataContext>();
             var crcService = new CrcService();
-            var binarySerializeService = new BinarySerializeService();
-            var cryptographyService = new CryptographyService();
-            var wirelessDeviceService = new WirelessDeviceService(new DataContext());
-            var smartDeviceService = new SmartDeviceService(new ParserService());
-            _memoryMapService = new MemoryMapService(binarySerializeService, cryptographyService, crcService);
-            var deviceService = new DeviceService(wirelessDeviceService, _memoryMapService, binarySerializeService, smartDeviceService);
+            _memoryMapService = new MemoryMapService(new BinarySerializeService(), new CryptographyService(), crcService);
 
             _state = PanelState.NewDevice(DeviceType.TALROLOR200NB, crcService);
-            _relay = new OsmRelayServer(_state, Analyzer, Password, 0).Start();
-
-            // What the user typed: the saved connection (address, port, analyzer name) and the
-            // session's OSM serial, device code, device type and password.
-            _settings = new OsmSettings
-            {
-                Connection = new OsmDeviceConnection { IP = "127.0.0.1", Port = _relay.Port.ToString(), AnalyzerName = Analyzer },
-                Serial = _state.SerialNumber.ToString(),
-                DeviceCode = _state.AdminCode,
-                DeviceType = OsmDeviceType.CP,
-                Password = Password
-            };
-
-            _connection = new OsmConnectionService(deviceService, _memoryMapService, wirelessDeviceService,
-                new UserService(new DataContext(), crcService, cryptographyService), cryptographyService, _settings,
-                new SnapService(crcService, deviceService, _memoryMapService), smartDeviceService, new FirmwareService());
+            _state.SerialNumber = Interlocked.Increment(ref _nextSerial);
+            _state.AdminCode = Code;
+            _password = "relay-" + _state.SerialNumber;
+            _relay = new OsmRelayServer(_state, Analyzer, _password, 0).Start();
+            AddAndSelectOsmConnection();
         }
 
         public void Dispose()
@@ -65,143 +66,184 @@ namespace VALNOTEC.Config.Two.Tests
         }
 
         [Fact]
-        public void ReadsConfigurationAndRefusesWrongPassword()
+        public void ReadsTheConfigurationAfterThePrompts()
         {
-            var device = _connection.ReadConfiguration(new ReadMemoryInputModel { ConnectionFeedback = Feedback() });
+            var config = PanelConfig();
+            _memoryMapService.SetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(config, 7000u);
+            lock (_state)
+            {
+                _state.SetMap(_memoryMapService.Serialize(config, _state.Map.Length));
+            }
 
-            Assert.Equal(DeviceType.TALROLOR200NB, device.Type);
-            Assert.Equal(_state.SerialNumber, device.SerialNumber);
-            Assert.Equal(_memoryMapService.Serialize(_memoryMapService.Deserialize(_state.Map.Take(_state.MapLength).ToArray())),
-                _memoryMapService.Serialize(device.Config));
+            RunMenuItem<ReadConfigurationViewModel>();
+            Answer(Prompt(Resource.OsmPasswordRequred), "guess");
+            Answer(Prompt(Resource.WrongOsmPassword), _password);
+            Answer(Prompt(Resource.OsmDataRequired), _state.SerialNumber.ToString(), Code, OsmDeviceType.Ogi);
+            WaitUntil(() => _context.CurrentContext?.SerialNumber == _state.SerialNumber && ReadProgressShown() == null);
 
-            _settings.Password = "guess";
-            Assert.Throws<WrongOsmPaswordException>(() =>
-                _connection.ReadConfiguration(new ReadMemoryInputModel { ConnectionFeedback = Feedback() }));
+            Assert.Equal(DeviceType.TALROLOR200NB, _context.CurrentContext.Type);
+            Assert.Equal(7000u, _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(_context.CurrentContext.Config).Value);
         }
 
         [Fact]
-        public void WritesConfigurationAndResetsThePanel()
+        public void WritesTwoChangedValuesAndResetsThePanel()
         {
-            var device = _connection.ReadConfiguration(new ReadMemoryInputModel { ConnectionFeedback = Feedback() });
-            var delay = _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(device.Config).Value;
+            ReadPanel();
+            var config = _context.CurrentContext.Config;
+            var delay = _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(config).Value;
+            var detection = _memoryMapService.GetParam<TalrolorTimeToDetectLossOfWirelessDetectors>(config).Value;
+            _memoryMapService.SetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(config, delay + 1000);
+            _memoryMapService.SetParam<TalrolorTimeToDetectLossOfWirelessDetectors>(config, detection + 60000);
             int restarts = _state.Restarts;
 
-            _memoryMapService.SetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(device.Config, delay + 100);
-            _connection.WriteConfiguration(new WriteMemoryInputModel { Device = device, ConnectionFeedback = Feedback() });
+            RunMenuItem<WriteConfigurationDialogViewModel>();
+            var dialog = WaitFor(() => Shown<WriteConfigurationDialogViewModel>(_ => true));
+            var parts = dialog.GeneralOptionsGroup.OfType<HeaderListItemModel>().Single().Items.OfType<CheckableListItemModel>().ToList();
+            parts.Single(p => p.Text == Resource.SettingsConfig).Checked = true;
+            dialog.WriteCommand();
+            AnswerPromptsUntil(() => _state.Restarts > restarts);
 
-            var panelConfig = _memoryMapService.Deserialize(_state.Map.Take(_state.MapLength).ToArray());
-            Assert.Equal(delay + 100, _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(panelConfig).Value);
-            Assert.Equal(restarts + 1, _state.Restarts);
+            Assert.Equal(delay + 1000, _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(PanelConfig()).Value);
+            Assert.Equal(detection + 60000, _memoryMapService.GetParam<TalrolorTimeToDetectLossOfWirelessDetectors>(PanelConfig()).Value);
         }
 
         [Fact]
-        public void ReadsEventsHistory()
+        public void ReadsTheEventsHistory()
         {
-            _state.AddEvent(MonitoringEventType.ServiceEnd, 1);
-            _state.AddEvent(MonitoringEventType.StateBegin, 2);
-            _state.AddEvent(MonitoringEventType.ServiceEnd, 3);
-            var sectors = new List<HistoryLogicalSector>();
+            _state.AddEvent(MonitoringEventType.Failure, 1);
+            _state.AddEvent(MonitoringEventType.FailureEnd, 1);
+            _state.AddEvent(MonitoringEventType.OutputOn, 2);
 
-            _connection.ReadEventsHistory(new ReadHistoryInputModel
-            {
-                ConnectionFeedback = Feedback(),
-                OnHistoryInfoReceived = _ => { },
-                OnHistorySectorReceived = sector =>
-                {
-                    sectors.Add(sector);
-                    return true;
-                }
-            });
-
-            Assert.Equal(3, sectors.Where(s => s.PageData != null).Sum(s => s.PageData.HistoryEntries.Count));
+            var history = RunMenuItem<EventsHistoryAndroidViewModel>();
+            history.StartConnectionCommand();
+            AnswerPromptsUntil(() => !history.IsReadingHistory && history.LogEvents?.Count >= 3);
+            history.CloseCommand().Wait();
         }
 
         [Fact]
-        public void UpdatesFirmware()
+        public void UpdatesTheFirmware()
         {
-            var image = Enumerable.Range(0, 1000).Select(i => (byte)(i * 7)).ToArray();
+            var image = BluetoothPanelJobsTests.Efi2("TALROLOR200NB_MAIN", "2.1.0");
+            var firmware = RunMenuItem<FirmwareUpdateAndroidViewModel>();
+            firmware.ImportFirmware("talrolor200nb_2_1_0.efi2", image);
 
-            _connection.UpdateFirmware(new FirmwareUpdateInputModel
-            {
-                ConnectionFeedback = Feedback(),
-                FirmwareData = image,
-                FirmwareCode = _state.FirmwareCode
-            });
-
+            firmware.Open(firmware.FirmwareFiles.Last());
+            AnswerPromptsUntil(() => firmware.IsFinished && _state.FirmwareAccepted);
             Assert.Equal(image, _state.FirmwareImage.ToArray());
-            Assert.True(_state.FirmwareAccepted);
-        }
-
-        [Fact]
-        public void JobsNotOfferedOverOsmAreRefused()
-        {
-            var input = new WriteMemoryInputModel { ConnectionFeedback = Feedback() };
-            Assert.Throws<NotSupportedException>(() => _connection.RestoreDefaults(input));
-            Assert.Throws<NotSupportedException>(() => _connection.GetWirelessDeviceSerialNumber(input));
-            Assert.Throws<NotSupportedException>(() => _connection.RegisterWirelessDevice(input, null));
-            Assert.Throws<NotSupportedException>(() => _connection.WritePairUnpairSmart(input, default));
-        }
-
-        private static ConnectionFeedbackModel Feedback()
-        {
-            return new ConnectionFeedbackModel
-            {
-                ReceivedMessageFromDevice = () => { },
-                ChangeProgressValue = _ => { },
-                IsWritingConfiguration = _ => { },
-                UpdateStepNumber = _ => { },
-                UpdateDeviceSteps = _ => { },
-                GetOsmData = _ => Task.FromResult<OsmDataModel>(null),
-                GetOsmPassword = () => Task.FromResult<string>(null),
-                CheckFirmwareVersion = (_, __) => Task.FromResult(true)
-            };
+            firmware.CloseCommand().Wait();
         }
 
         /// <summary>
-        /// The OSM settings as the app's configuration service gives them: address, port and
-        /// analyzer name from the saved connection, the rest from the session.
+        /// Restore defaults, detection and pairing aren't carried over the relay: the app says so (the Device state
+        /// refusal: ScreensTests).
         /// </summary>
-        private class OsmSettings : IAppConfigurationService
+        [Fact]
+        public void RefusesTheJobsTheRelayDoesNotCarry()
         {
-            public OsmDeviceConnection Connection { get; set; }
-            public string Serial { get; set; }
-            public string DeviceCode { get; set; }
-            public OsmDeviceType DeviceType { get; set; }
-            public string Password { get; set; }
+            RunMenuItem<RestoreDefaultsViewModel>();
+            var info = WaitFor(() => Shown<InfoDialogViewModel>(d => d.InfoMessage == Resource.RestoreDefaultsOsmServerConnectionNotSupported));
+            info.CloseCommand().Wait();
 
-            public ConnectionType GetConnectionType() => ConnectionType.OsmServer;
-            public string GetConnectionName() => null;
-            public string GetInformationConnectionName() => null;
-            public OsmDeviceConnection GetOsmConnectionParams() => new OsmDeviceConnection
+            var snackbars = new List<string>();
+            using var token = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<SnackBarMessage>(
+                m => snackbars.Add(m.SnackBarMessageModel.Message), MvxReference.Strong);
+            BluetoothPanelJobsTests.NewConfigurationPage<ZonesAndDevicesViewModel>(_main).DetectDeviceCommand();
+            WaitUntil(() => snackbars.Contains(Resource.WirelessDeviceDetectionNotSupperted));
+
+            BluetoothPanelJobsTests.NewConfigurationPage<SmartHomeViewModel>(_main).SmartHomeDevicesViewModel.PairDeviceCommand();
+            info = WaitFor(() => Shown<InfoDialogViewModel>(d => d.InfoMessage == Resource.SmartActionOsmServerConnectionNotSupported));
+            info.CloseCommand().Wait();
+        }
+
+        /// <summary>
+        /// Connection settings (right menu): Add, OSM server, the relay's address, port and analyzer name, add, save.
+        /// </summary>
+        private void AddAndSelectOsmConnection()
+        {
+            var settings = RunMenuItem<ConnectionSettingsAndroidViewModel>();
+            settings.AddConnectionCommand();
+            var add = WaitFor(() => Shown<AddConnectionAndroidViewModel>(_ => true));
+            add.OsmServerSelectedCommand();
+            var fields = add.ConnectionDefinitionGroup.OfType<TextListItemModel>().Where(f => f.IsVisible).ToList();
+            fields[0].Value = "Relay " + _relay.Port;
+            fields[1].Value = "127.0.0.1";
+            fields[2].Value = _relay.Port.ToString();
+            fields[3].Value = Analyzer;
+            add.AddConnectionCommand();
+            WaitUntil(() => settings.ConnectionsGroup.OfType<OsmConnection>().Any(c => c.IsSelected && c.Port == _relay.Port.ToString()));
+            settings.SaveConfigurationCommand();
+            WaitUntil(() => Shown<ConnectionSettingsAndroidViewModel>(_ => true) == null);
+        }
+
+        private void ReadPanel()
+        {
+            RunMenuItem<ReadConfigurationViewModel>();
+            AnswerPromptsUntil(() => _context.CurrentContext?.SerialNumber == _state.SerialNumber && ReadProgressShown() == null);
+        }
+
+        /// <summary>
+        /// Answers each prompt the job shows, as the user does: the OSM password, the OSM data.
+        /// </summary>
+        private void AnswerPromptsUntil(Func<bool> done)
+        {
+            var answered = new HashSet<PasswordDialogViewModel>();
+            WaitUntil(() =>
             {
-                ConnectionName = "name",
-                DeviceType = DeviceType,
-                OsmPassword = Password,
-                AccessCode = DeviceCode,
-                SerialNumber = Serial,
-                IP = Connection.IP,
-                Port = Connection.Port,
-                AnalyzerName = Connection.AnalyzerName
-            };
-            public void SetOsmConnectionParams(OsmDeviceConnection osmDeviceConnection) { }
-            public string GetServiceOrInstallerCode(uint serialNumber) => null;
-            public void SetServiceOrInstallerCode(uint serialNumber, string code) { }
-            public string GetAdminCode() => null;
-            public void SetAdminCode(string code) { }
-            public object GetConfiguration() => null;
-            public void SaveConfiguration() { }
-            public void PrepareConfiguration() { }
-            public void SetSkipVersion(string number) { }
-            public string GetSkipVersion() => null;
-            public void SetDependent() { }
-            public string GetOsmPassword() => Password;
-            public void SetOsmPassword(string password) => Password = password;
-            public string GetOsmSerial() => Serial;
-            public void SetOsmSerial(string serial) => Serial = serial;
-            public string GetOsmDeviceCode() => DeviceCode;
-            public void SetOsmDeviceCode(string code) => DeviceCode = code;
-            public OsmDeviceType GetOsmDeviceType() => DeviceType;
-            public void SetOsmDeviceType(OsmDeviceType deviceType) => DeviceType = deviceType;
+                var prompt = Shown<PasswordDialogViewModel>(d => !answered.Contains(d));
+                if (prompt != null)
+                {
+                    answered.Add(prompt);
+                    if (prompt.Title == Resource.OsmPasswordRequred || prompt.Title == Resource.WrongOsmPassword)
+                        Answer(prompt, _password);
+                    else
+                        Answer(prompt, _state.SerialNumber.ToString(), Code, OsmDeviceType.Ogi);
+                }
+                return done();
+            });
+        }
+
+        private static PasswordDialogViewModel Prompt(string title)
+        {
+            return WaitFor(() => Shown<PasswordDialogViewModel>(d => d.Title == title));
+        }
+
+        /// <summary>
+        /// Types the values into the prompt's fields in order (a type is chosen from the ones the prompt offers) and
+        /// confirms. The dialog's OK button isn't wired to its command yet (issue 17): its view model's command runs.
+        /// </summary>
+        private static void Answer(PasswordDialogViewModel prompt, params object[] values)
+        {
+            var fields = prompt.GeneralGroup.ToList();
+            for (int i = 0; i < values.Length; i++)
+            {
+                switch (fields[i])
+                {
+                    case PasswordTextListItemModel code: code.Value = (string)values[i]; break;
+                    case TextListItemModel text: text.Value = (string)values[i]; break;
+                    case ComboBoxListItemModel list: list.SelectedItem = list.ComboBoxItems.Single(values[i].Equals); break;
+                }
+            }
+            prompt.RetryCommand();
+        }
+
+        private T RunMenuItem<T>() where T : class
+        {
+            var item = _main.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is T);
+            _main.SetContentCommand(item);
+            return (T)(object)item.Content;
+        }
+
+        private static ProgressDialogViewModel ReadProgressShown()
+        {
+            return Shown<ProgressDialogViewModel>(d => d.Title == Resource.ReadConfiguration);
+        }
+
+        private Application.Core.Domain.MemoryMap.Config PanelConfig()
+        {
+            lock (_state)
+            {
+                return _memoryMapService.Deserialize(_state.Map.Take(_state.MapLength).ToArray());
+            }
         }
     }
 }
