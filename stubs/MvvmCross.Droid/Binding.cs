@@ -1,8 +1,9 @@
 // Stand-in for MvvmCross's Android part: data binding (MvvmCross.Binding.*, MvvmCross.Platforms.Android.Binding.*).
-// A small reflective binder: a fluent binding set binds a target property (For) of a view to a property path (To) of
-// the owner's view model, optionally through a value converter. It watches INotifyPropertyChanged along the path and
-// sets the target whenever the value changes (one way). The target binding bases and the factory registry are there
-// for the app's own named target (FocusText).
+// A small reflective binder: a fluent binding set, or a layout's local:MvxBind attribute when the layout is inflated by
+// BindingInflate, binds a target of a view to a property path of the binding context's data context (the view model),
+// optionally through a value converter. It watches INotifyPropertyChanged along the path and the data context, sets
+// the target whenever the value changes, and for two-way targets (EditText Text, CompoundButton Checked, the app's
+// FocusText) writes the view's changes back. Targets: a registered named target, Click (a command), or a property.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,7 +11,11 @@ using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Windows.Input;
+using Android.Content;
+using Android.Util;
 using Android.Views;
+using Android.Widget;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Binding.Bindings.Target.Construction;
 using MvvmCross.Converters;
@@ -146,6 +151,132 @@ namespace MvvmCross.Binding.Bindings.Target
             }
         }
     }
+
+    /// <summary>
+    /// A property of the view, set by reflection (an equal value is not set again). Two-way by default for EditText
+    /// Text and CompoundButton Checked: typing (TextChanged) and ticking (CheckedChange) report the new value.
+    /// </summary>
+    public class MvxPropertyInfoTargetBinding : MvxConvertingTargetBinding
+    {
+        private readonly PropertyInfo _property;
+
+        public MvxPropertyInfoTargetBinding(object target, PropertyInfo property)
+            : base(target)
+        {
+            _property = property;
+        }
+
+        public override Type TargetType => _property.PropertyType;
+
+        public override MvxBindingMode DefaultMode =>
+            (Target is EditText && _property.Name == nameof(TextView.Text)) || (Target is CompoundButton && _property.Name == nameof(CompoundButton.Checked))
+                ? MvxBindingMode.TwoWay : MvxBindingMode.OneWay;
+
+        protected override object MakeSafeValue(object value) => Coerce(value, TargetType);
+
+        protected override bool ShouldSkipSetValueForViewSpecificReasons(object target, object value) => Equals(_property.GetValue(target), value);
+
+        protected override void SetValueImpl(object target, object value) => _property.SetValue(target, value);
+
+        public override void SubscribeToEvents()
+        {
+            if (Target is TextView text && _property.Name == nameof(TextView.Text))
+            {
+                text.TextChanged += OnTextChanged;
+            }
+            if (Target is CompoundButton check && _property.Name == nameof(CompoundButton.Checked))
+            {
+                check.CheckedChange += OnCheckedChange;
+            }
+        }
+
+        protected override void Dispose(bool isDisposing)
+        {
+            if (Target is TextView text)
+            {
+                text.TextChanged -= OnTextChanged;
+            }
+            if (Target is CompoundButton check)
+            {
+                check.CheckedChange -= OnCheckedChange;
+            }
+        }
+
+        private void OnTextChanged(object sender, global::Android.Text.TextChangedEventArgs e) => FireValueChanged(((TextView)sender).Text);
+
+        private void OnCheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e) => FireValueChanged(e.IsChecked);
+
+        internal static object Coerce(object value, Type type)
+        {
+            if (value == null)
+            {
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            }
+            if (type.IsInstanceOfType(value))
+            {
+                return value;
+            }
+            if (type == typeof(string))
+            {
+                return System.Convert.ToString(value, CultureInfo.CurrentUICulture);
+            }
+            var underlying = Nullable.GetUnderlyingType(type) ?? type;
+            return underlying.IsEnum ? Enum.ToObject(underlying, value) : System.Convert.ChangeType(value, underlying, CultureInfo.CurrentUICulture);
+        }
+    }
+
+    /// <summary>"Click": a tap runs the command (without parameter) when it can execute; the view is enabled as it can.</summary>
+    public class MvxViewClickBinding : MvxTargetBinding
+    {
+        private ICommand _command;
+
+        public MvxViewClickBinding(View view)
+            : base(view)
+        {
+            view.Click += OnClick;
+        }
+
+        public override Type TargetType => typeof(ICommand);
+
+        public override void SetValue(object value)
+        {
+            if (_command != null)
+            {
+                _command.CanExecuteChanged -= OnCanExecuteChanged;
+            }
+            _command = value as ICommand;
+            if (_command != null)
+            {
+                _command.CanExecuteChanged += OnCanExecuteChanged;
+            }
+            OnCanExecuteChanged(this, EventArgs.Empty);
+        }
+
+        protected override void Dispose(bool isDisposing)
+        {
+            if (Target is View view)
+            {
+                view.Click -= OnClick;
+            }
+            SetValue(null);
+        }
+
+        private void OnCanExecuteChanged(object sender, EventArgs e)
+        {
+            if (Target is View view)
+            {
+                view.Enabled = _command != null && _command.CanExecute(null);
+            }
+        }
+
+        private void OnClick(object sender, EventArgs e)
+        {
+            if (_command != null && _command.CanExecute(null))
+            {
+                _command.Execute(null);
+            }
+        }
+    }
 }
 
 namespace MvvmCross.Platforms.Android.Binding.Target
@@ -166,7 +297,7 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
         void RegisterCustomBindingFactory<TView>(string customName, Func<TView, IMvxTargetBinding> creator) where TView : class;
     }
 
-    /// <summary>Named target bindings by view type (MvvmCross uses them for layouts' MvxBind; the app's layouts have none).</summary>
+    /// <summary>Named target bindings by view type, for layouts' MvxBind.</summary>
     public class MvxTargetBindingFactoryRegistry : IMvxTargetBindingFactoryRegistry
     {
         private readonly List<(Type ViewType, string Name, Func<object, IMvxTargetBinding> Creator)> _factories =
@@ -177,6 +308,21 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
             _factories.Add((typeof(TView), customName, target => creator((TView)target)));
         }
 
+        /// <summary>The binding of the view's named target: a registered one, Click, or the view's property (null: none).</summary>
+        internal IMvxTargetBinding CreateBinding(object target, string name)
+        {
+            var custom = _factories.LastOrDefault(f => f.Name == name && f.ViewType.IsInstanceOfType(target));
+            if (custom.Creator != null)
+            {
+                return custom.Creator(target);
+            }
+            if (name == "Click" && target is View view)
+            {
+                return new MvxViewClickBinding(view);
+            }
+            var property = MvvmCross.Binding.BindingContext.MvxPropertyPath.FindProperty(target.GetType(), name);
+            return property == null ? null : new MvxPropertyInfoTargetBinding(target, property);
+        }
     }
 }
 
@@ -292,7 +438,9 @@ namespace MvvmCross.Binding.BindingContext
 
         internal void Apply()
         {
-            var binding = new MvxPropertyBinding(_owner.BindingContext, _target, _targetName, _sourcePath, _converter, _converterParameter);
+            var property = MvxPropertyPath.FindProperty(_target.GetType(), _targetName ?? string.Empty)
+                ?? throw new ArgumentException($"{_target.GetType().Name} has no property {_targetName} to bind");
+            var binding = new MvxPropertyBinding(_owner.BindingContext, new MvxPropertyInfoTargetBinding(_target, property), _sourcePath, _converter, _converterParameter, MvxBindingMode.Default);
             _owner.BindingContext.RegisterBinding(_target, binding);
         }
     }
@@ -319,35 +467,149 @@ namespace MvvmCross.Binding.BindingContext
             }
             return names.ToArray();
         }
+
+        /// <summary>"A.B[Key].C" -> A, B, [Key], C; an empty path or "." is the data context itself.</summary>
+        public static string[] Parse(string path)
+        {
+            var names = new List<string>();
+            foreach (var part in (path ?? string.Empty).Split('.', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                var bracket = part.IndexOf('[');
+                if (bracket != 0)
+                {
+                    names.Add(bracket < 0 ? part : part.Substring(0, bracket));
+                }
+                if (bracket >= 0)
+                {
+                    names.Add(part.Substring(bracket));
+                }
+            }
+            return names.ToArray();
+        }
+
+        /// <summary>The public instance property of that name, the most derived one when a class hides another.</summary>
+        public static PropertyInfo FindProperty(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                var property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (property != null && property.GetIndexParameters().Length == 0)
+                {
+                    return property;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The value of one path step: a property, or "[Key]" of the object's indexer.</summary>
+        public static object Read(object source, string name)
+        {
+            if (!name.StartsWith("["))
+            {
+                return FindProperty(source.GetType(), name)?.GetValue(source);
+            }
+            var indexer = source.GetType().GetProperties().FirstOrDefault(p => p.GetIndexParameters().Length == 1);
+            var key = name.Substring(1, name.Length - 2).Trim('\'', ' ');
+            return indexer?.GetValue(source, new[] { System.Convert.ChangeType(key, indexer.GetIndexParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
+        }
+    }
+
+    /// <summary>One binding of an MvxBind text: "Target Path[, Converter=Name][, ConverterParameter=Value][, Mode=TwoWay]".</summary>
+    internal sealed class MvxBindingDescription
+    {
+        public string Target { get; private set; }
+        public string[] SourcePath { get; private set; }
+        public string Converter { get; private set; }
+        public object ConverterParameter { get; private set; }
+        public MvxBindingMode Mode { get; private set; }
+
+        /// <summary>The bindings of an MvxBind text, separated by ';' (values may be quoted with ').</summary>
+        public static IEnumerable<MvxBindingDescription> Parse(string text)
+        {
+            foreach (var binding in Split(text, ';'))
+            {
+                var parts = Split(binding, ',');
+                var head = parts[0].Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                var description = new MvxBindingDescription { Target = head[0], SourcePath = MvxPropertyPath.Parse(head.Length > 1 ? head[1] : null) };
+                foreach (var option in parts.Skip(1))
+                {
+                    var equals = option.IndexOf('=');
+                    var value = option.Substring(equals + 1).Trim().Trim('\'');
+                    switch (equals < 0 ? option : option.Substring(0, equals).Trim())
+                    {
+                        case "Converter":
+                            description.Converter = value;
+                            break;
+                        case "ConverterParameter":
+                            description.ConverterParameter = value;
+                            break;
+                        case "Mode":
+                            description.Mode = Enum.Parse<MvxBindingMode>(value);
+                            break;
+                        default:
+                            throw new FormatException($"MvxBind \"{binding}\": unknown option {option}");
+                    }
+                }
+                yield return description;
+            }
+        }
+
+        private static List<string> Split(string text, char separator)
+        {
+            var parts = new List<string>();
+            var quoted = false;
+            var start = 0;
+            for (var i = 0; i <= text.Length; i++)
+            {
+                if (i < text.Length && text[i] == '\'')
+                {
+                    quoted = !quoted;
+                }
+                else if (i == text.Length || (text[i] == separator && !quoted))
+                {
+                    var part = text.Substring(start, i - start).Trim();
+                    if (part.Length > 0)
+                    {
+                        parts.Add(part);
+                    }
+                    start = i + 1;
+                }
+            }
+            return parts;
+        }
     }
 
     /// <summary>
     /// One live binding: follows the source path from the data context, listening to PropertyChanged on every
-    /// object on the way, and pushes the (converted) value to the target.
+    /// object on the way, and pushes the (converted) value to the target; in two-way mode the target's changes are
+    /// converted back and set on the path's last property.
     /// </summary>
     internal sealed class MvxPropertyBinding : IDisposable
     {
         private readonly IMvxBindingContext _context;
-        private readonly object _target;
-        private readonly string _targetName;
+        private readonly IMvxTargetBinding _target;
         private readonly string[] _sourcePath;
         private readonly IMvxValueConverter _converter;
         private readonly object _converterParameter;
-        private readonly PropertyInfo _targetProperty;
+        private readonly MvxBindingMode _mode;
         private readonly List<(INotifyPropertyChanged Source, string Name)> _listening = new List<(INotifyPropertyChanged, string)>();
+        private object _leaf;
         private bool _disposed;
 
-        public MvxPropertyBinding(IMvxBindingContext context, object target, string targetName, string[] sourcePath, IMvxValueConverter converter, object converterParameter)
+        public MvxPropertyBinding(IMvxBindingContext context, IMvxTargetBinding target, string[] sourcePath, IMvxValueConverter converter, object converterParameter, MvxBindingMode mode)
         {
             _context = context;
             _target = target;
-            _targetName = targetName;
             _sourcePath = sourcePath;
             _converter = converter;
             _converterParameter = converterParameter;
+            _mode = mode == MvxBindingMode.Default ? target.DefaultMode : mode;
 
-            _targetProperty = target.GetType().GetProperty(targetName ?? string.Empty)
-                ?? throw new ArgumentException($"{target.GetType().Name} has no property {targetName} to bind");
+            if (_mode == MvxBindingMode.TwoWay || _mode == MvxBindingMode.OneWayToSource)
+            {
+                _target.SubscribeToEvents();
+                _target.ValueChanged += OnTargetValueChanged;
+            }
             _context.DataContextChanged += OnDataContextChanged;
             Update();
         }
@@ -356,6 +618,8 @@ namespace MvvmCross.Binding.BindingContext
         {
             _disposed = true;
             _context.DataContextChanged -= OnDataContextChanged;
+            _target.ValueChanged -= OnTargetValueChanged;
+            _target.Dispose();
             StopListening();
         }
 
@@ -376,54 +640,55 @@ namespace MvvmCross.Binding.BindingContext
                 return;
             }
             StopListening();
+            _leaf = null;
             var value = _context.DataContext;
-            var found = value != null;
-            foreach (var name in _sourcePath)
-            {
-                if (value == null)
-                {
-                    found = false;
-                    break;
-                }
-                if (value is INotifyPropertyChanged notifying)
-                {
-                    notifying.PropertyChanged += OnSourcePropertyChanged;
-                    _listening.Add((notifying, name));
-                }
-                value = value.GetType().GetProperty(name)?.GetValue(value);
-            }
-            if (!found && _context.DataContext == null)
+            if (value == null)
             {
                 return;
             }
-            var targetType = _targetProperty.PropertyType;
+            for (var i = 0; i < _sourcePath.Length && value != null; i++)
+            {
+                var name = _sourcePath[i];
+                if (value is INotifyPropertyChanged notifying && _mode != MvxBindingMode.OneTime)
+                {
+                    notifying.PropertyChanged += OnSourcePropertyChanged;
+                    _listening.Add((notifying, name.StartsWith("[") ? "Item[]" : name));
+                }
+                _leaf = i == _sourcePath.Length - 1 ? value : null;
+                value = MvxPropertyPath.Read(value, name);
+            }
+            if (_mode == MvxBindingMode.OneWayToSource)
+            {
+                return;
+            }
             if (_converter != null)
             {
-                value = _converter.Convert(value, targetType, _converterParameter, CultureInfo.CurrentUICulture);
+                value = _converter.Convert(value, _target.TargetType, _converterParameter, CultureInfo.CurrentUICulture);
                 if (value == MvxBindingConstant.DoNothing || value == MvxBindingConstant.UnsetValue)
                 {
                     return;
                 }
             }
-            _targetProperty.SetValue(_target, Coerce(value, targetType));
+            _target.SetValue(value);
         }
 
-        private static object Coerce(object value, Type type)
+        private void OnTargetValueChanged(object sender, MvxTargetChangedEventArgs e)
         {
-            if (value == null)
+            var property = _leaf == null ? null : MvxPropertyPath.FindProperty(_leaf.GetType(), _sourcePath.Last());
+            if (property == null || !property.CanWrite)
             {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
+                return;
             }
-            if (type.IsInstanceOfType(value))
+            var value = e.Value;
+            if (_converter != null)
             {
-                return value;
+                value = _converter.ConvertBack(value, property.PropertyType, _converterParameter, CultureInfo.CurrentUICulture);
+                if (value == MvxBindingConstant.DoNothing || value == MvxBindingConstant.UnsetValue)
+                {
+                    return;
+                }
             }
-            if (type == typeof(string))
-            {
-                return System.Convert.ToString(value, CultureInfo.CurrentUICulture);
-            }
-            var underlying = Nullable.GetUnderlyingType(type) ?? type;
-            return underlying.IsEnum ? Enum.ToObject(underlying, value) : System.Convert.ChangeType(value, underlying, CultureInfo.CurrentUICulture);
+            property.SetValue(_leaf, MvxPropertyInfoTargetBinding.Coerce(value, property.PropertyType));
         }
 
         private void StopListening()
@@ -439,21 +704,63 @@ namespace MvvmCross.Binding.BindingContext
 
 namespace MvvmCross.Platforms.Android.Binding.BindingContext
 {
+    using MvvmCross.Binding;
     using MvvmCross.Binding.BindingContext;
+    using MvvmCross.Binding.Bindings.Target.Construction;
 
     /// <summary>The binding context of an Android view, which also keeps the layout inflater its layouts use.</summary>
     public class MvxAndroidBindingContext : MvxBindingContext
     {
         public LayoutInflater LayoutInflater { get; set; }
 
-        /// <summary>
-        /// Inflates the layout. Layouts carry no MvxBind attributes here (the app binds in code), so nothing more is
-        /// attached.
-        /// </summary>
-        public View BindingInflate(int resourceId, ViewGroup viewGroup)
+        /// <summary>Inflates the layout, binding each view's local:MvxBind to this context.</summary>
+        public View BindingInflate(int resourceId, ViewGroup viewGroup) => BindingInflate(resourceId, viewGroup, viewGroup != null);
+
+        public View BindingInflate(int resourceId, ViewGroup viewGroup, bool attachToRoot)
         {
             var inflater = LayoutInflater ?? throw new InvalidOperationException("BindingInflate before OnCreateView: no layout inflater yet");
-            return inflater.Inflate(resourceId, viewGroup);
+            return new MvxLayoutInflater(inflater.Context, this).Inflate(resourceId, viewGroup, attachToRoot);
+        }
+    }
+
+    /// <summary>
+    /// The inflater of BindingInflate: each view's local:MvxBind
+    /// ("Target Path[, Converter=Name][, ConverterParameter=Value][, Mode=TwoWay|OneWay|OneTime]; ...") is bound to the
+    /// binding context, targets from the registry (named ones, Click, properties), converters by their registered name.
+    /// </summary>
+    internal sealed class MvxLayoutInflater : LayoutInflater
+    {
+        private const string ResAuto = "http://schemas.android.com/apk/res-auto";
+        private readonly IMvxBindingContext _bindingContext;
+
+        public MvxLayoutInflater(Context context, IMvxBindingContext bindingContext)
+            : base(context)
+        {
+            _bindingContext = bindingContext;
+        }
+
+        protected override void OnViewCreated(View view, IAttributeSet attrs)
+        {
+            var text = attrs.GetAttributeValue(ResAuto, "MvxBind");
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                return;
+            }
+            var ioc = Mvx.IoCProvider;
+            var targets = (ioc.CanResolve<IMvxTargetBindingFactoryRegistry>() ? ioc.Resolve<IMvxTargetBindingFactoryRegistry>() : null) as MvxTargetBindingFactoryRegistry
+                ?? new MvxTargetBindingFactoryRegistry();
+            var converters = ioc.CanResolve<IMvxValueConverterRegistry>() ? ioc.Resolve<IMvxValueConverterRegistry>() : null;
+            foreach (var description in MvxBindingDescription.Parse(text))
+            {
+                var target = targets.CreateBinding(view, description.Target);
+                var converter = description.Converter == null ? null : converters?.Find(description.Converter);
+                if (target == null || (description.Converter != null && converter == null))
+                {
+                    System.Diagnostics.Trace.TraceWarning($"MvxBind \"{text}\" on {view.GetType().Name}: no target {description.Target} or converter {description.Converter}");
+                    continue;
+                }
+                _bindingContext.RegisterBinding(view, new MvxPropertyBinding(_bindingContext, target, description.SourcePath, converter, description.ConverterParameter, description.Mode));
+            }
         }
     }
 

@@ -33,6 +33,10 @@ namespace MvvmCross.Platforms.Android.Core
             ApplicationContext = applicationContext;
         }
 
+        /// <summary>The view models' and views' converters, and MvvmCross's own (Visibility, InvertedVisibility, NativeColor).</summary>
+        protected override IEnumerable<Assembly> ValueConverterAssemblies =>
+            base.ValueConverterAssemblies.Concat(GetViewAssemblies()).Append(typeof(MvxAndroidSetup).Assembly).Distinct();
+
         /// <summary>Assemblies holding the app's views (activities and fragments).</summary>
         public virtual IEnumerable<Assembly> GetViewAssemblies()
         {

@@ -2,7 +2,8 @@
 // MvvmCross.Droid.Support.V4, MvvmCross.Platforms.Android.Views). They carry the ViewModel (which is the binding
 // context's DataContext), make sure the setup has run, load their view model when nobody gave them one, and forward
 // the view lifecycle to it (OnCreate -> ViewCreated, OnStart -> ViewAppearing, OnResume -> ViewAppeared, OnPause ->
-// ViewDisappearing, OnStop -> ViewDisappeared, OnDestroy -> ViewDestroy).
+// ViewDisappearing, OnStop -> ViewDisappeared, OnDestroy -> ViewDestroy). An activity's SetContentView(layout) and
+// MvxRecyclerView's items inflate with BindingInflate, so their layouts' MvxBind bindings are live.
 using System;
 using System.Linq;
 using Android.OS;
@@ -89,6 +90,14 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
             }
             base.OnCreate(savedInstanceState);
             ViewModel?.ViewCreated();
+        }
+
+        /// <summary>Inflates the layout with its bindings to this activity's view model.</summary>
+        public override void SetContentView(int layoutResID)
+        {
+            var bindingContext = (MvxAndroidBindingContext)BindingContext;
+            bindingContext.LayoutInflater ??= LayoutInflater;
+            SetContentView(bindingContext.BindingInflate(layoutResID, null));
         }
 
         protected override void OnStart()
@@ -325,14 +334,134 @@ namespace MvvmCross.Droid.Support.Fragment
 
 namespace MvvmCross.Droid.Support.V7.RecyclerView
 {
+    using System.Collections;
+    using System.Collections.Specialized;
+    using System.Windows.Input;
+    using global::Android.Content;
+    using global::Android.Util;
+    using MvvmCross.Droid.Support.V7.RecyclerView.ItemTemplates;
+
     /// <summary>
-    /// MvvmCross's RecyclerView (the app only names its assembly).
+    /// MvvmCross's RecyclerView: shows ItemsSource, each item inflated (BindingInflate) from the template the layout
+    /// names - local:MvxItemTemplate="@layout/x", or local:MvxTemplateSelector="Type, Assembly" choosing one by item -
+    /// and bound to the item; a tap on an item runs ItemClick with the item.
     /// </summary>
     public class MvxRecyclerView : AndroidX.RecyclerView.Widget.RecyclerView
     {
-        public MvxRecyclerView(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs)
+        private const string ResAuto = "http://schemas.android.com/apk/res-auto";
+        private readonly MvxRecyclerAdapter _adapter = new MvxRecyclerAdapter();
+
+        public MvxRecyclerView(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {
+            var selector = attrs?.GetAttributeValue(ResAuto, "MvxTemplateSelector");
+            ItemTemplateSelector = string.IsNullOrEmpty(selector)
+                ? new MvxDefaultTemplateSelector()
+                : (IMvxTemplateSelector)Activator.CreateInstance(Type.GetType(selector, true));
+            var template = attrs?.GetAttributeResourceValue(ResAuto, "MvxItemTemplate", 0) ?? 0;
+            if (template != 0)
+            {
+                ItemTemplateId = template;
+            }
+            SetLayoutManager(new AndroidX.RecyclerView.Widget.LinearLayoutManager(context));
+            SetAdapter(_adapter);
+        }
+
+        public IEnumerable ItemsSource
+        {
+            get => _adapter.ItemsSource;
+            set => _adapter.ItemsSource = value;
+        }
+
+        public IMvxTemplateSelector ItemTemplateSelector
+        {
+            get => _adapter.ItemTemplateSelector;
+            set => _adapter.ItemTemplateSelector = value;
+        }
+
+        public int ItemTemplateId
+        {
+            get => ItemTemplateSelector.ItemTemplateId;
+            set => ItemTemplateSelector.ItemTemplateId = value;
+        }
+
+        public ICommand ItemClick
+        {
+            get => _adapter.ItemClick;
+            set => _adapter.ItemClick = value;
+        }
+    }
+
+    /// <summary>The adapter of MvxRecyclerView: one bound item view per item, rebuilt when the collection changes.</summary>
+    public class MvxRecyclerAdapter : AndroidX.RecyclerView.Widget.RecyclerView.Adapter
+    {
+        private IEnumerable _itemsSource;
+
+        public IMvxTemplateSelector ItemTemplateSelector { get; set; }
+
+        public ICommand ItemClick { get; set; }
+
+        public IEnumerable ItemsSource
+        {
+            get => _itemsSource;
+            set
+            {
+                if (_itemsSource is INotifyCollectionChanged old)
+                {
+                    old.CollectionChanged -= OnCollectionChanged;
+                }
+                _itemsSource = value;
+                if (_itemsSource is INotifyCollectionChanged changing)
+                {
+                    changing.CollectionChanged += OnCollectionChanged;
+                }
+                NotifyDataSetChanged();
+            }
+        }
+
+        public override int ItemCount => _itemsSource?.Cast<object>().Count() ?? 0;
+
+        public object GetItem(int position) => _itemsSource.Cast<object>().ElementAt(position);
+
+        public override int GetItemViewType(int position) => ItemTemplateSelector.GetItemViewType(GetItem(position));
+
+        public override AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+            var bindingContext = new MvxAndroidBindingContext { LayoutInflater = LayoutInflater.From(parent.Context) };
+            var holder = new MvxRecyclerViewHolder(bindingContext.BindingInflate(ItemTemplateSelector.GetItemLayoutId(viewType), parent, false), bindingContext);
+            holder.ItemView.Click += (sender, e) =>
+            {
+                if (ItemClick?.CanExecute(holder.DataContext) == true)
+                {
+                    ItemClick.Execute(holder.DataContext);
+                }
+            };
+            return holder;
+        }
+
+        public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
+        {
+            ((MvxRecyclerViewHolder)holder).DataContext = GetItem(position);
+        }
+
+        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => NotifyDataSetChanged();
+    }
+
+    /// <summary>An item view whose bindings have the item as data context.</summary>
+    public class MvxRecyclerViewHolder : AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder, IMvxBindingContextOwner
+    {
+        public MvxRecyclerViewHolder(View itemView, IMvxBindingContext bindingContext)
+            : base(itemView)
+        {
+            BindingContext = bindingContext;
+        }
+
+        public IMvxBindingContext BindingContext { get; set; }
+
+        public object DataContext
+        {
+            get => BindingContext.DataContext;
+            set => BindingContext.DataContext = value;
         }
     }
 }
@@ -344,5 +473,13 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView.ItemTemplates
         int ItemTemplateId { get; set; }
         int GetItemViewType(object forItemObject);
         int GetItemLayoutId(int fromViewType);
+    }
+
+    /// <summary>One template (ItemTemplateId) for every item.</summary>
+    public class MvxDefaultTemplateSelector : IMvxTemplateSelector
+    {
+        public int ItemTemplateId { get; set; }
+        public int GetItemViewType(object forItemObject) => 0;
+        public int GetItemLayoutId(int fromViewType) => ItemTemplateId;
     }
 }

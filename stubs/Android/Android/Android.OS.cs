@@ -114,6 +114,7 @@ namespace Android.Util
         string GetAttributeName(int index);
         string GetAttributeValue(int index);
         string GetAttributeValue(string namespaceUri, string name);
+        int GetAttributeResourceValue(string namespaceUri, string attribute, int defaultValue);
     }
 
     public class TypedValue : Java.Lang.Object

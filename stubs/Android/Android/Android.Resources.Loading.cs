@@ -99,14 +99,17 @@ namespace Android.Content.Res
             return 0;
         }
 
-        /// <summary>Builds the view tree of the layout (not attached to parent); null when the layout has no file.</summary>
-        public static View InflateLayout(int layoutId, Context context, ViewGroup parent)
+        /// <summary>
+        /// Builds the view tree of the layout (not attached to parent); null when the layout has no file. Each view
+        /// built is handed to viewCreated with its attributes before its children are built (a LayoutInflater factory).
+        /// </summary>
+        public static View InflateLayout(int layoutId, Context context, ViewGroup parent, Action<View, IAttributeSet> viewCreated)
         {
             var name = GetName(layoutId, "layout");
             var document = name == null ? null : Document("layout", name);
             if (document == null)
                 return null;
-            return Build(document.Root, context, name);
+            return Build(document.Root, context, name, viewCreated);
         }
 
         /// <summary>Adds the menu's items (ids, titles, visibility, checked state, icons) to the menu.</summary>
@@ -137,15 +140,16 @@ namespace Android.Content.Res
             }
         }
 
-        private static View Build(XElement element, Context context, string layout)
+        private static View Build(XElement element, Context context, string layout, Action<View, IAttributeSet> viewCreated)
         {
             var type = ViewType(element.Name.LocalName);
             if (type == null)
                 throw new InvalidOperationException($"layout/{layout}.xml: no view type for <{element.Name.LocalName}>");
             View view;
+            var attrs = new XmlAttributeSet(element);
             try
             {
-                view = Create(type, context, new XmlAttributeSet(element));
+                view = Create(type, context, attrs);
             }
             catch (TargetInvocationException e)
             {
@@ -157,11 +161,12 @@ namespace Android.Content.Res
             view.LayoutParameters = new ViewGroup.MarginLayoutParams(Size(Attr(element, "layout_width")), Size(Attr(element, "layout_height")));
             if (view is Android.Widget.LinearLayout linear && Attr(element, "orientation") != null)
                 linear.Orientation = Attr(element, "orientation") == "vertical" ? Android.Widget.Orientation.Vertical : Android.Widget.Orientation.Horizontal;
+            viewCreated?.Invoke(view, attrs);
             foreach (var child in element.Elements())
             {
                 if (!(view is ViewGroup group))
                     throw new InvalidOperationException($"layout/{layout}.xml: <{element.Name.LocalName}> is not a ViewGroup but has children");
-                group.AddView(Build(child, context, layout));
+                group.AddView(Build(child, context, layout, viewCreated));
             }
             return view;
         }
@@ -389,6 +394,10 @@ namespace Android.Content.Res
             public string GetAttributeValue(int index) => _attributes[index].Value;
             public string GetAttributeValue(string namespaceUri, string name) =>
                 _attributes.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
+
+            // "@type/name" -> its id
+            public int GetAttributeResourceValue(string namespaceUri, string attribute, int defaultValue) =>
+                Reference(GetAttributeValue(namespaceUri, attribute)) is var id && id != 0 ? id : defaultValue;
         }
     }
 }

@@ -175,10 +175,10 @@ namespace Android.Views
     public class LayoutInflater : Java.Lang.Object
     {
         /// <summary>
-        /// Hook a later step fills: builds the view tree of layout resource id (context, parent given; parent may be null).
-        /// Returns null when it does not know the layout.
+        /// Hook a later step fills: builds the view tree of layout resource id (context, parent given; parent may be null),
+        /// calling the last argument with each view and its attributes. Returns null when it does not know the layout.
         /// </summary>
-        public static Func<int, Context, ViewGroup, View> LayoutResolver { get; set; }
+        public static Func<int, Context, ViewGroup, Action<View, IAttributeSet>, View> LayoutResolver { get; set; }
 
         public LayoutInflater(Context context)
         {
@@ -195,13 +195,21 @@ namespace Android.Views
 
         public virtual View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var view = LayoutResolver?.Invoke(resource, Context, root) ?? new Android.Widget.FrameLayout(Context) { LayoutResource = resource };
+            var view = LayoutResolver?.Invoke(resource, Context, root, OnViewCreated) ?? new Android.Widget.FrameLayout(Context) { LayoutResource = resource };
             if (root != null && attachToRoot)
             {
                 root.AddView(view);
                 return root;
             }
             return view;
+        }
+
+        /// <summary>
+        /// Called with each view the layout builds and its XML attributes, as a factory set on the inflater is on a
+        /// device (MvvmCross's binding inflater binds the view here).
+        /// </summary>
+        protected virtual void OnViewCreated(View view, IAttributeSet attrs)
+        {
         }
     }
 

@@ -174,7 +174,9 @@ namespace Android.Widget
         protected CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected CompoundButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        /// <summary>Checked state (a click toggles it).</summary>
+        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+
+        /// <summary>Checked state (a click toggles it); a change raises CheckedChange.</summary>
         public virtual bool Checked
         {
             get => _checked;
@@ -184,6 +186,7 @@ namespace Android.Widget
                     return;
                 _checked = value;
                 OnCheckedChanged();
+                CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
             }
         }
 
@@ -194,6 +197,12 @@ namespace Android.Widget
         }
 
         protected override void OnPerformClick() => Toggle();
+
+        public class CheckedChangeEventArgs : EventArgs
+        {
+            public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
+            public bool IsChecked { get; }
+        }
     }
 
     public class CheckBox : CompoundButton

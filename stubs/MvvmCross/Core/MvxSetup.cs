@@ -15,7 +15,7 @@ namespace MvvmCross.Core
 {
     /// <summary>
     /// Initialize: a fresh container with the core services, the platform's presenter, the
-    /// converter registry, then the app (registered as IMvxApplication) and its Initialize.
+    /// converter registry (filled from ValueConverterAssemblies), then the app (registered as IMvxApplication) and its Initialize.
     /// The app start (IMvxAppStart) is resolved and started by the platform's first view.
     /// </summary>
     public abstract class MvxSetup
@@ -31,7 +31,9 @@ namespace MvvmCross.Core
             {
                 iocProvider.RegisterSingleton<IMvxViewPresenter>(presenter);
             }
-            iocProvider.RegisterSingleton<IMvxValueConverterRegistry>(new MvxValueConverterRegistry());
+            var converters = new MvxValueConverterRegistry();
+            FillValueConverters(converters);
+            iocProvider.RegisterSingleton<IMvxValueConverterRegistry>(converters);
 
             var app = CreateApp();
             iocProvider.RegisterSingleton(app);
@@ -60,6 +62,18 @@ namespace MvvmCross.Core
             return Mvx.IoCProvider.CanResolve<IMvxApplication>()
                 ? new[] { Mvx.IoCProvider.Resolve<IMvxApplication>().GetType().Assembly }
                 : Array.Empty<Assembly>();
+        }
+
+        /// <summary>Assemblies whose value converters layouts name (view models' and views').</summary>
+        protected virtual IEnumerable<Assembly> ValueConverterAssemblies => GetViewModelAssemblies();
+
+        /// <summary>Registers the converters of ValueConverterAssemblies by name, before the app adds its own.</summary>
+        protected virtual void FillValueConverters(IMvxValueConverterRegistry registry)
+        {
+            foreach (var assembly in ValueConverterAssemblies)
+            {
+                registry.AddOrOverwriteFrom(assembly);
+            }
         }
 
         /// <summary>
