@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using Android.Views;
+using Android.Widget;
 using AndroidX.Fragment.App;
 using Application.Core.DataContext;
 using Application.Core.Domain.Connection;
@@ -25,6 +27,7 @@ using VALNOTEC.Config.Two.Android.Views;
 using VALNOTEC.Config.Two.Core.Models;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
+using AndroidResource = VALNOTEC.Config.Two.Android.Resource;
 
 namespace VALNOTEC.Config.Two.Tests
 {
@@ -88,7 +91,11 @@ namespace VALNOTEC.Config.Two.Tests
             // Wrong code: the app asks again, saying the code was wrong; the user gives up.
             RunMenuItem<ReadConfigurationViewModel>();
             Answer<PasswordDialogViewModel>(d => d.Title == Resource.ServiceOrInstallerCodeRequired, d => EnterCode(d, "1357"));
-            Answer<PasswordDialogViewModel>(d => d.Title == Resource.WrongServiceOrInstallerCode, d => d.CloseCommand().Wait());
+            Answer<PasswordDialogViewModel>(d => d.Title == Resource.WrongServiceOrInstallerCode, d =>
+            {
+                Assert.Equal(Resource.WrongServiceOrInstallerCode, ViewOf(d).FindViewById<TextView>(AndroidResource.Id.DialogTitleTextView).Text);
+                ViewOf(d).FindViewById(AndroidResource.Id.cancelButton).PerformClick();
+            });
             WaitUntil(() => ReadProgressShown() == null);
             Assert.NotEqual(_state.SerialNumber, _context.CurrentContext.SerialNumber);
 
@@ -201,10 +208,18 @@ namespace VALNOTEC.Config.Two.Tests
             });
         }
 
+        /// <summary>Types the code into the prompt's field and taps its Retry button.</summary>
         private static void EnterCode(PasswordDialogViewModel dialog, string code)
         {
-            dialog.GeneralGroup.OfType<PasswordTextListItemModel>().First().Value = code;
-            dialog.RetryCommand();
+            ViewOf(dialog).FindViewById<EditText>(AndroidResource.Id.inline_text_input_edit_text).Text = code;
+            ViewOf(dialog).FindViewById(AndroidResource.Id.okButton).PerformClick();
+        }
+
+        /// <summary>The view tree of the dialog fragment showing the view model.</summary>
+        private static View ViewOf(IMvxViewModel viewModel)
+        {
+            return MvxAndroidActivityStack.Activities.OfType<FragmentActivity>().SelectMany(a => a.SupportFragmentManager.Fragments)
+                .Single(f => (f as IMvxAndroidView)?.ViewModel == viewModel).View;
         }
 
         private static void Answer<T>(Func<T, bool> which, Action<T> answer) where T : class, IMvxViewModel
