@@ -1,10 +1,11 @@
 // Stand-in for Android (host): Android.Views. A managed view tree: views keep their state (id, visibility,
-// enabled, tag...), FindViewById searches the tree, Click/LongClick are raised by PerformClick/PerformLongClick and
-// touches go through DispatchTouchEvent.
+// enabled, tag...), FindViewById searches the tree, Click/LongClick are raised by PerformClick/PerformLongClick,
+// touches go through DispatchTouchEvent, and one view of a tree has the focus (RequestFocus moves it, FocusChange).
 // Layout and menu inflation go through resolver hooks that a later step fills (LayoutInflater.LayoutResolver,
 // MenuInflater.MenuResolver); without a resolver an empty container is returned.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -359,14 +360,30 @@ namespace Android.Views
 
         public virtual bool OnTouchEvent(MotionEvent e) => false;
 
+        /// <summary>Takes the focus from the view of the same tree that has it (which then loses it).</summary>
         public bool RequestFocus()
         {
-            var gained = !IsFocused;
+            if (IsFocused)
+                return true;
+            var root = this;
+            while (root.Parent is View parent)
+                root = parent;
+            root.FindFocus()?.ClearFocus();
             IsFocused = true;
-            if (gained)
-                FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
             return true;
         }
+
+        public void ClearFocus()
+        {
+            if (!IsFocused)
+                return;
+            IsFocused = false;
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(false));
+        }
+
+        /// <summary>The focused view in this view's subtree, if any.</summary>
+        public virtual View FindFocus() => IsFocused ? this : null;
 
         public virtual void SetBackgroundResource(int resid)
         {
@@ -490,6 +507,8 @@ namespace Android.Views
             foreach (var child in _children.ToArray())
                 RemoveView(child);
         }
+
+        public override View FindFocus() => base.FindFocus() ?? _children.Select(c => c.FindFocus()).FirstOrDefault(f => f != null);
 
         protected override View FindViewTraversal(int id)
         {

@@ -83,7 +83,8 @@ namespace MvvmCross.Converters
     }
 
     /// <summary>
-    /// Converters by name; a class XValueConverter or XConverter is registered as "X".
+    /// Converters by name; a class XValueConverter or XConverter is registered as "X" (MvvmCross's own
+    /// MvxXValueConverter as "X" too).
     /// </summary>
     public class MvxValueConverterRegistry : IMvxValueConverterRegistry
     {
@@ -118,14 +119,15 @@ namespace MvvmCross.Converters
 
         private static string NameFor(Type type)
         {
+            var name = type.Name.StartsWith("Mvx", StringComparison.Ordinal) ? type.Name.Substring(3) : type.Name;
             foreach (var suffix in new[] { "ValueConverter", "Converter" })
             {
-                if (type.Name.EndsWith(suffix, StringComparison.Ordinal) && type.Name.Length > suffix.Length)
+                if (name.EndsWith(suffix, StringComparison.Ordinal) && name.Length > suffix.Length)
                 {
-                    return type.Name.Substring(0, type.Name.Length - suffix.Length);
+                    return name.Substring(0, name.Length - suffix.Length);
                 }
             }
-            return type.Name;
+            return name;
         }
     }
 }
