@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Android.Widget;
 using Application.Core.DataContext;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
@@ -43,16 +44,20 @@ namespace VALNOTEC.Config.Two.Tests
             Directory.CreateDirectory(Path.Combine(_app.Home, "files"));
             File.WriteAllBytes(Path.Combine(_app.Home, "files", "big.bin"), new byte[1024 * 1024 + 1]);
 
+            // Info (right menu), its "Report an issue"; the message and the attachment typed into their fields.
             var mainViewModel = (MainViewModel)((MainView)_app.MainView).ViewModel;
-            var info = (InfoViewModel)mainViewModel.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is InfoViewModel).Content;
-            info.ReportIssueCommand();
+            mainViewModel.SetContentCommand(mainViewModel.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is InfoViewModel));
+            for (var i = 0; i < 50 && !(MvxAndroidActivityStack.Top is InfoView); i++)
+                Thread.Sleep(100);
+            var info = Assert.IsType<InfoView>(MvxAndroidActivityStack.Top);
+            info.FindViewById(Resource.Id.reportIssue).PerformClick();
 
             var view = Assert.IsType<ReportIssueView>(MvxAndroidActivityStack.Top);
             var dialog = view.ViewModel;
-            dialog.Message = "Zone 3 does not save";
+            view.FindViewById<EditText>(Resource.Id.message).Text = "Zone 3 does not save";
             dialog.AdditionalOptionsGroup.OfType<TextListItemModel>().Single().Value = "installer@example.com";
             dialog.AdditionalOptionsGroup.OfType<CheckableListItemModel>().Single().Checked = true;
-            dialog.AttachmentPath = "big.bin";
+            view.FindViewById<EditText>(Resource.Id.editText).Text = "big.bin";
             Assert.True(dialog.IsAttachmentTooBig);
 
             view.PerformCreateOptionsMenu();
@@ -70,6 +75,7 @@ namespace VALNOTEC.Config.Two.Tests
             for (var i = 0; i < 50 && MvxAndroidActivityStack.Activities.Contains(view); i++)
                 Thread.Sleep(100);
             Assert.DoesNotContain(view, MvxAndroidActivityStack.Activities);
+            info.Finish();
 
             var emi = Mvx.IoCProvider.Resolve<IEmiService>().Deserialize(File.ReadAllBytes(Path.Combine(folder, "report-1", "config.emi")));
             Assert.Equal(Mvx.IoCProvider.Resolve<IDataContext>().CurrentContext.Type, emi.DeviceType);
