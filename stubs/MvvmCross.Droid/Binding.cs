@@ -258,7 +258,10 @@ namespace MvvmCross.Binding.Bindings.Target
             {
                 view.Click -= OnClick;
             }
-            SetValue(null);
+            if (_command != null)
+            {
+                _command.CanExecuteChanged -= OnCanExecuteChanged;
+            }
         }
 
         private void OnCanExecuteChanged(object sender, EventArgs e)
@@ -620,42 +623,50 @@ namespace MvvmCross.Binding.BindingContext
             _context.DataContextChanged -= OnDataContextChanged;
             _target.ValueChanged -= OnTargetValueChanged;
             _target.Dispose();
-            StopListening();
+            lock (_listening)
+            {
+                StopListening();
+            }
         }
 
         private void OnDataContextChanged(object sender, EventArgs e) => Update();
 
         private void OnSourcePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (_listening.Any(l => ReferenceEquals(l.Source, sender) && (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == l.Name)))
+            bool changed;
+            lock (_listening)
+            {
+                changed = _listening.Any(l => ReferenceEquals(l.Source, sender) && (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == l.Name));
+            }
+            if (changed)
             {
                 Update();
             }
         }
 
+        // View models raise changes from worker threads too: the path is walked under a lock.
         private void Update()
         {
-            if (_disposed)
-            {
-                return;
-            }
-            StopListening();
-            _leaf = null;
             var value = _context.DataContext;
-            if (value == null)
+            lock (_listening)
             {
-                return;
-            }
-            for (var i = 0; i < _sourcePath.Length && value != null; i++)
-            {
-                var name = _sourcePath[i];
-                if (value is INotifyPropertyChanged notifying && _mode != MvxBindingMode.OneTime)
+                StopListening();
+                _leaf = null;
+                if (_disposed || value == null)
                 {
-                    notifying.PropertyChanged += OnSourcePropertyChanged;
-                    _listening.Add((notifying, name.StartsWith("[") ? "Item[]" : name));
+                    return;
                 }
-                _leaf = i == _sourcePath.Length - 1 ? value : null;
-                value = MvxPropertyPath.Read(value, name);
+                for (var i = 0; i < _sourcePath.Length && value != null; i++)
+                {
+                    var name = _sourcePath[i];
+                    if (value is INotifyPropertyChanged notifying && _mode != MvxBindingMode.OneTime)
+                    {
+                        notifying.PropertyChanged += OnSourcePropertyChanged;
+                        _listening.Add((notifying, name.StartsWith("[") ? "Item[]" : name));
+                    }
+                    _leaf = i == _sourcePath.Length - 1 ? value : null;
+                    value = MvxPropertyPath.Read(value, name);
+                }
             }
             if (_mode == MvxBindingMode.OneWayToSource)
             {
