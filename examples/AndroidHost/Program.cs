@@ -4,6 +4,7 @@
 // top activity's title, its menu and the texts of its visible views, and the dialogs that are open. It prints the
 // screen again whenever it changes, and stays until stopped (Ctrl+C or SIGTERM).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -50,8 +51,12 @@ namespace AndroidHost
                 return 1;
             }
 
+            // The main thread loops as Android's main looper: what is posted to it (continuations, drawer events) runs
+            // here, in order, between the screen prints.
+            var looper = new Looper();
+            SynchronizationContext.SetSynchronizationContext(looper);
             string shown = null;
-            do
+            for (; !stop.IsSet; looper.Loop(500))
             {
                 string screen;
                 try
@@ -68,12 +73,27 @@ namespace AndroidHost
                     shown = screen;
                 }
             }
-            while (!stop.Wait(500));
 
             var top = MvxAndroidActivityStack.Top ?? launcher;
             top.PerformPause();
             top.PerformStop();
             return 0;
+        }
+
+        /// <summary>The main thread's message queue: Post queues a message, the main thread runs the queued ones.</summary>
+        private sealed class Looper : SynchronizationContext
+        {
+            private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _messages =
+                new BlockingCollection<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state) => _messages.Add((d, state));
+
+            /// <summary>Waits up to the given time for a message, then runs it and every message queued after it.</summary>
+            public void Loop(int milliseconds)
+            {
+                for (var wait = milliseconds; _messages.TryTake(out var message, wait); wait = 0)
+                    message.Callback(message.State);
+            }
         }
 
         /// <summary>

@@ -98,7 +98,7 @@ namespace MvvmCross.Platforms.Android.Presenters
 
     /// <summary>
     /// Android's task as a stack of activities. StartActivity of an activity type creates it and runs OnCreate,
-    /// OnStart, OnResume (pausing and stopping the one below); Finish runs OnPause, OnStop, OnDestroy and resumes the
+    /// OnStart, OnResume and builds its options menu (pausing and stopping the one below); Finish runs OnPause, OnStop, OnDestroy and resumes the
     /// one below. ClearTop finishes the activities above an existing instance, SingleTop hands it the intent.
     /// Intents that name no activity (share, dial...) are kept in OtherIntents.
     /// </summary>
@@ -167,6 +167,7 @@ namespace MvvmCross.Platforms.Android.Presenters
             activity.PerformCreate(null);
             activity.PerformStart();
             activity.PerformResume();
+            activity.PerformCreateOptionsMenu();
             previous?.PerformStop();
             return activity;
         }
@@ -282,8 +283,9 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
                 return Task.FromResult(true);
             }
 
-            var activity = MvxAndroidActivityStack.Activities.LastOrDefault(a => (a as IMvxAndroidView)?.ViewModel == viewModel);
-            if (activity == null)
+            // As in MvvmCross: a close for a view model whose activity is not the current (top) one is ignored.
+            var activity = MvxAndroidActivityStack.Top;
+            if ((activity as IMvxAndroidView)?.ViewModel != viewModel)
             {
                 return Task.FromResult(false);
             }

@@ -79,6 +79,8 @@ namespace Android.App
 
         public Activity()
         {
+            // As Activity.attach: the activity's base context is one of the app's package (here the application's).
+            AttachBaseContext(Application.Context);
         }
 
         protected Activity(IntPtr javaReference, JniHandleOwnership transfer)

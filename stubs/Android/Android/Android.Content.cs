@@ -297,6 +297,8 @@ namespace Android.Content
 
         public Context BaseContext { get; private set; }
 
+        protected virtual void AttachBaseContext(Context @base) => BaseContext = @base;
+
         public int ThemeResId { get; private set; }
 
         public override Context ApplicationContext => BaseContext?.ApplicationContext ?? Android.App.Application.Context ?? this;

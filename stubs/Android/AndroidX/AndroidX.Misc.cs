@@ -1,8 +1,11 @@
 // Stand-in for the smaller AndroidX libraries (Xamarin.AndroidX.Core, DrawerLayout, CoordinatorLayout, ViewPager,
 // CardView, SwipeRefreshLayout, VectorDrawable): the types the app names, plain. Compat lookups go to the context's
-// resources; a drawer layout keeps which drawers are open and raises DrawerOpened/DrawerClosed when that changes.
+// resources; a drawer layout keeps which drawers are open and raises DrawerOpened/DrawerClosed when that changes
+// (DrawerClosed later, when the close animation would end).
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
@@ -113,7 +116,9 @@ namespace AndroidX.DrawerLayout.Widget
             if (!_openDrawers.TryGetValue(side, out var drawer))
                 return;
             _openDrawers.Remove(side);
-            DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(drawer));
+            // As Android: raised when the close animation ends, on the thread's looper, after the caller has returned.
+            var looper = SynchronizationContext.Current ?? new SynchronizationContext();
+            Task.Delay(250).ContinueWith(_ => looper.Post(state => DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(drawer)), null));
         }
 
         public new class LayoutParams : MarginLayoutParams
