@@ -97,9 +97,9 @@ namespace MvvmCross.Platforms.Android.Presenters
     }
 
     /// <summary>
-    /// Android's task as a stack of activities. StartActivity of an activity type creates it and runs OnCreate,
-    /// OnStart, OnResume and builds its options menu (pausing and stopping the one below); Finish runs OnPause, OnStop, OnDestroy and resumes the
-    /// one below. ClearTop finishes the activities above an existing instance, SingleTop hands it the intent.
+    /// Android's task as a stack of activities. StartActivity of an activity type creates it, runs OnCreate, OnStart,
+    /// OnResume and builds its options menu (pausing and stopping the one below); Finish runs OnPause, OnStop,
+    /// OnDestroy and resumes the one below. ClearTop finishes the activities above an existing instance, SingleTop hands it the intent.
     /// Intents that name no activity (share, dial...) are kept in OtherIntents.
     /// </summary>
     public static class MvxAndroidActivityStack

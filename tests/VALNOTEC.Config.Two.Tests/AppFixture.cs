@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Threading;
 using Android.App;
+using Android.Content;
+using Android.Views;
 using Xunit;
 
 // The app, the stand-ins' settings (environment variables) and the panels are process-wide: tests run one at a time.
@@ -24,6 +27,36 @@ namespace VALNOTEC.Config.Two.Tests
         public string Home { get; }
 
         public Activity MainView { get; }
+
+        private static DateTime _lastTap;
+
+        /// <summary>Taps the view as a user does: not within 800 ms of the tap before, which the app drops (FastClickLock).</summary>
+        public static void Tap(View view)
+        {
+            var wait = _lastTap.AddMilliseconds(850) - DateTime.Now;
+            if (wait > TimeSpan.Zero)
+                Thread.Sleep(wait);
+            view.PerformClick();
+            _lastTap = DateTime.Now;
+        }
+
+        /// <summary>
+        /// The system's document picker: the next document the app asks for (ACTION_GET_CONTENT) is this file, as the
+        /// user picks it; then the screen's Import item is tapped.
+        /// </summary>
+        public void Import(Activity view, int importItemId, string fileName, byte[] content)
+        {
+            var path = Path.Combine(Home, "Download", fileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, content);
+            Activity.ActivityForResultStarter = (activity, intent, requestCode) =>
+            {
+                Activity.ActivityForResultStarter = null;
+                activity.PerformActivityResult(requestCode, Result.Ok,
+                    new Intent { Data = global::Android.Net.Uri.Parse("content://com.android.externalstorage.documents" + path) });
+            };
+            view.OnOptionsItemSelected(view.OptionsMenu.FindItem(importItemId));
+        }
     }
 
     [CollectionDefinition("App")]

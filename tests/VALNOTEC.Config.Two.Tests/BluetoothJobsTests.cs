@@ -135,14 +135,17 @@ namespace VALNOTEC.Config.Two.Tests
         private IAppConfigurationService AddAndSelectBluetoothConnection()
         {
             var settings = RunMenuItem<ConnectionSettingsAndroidViewModel>();
+            var settingsView = MvxAndroidActivityStack.Top;
             settings.AddConnectionCommand();
             var add = WaitFor(() => Shown<AddConnectionAndroidViewModel>(_ => true));
             add.MiniProgSelectedCommand();
             add.Ports.SelectedItem = add.Ports.ComboBoxItems.OfType<BluetoothDeviceBaseInfo>().First(p => p.Address == PanelAddress);
             add.ConnectionDefinitionGroup.OfType<TextListItemModel>().First().Value = "Panel on the desk";
-            add.AddConnectionCommand();
+            var addView = MvxAndroidActivityStack.Top;
+            addView.OnOptionsItemSelected(addView.OptionsMenu.FindItem(VALNOTEC.Config.Two.Android.Resource.Id.buttonAdd));
             WaitUntil(() => settings.ConnectionsGroup.OfType<MiniProgConnection>().Any(c => c.IsSelected && c.Name == "Panel on the desk"));
-            settings.SaveConfigurationCommand();
+            // Up on Connection settings: the activity stops, which saves the list.
+            settingsView.PerformOptionsItemSelected(global::Android.Resource.Id.Home);
             WaitUntil(() => Shown<ConnectionSettingsAndroidViewModel>(_ => true) == null);
             // Saving the settings retries any job left failed in a progress dialog (as the app does); let it end.
             WaitUntilLinkIsFree();

@@ -25,6 +25,7 @@ using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
 using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models.AppConfigurationAndroid;
 using Resource = Application.Core.Resources.Resource;
+using AndroidResource = VALNOTEC.Config.Two.Android.Resource;
 
 namespace VALNOTEC.Config.Two.Tests
 {
@@ -101,11 +102,15 @@ namespace VALNOTEC.Config.Two.Tests
         {
             var panel = StartPanel(DeviceType.TALROLOR300W);
             var firmware = _firmware = Open<FirmwareUpdateAndroidViewModel>();
-            firmware.ImportFirmware("talrolor300w_3_2_0.efi2", Efi2("TALROLOR300W_MAIN", "3.2.0"));
+            var view = MvxAndroidActivityStack.Top;
+            var count = firmware.FirmwareFiles.Count;
+            _app.Import(view, AndroidResource.Id.import, "talrolor300w_3_2_0.efi2", Efi2("TALROLOR300W_MAIN", "3.2.0"));
+            Wait(() => firmware.FirmwareFiles.Count > count, "firmware imported");
             var file = firmware.FirmwareFiles.Last();
             Assert.Equal("TALROLOR300W (MAIN)", file.Description);
 
-            firmware.Open(file);
+            var rows = view.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.configuration_files_recycler_view);
+            AppFixture.Tap(rows.FindViewHolderForAdapterPosition(firmware.FirmwareFiles.IndexOf(file)).ItemView);
             AnswerCode(FirmwareCode);
             Wait(() => firmware.IsFinished, "firmware update");
 

@@ -124,13 +124,17 @@ namespace VALNOTEC.Config.Two.Tests
             NewConfiguration(DeviceType.TALROLOR230NWB);
 
             var open = ShowFromRightMenu<OpenConfigurationAndroidViewModel>();
-            open.ImportConfiguration("a3-protected.emi", emi);
-            open.ImportConfiguration("a3-plain.cmi", cmi);
+            var openView = WaitForTop<OpenConfigurationView>();
+            _app.Import(openView, AndroidResource.Id.import, "a3-protected.emi", emi);
+            WaitFor(() => open.ConfigurationFiles.Any(f => f.FileName == "a3-protected.emi"), "the .emi imported");
+            _app.Import(openView, AndroidResource.Id.import, "a3-plain.cmi", cmi);
+            WaitFor(() => open.ConfigurationFiles.Any(f => f.FileName == "a3-plain.cmi"), "the .cmi imported");
             var emiFile = open.ConfigurationFiles.Last(f => f.FileName == "a3-protected.emi");
             var cmiFile = open.ConfigurationFiles.Last(f => f.FileName == "a3-plain.cmi");
 
             // Wrong code: the dialog stays with its error; closed without a code, nothing is loaded.
-            open.Open(emiFile);
+            var rows = openView.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.fileList);
+            AppFixture.Tap(rows.FindViewHolderForAdapterPosition(open.ConfigurationFiles.IndexOf(emiFile)).ItemView);
             var access = WaitForShown<AccessToEmiFileDialogViewModel>();
             access.PasswordGroup.OfType<PasswordTextListItemModel>().Single().Value = "9999";
             access.OpenCommand();
@@ -232,13 +236,13 @@ namespace VALNOTEC.Config.Two.Tests
             RightMenu<NewConfigurationViewModel>().MigrateCommand();
             var view = WaitForTop<MigrationAndroidView>();
             var migration = (MigrationAndroidViewModel)((IMvxAndroidView)view).ViewModel;
-            var migrate = view.PerformCreateOptionsMenu().FindItem(AndroidResource.Id.migration_menu_item);
+            var migrate = view.OptionsMenu.FindItem(AndroidResource.Id.migration_menu_item);
             Assert.False(migrate.IsEnabled);
             migration.ImportConfiguration("a2-source.cmi", source);
             migration.Open(migration.ConfigurationFiles.Last(f => f.FileName == "a2-source.cmi"));
             migration.SetTargetDeviceCommand(migration.Devices.Single(d => d.Type == DeviceType.TALROLOR230NWB));
             Assert.True(migrate.IsEnabled);
-            view.PerformOptionsItemSelected(AndroidResource.Id.migration_menu_item);
+            view.OnOptionsItemSelected(migrate);
 
             WaitForShown<ConfirmationDialogViewModel>().CancelCommand();
             WaitFor(() => Context.CurrentContext.Type == DeviceType.TALROLOR230NWB, "the migrated configuration is loaded");

@@ -56,8 +56,7 @@ namespace VALNOTEC.Config.Two.Tests
             dialog.AttachmentPath = "big.bin";
             Assert.True(dialog.IsAttachmentTooBig);
 
-            view.PerformCreateOptionsMenu();
-            view.PerformOptionsItemSelected(Resource.Id.buttonConfirm);
+            view.OnOptionsItemSelected(view.OptionsMenu.FindItem(Resource.Id.buttonConfirm));
 
             var report = Path.Combine(folder, "report-1", "report.json");
             for (var i = 0; i < 100 && !File.Exists(report); i++)
@@ -86,8 +85,7 @@ namespace VALNOTEC.Config.Two.Tests
             ((InfoViewModel)mainViewModel.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is InfoViewModel).Content).ReportIssueCommand();
 
             var view = Assert.IsType<ReportIssueView>(MvxAndroidActivityStack.Top);
-            view.PerformCreateOptionsMenu();
-            view.PerformOptionsItemSelected(Resource.Id.buttonConfirm);
+            view.OnOptionsItemSelected(view.OptionsMenu.FindItem(Resource.Id.buttonConfirm));
 
             for (var i = 0; i < 100 && Snackbar.ShownTexts.Count == shown; i++)
                 Thread.Sleep(100);

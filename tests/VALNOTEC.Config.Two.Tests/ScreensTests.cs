@@ -84,7 +84,7 @@ namespace VALNOTEC.Config.Two.Tests
 
             // Left menu: an area is put into the main view as a fragment.
             var partitionsItem = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Type == MenuItemType.Partitions);
-            Main.LeftMenuSelectedItem = partitionsItem;
+            TapLeftMenu(partitionsItem);
             var partitions = Assert.IsType<PartitionsView>(Shown(partitionsItem.Content));
             Assert.NotNull(partitions.View);
             Assert.NotNull(partitions.View.FindViewById(Resource.Id.fragment_partitions_list));
@@ -101,21 +101,23 @@ namespace VALNOTEC.Config.Two.Tests
             var configuration = (AppConfigurationBase)configurationService.GetConfiguration();
             var (type, id) = (configuration.ConnectionType, configuration.ConnectionId);
             // The user adds an OSM server connection in Connection settings and saves it as the selected one.
-            var settings = OpenFromRightMenu<ConnectionSettingsMobileView>(i => i.Content is IConnectionSettingsViewModel).ViewModel;
+            var settingsView = OpenFromRightMenu<ConnectionSettingsMobileView>(i => i.Content is IConnectionSettingsViewModel);
+            var settings = settingsView.ViewModel;
             try
             {
                 settings.AddConnectionCommand();
-                var add = Assert.IsType<AddConnectionMobileView>(MvxAndroidActivityStack.Top).ViewModel;
+                var addView = Assert.IsType<AddConnectionMobileView>(MvxAndroidActivityStack.Top);
+                var add = addView.ViewModel;
                 var fields = add.ConnectionDefinitionGroup.OfType<TextListItemModel>().Where(f => f.IsVisible).ToList();
                 fields[0].Value = "Relay";
                 fields[1].Value = "127.0.0.1";
                 fields[2].Value = "47000";
                 fields[3].Value = "service-desk";
-                add.AddConnectionCommand();
+                addView.OnOptionsItemSelected(addView.OptionsMenu.FindItem(Resource.Id.buttonAdd));
                 for (var i = 0; i < 50 && !settings.ConnectionsGroup.Any(c => c.IsSelected && c.Type == ConnectionType.OsmServer); i++)
                     Thread.Sleep(100);
                 Assert.Contains(settings.ConnectionsGroup, c => c.IsSelected && c.Type == ConnectionType.OsmServer);
-                settings.SaveConfigurationCommand();
+                settingsView.PerformOptionsItemSelected(global::Android.Resource.Id.Home);
                 Assert.Equal(ConnectionType.OsmServer, configurationService.GetConnectionType());
 
                 var monitor = OpenFromRightMenu<ControlPanelView>(i => i.Content is ControlPanelViewModel);
@@ -151,6 +153,20 @@ namespace VALNOTEC.Config.Two.Tests
             var view = Assert.IsType<T>(MvxAndroidActivityStack.Top);
             Assert.Same(item.Content, ((IMvxAndroidView)view).ViewModel);
             return view;
+        }
+
+        /// <summary>
+        /// Opens the left drawer (the toolbar's navigation button) and taps the item's row, as the user does; the
+        /// choice is applied once the drawer has closed.
+        /// </summary>
+        private void TapLeftMenu(MenuItemBaseModel item)
+        {
+            var mainView = (MainView)_app.MainView;
+            mainView.FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar).PerformNavigationClick();
+            var rows = mainView.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.nav_recycler_view_menu);
+            AppFixture.Tap(rows.FindViewHolderForAdapterPosition(Main.LeftMenuTabs.IndexOf(item)).ItemView);
+            for (var i = 0; i < 50 && Main.LeftMenuSelectedItem != item; i++)
+                Thread.Sleep(100);
         }
 
         private static Fragment Shown(object viewModel)
