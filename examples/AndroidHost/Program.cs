@@ -107,7 +107,10 @@ namespace AndroidHost
             Dialog.DialogShown += (sender, e) =>
             {
                 lock (Dialogs)
-                    Dialogs.Add((Dialog)sender);
+                {
+                    if (!Dialogs.Contains((Dialog)sender))
+                        Dialogs.Add((Dialog)sender);
+                }
             };
 
             var application = new global::Android.App.Application();

@@ -200,8 +200,11 @@ namespace Android.App
         /// <summary>Selects the options menu item with the given id (or a bare item, e.g. Android.Resource.Id.Home).</summary>
         public bool PerformOptionsItemSelected(int itemId)
         {
-            var item = OptionsMenu?.FindItem(itemId) ?? new MenuItem(0, itemId, null);
-            return OnOptionsItemSelected(item);
+            // A hidden or disabled item takes no tap, as on Android; Up (not in the menu) always does.
+            var item = OptionsMenu?.FindItem(itemId);
+            if (item != null && (!item.IsEnabled || !item.IsVisible))
+                return false;
+            return OnOptionsItemSelected(item ?? new MenuItem(0, itemId, null));
         }
     }
 
