@@ -26,6 +26,7 @@ using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
 using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models.AppConfigurationAndroid;
 using Resource = Application.Core.Resources.Resource;
+using AndroidResource = VALNOTEC.Config.Two.Android.Resource;
 
 namespace VALNOTEC.Config.Two.Tests
 {
@@ -137,12 +138,15 @@ namespace VALNOTEC.Config.Two.Tests
             var monitor = Open<ControlPanelViewModel>();
             try
             {
-                Wait(() => monitor.StatusViewModel.SerialNumber == panel.State.SerialNumber, "Desc frame");
+                // The status page shows the serial number of the panel's Desc frame.
+                Wait(() => Shows(panel.State.SerialNumber.ToString()), "serial number on the status page");
                 panel.State.AddEvent(MonitoringEventType.Failure, 1);
                 Wait(() => ((ControlPanelLogBaseViewModel)monitor.LogViewModel).LogEvents?.Any() == true, "event in the log");
 
                 Assert.Equal(DeviceType.TALROLOR300W, monitor.StatusViewModel.Type);
                 Assert.True(monitor.IsConnectionStarted);
+                MvxAndroidActivityStack.Top.FindViewById(AndroidResource.Id.stop_button).PerformClick();
+                Assert.False(monitor.IsConnectionStarted);
             }
             finally
             {
@@ -368,6 +372,21 @@ namespace VALNOTEC.Config.Two.Tests
                 return found != null;
             }, typeof(T).Name + " shown");
             return found;
+        }
+
+        /// <summary>
+        /// Whether a line of the top screen, as the user sees it, is the text.
+        /// </summary>
+        private static bool Shows(string text)
+        {
+            try
+            {
+                return AndroidHost.Program.Describe(MvxAndroidActivityStack.Top).Split('\n').Any(line => line.Trim() == text);
+            }
+            catch (InvalidOperationException)
+            {
+                return false; // the view tree changed while it was read
+            }
         }
 
         /// <summary>
