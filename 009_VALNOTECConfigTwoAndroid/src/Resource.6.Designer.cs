@@ -219,6 +219,36 @@ namespace VALNOTEC.Config.Two.Android {
 			// aapt resource value: 0x7f0901f8
 			public const int Thermostat = 2131296760;
 			
+			// aapt resource value: 0x7f0901f9
+			public const int LightMonitorDeviceBackgroundArmed = 2131296761;
+			
+			// aapt resource value: 0x7f0901fa
+			public const int DarkMonitorDeviceBackgroundArmed = 2131296762;
+			
+			// aapt resource value: 0x7f0901fb
+			public const int LightMonitorDeviceBackgroundBridged = 2131296763;
+			
+			// aapt resource value: 0x7f0901fc
+			public const int DarkMonitorDeviceBackgroundBridged = 2131296764;
+			
+			// aapt resource value: 0x7f0901fd
+			public const int LightMonitorDeviceBackgroundDisarmed = 2131296765;
+			
+			// aapt resource value: 0x7f0901fe
+			public const int DarkMonitorDeviceBackgroundDisarmed = 2131296766;
+			
+			// aapt resource value: 0x7f0901ff
+			public const int LightMonitorDeviceBackgroundFailure = 2131296767;
+			
+			// aapt resource value: 0x7f090200
+			public const int DarkMonitorDeviceBackgroundFailure = 2131296768;
+			
+			// aapt resource value: 0x7f090201
+			public const int LightMonitorDeviceBackgroundNoPartition = 2131296769;
+			
+			// aapt resource value: 0x7f090202
+			public const int DarkMonitorDeviceBackgroundNoPartition = 2131296770;
+			
 		}
 		
 		public partial class Drawable {

@@ -119,7 +119,8 @@ namespace Panel
         }
 
         /// <summary>
-        /// The monitor starts with the Desc frame and then carries every event the panel logs.
+        /// The monitor starts with the Desc frame and then carries every event the panel logs, and
+        /// its status reports a second after the start and every 3 s.
         /// The app never writes to the monitor's connection.
         /// </summary>
         private void ServeMonitor(TcpClient client)
@@ -142,9 +143,15 @@ namespace Panel
             try
             {
                 Send(stream, State.DescFrame());
+                var nextStatus = DateTime.Now.AddSeconds(1);
                 while (!_stop.IsCancellationRequested && client.Connected)
                 {
                     sent.WaitOne(500);
+                    if (DateTime.Now >= nextStatus)
+                    {
+                        State.StatusFrames().ForEach(frame => Send(stream, frame));
+                        nextStatus = DateTime.Now.AddSeconds(3);
+                    }
                     while (true)
                     {
                         byte[] frame;

@@ -146,6 +146,9 @@ namespace VALNOTEC.Config.Two.Tests
                 Wait(() => Shows(panel.State.SerialNumber.ToString()), "serial number on the status page");
                 panel.State.AddEvent(MonitoringEventType.Failure, 1);
                 Wait(() => ((ControlPanelLogBaseViewModel)monitor.LogViewModel).LogEvents?.Any() == true, "event in the log");
+                // The devices page shows the panel's zones (its status reports) as tiles, the first one numbered 1.
+                var zones = MvxAndroidActivityStack.Top.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.zonesRecyclerView);
+                Wait(() => zones.ChildCount > 0 && zones.GetChildAt(0).FindViewById<global::Android.Widget.TextView>(AndroidResource.Id.MonitorItemId).Text == "1", "a zone on the devices page");
 
                 Assert.Equal(DeviceType.TALROLOR300W, monitor.StatusViewModel.Type);
                 Assert.True(monitor.IsConnectionStarted);

@@ -1,7 +1,8 @@
 // Stand-in for Android (host): what aapt and the framework's LayoutInflater/MenuInflater/Resources do on a device,
 // done from the app's Resources folder. AndroidResources.Load fills the hooks of LayoutInflater, MenuInflater and
 // Resources: layout id -> Resources/layout/<name>.xml -> a view tree (element name -> .NET view type), menu id ->
-// Resources/menu/<name>.xml items, string/colour ids -> values/*.xml, theme attributes -> values/styles.xml.
+// Resources/menu/<name>.xml items, string/colour ids -> values/*.xml, theme attributes -> values/styles.xml,
+// android:background="@drawable/x" -> Resources/drawable/x.xml (a <shape> is a GradientDrawable).
 // Ids and names are joined through the app's Resource class (Resource.Layout, .Id, .Menu, .Color, .Attribute, ...).
 using System;
 using System.Collections.Generic;
@@ -159,6 +160,8 @@ namespace Android.Content.Res
                 view.Context = context;
             view.Id = IdOf(element, View.NoId);
             view.LayoutParameters = new ViewGroup.MarginLayoutParams(Size(Attr(element, "layout_width")), Size(Attr(element, "layout_height")));
+            if (Attr(element, "background")?.StartsWith("@drawable/") == true)
+                view.Background = LoadDrawable(Attr(element, "background").Substring(10));
             if (view is Android.Widget.LinearLayout linear && Attr(element, "orientation") != null)
                 linear.Orientation = Attr(element, "orientation") == "vertical" ? Android.Widget.Orientation.Vertical : Android.Widget.Orientation.Horizontal;
             viewCreated?.Invoke(view, attrs);
@@ -346,6 +349,17 @@ namespace Android.Content.Res
         // "@string/x" -> its text; anything else is the text itself.
         private static string Text(string value) =>
             value != null && value.StartsWith("@string/") && Strings.TryGetValue(value.Substring(8), out var text) ? text : value;
+
+        // drawable/<name>.xml as the framework inflates it: a <shape> is a GradientDrawable in its solid colour.
+        private static Android.Graphics.Drawables.Drawable LoadDrawable(string name)
+        {
+            var root = Document("drawable", name)?.Root;
+            var drawable = root?.Name.LocalName == "shape" ? new Android.Graphics.Drawables.GradientDrawable() : new Android.Graphics.Drawables.Drawable();
+            if (drawable is Android.Graphics.Drawables.GradientDrawable shape && ParseColor(Attr(root.Element("solid") ?? root, "color"), 0) is int color)
+                shape.SetColor(color);
+            drawable.ResourceId = GetIdentifier(name, "drawable");
+            return drawable;
+        }
 
         private static int Size(string value)
         {
