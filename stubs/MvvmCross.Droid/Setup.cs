@@ -163,10 +163,12 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
     {
         /// <summary>
         /// MvvmCross adds named targets for AppCompat widgets here. The binder of this stand-in binds widget
-        /// properties by reflection, so no named target is needed for them and none is added.
+        /// properties by reflection; only the spinner's two-way SelectedItem needs a named target.
         /// </summary>
         public static void FillTargetFactories(IMvxTargetBindingFactoryRegistry registry)
         {
+            registry.RegisterCustomBindingFactory<MvvmCross.Droid.Support.V7.AppCompat.Widget.MvxAppCompatSpinner>(
+                "SelectedItem", spinner => new MvvmCross.Droid.Support.V7.AppCompat.Target.MvxAppCompatSpinnerSelectedItemBinding(spinner));
         }
     }
 }
