@@ -160,12 +160,13 @@ namespace VALNOTEC.Config.Two.Android.Adapters
         {
             var position = _recyclerView.GetChildAdapterPosition((View)sender);
             var viewModel = Items.ElementAt(position);
-            // Taps only matter in selection mode; outside it a tap does nothing here.
+            // In selection mode a tap selects; outside it a tap opens the input's page.
             if (IsSelectingMode())
             {
                 Select(position, (View)sender);
                 return;
             }
+            _hasConnectedDevicesViewModel?.NavigateConnectedDeviceCommand(viewModel);
         }
     }
 }

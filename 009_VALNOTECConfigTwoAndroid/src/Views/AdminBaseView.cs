@@ -45,7 +45,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 
             // The connected device list is looked up inside the root view, not the view that was
             // passed in.
-            var connectedDevicesAdapter = Functions.InitZonesAndDevicesObservableGroup(activity, recycleView, _adminViewModel.ConnectedDevicesViewModels, Resource.Id.connectedRecyclerView, clickListener, false);
+            var connectedDevicesAdapter = Functions.InitZonesAndDevicesObservableGroup(activity, recycleView, _adminViewModel.ConnectedDevicesViewModels, Resource.Id.connectedRecyclerView, clickListener, false, _adminViewModel);
 
             // When the view model replaces the whole collection, the adapter is pointed at the new
             // one; changes inside the same collection are not handled here.

@@ -51,7 +51,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             var connectedDevicesAdapter = Functions.InitZonesAndDevicesObservableGroup(activity, listContainer, _userViewModel.ConnectedDevicesViewModels, Resource.Id.devicesAndZonesList, (recyclerView) => {
                 _selectingButtonsLayout.Visibility = ViewStates.Visible;
                 _standardButtons.Visibility = ViewStates.Gone;
-            }, addStickyHeader:false);  
+            }, addStickyHeader:false, _userViewModel);  
 
             // When the view model replaces the whole collection, the adapter is re-pointed at the
             // new one; otherwise the list would keep showing the old items.

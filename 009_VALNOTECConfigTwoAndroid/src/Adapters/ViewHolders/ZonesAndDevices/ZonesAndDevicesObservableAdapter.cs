@@ -211,7 +211,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices
         }
 
         /// <summary>
-        /// Taps do nothing until selection mode has been started by a long press.
+        /// A tap opens the device's page until selection mode has been started by a long press; then it selects.
         /// </summary>
         private void SelectEvent(object sender, EventArgs e)
         {
@@ -223,6 +223,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices
             
             if (IsSelectingMode())
                 Select(position, (View)sender);
+            else
+                _hasConnectedDevicesViewModel?.NavigateConnectedDeviceCommand(item);
         }
     }
 }
