@@ -72,7 +72,7 @@ namespace VALNOTEC.Config.Two.Tests
             WaitUntil(() => !partitions.PartitionViewModels.Intersect(removed).Any());
 
             var before = partitions.PartitionViewModels.ToList();
-            partitions.AddPartitionCommand();
+            ViewOf(partitions).FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.more).PerformClick();
             var added = partitions.PartitionViewModels.Single(p => !before.Contains(p));
             FindItem<TextListItemModel>(added.GeneralOptionsGroup, Resource.Name).Value = "Garage";
             var stillRemoved = removed.Single(p => p.Partition.Id != added.Partition.Id).Partition.Id;
@@ -342,6 +342,15 @@ namespace VALNOTEC.Config.Two.Tests
                 }
             }
             return views.OfType<IMvxAndroidView>().Select(v => v.ViewModel).OfType<T>().LastOrDefault(which);
+        }
+
+        /// <summary>
+        /// The view tree of the fragment showing the view model, once it is shown.
+        /// </summary>
+        private static global::Android.Views.View ViewOf(object viewModel)
+        {
+            return WaitFor(() => MvxAndroidActivityStack.Activities.OfType<FragmentActivity>().SelectMany(a => a.SupportFragmentManager.Fragments)
+                .LastOrDefault(f => (f as IMvxAndroidView)?.ViewModel == viewModel)?.View);
         }
 
         private static T WaitFor<T>(Func<T> find) where T : class

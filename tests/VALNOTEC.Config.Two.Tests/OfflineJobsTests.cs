@@ -286,12 +286,12 @@ namespace VALNOTEC.Config.Two.Tests
             MainView.OnOptionsItemSelected(MainView.OptionsMenu.FindItem(AndroidResource.Id.search_icon_back));
             var search = WaitForShown<SearchViewModel>();
 
-            search.FilterText = Resource.ServiceCode;
+            WaitForTop<SearchView>().FindViewById<global::Android.Widget.EditText>(AndroidResource.Id.searchbar).Text = Resource.ServiceCode;
             var found = search.SearchedElementsGroups.SelectMany(g => g.SearchedElements).First(e => e.ViewModel is ControlPanelSettingsViewModel);
             search.NavigateToSelectedItemCommand(found);
 
             WaitFor(() => (Main.LeftMenuSelectedItem as MenuItemModel)?.Content is ControlPanelSettingsViewModel, "the setting's tab is selected");
-            Assert.Same(found, SearchAssistant.SearchedElement);
+            WaitFor(() => SearchAssistant.SearchedElement == found, "the setting is the searched element");
             WaitFor(() => Shown<SearchViewModel>() == null, "the search closes");
         }
 
@@ -302,18 +302,27 @@ namespace VALNOTEC.Config.Two.Tests
             WaitFor(() => Context.CurrentContext?.Type == type && Main.LeftMenuTabs != null, "the new configuration");
         }
 
-        // The Save dialog from the right menu, filled in and confirmed; the saved file's content.
+        // The Save dialog from the right menu, filled in on its views (name typed; for a .cmi, Advanced and the type picked)
+        // and confirmed with its Save item (tapped again while the app ignores a tap too soon after another); the file's content.
         private byte[] SaveAs(string name, bool cmi)
         {
             var save = ShowFromRightMenu<SaveConfigurationAndroidViewModel>();
-            save.FileName = name;
+            var view = WaitForTop<SaveConfigurationView>();
+            view.FindViewById<global::Android.Widget.EditText>(AndroidResource.Id.activity_save_configuration_field_file_name).Text = name;
             if (save.IsAdvancedOptions != cmi)
             {
-                save.ChangeAdvancedOptionsVisibilityCommand();
+                view.FindViewById(AndroidResource.Id.activity_new_configuration_advanced_eta2ss_title).PerformClick();
             }
-            save.SelectedFileExtension = cmi ? FileExtension.Cmi : FileExtension.Emi;
-            save.TrySaveConfiguration();
-            WaitFor(() => Shown<SaveConfigurationAndroidViewModel>() == null, "the save dialog closes");
+            if (cmi)
+            {
+                var type = view.FindViewById<MvvmCross.Droid.Support.V7.AppCompat.Widget.MvxAppCompatSpinner>(AndroidResource.Id.ComboBox);
+                type.SetSelection(type.ItemsSource.Cast<FileExtension>().ToList().IndexOf(FileExtension.Cmi));
+            }
+            WaitFor(() =>
+            {
+                view.PerformOptionsItemSelected(AndroidResource.Id.item_save);
+                return Shown<SaveConfigurationAndroidViewModel>() == null;
+            }, "the save dialog closes");
             return Mvx.IoCProvider.Resolve<IFileService>().LoadBinaryFile($"Configurations/{name}.{(cmi ? "cmi" : "emi")}");
         }
 
