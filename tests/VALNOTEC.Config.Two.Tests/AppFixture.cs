@@ -31,12 +31,17 @@ namespace VALNOTEC.Config.Two.Tests
         private static DateTime _lastTap;
 
         /// <summary>Taps the view as a user does: not within 800 ms of the tap before, which the app drops (FastClickLock).</summary>
-        public static void Tap(View view)
+        public static void Tap(View view) => Tap(() => view.PerformClick());
+
+        /// <summary>Taps an item of the activity's options menu (or Up), as Tap does a view.</summary>
+        public static void Tap(Activity activity, int itemId) => Tap(() => activity.PerformOptionsItemSelected(itemId));
+
+        private static void Tap(Action tap)
         {
             var wait = _lastTap.AddMilliseconds(850) - DateTime.Now;
             if (wait > TimeSpan.Zero)
                 Thread.Sleep(wait);
-            view.PerformClick();
+            tap();
             _lastTap = DateTime.Now;
         }
 

@@ -354,7 +354,7 @@ namespace VALNOTEC.Config.Two.Tests
             }
             WaitFor(() =>
             {
-                view.PerformOptionsItemSelected(AndroidResource.Id.item_save);
+                AppFixture.Tap(view, AndroidResource.Id.item_save);
                 return Shown<SaveConfigurationAndroidViewModel>() == null;
             }, "the save dialog closes");
             return Mvx.IoCProvider.Resolve<IFileService>().LoadBinaryFile($"Configurations/{name}.{(cmi ? "cmi" : "emi")}");
