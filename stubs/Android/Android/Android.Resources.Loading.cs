@@ -2,7 +2,8 @@
 // done from the app's Resources folder. AndroidResources.Load fills the hooks of LayoutInflater, MenuInflater and
 // Resources: layout id -> Resources/layout/<name>.xml -> a view tree (element name -> .NET view type), menu id ->
 // Resources/menu/<name>.xml items, string/colour ids -> values/*.xml, theme attributes -> values/styles.xml,
-// android:background="@drawable/x" -> Resources/drawable/x.xml (a <shape> is a GradientDrawable).
+// android:background="@drawable/x" -> Resources/drawable/x.xml (a <shape> is a GradientDrawable), a TextView's
+// android:text (literal or "@string/x") -> its text.
 // Ids and names are joined through the app's Resource class (Resource.Layout, .Id, .Menu, .Color, .Attribute, ...).
 using System;
 using System.Collections.Generic;
@@ -164,6 +165,8 @@ namespace Android.Content.Res
                 view.Background = LoadDrawable(Attr(element, "background").Substring(10));
             if (view is Android.Widget.LinearLayout linear && Attr(element, "orientation") != null)
                 linear.Orientation = Attr(element, "orientation") == "vertical" ? Android.Widget.Orientation.Vertical : Android.Widget.Orientation.Horizontal;
+            if (view is Android.Widget.TextView textView && Attr(element, "text") != null)
+                textView.Text = Text(Attr(element, "text"));
             viewCreated?.Invoke(view, attrs);
             foreach (var child in element.Elements())
             {
