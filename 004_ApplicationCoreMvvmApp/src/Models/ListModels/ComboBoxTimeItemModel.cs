@@ -192,7 +192,11 @@ namespace Application.Core.MvvmApp.Models.ListModels
 				//the user did not input anything - revert to last item - no custom value is set
 				SetSelectedValueTo(_lastSelectedItem, true);
 			else
+			{
+				// The custom entry is the selected item while a custom value is set, as LoadValueFrom leaves it.
+				SetSelectedValueTo(CustomListItem, false);
 				CustomValue = new TimeValue(CustomValueType, CustomValueSelector.ObservableValue);
+			}
 		}
 
 		/// <summary>
