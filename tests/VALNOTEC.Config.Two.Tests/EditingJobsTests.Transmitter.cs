@@ -7,6 +7,7 @@ using Application.Core.Domain.MemoryMap;
 using Application.Core.Models;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
+using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
@@ -66,6 +67,25 @@ namespace VALNOTEC.Config.Two.Tests
             var saved = Save();
             // Stored in tens of milliseconds.
             Assert.Equal(100u, MemoryMap.GetDtaParam<TransmitterOutputsReactionTime>(saved.Config).Values[(int)output.Output.Id]);
+        }
+
+        [Fact]
+        public void TransmitterOutputReactionTimeCustomValueIsSaved()
+        {
+            var inputsOutputs = OpenArea<InputsOutputsTransmitterViewModel>(DeviceType.EPX400XC);
+            var output = inputsOutputs.InputsOutputsViewModels.OfType<WiredOutputTransmitterViewModel>().First();
+            inputsOutputs.SetContentCommand(output);
+
+            // The list's custom entry opens the custom-value dialog: 250 ms typed there and saved with its button.
+            var reactionTime = FindItem<ComboBoxTimeItemModel>(output, Resource.OutputReactionTime);
+            reactionTime.SelectedItem = TimeElement.CUSTOM;
+            var dialog = ViewOf(WaitFor(() => Shown<CustomValueDialogViewModel>(_ => true)));
+            dialog.FindViewById<global::Android.Widget.EditText>(VALNOTEC.Config.Two.Android.Resource.Id.inline_numeric_value).Text = "250";
+            AppFixture.Tap(dialog.FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.DialogOkButton));
+            WaitUntil(() => reactionTime.SelectedValue.Value == 250);
+
+            var saved = Save();
+            Assert.Equal(25u, MemoryMap.GetDtaParam<TransmitterOutputsReactionTime>(saved.Config).Values[(int)output.Output.Id]);
         }
 
         [Fact]

@@ -201,15 +201,15 @@ namespace VALNOTEC.Config.Two.Tests
         {
             var monitoring = OpenArea<TcpIpMonitoringViewModel>(DeviceType.TALROLOR300W);
             FindItem<ComboBoxListItemModel>(monitoring, Resource.EncryptionKey).SelectedItem = Resource.Custom;
-            var keyDialog = WaitFor(() => Shown<AddEncryptionKeyDialogViewModel>(_ => true));
-            keyDialog.EncryptionKey = "MyTcpKey42";
-            keyDialog.AddCommand();
+            var keyDialog = ViewOf(WaitFor(() => Shown<AddEncryptionKeyDialogViewModel>(_ => true)));
+            keyDialog.FindViewById<global::Android.Widget.EditText>(VALNOTEC.Config.Two.Android.Resource.Id.encryptionKeyEdit).Text = "MYTCPKEY42";
+            AppFixture.Tap(keyDialog.FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.okButton));
             // The page takes the key when the dialog's result task completes.
             var keyValue = typeof(MonitoringViewModelBase).GetField("EncryptionKeyValue", BindingFlags.NonPublic | BindingFlags.Instance);
-            WaitUntil(() => (string)keyValue.GetValue(monitoring) == "MyTcpKey42");
+            WaitUntil(() => (string)keyValue.GetValue(monitoring) == "MYTCPKEY42");
 
             var saved = Save();
-            Assert.Equal("MyTcpKey42", MemoryMap.GetParam<TalrolorTcpEncryptionKey>(saved.Config).Value);
+            Assert.Equal("MYTCPKEY42", MemoryMap.GetParam<TalrolorTcpEncryptionKey>(saved.Config).Value);
         }
 
         [Fact]
