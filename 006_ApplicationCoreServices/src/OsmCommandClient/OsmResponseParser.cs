@@ -50,6 +50,16 @@ namespace Application.Core.Services.OsmCommandClient {
         /// Parse buffer in separate thread
         /// </summary>
         public void Parse() {
+            // A read that fails (the connection closed under it) ends the work too, so a Terminate run from the
+            // parser's own thread doesn't wait for it.
+            try {
+                ParseBuffer();
+            } finally {
+                IsWorking = false;
+            }
+        }
+
+        private void ParseBuffer() {
             // The byte buffer is reused for every read, and decoded text accumulates in the local
             // string until a complete packet list arrives.
             _buffer = new byte[BufferSize];
