@@ -218,7 +218,7 @@ namespace VALNOTEC.Config.Two.Tests
         }
 
         /// <summary>The view tree of the dialog fragment showing the view model.</summary>
-        private static View ViewOf(IMvxViewModel viewModel)
+        internal static View ViewOf(IMvxViewModel viewModel)
         {
             return MvxAndroidActivityStack.Activities.OfType<FragmentActivity>().SelectMany(a => a.SupportFragmentManager.Fragments)
                 .Single(f => (f as IMvxAndroidView)?.ViewModel == viewModel).View;

@@ -2,33 +2,38 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Android.App;
+using Android.Views;
+using Android.Widget;
 using Application.Core.DataContext;
 using Application.Core.Domain.Connection;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
 using Application.Core.Domain.MonitoringEvent;
-using Application.Core.MvvmApp.Messages;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.Models;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
+using Application.Core.Utils;
+using Google.Android.Material.Snackbar;
 using MvvmCross;
-using MvvmCross.Plugin.Messenger;
+using MvvmCross.Platforms.Android.Presenters;
 using Panel;
 using VALNOTEC.Config.Two.Android.ViewModels;
 using VALNOTEC.Config.Two.Android.Views;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
 using static VALNOTEC.Config.Two.Tests.BluetoothJobsTests;
+using AndroidResource = VALNOTEC.Config.Two.Android.Resource;
 
 namespace VALNOTEC.Config.Two.Tests
 {
     /// <summary>
     /// The panel jobs over the OSM relay, from the app's start as a new user runs them: the OSM connection added in
-    /// Connection settings, each job from the right menu, the prompts (OSM password, OSM data) answered as they come.
-    /// The stand-in relay (in front of the stand-in panel) listens on a local port.
+    /// Connection settings, each job from the right menu, the prompts (OSM password, OSM data) answered as they come,
+    /// all by tapping and typing on the views. The stand-in relay (in front of the stand-in panel) listens on a local port.
     /// </summary>
     [Collection("App")]
     public class OsmRelayTests : IDisposable
@@ -37,6 +42,7 @@ namespace VALNOTEC.Config.Two.Tests
         private const string Code = "2468";
         private static uint _nextSerial = 0x00C30000;
 
+        private readonly AppFixture _app;
         private readonly MainViewModel _main;
         private readonly IDataContext _context;
         private readonly MemoryMapService _memoryMapService;
@@ -47,6 +53,7 @@ namespace VALNOTEC.Config.Two.Tests
 
         public OsmRelayTests(AppFixture app)
         {
+            _app = app;
             _main = (MainViewModel)((MainView)app.MainView).ViewModel;
             _context = Mvx.IoCProvider.Resolve<IDataContext>();
             var crcService = new CrcService();
@@ -97,10 +104,11 @@ namespace VALNOTEC.Config.Two.Tests
             int restarts = _state.Restarts;
 
             RunMenuItem<WriteConfigurationDialogViewModel>();
-            var dialog = WaitFor(() => Shown<WriteConfigurationDialogViewModel>(_ => true));
-            var parts = dialog.GeneralOptionsGroup.OfType<HeaderListItemModel>().Single().Items.OfType<CheckableListItemModel>().ToList();
-            parts.Single(p => p.Text == Resource.SettingsConfig).Checked = true;
-            dialog.WriteCommand();
+            var dialog = Screen<WriteConfigurationDialogView>();
+            var settingsRow = Row(dialog, Resource.SettingsConfig);
+            if (!settingsRow.FindViewById<CompoundButton>(AndroidResource.Id.check_box).Checked)
+                AppFixture.Tap(settingsRow);
+            AppFixture.Tap(dialog, AndroidResource.Id.send);
             AnswerPromptsUntil(() => _state.Restarts > restarts);
 
             Assert.Equal(delay + 1000, _memoryMapService.GetParam<TalrolorAlarmHistoryNotificationDisablingDelay>(PanelConfig()).Value);
@@ -114,23 +122,30 @@ namespace VALNOTEC.Config.Two.Tests
             _state.AddEvent(MonitoringEventType.FailureEnd, 1);
             _state.AddEvent(MonitoringEventType.OutputOn, 2);
 
-            var history = RunMenuItem<EventsHistoryAndroidViewModel>();
-            history.StartConnectionCommand();
+            RunMenuItem<EventsHistoryAndroidViewModel>();
+            var view = Screen<EventsHistoryView>();
+            var history = view.ViewModel;
+            AppFixture.Tap(view.FindViewById(AndroidResource.Id.btnStartMonitoring));
             AnswerPromptsUntil(() => !history.IsReadingHistory && history.LogEvents?.Count >= 3);
-            history.CloseCommand().Wait();
+            AppFixture.Tap(view, global::Android.Resource.Id.Home);
         }
 
         [Fact]
         public void UpdatesTheFirmware()
         {
             var image = BluetoothPanelJobsTests.Efi2("TALROLOR200NB_MAIN", "2.1.0");
-            var firmware = RunMenuItem<FirmwareUpdateAndroidViewModel>();
-            firmware.ImportFirmware("talrolor200nb_2_1_0.efi2", image);
+            RunMenuItem<FirmwareUpdateAndroidViewModel>();
+            var view = Screen<MobileFirmwareUpdateView>();
+            var firmware = view.ViewModel;
+            int count = firmware.FirmwareFiles.Count;
+            _app.Import(view, AndroidResource.Id.import, "talrolor200nb_2_1_0.efi2", image);
+            WaitUntil(() => firmware.FirmwareFiles.Count > count);
 
-            firmware.Open(firmware.FirmwareFiles.Last());
+            var rows = view.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.configuration_files_recycler_view);
+            AppFixture.Tap(rows.FindViewHolderForAdapterPosition(firmware.FirmwareFiles.Count - 1).ItemView);
             AnswerPromptsUntil(() => firmware.IsFinished && _state.FirmwareAccepted);
             Assert.Equal(image, _state.FirmwareImage.ToArray());
-            firmware.CloseCommand().Wait();
+            AppFixture.Tap(view, global::Android.Resource.Id.Home);
         }
 
         /// <summary>
@@ -141,37 +156,42 @@ namespace VALNOTEC.Config.Two.Tests
         public void RefusesTheJobsTheRelayDoesNotCarry()
         {
             RunMenuItem<RestoreDefaultsViewModel>();
-            var info = WaitFor(() => Shown<InfoDialogViewModel>(d => d.InfoMessage == Resource.RestoreDefaultsOsmServerConnectionNotSupported));
-            info.CloseCommand().Wait();
+            CloseInfo(Resource.RestoreDefaultsOsmServerConnectionNotSupported);
 
-            var snackbars = new List<string>();
-            using var token = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<SnackBarMessage>(
-                m => snackbars.Add(m.SnackBarMessageModel.Message), MvxReference.Strong);
-            BluetoothPanelJobsTests.NewConfigurationPage<ZonesAndDevicesViewModel>(_main).DetectDeviceCommand();
-            WaitUntil(() => snackbars.Contains(Resource.WirelessDeviceDetectionNotSupperted));
+            int shown = Snackbar.ShownTexts.Count;
+            BluetoothPanelJobsTests.NewConfigurationPage<ZonesAndDevicesViewModel>(_main);
+            AppFixture.Tap(WaitFor(() => _app.MainView.FindViewById(AndroidResource.Id.detectButton)));
+            WaitUntil(() => Snackbar.ShownTexts.Skip(shown).Contains(Resource.WirelessDeviceDetectionNotSupperted));
 
-            BluetoothPanelJobsTests.NewConfigurationPage<SmartHomeViewModel>(_main).SmartHomeDevicesViewModel.PairDeviceCommand();
-            info = WaitFor(() => Shown<InfoDialogViewModel>(d => d.InfoMessage == Resource.SmartActionOsmServerConnectionNotSupported));
-            info.CloseCommand().Wait();
+            BluetoothPanelJobsTests.NewConfigurationPage<SmartHomeViewModel>(_main);
+            AppFixture.Tap(WaitFor(() => _app.MainView.FindViewById(AndroidResource.Id.pair_device)));
+            CloseInfo(Resource.SmartActionOsmServerConnectionNotSupported);
         }
 
         /// <summary>
-        /// Connection settings (right menu): Add, OSM server, the relay's address, port and analyzer name, add, save.
+        /// Connection settings (right menu): Add, the OSM server tile, the relay's name, address, port and analyzer name
+        /// typed in each field's editor, Add, Up (which saves).
         /// </summary>
         private void AddAndSelectOsmConnection()
         {
-            var settings = RunMenuItem<ConnectionSettingsAndroidViewModel>();
-            settings.AddConnectionCommand();
-            var add = WaitFor(() => Shown<AddConnectionAndroidViewModel>(_ => true));
-            add.OsmServerSelectedCommand();
-            var fields = add.ConnectionDefinitionGroup.OfType<TextListItemModel>().Where(f => f.IsVisible).ToList();
-            fields[0].Value = "Relay " + _relay.Port;
-            fields[1].Value = "127.0.0.1";
-            fields[2].Value = _relay.Port.ToString();
-            fields[3].Value = Analyzer;
-            add.AddConnectionCommand();
+            RunMenuItem<ConnectionSettingsAndroidViewModel>();
+            var settingsView = Screen<ConnectionSettingsMobileView>();
+            var settings = settingsView.ViewModel;
+            AppFixture.Tap(settingsView.FindViewById(AndroidResource.Id.addConnection));
+            var addView = Screen<AddConnectionMobileView>();
+            AppFixture.Tap(addView.FindViewById(AndroidResource.Id.addConnectionMobileOsmAddImageView));
+            var rows = addView.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.connectionTypes);
+            var fields = addView.ViewModel.ConnectionDefinitionGroup;
+            var values = new[] { "Relay " + _relay.Port, "127.0.0.1", _relay.Port.ToString(), Analyzer };
+            foreach (var (field, value) in fields.OfType<TextListItemModel>().Where(f => f.IsVisible).Zip(values))
+            {
+                var editor = TapForDialog(rows.FindViewHolderForAdapterPosition(fields.IndexOf(field)).ItemView);
+                editor.FindViewById<EditText>(AndroidResource.Id.textfield_note).Text = value;
+                AppFixture.Tap(WithText(editor.Window.DecorView, Resource.Ok));
+            }
+            AppFixture.Tap(addView, AndroidResource.Id.buttonAdd);
             WaitUntil(() => settings.ConnectionsGroup.OfType<OsmConnection>().Any(c => c.IsSelected && c.Port == _relay.Port.ToString()));
-            settings.SaveConfigurationCommand();
+            AppFixture.Tap(settingsView, global::Android.Resource.Id.Home);
             WaitUntil(() => Shown<ConnectionSettingsAndroidViewModel>(_ => true) == null);
         }
 
@@ -208,29 +228,80 @@ namespace VALNOTEC.Config.Two.Tests
         }
 
         /// <summary>
-        /// Types the values into the prompt's fields in order (a type is chosen from the ones the prompt offers) and
-        /// confirms. The dialog's OK button isn't wired to its command yet (issue 17): its view model's command runs.
+        /// Types the values into the prompt's fields in order (a type is picked from the list the prompt's row opens)
+        /// and taps Retry.
         /// </summary>
         private static void Answer(PasswordDialogViewModel prompt, params object[] values)
         {
-            var fields = prompt.GeneralGroup.ToList();
+            var view = WaitFor(() => ViewOf(prompt));
+            var rows = view.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.editGroup);
             for (int i = 0; i < values.Length; i++)
             {
-                switch (fields[i])
-                {
-                    case PasswordTextListItemModel code: code.Value = (string)values[i]; break;
-                    case TextListItemModel text: text.Value = (string)values[i]; break;
-                    case ComboBoxListItemModel list: list.SelectedItem = list.ComboBoxItems.Single(values[i].Equals); break;
-                }
+                var row = rows.FindViewHolderForAdapterPosition(i).ItemView;
+                if (values[i] is OsmDeviceType type)
+                    AppFixture.Tap(WithText(TapForDialog(row).Window.DecorView, type.EnumDescriptionToString()));
+                else
+                    (row.FindViewById<TextView>(AndroidResource.Id.inline_text_input_edit_text)
+                     ?? row.FindViewById<TextView>(AndroidResource.Id.inline_numeric_value)).Text = (string)values[i];
             }
-            prompt.RetryCommand();
+            AppFixture.Tap(view.FindViewById(AndroidResource.Id.okButton));
         }
 
-        private T RunMenuItem<T>() where T : class
+        /// <summary>Taps the menu button, then the item's row in the right menu.</summary>
+        private void RunMenuItem<T>() where T : class
         {
             var item = _main.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is T);
-            _main.SetContentCommand(item);
-            return (T)(object)item.Content;
+            AppFixture.Tap(_app.MainView, AndroidResource.Id.menu_icon_back);
+            var rows = _app.MainView.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.nav_right_recycler_view_menu);
+            AppFixture.Tap(rows.FindViewHolderForAdapterPosition(_main.RightMenuTabs.IndexOf(item)).ItemView);
+        }
+
+        /// <summary>The screen of the type once it is on top and laid out (its options menu made).</summary>
+        private static T Screen<T>() where T : Activity
+        {
+            return WaitFor(() => MvxAndroidActivityStack.Top is T top && top.OptionsMenu != null ? top : null);
+        }
+
+        /// <summary>Taps the view and returns the dialog the tap opened (a field's editor, a list to pick from).</summary>
+        private static Dialog TapForDialog(View view)
+        {
+            Dialog shown = null;
+            EventHandler onShown = (sender, e) => shown = (Dialog)sender;
+            Dialog.DialogShown += onShown;
+            try
+            {
+                AppFixture.Tap(view);
+            }
+            finally
+            {
+                Dialog.DialogShown -= onShown;
+            }
+            return shown;
+        }
+
+        /// <summary>The first visible view of the tree showing the text.</summary>
+        private static TextView WithText(View view, string text)
+        {
+            if (view.Visibility != ViewStates.Visible)
+                return null;
+            if (view is TextView textView && textView.Text == text)
+                return textView;
+            var group = view as ViewGroup;
+            return Enumerable.Range(0, group?.ChildCount ?? 0).Select(i => WithText(group.GetChildAt(i), text)).FirstOrDefault(v => v != null);
+        }
+
+        /// <summary>The list row (the one the user taps) showing the text on the screen.</summary>
+        private static View Row(Activity screen, string text)
+        {
+            View row = WaitFor(() => WithText(screen.Window.DecorView, text));
+            while (!(row.Parent is AndroidX.RecyclerView.Widget.RecyclerView))
+                row = (View)row.Parent;
+            return row;
+        }
+
+        private static void CloseInfo(string message)
+        {
+            AppFixture.Tap(ViewOf(WaitFor(() => Shown<InfoDialogViewModel>(d => d.InfoMessage == message))).FindViewById(AndroidResource.Id.cancelButton));
         }
 
         private static ProgressDialogViewModel ReadProgressShown()
