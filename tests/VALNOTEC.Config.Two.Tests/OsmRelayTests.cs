@@ -16,6 +16,7 @@ using Application.Core.Models;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using Application.Core.Services;
+using Application.Core.Services.OsmCommandClient;
 using Application.Core.Utils;
 using Google.Android.Material.Snackbar;
 using MvvmCross;
@@ -315,6 +316,33 @@ namespace VALNOTEC.Config.Two.Tests
             {
                 return _memoryMapService.Deserialize(_state.Map.Take(_state.MapLength).ToArray());
             }
+        }
+    }
+
+    public class OsmResponseParserTests
+    {
+        /// <summary>
+        /// A read that fails under the parser (the job's end closing the connection) ends its work: the client's
+        /// Terminate, run from the parser's own thread, waits for that before any later OSM job can start.
+        /// </summary>
+        [Fact]
+        public void AFailedReadEndsTheParsersWork()
+        {
+            var parser = new OsmResponseParser(new ClosedConnection());
+            Assert.Throws<System.IO.IOException>(parser.Parse);
+            Assert.False(parser.IsWorking);
+        }
+
+        private class ClosedConnection : INetConnection
+        {
+            public bool CanSend => false;
+            public bool Connected => false;
+            public long Length => 0;
+            public bool DataAvailable => true;
+            public void Open(OsmDeviceConnection gprs) { }
+            public void Send(string data) { }
+            public int Read(byte[] buffer, int start, int length) => throw new System.IO.IOException("Connection reset by peer");
+            public void Close() { }
         }
     }
 }
