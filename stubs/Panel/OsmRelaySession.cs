@@ -307,12 +307,7 @@ namespace Panel
                 case "RESET":
                     return DeviceResult(msg, name + ":" + Reset());
                 case "TMPUNLOCKFRMW":
-                {
-                    // The firmware code opens the firmware update on the panel.
-                    Snap("P" + parameter);
-                    bool unlocked = _firmwareOpen = SnapText(Snap("u")) == "u1";
-                    return DeviceResult(msg, name + (unlocked ? ":EOK" : ":EPERMISIONS"));
-                }
+                    return DeviceResult(msg, name + (OpenFirmwareUpdate(parameter) ? ":EOK" : ":EPERMISIONS"));
                 case "SNAP":
                     return DeviceResult(msg, SnapText(SnapAsRelay(parameter)));
                 case "CPGETDETECTORS":
@@ -559,6 +554,13 @@ namespace Panel
             return DeviceResult(msg, header);
         }
 
+        /// <summary>The firmware code opens the firmware update on the panel; true when it is open.</summary>
+        private bool OpenFirmwareUpdate(string firmwareCode)
+        {
+            Snap("P" + firmwareCode);
+            return _firmwareOpen = SnapText(Snap("u")) == "u1";
+        }
+
         /// <summary>
         /// Firmware frames go to the panel as SNAP firmware blocks; the end frame swaps the image
         /// in, taken at the next reset. The panel takes the relay's download without its firmware
@@ -568,8 +570,7 @@ namespace Panel
         {
             if (!_firmwareOpen)
             {
-                Snap("P" + _state.FirmwareCode);
-                _firmwareOpen = SnapText(Snap("u")) == "u1";
+                OpenFirmwareUpdate(_state.FirmwareCode);
             }
             int length = hex.bytes.Length;
             byte[] request = new[] { (byte)'b', (byte)(hex.iBegin >> 24), (byte)(hex.iBegin >> 16), (byte)(hex.iBegin >> 8), (byte)hex.iBegin, (byte)(length >> 8), (byte)length }

@@ -217,11 +217,11 @@ namespace VALNOTEC.Config.Two.Tests
             ViewOf(dialog).FindViewById(AndroidResource.Id.okButton).PerformClick();
         }
 
-        /// <summary>The view tree of the dialog fragment showing the view model.</summary>
-        internal static View ViewOf(IMvxViewModel viewModel)
+        /// <summary>The view tree of the (dialog) fragment showing the view model; null while none shows it.</summary>
+        internal static View ViewOf(object viewModel)
         {
             return MvxAndroidActivityStack.Activities.OfType<FragmentActivity>().SelectMany(a => a.SupportFragmentManager.Fragments)
-                .Single(f => (f as IMvxAndroidView)?.ViewModel == viewModel).View;
+                .SingleOrDefault(f => (f as IMvxAndroidView)?.ViewModel == viewModel)?.View;
         }
 
         private static void Answer<T>(Func<T, bool> which, Action<T> answer) where T : class, IMvxViewModel

@@ -11,6 +11,7 @@ using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
+using static VALNOTEC.Config.Two.Tests.BluetoothJobsTests;
 
 namespace VALNOTEC.Config.Two.Tests
 {
@@ -79,7 +80,7 @@ namespace VALNOTEC.Config.Two.Tests
             // The list's custom entry opens the custom-value dialog: 250 ms typed there and saved with its button.
             var reactionTime = FindItem<ComboBoxTimeItemModel>(output, Resource.OutputReactionTime);
             reactionTime.SelectedItem = TimeElement.CUSTOM;
-            var dialog = ViewOf(WaitFor(() => Shown<CustomValueDialogViewModel>(_ => true)));
+            var dialog = WaitFor(() => ViewOf(WaitFor(() => Shown<CustomValueDialogViewModel>(_ => true))));
             dialog.FindViewById<global::Android.Widget.EditText>(VALNOTEC.Config.Two.Android.Resource.Id.inline_numeric_value).Text = "250";
             AppFixture.Tap(dialog.FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.DialogOkButton));
             WaitUntil(() => reactionTime.SelectedValue.Value == 250);

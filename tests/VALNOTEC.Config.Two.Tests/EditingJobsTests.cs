@@ -33,6 +33,7 @@ using VALNOTEC.Config.Two.Android.Views;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using VALNOTEC.Config.Two.Core.ViewModels.ConfigurationViewModels;
 using Xunit;
+using static VALNOTEC.Config.Two.Tests.BluetoothJobsTests;
 
 namespace VALNOTEC.Config.Two.Tests
 {
@@ -75,7 +76,7 @@ namespace VALNOTEC.Config.Two.Tests
             WaitUntil(() => !partitions.PartitionViewModels.Intersect(removed).Any());
 
             var before = partitions.PartitionViewModels.ToList();
-            ViewOf(partitions).FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.more).PerformClick();
+            WaitFor(() => ViewOf(partitions)).FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.more).PerformClick();
             var added = partitions.PartitionViewModels.Single(p => !before.Contains(p));
             FindItem<TextListItemModel>(added.GeneralOptionsGroup, Resource.Name).Value = "Garage";
             var stillRemoved = removed.Single(p => p.Partition.Id != added.Partition.Id).Partition.Id;
@@ -201,7 +202,7 @@ namespace VALNOTEC.Config.Two.Tests
         {
             var monitoring = OpenArea<TcpIpMonitoringViewModel>(DeviceType.TALROLOR300W);
             FindItem<ComboBoxListItemModel>(monitoring, Resource.EncryptionKey).SelectedItem = Resource.Custom;
-            var keyDialog = ViewOf(WaitFor(() => Shown<AddEncryptionKeyDialogViewModel>(_ => true)));
+            var keyDialog = WaitFor(() => ViewOf(WaitFor(() => Shown<AddEncryptionKeyDialogViewModel>(_ => true))));
             keyDialog.FindViewById<global::Android.Widget.EditText>(VALNOTEC.Config.Two.Android.Resource.Id.encryptionKeyEdit).Text = "MYTCPKEY42";
             AppFixture.Tap(keyDialog.FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.okButton));
             // The page takes the key when the dialog's result task completes.
@@ -359,41 +360,6 @@ namespace VALNOTEC.Config.Two.Tests
             }
             var config = MemoryMap.Deserialize(File.ReadAllBytes(path), true, DeviceType.None);
             return deviceService.CreateNewDevice(config);
-        }
-
-        /// <summary>
-        /// A view model shown on the screen: an activity's or a (dialog) fragment's.
-        /// </summary>
-        private static T Shown<T>(Func<T, bool> which) where T : class
-        {
-            var views = new List<object>();
-            var managers = new Queue<FragmentManager>();
-            foreach (var activity in MvxAndroidActivityStack.Activities)
-            {
-                views.Add(activity);
-                if (activity is FragmentActivity fragmentActivity)
-                {
-                    managers.Enqueue(fragmentActivity.SupportFragmentManager);
-                }
-            }
-            while (managers.Count > 0)
-            {
-                foreach (var fragment in managers.Dequeue().Fragments)
-                {
-                    views.Add(fragment);
-                    managers.Enqueue(fragment.ChildFragmentManager);
-                }
-            }
-            return views.OfType<IMvxAndroidView>().Select(v => v.ViewModel).OfType<T>().LastOrDefault(which);
-        }
-
-        /// <summary>
-        /// The view tree of the fragment showing the view model, once it is shown.
-        /// </summary>
-        private static global::Android.Views.View ViewOf(object viewModel)
-        {
-            return WaitFor(() => MvxAndroidActivityStack.Activities.OfType<FragmentActivity>().SelectMany(a => a.SupportFragmentManager.Fragments)
-                .LastOrDefault(f => (f as IMvxAndroidView)?.ViewModel == viewModel)?.View);
         }
 
         private static T WaitFor<T>(Func<T> find) where T : class
