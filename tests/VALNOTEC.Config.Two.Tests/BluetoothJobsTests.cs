@@ -262,13 +262,26 @@ namespace VALNOTEC.Config.Two.Tests
             return found;
         }
 
+        /// <summary>Waits for the condition; one that reads a list the app is changing meanwhile is read again.</summary>
         internal static void WaitUntil(Func<bool> condition)
         {
             var watch = Stopwatch.StartNew();
-            while (!condition())
+            while (!Holds(condition))
             {
                 Assert.True(watch.Elapsed < Timeout, "Timed out; screen:\n" + AndroidHost.Program.Describe(MvxAndroidActivityStack.Top));
                 Thread.Sleep(50);
+            }
+        }
+
+        private static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (InvalidOperationException)
+            {
+                return false; // the collection changed while it was read
             }
         }
 
