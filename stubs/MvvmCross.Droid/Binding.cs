@@ -699,7 +699,15 @@ namespace MvvmCross.Binding.BindingContext
                     return;
                 }
             }
-            property.SetValue(_leaf, MvxPropertyInfoTargetBinding.Coerce(value, property.PropertyType));
+            try
+            {
+                property.SetValue(_leaf, MvxPropertyInfoTargetBinding.Coerce(value, property.PropertyType));
+            }
+            catch (TargetInvocationException exception)
+            {
+                // As MvvmCross: a source setter's exception is logged and the view goes on.
+                System.Diagnostics.Trace.TraceError($"Setting {_sourcePath.Last()} from the view failed: {exception.InnerException}");
+            }
         }
 
         private void StopListening()

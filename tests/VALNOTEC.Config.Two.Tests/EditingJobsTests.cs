@@ -227,7 +227,11 @@ namespace VALNOTEC.Config.Two.Tests
         [Fact]
         public void ConnectionChannelsAndChannelSettingsAreSaved()
         {
-            NewConfiguration(DeviceType.TALROLOR300W);
+            // An APN typed in Control panel settings: the channels dialog's Save refreshes the channel
+            // pages, so the cellular page keeps it rather than the one it loaded at New.
+            var settings = OpenArea<ControlPanelSettingsViewModel>(DeviceType.TALROLOR300W);
+            FindItem<TextListItemModel>(settings, Resource.APN).Value = "photo.apn";
+            OpenItem<PartitionsViewModel>();
 
             // The connection-channels node opens the channel choice; Ethernet and the cellular network are chosen.
             Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuNodeModel>().Single(n => n.Content is ConnectionChannelsViewModel);
@@ -251,6 +255,7 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.NotEqual(0, (int)MemoryMap.GetParam<TalrolorEthernetPriority>(saved.Config).Value);
             Assert.NotEqual(0, (int)MemoryMap.GetParam<TalrolorCellularNetworkPriority>(saved.Config).Value);
             Assert.Equal(0, (int)MemoryMap.GetParam<TalrolorWifiPriority>(saved.Config).Value);
+            Assert.Equal("photo.apn", MemoryMap.GetParam<TalrolorPrimaryNameApn>(saved.Config).Value);
         }
 
         [Fact]

@@ -98,7 +98,30 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Equal(Application.Core.Resources.Resource.CanNotSendEmail, Snackbar.ShownTexts.Skip(shown).Single());
         }
 
-        // Both tests use one port: HttpService is built once, with the address set by whichever test runs first.
+        // A misspelt attachment can be typed (its setter's failure stays in the binding); Send then says the report
+        // could not be sent, and nothing reaches the server.
+        [Fact]
+        public void ReportWithAnUnreadableAttachmentSaysItCanNotSend()
+        {
+            var folder = Path.Combine(_app.Home, "reports-unread");
+            using var server = new ReportServer(Port, folder);
+            server.Start();
+            Environment.SetEnvironmentVariable(HttpService.ServerApiUrlVariable, server.ApiUrl);
+            var shown = Snackbar.ShownTexts.Count;
+            var mainViewModel = (MainViewModel)((MainView)_app.MainView).ViewModel;
+            ((InfoViewModel)mainViewModel.RightMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is InfoViewModel).Content).ReportIssueCommand();
+
+            var view = Assert.IsType<ReportIssueView>(MvxAndroidActivityStack.Top);
+            view.FindViewById<EditText>(Resource.Id.editText).Text = "keypad-log.tx";
+            AppFixture.Tap(view, Resource.Id.buttonConfirm);
+
+            for (var i = 0; i < 100 && Snackbar.ShownTexts.Count == shown; i++)
+                Thread.Sleep(100);
+            Assert.Equal(Application.Core.Resources.Resource.CanNotSendEmail, Snackbar.ShownTexts.Skip(shown).Single());
+            Assert.False(Directory.Exists(folder) && Directory.EnumerateFileSystemEntries(folder).Any());
+        }
+
+        // The tests use one port: HttpService is built once, with the address set by whichever test runs first.
         private static readonly int Port = FreePort();
 
         private static int FreePort()

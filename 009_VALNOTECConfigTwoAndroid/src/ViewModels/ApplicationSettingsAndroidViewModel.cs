@@ -153,6 +153,12 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
         /// </summary>
         public void ResetApplicationCommand()
         {
+            // The picked language and theme are stored first: the process end below never reaches
+            // the save on the view's OnStop.
+            if (_appConfigurationService.GetConfiguration() is AppConfigurationAndroid configuration)
+            {
+                StorePickedSettings(configuration);
+            }
             // Schedules a relaunch of MainView through AlarmManager, then ends the process.
             Context context = _androidApplicationContext.MainActivity.ApplicationContext;
             Intent intent = new Intent(context, typeof(MainView));
@@ -179,16 +185,8 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                 return;
             }
 
-            configuration.LanguageShortcut = ((Language)_language.SelectedItem).Shortcut;
-            // If no theme is selected, Light is used.
-            ThemeColor themeColor = _theme.SelectedItem is ThemeColor color ? color : ThemeColor.Light;
-            // The check runs before the assignment, so ThemeChangedMessage is sent only when the
-            // theme really differs.
-            bool themeChanged = configuration.Theme != themeColor;
-            configuration.Theme = themeColor;
-
             // Saved before the messages go out, so listeners read the new values.
-            _appConfigurationService.SaveConfiguration();
+            bool themeChanged = StorePickedSettings(configuration);
 
             if (LanguageWasChanged)
             {
@@ -200,6 +198,22 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             }
 
             await CloseCommand();
+        }
+
+        /// <summary>
+        /// Stores the picked language and theme; true when the theme differs from the stored one.
+        /// </summary>
+        private bool StorePickedSettings(AppConfigurationAndroid configuration)
+        {
+            configuration.LanguageShortcut = ((Language)_language.SelectedItem).Shortcut;
+            // If no theme is selected, Light is used.
+            ThemeColor themeColor = _theme.SelectedItem is ThemeColor color ? color : ThemeColor.Light;
+            // The check runs before the assignment, so ThemeChangedMessage is sent only when the
+            // theme really differs.
+            bool themeChanged = configuration.Theme != themeColor;
+            configuration.Theme = themeColor;
+            _appConfigurationService.SaveConfiguration();
+            return themeChanged;
         }
 
         private void InitializeAppConfiguration()

@@ -696,6 +696,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     if (_selectedChannels.Any(e => e.Type == connectionChannelViewModel.ChannelType)
                     && connectionChannelViewModel.IsShown)
                     {
+                        // A page that is not open is refreshed first, as SynchronizeConnectionChannels
+                        // does, so values other pages wrote to the map are not overwritten with the
+                        // ones it loaded earlier; the open page keeps what was typed into it.
+                        if (_configurationService.CurrentViewModel != menuModel.Content)
+                        {
+                            menuModel.Content.ViewAppearing();
+                        }
                         (menuModel.Content as IContextUpdater)?.UpdateContext(_context.CurrentContext, false);
                     }
                 }

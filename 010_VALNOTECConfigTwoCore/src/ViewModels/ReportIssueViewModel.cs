@@ -25,7 +25,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 {
     /// <summary>
     /// Dialog that posts a support report to the "ReportIssue" endpoint; the result is true when
-    /// the server took it, false when the post failed, and null when nothing was sent.
+    /// the server took it, false when the report could not be put together or posted, and null when
+    /// the dialog was left without sending.
     /// </summary>
     public class ReportIssueViewModel : BaseDialogViewModel<object, bool?>, IReportIssueViewModel
     {
@@ -181,10 +182,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             var attachments = GetAttachments();
             // If any attachment step failed, the report is not posted at all, and the dialog
-            // closes with the null or earlier result in _emailSent.
+            // closes with false, as a failed post does.
             if (_attachementsAdded)
             {
                 SendMails(attachments);
+            }
+            else
+            {
+                _emailSent = false;
             }
             await CloseCommand(_emailSent);
         }
