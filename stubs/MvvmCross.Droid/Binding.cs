@@ -1,11 +1,13 @@
 // Stand-in for MvvmCross's Android part: data binding (MvvmCross.Binding.*, MvvmCross.Platforms.Android.Binding.*).
 // A small reflective binder: a fluent binding set, or a layout's local:MvxBind attribute when the layout is inflated by
 // BindingInflate, binds a target of a view to a property path of the binding context's data context (the view model),
-// optionally through a value converter. It watches INotifyPropertyChanged along the path and the data context, sets
-// the target whenever the value changes, and for two-way targets (EditText Text, CompoundButton Checked, the app's
-// FocusText) writes the view's changes back. Targets: a registered named target, Click (a command), or a property.
+// optionally through a value converter. It watches INotifyPropertyChanged along the path and the data context (and a
+// bound collection's INotifyCollectionChanged), sets the target whenever the value changes, and for two-way targets
+// (EditText Text, CompoundButton Checked, the app's FocusText) writes the view's changes back. Targets: a registered
+// named target, Click (a command), or a property.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
@@ -584,8 +586,8 @@ namespace MvvmCross.Binding.BindingContext
 
     /// <summary>
     /// One live binding: follows the source path from the data context, listening to PropertyChanged on every
-    /// object on the way, and pushes the (converted) value to the target; in two-way mode the target's changes are
-    /// converted back and set on the path's last property.
+    /// object on the way and to CollectionChanged of a value that is a collection, and pushes the (converted) value to
+    /// the target; in two-way mode the target's changes are converted back and set on the path's last property.
     /// </summary>
     internal sealed class MvxPropertyBinding : IDisposable
     {
@@ -597,6 +599,7 @@ namespace MvvmCross.Binding.BindingContext
         private readonly MvxBindingMode _mode;
         private readonly List<(INotifyPropertyChanged Source, string Name)> _listening = new List<(INotifyPropertyChanged, string)>();
         private object _leaf;
+        private INotifyCollectionChanged _collection;
         private bool _disposed;
 
         public MvxPropertyBinding(IMvxBindingContext context, IMvxTargetBinding target, string[] sourcePath, IMvxValueConverter converter, object converterParameter, MvxBindingMode mode)
@@ -644,6 +647,19 @@ namespace MvvmCross.Binding.BindingContext
             }
         }
 
+        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            bool changed;
+            lock (_listening)
+            {
+                changed = ReferenceEquals(sender, _collection);
+            }
+            if (changed)
+            {
+                Update();
+            }
+        }
+
         // View models raise changes from worker threads too: the path is walked under a lock.
         private void Update()
         {
@@ -666,6 +682,11 @@ namespace MvvmCross.Binding.BindingContext
                     }
                     _leaf = i == _sourcePath.Length - 1 ? value : null;
                     value = MvxPropertyPath.Read(value, name);
+                }
+                _collection = _mode == MvxBindingMode.OneTime ? null : value as INotifyCollectionChanged;
+                if (_collection != null)
+                {
+                    _collection.CollectionChanged += OnSourceCollectionChanged;
                 }
             }
             if (_mode == MvxBindingMode.OneWayToSource)
@@ -704,6 +725,11 @@ namespace MvvmCross.Binding.BindingContext
 
         private void StopListening()
         {
+            if (_collection != null)
+            {
+                _collection.CollectionChanged -= OnSourceCollectionChanged;
+                _collection = null;
+            }
             foreach (var listening in _listening)
             {
                 listening.Source.PropertyChanged -= OnSourcePropertyChanged;
