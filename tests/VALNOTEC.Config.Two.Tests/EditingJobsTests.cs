@@ -88,6 +88,20 @@ namespace VALNOTEC.Config.Two.Tests
         }
 
         [Fact]
+        public void PartitionsEmptyListLabelShowsOnlyWithoutPartitions()
+        {
+            var partitions = OpenArea<PartitionsViewModel>(DeviceType.TALROLOR300W);
+            var label = WaitFor(() => ViewOf(partitions)).FindViewById(VALNOTEC.Config.Two.Android.Resource.Id.fragment_partitions_none);
+            Assert.NotEmpty(partitions.PartitionViewModels);
+            Assert.Equal(global::Android.Views.ViewStates.Gone, label.Visibility);
+
+            partitions.RemovePartitionsCommand(partitions.PartitionViewModels.ToList());
+            WaitFor(() => Shown<RemoveItemsDialogViewModel>(_ => true)).OpenCommand();
+            WaitUntil(() => !partitions.PartitionViewModels.Any());
+            Assert.Equal(global::Android.Views.ViewStates.Visible, label.Visibility);
+        }
+
+        [Fact]
         public void UsersBehindTheAdminCodeAddRemoveAreSaved()
         {
             var context = Mvx.IoCProvider.Resolve<IDataContext>();
