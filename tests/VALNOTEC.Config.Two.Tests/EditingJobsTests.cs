@@ -316,16 +316,16 @@ namespace VALNOTEC.Config.Two.Tests
             var item = Main.LeftMenuTabs.OfType<MenuItemModel>().First(i => i.Content is T);
             Main.LeftMenuSelectedItem = item;
             answerPrompt?.Invoke();
-            WaitOpened(item.Content);
+            WaitOpened(Main, item.Content);
             return (T)item.Content;
         }
 
         /// <summary>
         /// MainViewModel queues the open view after its navigation task; waits for that.
         /// </summary>
-        private void WaitOpened(object viewModel)
+        internal static void WaitOpened(MainViewModel main, object viewModel)
         {
-            var queue = (IEnumerable)typeof(MainViewModel).GetField("_updateQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Main);
+            var queue = (IEnumerable)typeof(MainViewModel).GetField("_updateQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
             for (int i = 0; i < 100; i++)
             {
                 List<object> items;

@@ -114,7 +114,10 @@ namespace VALNOTEC.Config.Two.Tests
             NewConfiguration(DeviceType.TALROLOR200NB);
             var settingsTab = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is ControlPanelSettingsViewModel);
             Main.LeftMenuSelectedItem = settingsTab;
-            WaitForShown<ControlPanelSettingsViewModel>().AccessAndAuthorizationGroup.Items.OfType<PasswordTextListItemModel>()
+            var settings = WaitForShown<ControlPanelSettingsViewModel>();
+            // The page writes its edits when the next page opens, once the app has queued it as the open one.
+            EditingJobsTests.WaitOpened(Main, settings);
+            settings.AccessAndAuthorizationGroup.Items.OfType<PasswordTextListItemModel>()
                 .Single(i => i.Text == Resource.ServiceCode).Value = "4321";
             Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Type == MenuItemType.Summary);
             var memoryMap = Mvx.IoCProvider.Resolve<IMemoryMapService>();
@@ -226,7 +229,10 @@ namespace VALNOTEC.Config.Two.Tests
         {
             NewConfiguration(DeviceType.TALROLOR200NB);
             Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Content is ControlPanelSettingsViewModel);
-            WaitForShown<ControlPanelSettingsViewModel>().AccessAndAuthorizationGroup.Items.OfType<PasswordTextListItemModel>()
+            var settings = WaitForShown<ControlPanelSettingsViewModel>();
+            // The page writes its edits when the next page opens, once the app has queued it as the open one.
+            EditingJobsTests.WaitOpened(Main, settings);
+            settings.AccessAndAuthorizationGroup.Items.OfType<PasswordTextListItemModel>()
                 .Single(i => i.Text == Resource.ServiceCode).Value = "4321";
             Main.LeftMenuSelectedItem = Main.LeftMenuTabs.OfType<MenuItemModel>().Single(i => i.Type == MenuItemType.Summary);
             var memoryMap = Mvx.IoCProvider.Resolve<IMemoryMapService>();
