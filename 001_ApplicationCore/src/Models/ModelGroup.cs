@@ -35,12 +35,11 @@ namespace Application.Core.Models
         }
 
         /// <summary>
-        /// Uses the reference hash while Equals compares GroupId, so equal groups can hash
-        /// differently in sets or dictionaries.
+        /// Hashes GroupId, matching Equals, so equal groups hash alike in sets or dictionaries.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return GroupId.GetHashCode();
         }
     }
 }
