@@ -52,11 +52,11 @@ namespace Application.Core.Models
         }
 
         /// <summary>
-        /// Reference hash while equality is by value, so equal values can hash differently.
+        /// Hash of the duration in milliseconds, matching equality by value.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ValueInMS.GetHashCode();
         }
 
         public override string ToString()
@@ -126,10 +126,11 @@ namespace Application.Core.Models
         }
 
         /// <summary>
-        /// Dereferences both sides, so comparing with null throws.
+        /// Compares by milliseconds; two nulls are equal, null and a value are not.
         /// </summary>
         public static bool operator ==(TimeValue elem1, TimeValue elem2)
         {
+            if (elem1 is null || elem2 is null) return elem1 is null && elem2 is null;
             var v1 = elem1.ValueInMS;
             var v2 = elem2.ValueInMS;
 
@@ -138,6 +139,7 @@ namespace Application.Core.Models
 
         public static bool operator !=(TimeValue elem1, TimeValue elem2)
         {
+            if (elem1 is null || elem2 is null) return !(elem1 is null && elem2 is null);
             var v1 = elem1.ValueInMS;
             var v2 = elem2.ValueInMS;
 
