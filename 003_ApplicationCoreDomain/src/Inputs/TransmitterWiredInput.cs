@@ -85,9 +85,8 @@ namespace Application.Core.Domain.Inputs
         }
         #region ICloned
         /// <summary>
-        /// Copies only the ID, mode, response type, lock flag, name and partitions. Sensitivity,
-        /// interlocking and the violation and duration counters take their defaults, so a clone
-        /// need not Equal its source.
+        /// Copies the ID, mode, response type, lock flag, name, partitions, sensitivity,
+        /// interlocking and the violation and duration counters.
         /// </summary>
         public object Clone()
         {
@@ -98,6 +97,10 @@ namespace Application.Core.Domain.Inputs
                 Mode = i.Mode,
                 ResponseType = i.ResponseType,
                 IsLocked = i.IsLocked,
+                Sensitivity = this.Sensitivity,
+                IsInterlocking = this.IsInterlocking,
+                InterlockingViolations = this.InterlockingViolations,
+                InterlockingDuration = this.InterlockingDuration,
                 Name = Functions.StringClone(i.Name),
                 Partitions = new Dictionary<short, bool>(i.Partitions)
             };
