@@ -39,11 +39,11 @@ namespace Application.Core.Domain.MemoryMap
 
         public bool IsRetransmitTestMessageToServer
         {
-            // True when bit 0x08 is set.
-            get { return (Value & DontRetransmitTestMessageToServerMask) != 0; }
+            // True when bit 0x08 is clear.
+            get { return (Value & DontRetransmitTestMessageToServerMask) == 0; }
             set
             {
-                Value = (byte)(value ? Value | DontRetransmitTestMessageToServerMask : Value & ~DontRetransmitTestMessageToServerMask);
+                Value = (byte)(value ? Value & ~DontRetransmitTestMessageToServerMask : Value | DontRetransmitTestMessageToServerMask);
             }
         }
 
