@@ -44,11 +44,11 @@ namespace Application.Core.Domain.Monitor
         }
 
         /// <summary>
-        /// Reference-based hash, so equal groups can hash differently in a dictionary.
+        /// Hash based on the date and the ID, consistent with Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Date.GetHashCode() ^ GroupId.GetHashCode();
         }
     }
 }
