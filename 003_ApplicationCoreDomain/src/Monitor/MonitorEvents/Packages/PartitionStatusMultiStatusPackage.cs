@@ -30,8 +30,8 @@ namespace Application.Core.Domain.Monitor.MonitorEvents.Packages
 
             Partitions = new PartitionState[partCount];
             ulong p = 0;
-            // Only the low 32 bits are kept, so at most 8 partitions can carry a non-zero nibble.
-            var partitions = (uint)bytesPartitions;
+            // All 64 bits are kept, so up to 16 partitions can carry a non-zero nibble.
+            var partitions = (ulong)bytesPartitions;
             while (p < partCount)
             {
                 // Transmitter devices only report armed or not, so any non-zero nibble reads as
