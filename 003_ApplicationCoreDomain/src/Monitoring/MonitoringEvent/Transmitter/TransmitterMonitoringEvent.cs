@@ -50,7 +50,7 @@ namespace Application.Core.Domain.Monitoring.MonitoringEvent.Transmitter
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked { return (EventType.GetHashCode() * 397) ^ Number.GetHashCode(); }
 		}
 
 		/// <summary>
