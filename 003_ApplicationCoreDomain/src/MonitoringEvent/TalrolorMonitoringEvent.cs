@@ -161,11 +161,22 @@ namespace Application.Core.Domain.MonitoringEvent
         }
 
         /// <summary>
-        /// Reference hash, which does not agree with the value-based Equals.
+        /// Value hash built from the same fields that Equals compares.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 23 + EventType.GetHashCode();
+                hash = hash * 23 + Number;
+                hash = hash * 23 + Priority;
+                hash = hash * 23 + Options;
+                hash = hash * 23 + Duplicates;
+                hash = hash * 23 + SmsTextIndex;
+                hash = hash * 23 + SmsNumber;
+                return hash;
+            }
         }
 
         public string Signature
