@@ -147,8 +147,19 @@ namespace Application.Core.Domain.SmartDevices
 
         public override int GetHashCode()
         {
-            // Reference hash, which is inconsistent with value Equals.
-            return base.GetHashCode();
+            // Built from the same fields that Equals compares.
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + ProductId;
+                hash = hash * 31 + (Name?.GetHashCode() ?? 0);
+                hash = hash * 31 + TypeId;
+                hash = hash * 31 + (int)Class;
+                hash = hash * 31 + Manufacturer;
+                hash = hash * 31 + Node;
+                hash = hash * 31 + Rule;
+                return hash;
+            }
         }
 
         #endregion
@@ -283,6 +294,8 @@ namespace Application.Core.Domain.SmartDevices
         public SmartDeviceAdvancedParameter(SmartDeviceKnownDevice copyInfo)
             : this()
         {
+            if (copyInfo == null)
+                return;
             Manufacturer = copyInfo.Manufacturer;
             Type = copyInfo.Type;
             Class = copyInfo.Class;
