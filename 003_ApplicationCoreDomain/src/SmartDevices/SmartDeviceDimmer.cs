@@ -113,8 +113,8 @@ namespace Application.Core.Domain.SmartDevices
 
         public override object Clone()
         {
-            // AdvancedParameters is copied by reference, so the clone and the original share one
-            // list.
+            // AdvancedParameters is copied into a new list, so the clone and the original do not
+            // share one list.
             return new SmartDeviceDimmer(SerialNumber)
             {
                 Class = Class,
@@ -127,7 +127,9 @@ namespace Application.Core.Domain.SmartDevices
                 LineOut = LineOut,
                 DimmerLevel = DimmerLevel,
                 DimmerTime = DimmerTime,
-                AdvancedParameters = AdvancedParameters
+                AdvancedParameters = AdvancedParameters == null
+                    ? null
+                    : new List<UInt32>(AdvancedParameters)
             };
         }
 
