@@ -66,7 +66,10 @@ namespace Application.Core.Domain.Snap.Packets
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return (Type.GetHashCode() * 397) ^ (Serialized ?? string.Empty).GetHashCode();
+            }
         }
 
         /// <summary>
