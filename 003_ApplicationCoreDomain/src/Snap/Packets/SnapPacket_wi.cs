@@ -30,6 +30,13 @@ namespace Application.Core.Domain.Snap.Packets
         {
             base.Deserialize(reader);
 
+            // A reply too short to hold the 18 info characters carries no info payload.
+            if (reader.BaseStream.CanSeek && reader.BaseStream.Length - reader.BaseStream.Position < 18)
+            {
+                Result = null;
+                return;
+            }
+
             // Four hex characters hold at most 0xFFFF, which fits the ushort that HexToUShort
             // returns.
             var sectorSize = new string(reader.ReadChars(4));
@@ -39,7 +46,7 @@ namespace Application.Core.Domain.Snap.Packets
             // Eight hex characters give a 32-bit mask, one bit per script slot.
             var sectorMask = new string(reader.ReadChars(8));
 
-            // The status byte is not checked here, so a failed reply is still parsed as info text.
+            // The status byte is not checked here; only replies long enough to hold the info text are parsed.
             Result = new MultiDataInfo
             {
                 SectorSize = Converters.HexToUShort(sectorSize),
