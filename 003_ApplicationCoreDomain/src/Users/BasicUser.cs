@@ -45,6 +45,7 @@ namespace Application.Core.Domain.Users
                 // For an empty slot the fields are still read so the stream stays aligned, but
                 // their values are ignored.
                 isDummyUser = true;
+                Id = 0xFF;
             }
             else
             {
