@@ -72,11 +72,11 @@ namespace Application.Core.Domain.Users
 		public void SetPartitionArmAccess(int number, bool value)
 		{
 
-			_partitionArmAccess |= value ? (byte)((0x0101 << number)) : (byte)0;
+			_partitionArmAccess = value ? (byte)(_partitionArmAccess | (0x01 << number)) : (byte)(_partitionArmAccess & ~(0x01 << number));
 		}
 		public void SetPartitionDisarmAccess(int number, bool value)
 		{
-			_partitionDisarmAccess |= value ? (byte)((0x0001 << number)) : (byte)0x00;
+			_partitionDisarmAccess = value ? (byte)(_partitionDisarmAccess | (0x01 << number)) : (byte)(_partitionDisarmAccess & ~(0x01 << number));
 		}
 		public IDictionary<int, byte> Partitions { get { return GetPartitions(); } set { SetPartitions(value); } }
 		/// <summary>
@@ -144,6 +144,7 @@ namespace Application.Core.Domain.Users
 			byte[] userCode = reader.ReadBytes(CodeSize);
 			// The code ends at the first zero byte inside the fixed field.
 			int lenght = Array.IndexOf(userCode, (byte)0);
+			if (lenght < 0) lenght = userCode.Length;
 			Code = Encoding.UTF8.GetString(userCode, 0, lenght);
 			
 			// Reading the name only when the map holds one keeps the reader aligned with the
@@ -152,6 +153,7 @@ namespace Application.Core.Domain.Users
 			{
 				byte[] userName = reader.ReadBytes(NameSize);
 				lenght = Array.IndexOf(userName, (byte)0);
+				if (lenght < 0) lenght = userName.Length;
 				Name = Encoding.UTF8.GetString(userName, 0, lenght);
 			}
 		}
@@ -226,7 +228,7 @@ namespace Application.Core.Domain.Users
             value = value.Trim();
             if (Encoding.UTF8.GetBytes(value).Length > NameSize)
             {
-                value = value.Substring(0, NameSize);
+                value = value.Substring(0, Math.Min(NameSize, value.Length));
 
                 // keep truncating the string till you have fit it within NameSize...
                 while (Encoding.UTF8.GetBytes(value).Length > NameSize) value = value.Substring(0,(value.Length)-1).TrimEnd(new char[0]);
@@ -272,7 +274,7 @@ namespace Application.Core.Domain.Users
 		{
 			IUser other = this;
 			byte id = other.Id;
-			string name = other.Name.StringClone();
+			string name = (other.Name ?? string.Empty).StringClone();
 			UserCategoryType category = other.Category;
 			string code = other.Code.StringClone();
 			IDictionary<int, byte> partitions = new Dictionary<int, byte>(other.Partitions);
