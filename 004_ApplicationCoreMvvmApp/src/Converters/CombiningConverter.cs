@@ -55,13 +55,13 @@ namespace Application.Core.MvvmApp.Converters
         /// <returns>The converted value</returns>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The reverse runs 3, 2, 1 but calls Convert, not ConvertBack, on each.
-            var converted = Converter3?.Convert(value, targetType, parameter, culture);
+            // The reverse runs 3, 2, 1 and calls ConvertBack on each.
+            var converted = Converter3?.ConvertBack(value, targetType, parameter, culture);
 
             // When Converter3 is null, Converter2 receives the original value rather than the null
             // intermediate.
-            converted = Converter2 != null ? Converter2.Convert(Converter3 != null ? converted : value, targetType, parameter, culture) : converted;
-            converted = Converter1 != null ? Converter1.Convert(Converter2 != null ? converted : value, targetType, parameter, culture) : converted;
+            converted = Converter2 != null ? Converter2.ConvertBack(Converter3 != null ? converted : value, targetType, parameter, culture) : converted;
+            converted = Converter1 != null ? Converter1.ConvertBack(Converter2 != null ? converted : value, targetType, parameter, culture) : converted;
 
             return converted;
         }
