@@ -15,9 +15,9 @@ namespace Application.Core.MvvmApp.Converters
 
         protected override double ConvertBack(double value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Adds rather than subtracts, so a two-way round trip is not an inverse: 100 becomes
-            // 80 and then 60.
-            return value + Double.Parse(parameter as string, NumberStyles.Any, CultureInfo.InvariantCulture);
+            // Subtracts the parameter, so a two-way round trip is an inverse: 80 with "-20" gives
+            // 100 again.
+            return value - Double.Parse(parameter as string, NumberStyles.Any, CultureInfo.InvariantCulture);
         }
     }
 }
