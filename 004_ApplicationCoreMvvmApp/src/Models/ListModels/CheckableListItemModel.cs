@@ -124,9 +124,9 @@ namespace Application.Core.MvvmApp.Models.ListModels
                 SetProperty(ref _isVisible, value);
                 if (Items != null)
                 {
-                    // Children are shown or hidden with this row only when the new visibility
-                    // equals the checked state, so an unchecked row never shows its children.
-                    if (_checked == value)
+                    // Children are always hidden with this row and shown with it only when the row
+                    // is checked, so an unchecked row never shows its children.
+                    if (_checked || !value)
                     {
                         foreach (var item in Items)
                         {
