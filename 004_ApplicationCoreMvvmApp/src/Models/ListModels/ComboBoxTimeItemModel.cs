@@ -182,7 +182,8 @@ namespace Application.Core.MvvmApp.Models.ListModels
 		async void DisplayCustomValueDialog()
 		{
 			// Prefills the dialog with the current value converted to CustomValueType.
-			CustomValueSelector.Value = (long)SelectedValue.AsTimeType(CustomValueType).Value;
+			if (CustomValueSelector != null && SelectedValue != null)
+				CustomValueSelector.Value = (long)SelectedValue.AsTimeType(CustomValueType).Value;
 			var customValueDialogViewModel = Mvx.IoCProvider.IoCConstruct<CustomValueDialogViewModel>();
 			long res = CustomValueSelector == null ? long.MinValue : await _navigationService.Navigate<IValuedListItem<long>, long>(customValueDialogViewModel, CustomValueSelector);
 
@@ -250,10 +251,11 @@ namespace Application.Core.MvvmApp.Models.ListModels
 			if (CustomValueSelector is IValuedBorderedListItem<long> borderedValue)
 			{
 				// Clamps to the selector's bounds, e.g. 500 with Min 1 and Max 120 becomes 120.
+				value = new TimeValue(timeType, value).AsTimeType(CustomValueType).Value;
 				if (value < borderedValue.Min) value = borderedValue.Min;
 				if (value > borderedValue.Max) value = borderedValue.Max;
 
-				CustomValue = new TimeValue(timeType, value).AsTimeType(CustomValueType);
+				CustomValue = new TimeValue(CustomValueType, value);
 			}
 			UnknownValue = displayWrongValue;
 		}
