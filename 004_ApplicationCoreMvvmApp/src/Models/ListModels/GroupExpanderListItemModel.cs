@@ -37,9 +37,9 @@ namespace Application.Core.MvvmApp.Models.ListModels
                 {
                     foreach (var item in this.Items)
                     {
-                        // Uses the visibility value rather than IsExpanded, so showing a collapsed
-                        // group still shows its children.
-                        item.IsVisible = item.IsVisibleExpanded ? value : false;
+                        // Uses the visibility value together with IsExpanded, so showing a collapsed
+                        // group keeps its children hidden.
+                        item.IsVisible = item.IsVisibleExpanded ? value && _isExpanded : false;
                     }
                 }
             }
