@@ -39,7 +39,7 @@ namespace Application.Core.MvvmApp.Models.ListModels
             get => _checked;
             set
             {
-                var isChanged = _checked != value;
+                var isChanged = _checked != value || !string.IsNullOrEmpty(_toggleButtonText);
                 SetProperty(ref _checked, value);
                 if (isChanged)
                 {
@@ -261,9 +261,8 @@ namespace Application.Core.MvvmApp.Models.ListModels
 
             parent.UpdateToggleText();
 
-            // Passes the grandparent as the next sender, so the update goes up two levels per
-            // call.
-            UpdateParentInfo(parent.Parent);
+            // Passes the parent as the next sender, so the update goes up one level per call.
+            UpdateParentInfo(parent);
         }
 
     
