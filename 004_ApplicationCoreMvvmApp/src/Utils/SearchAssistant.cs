@@ -52,10 +52,10 @@ namespace Application.Core.MvvmApp.Utils
                 if (item.Items == null || item.Items.Count <= 0)
                     continue;
 
-                // Child items are searched under the parent group's text, and subViewModel is not
-                // passed down, so nested matches carry a null SubViewModel.
+                // Child items are searched under the parent group's text, and subViewModel is
+                // passed down, so nested matches carry the same SubViewModel.
                 var grp = new GroupListItemModel { Text = group.Text, Items = item.Items };
-                AddGroup(sender, grp, searchElementsGroups, searchText, prefix);
+                AddGroup(sender, grp, searchElementsGroups, searchText, prefix, subViewModel);
             }
 		}
 
