@@ -171,9 +171,8 @@ namespace Application.Core.Services.DeviceBuilder
                 if(deviceId >= _device.Counts.WiredInputs || inputOptions.IsDisabled || inputMode.Mode == InputMode.DeviceIsIgnored)
                 {
                     input.Name = _memoryMapService.GetParam<TalrolorInputName>(config, deviceId).Value;
-                    // Mode is forced to DeviceIsIgnored here instead of being taken from config,
-                    // unlike the snapshot path in AddDetector.
-                    input.Mode = InputMode.DeviceIsIgnored;
+                    // Mode is taken from config, as in the snapshot path in AddDetector.
+                    input.Mode = inputMode.Mode;
                     // Config stores times in 10 ms units; a stored value of 500 gives a delay of 5
                     // s.
                     input.Delay = (uint)Converters.TenMilisecondsToSeconds(_memoryMapService.GetParam<TalrolorInputDelay>(config, deviceId).Value);
@@ -397,8 +396,10 @@ namespace Application.Core.Services.DeviceBuilder
                     output.IsEmergencyButtonPanic = _memoryMapService.GetParam<TalrolorEmergencyButtonPanic>(config).GetButton(emergencyButtonNumber);
                 }
 
-                output.Type = (OutputType)_memoryMapService.GetParam<TalrolorWirelessOutputType>(config, outputId).Value;
-                output.Name = _memoryMapService.GetParam<TalrolorWirelessOutputName>(config, outputId).Value;
+                try { output.Type = (OutputType)_memoryMapService.GetParam<TalrolorWirelessOutputType>(config, outputId).Value; }
+                catch(Exception) { output.Type = OutputType.PulseMode; }
+                if(!_device.Properties.Support.WirelessSirenWithZones)
+                    output.Name = _memoryMapService.GetParam<TalrolorWirelessOutputName>(config, outputId).Value;
                 _device.WirelessOutputs.Add(output);
             }
 
