@@ -447,7 +447,7 @@ namespace Application.Core.Services
                         // Slot lists may be shorter than the event list; the slot at the event's
                         // index is created before it is read, so ElementAt never runs past the
                         // end.
-                        if (eventMonitoring.MonitoringEvents.Count <= index)
+                        while (eventMonitoring.MonitoringEvents.Count <= index)
                         {
                             eventMonitoring.MonitoringEvents.Add(
                                 new TransmitterEventMonitoring.TransmitterEventMonitoringEvent());
