@@ -263,8 +263,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
                 new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_NOTIFICATION__Notifications__CONFIGURATION_CHANGED,         DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,4),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CONFIG_CHANGED"}},
                 new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventState__StateGeneral__GSM_WATCHDOG,                DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,6)},
                 new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventState__StateGeneral__GPRS_WATCHDOG,                     DeviceEvent = new MonitoringEventBase(MonitoringEventType.Notification,7),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.NOTIFICATION,Detail="CELLULAR_WATCHDOG"}},
-                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin,8),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_BEGIN,Detail="JAMMING "}},
-                new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 8),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_END,Detail="JAMMING "}}
+                new TalrolorMonitoringEventModel() { Name = Resource.MonitorEventEvent_STATE_BEGIN__States__JAMMING,DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateBegin,8),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_BEGIN,Detail="JAMMING"}},
+                new TalrolorMonitoringEventModel() {Name = Resource.MonitorEventEvent_STATE_END__States__JAMMING,    DeviceEvent = new MonitoringEventBase(MonitoringEventType.StateEnd, 8),SmartHomeTalrolorEvent=new TalrolorEvent(){Name=TalrolorEventType.STATE_END,Detail="JAMMING"}}
             };
         }
 
