@@ -38,7 +38,7 @@ namespace Application.Core.Services.HttpService
 
             if (headers != null)
                 foreach (var header in headers)
-                    request.AddParameter(header.Name, header.Value);
+                    request.AddParameter(header.Name, header.Value, ParameterType.HttpHeader);
 
             if (body != null)
                 request.AddBody(body);
@@ -65,7 +65,7 @@ namespace Application.Core.Services.HttpService
             var request = new RestRequest(url, Method.GET, DataFormat.Json);
 
             if (headers != null)
-                foreach (var header in headers) request.AddParameter(header.Name, header.Value);
+                foreach (var header in headers) request.AddParameter(header.Name, header.Value, ParameterType.HttpHeader);
 
             var response = _client.Execute(request);
             LogRequest(request, response);
@@ -77,7 +77,7 @@ namespace Application.Core.Services.HttpService
             var request = new RestRequest(url, Method.GET, DataFormat.Json);
 
             if (headers != null)
-                foreach (var header in headers) request.AddParameter(header.Name, header.Value);
+                foreach (var header in headers) request.AddParameter(header.Name, header.Value, ParameterType.HttpHeader);
 
             IRestResponse<TResult> response = null;
 
