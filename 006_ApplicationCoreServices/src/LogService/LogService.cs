@@ -62,6 +62,7 @@ namespace Application.Core.Services.LogService
         private string _lastEventHash = "";
         private EventDef _lastEventDef;
         private EventNameParams _lastEventParams = null;
+        private bool _eventsLoaded = false;
 
         public LogService(IAssetsService assetsService)
         {
@@ -70,16 +71,16 @@ namespace Application.Core.Services.LogService
 
             NamesSource = new Dictionary<string, Func<int, string>>();
             _lastEventParams = null;
-            // Starting at Monitor means a first LoadEventsListForDevice(Monitor) skips loading, so
-            // the Monitor description is never read here.
+            // Starting at Monitor only sets the reported type; the first LoadEventsListForDevice
+            // call always loads a description.
             _currentDeviceType = DeviceType.Monitor;
         }
 
         public void LoadEventsListForDevice(DeviceType deviceType)
         {
-            // A reload happens only when the device type changes. A repeated call for the same
-            // type keeps the buffered state and the id counter.
-            if (deviceType != _currentDeviceType)
+            // A reload happens on the first call and when the device type changes. A repeated call
+            // for the same type keeps the buffered state and the id counter.
+            if (!_eventsLoaded || deviceType != _currentDeviceType)
             {
                 string xml = "";
                 IDevice device = DeviceFactory.GetBlankDevice(deviceType, false);
@@ -106,6 +107,7 @@ namespace Application.Core.Services.LogService
         {
             _deviceEvents.Deserialize(xml,device);
             _currentDeviceType = device.Type;
+            _eventsLoaded = true;
         }
 
         private void ClearNamesSource()
@@ -207,6 +209,8 @@ namespace Application.Core.Services.LogService
                         // Flushes the buffered fragment when the stream ends. Formatting errors
                         // are dropped, and Reset runs anyway.
                         LogEvent ev = GetSingleEventName(_lastEventParams, _lastEventDef, _lastMonitorEvent);
+                        if (ev != null)
+                            ev.Id = direction == EventsDirection.Normal ? _eventNumber++ : _eventNumber--;
                         events.Add(ev);
                     }
                     catch (Exception)
