@@ -29,6 +29,7 @@ namespace Application.Core.Services
         private DeviceType _currentDeviceType;
         private List<LogEvent> _loggedEvents;
         private bool _isAnybodyListening;
+        private readonly object _loggedEventsLock = new object();
 
         #endregion
 
@@ -100,12 +101,15 @@ namespace Application.Core.Services
                             {
                                 if (logEvent.ShowOnLog || logEvent.SaveToFile)
                                 {
-                                    if (_loggedEvents.Count >= Constants.LogEventsLimit)
+                                    lock (_loggedEventsLock)
                                     {
-                                        _loggedEvents.RemoveAt(0);
-                                    }
+                                        if (_loggedEvents.Count >= Constants.LogEventsLimit)
+                                        {
+                                            _loggedEvents.RemoveAt(0);
+                                        }
 
-                                    _loggedEvents.Add(logEvent);
+                                        _loggedEvents.Add(logEvent);
+                                    }
 
                                     if (logEvent.ShowOnLog)
                                     {
@@ -166,7 +170,16 @@ namespace Application.Core.Services
 
         #region Checking Loggs
 
-        private IEnumerable<LogEvent> _loggedEventsOnLog => _loggedEvents.Where(e => e.ShowOnLog);
+        private IEnumerable<LogEvent> _loggedEventsOnLog
+        {
+            get
+            {
+                lock (_loggedEventsLock)
+                {
+                    return _loggedEvents.Where(e => e.ShowOnLog).ToList();
+                }
+            }
+        }
 
         public int GetLogEventsCount()
         {
@@ -175,7 +188,10 @@ namespace Application.Core.Services
 
         public IEnumerable<LogEvent> GetAllMonitorEvents()
         {
-            return _loggedEvents;
+            lock (_loggedEventsLock)
+            {
+                return _loggedEvents.ToList();
+            }
         }
 
         public IEnumerable<LogEvent> GetLogEvents(int index, int count)
@@ -195,7 +211,10 @@ namespace Application.Core.Services
 
         public void ClearLogEvents()
         {
-            _loggedEvents.Clear();
+            lock (_loggedEventsLock)
+            {
+                _loggedEvents.Clear();
+            }
         }
 
         public ICollection<MonitorFilteringEventType> GetMonitorFilteringEventTypes(Action filteringChanged)
