@@ -702,12 +702,13 @@ namespace Application.Core.Services.OsmCommandClient {
                 var detectorAndReceiversList = _wirelessDeviceService.ConvertToWirelessDevices("CPGETKEYFOBS:" + GetKeyfobs()).ToList();
                 List<WirelessDevice> wirelessDevicesList = detectorList;
                 wirelessDevicesList.AddRange(detectorAndReceiversList);
-                // This assumes a TALROLOR device; for other types the cast is null and this line
-                // throws.
-                var outputWirelessDevicesList = (_device as ITalrolorDevice).WirelessOutputs.Select(e => e.WirelessDevice).ToList();
-                wirelessDevicesList.AddRange(outputWirelessDevicesList);
-                var smartTagWirelessDevicesList = (_device as ITalrolorDevice).SmartTags.Select(e => e.WirelessDevice).ToList();
-                wirelessDevicesList.AddRange(smartTagWirelessDevicesList);
+                // Outputs and smart tags are added only for TALROLOR devices.
+                if (_device is ITalrolorDevice) {
+                    var outputWirelessDevicesList = (_device as ITalrolorDevice).WirelessOutputs.Select(e => e.WirelessDevice).ToList();
+                    wirelessDevicesList.AddRange(outputWirelessDevicesList);
+                    var smartTagWirelessDevicesList = (_device as ITalrolorDevice).SmartTags.Select(e => e.WirelessDevice).ToList();
+                    wirelessDevicesList.AddRange(smartTagWirelessDevicesList);
+                }
 
                 EmiConfigInputModel emiConfigInputModel = new EmiConfigInputModel {
                     Firmware = string.Empty,
@@ -723,11 +724,12 @@ namespace Application.Core.Services.OsmCommandClient {
 
                 string devicePath = _gprs.DeviceType.ToString() + _gprs.SerialNumber;
                 string configFile = _configFile;
-                string archiveFile = DateTime.Now.ToString("yyyMMdd-HHmmss") + "-config.emi";
+                string archiveFile = DateTime.Now.ToString("yyyMMdd-HHmmss-fff") + "-config.emi";
                 string sourcePath = Path.Combine(_devicesFolder, devicePath, configFile);
                 string archivedPath = Path.Combine(_devicesFolder, devicePath, "archived", archiveFile);
                 // The existing config is moved into an "archived" folder with a timestamp name
-                // before the new one is written. The move throws if that folder is missing.
+                // before the new one is written. The folder is created if it is missing.
+                Directory.CreateDirectory(Path.GetDirectoryName(archivedPath));
                 File.Move(sourcePath, archivedPath);
                 _logger.Log(LogLevel.Info, "Archived " + archivedPath + "/" + configFile);
                 _fileService.SaveBinaryFile(sourcePath, binaryConfig);
