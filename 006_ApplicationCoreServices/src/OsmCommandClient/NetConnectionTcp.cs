@@ -88,7 +88,7 @@ namespace Application.Core.Services.OsmCommandClient {
         /// Number of bytes
         /// </summary>
         public long Length {
-            get { return _stream.Length; }
+            get { return _client.Available; }
         }
 
         
