@@ -81,8 +81,12 @@ namespace Application.Core.Services.OsmCommandClient
         {
             Alive = actions.Alive;
             UpdateStep = actions.UpdateStep;
+            UpdateDeviceSteps = actions.UpdateDeviceSteps;
             ChangeProgressValue = actions.ChangeProgressValue;
             OnDeviceAttributes = actions.OnDeviceAttributes;
+            OnGetOsmData = actions.OnGetOsmData;
+            OnGetOsmPassword = actions.OnGetOsmPassword;
+            OnGetFirmwareUpdateCode = actions.OnGetFirmwareUpdateCode;
             GetEfifoSyslogPageSize = actions.GetEfifoSyslogPageSize;
             OnConfigRead = actions.OnConfigRead;
             OnGetHWModules = actions.OnGetHWModules;
