@@ -380,7 +380,7 @@ namespace Application.Core.Services.OsmCommandClient
 
                 if (_threadWorkingMode != OsmClientWorkingMode.Firmware && (deviceOnDestination == null || !deviceOnDestination.Supported))
                 {
-                    throw new NotSupportedDeviceException(deviceOnDestination.Type);
+                    throw new NotSupportedDeviceException(deviceOnDestination != null ? deviceOnDestination.Type : default);
                 }
 
                 _operationsInterface.DeviceAttributes = _deviceAttributes;
