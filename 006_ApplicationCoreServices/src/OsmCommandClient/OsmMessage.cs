@@ -157,6 +157,7 @@ namespace Application.Core.Services.OsmCommandClient
             Response = msg.Response;
             Key = msg.Key;
             SMSkey = msg.SMSkey;
+            Error = msg.Error;
             ErrorCode = msg.ErrorCode;
             ErrorDesc = msg.ErrorDesc;
             OsmCommandError = msg.OsmCommandError;
@@ -164,6 +165,7 @@ namespace Application.Core.Services.OsmCommandClient
             Ac = msg.Ac;
             Connectors = msg.Connectors;
             ConnectTime = msg.ConnectTime;
+            Cipher = msg.Cipher;
             Data = msg.Data;
         }
 
