@@ -63,6 +63,7 @@ namespace Application.Core.Services.OsmCommandClient {
             // The byte buffer is reused for every read, and decoded text accumulates in the local
             // string until a complete packet list arrives.
             _buffer = new byte[BufferSize];
+            Decoder decoder = Encoding.UTF8.GetDecoder();
             string buffer = "";
             IsWorking = true;
             int minBufferLength = EndTag.Length;
@@ -75,13 +76,14 @@ namespace Application.Core.Services.OsmCommandClient {
 
                     if(rd > 0) {
                         //append send buffer to response buffer
-                        string buf = Encoding.UTF8.GetString(_buffer, 0, rd);
-                        // Each chunk is decoded on its own, so a multi-byte UTF-8 character split
-                        // across two reads is decoded wrongly.
+                        char[] chars = new char[decoder.GetCharCount(_buffer, 0, rd)];
+                        string buf = new string(chars, 0, decoder.GetChars(_buffer, 0, rd, chars, 0));
+                        // The decoder keeps state between reads, so a multi-byte UTF-8 character
+                        // split across two reads is decoded correctly.
                         buffer += buf;
 
                         // check EndTag condition
-                        if(buf[buf.Length-1] == '>' && buffer.Length > minBufferLength && buffer.EndsWith(EndTag)) {
+                        if(buf.Length > 0 && buf[buf.Length-1] == '>' && buffer.Length > minBufferLength && buffer.EndsWith(EndTag)) {
 
                             // search from start (garbage removing)
                             int iStart = buffer.IndexOf(StartTag);
