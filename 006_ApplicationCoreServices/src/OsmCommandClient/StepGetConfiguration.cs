@@ -85,6 +85,10 @@ namespace Application.Core.Services.OsmCommandClient
             _osmClient.ClearCommandAnswerWaitingPool();
 
             length = configHeader.PoolAddressEnd;
+            if (errorMessages.Count > 0 || length == 0)
+            {
+                throw new InvalidOperationException("Getting configuration failed: " + string.Join("; ", errorMessages));
+            }
 
             // The frame count is rounded up; for example, a length of 0x1100 with a buffer of
             // 0x400 gives 4 full frames plus 1 partial, which is 5 frames.
@@ -162,7 +166,7 @@ namespace Application.Core.Services.OsmCommandClient
                     OnError = (msg, data) =>
                     {
                         _osmClient.Log.Error($"Error getting memory frame {data}: " + msg.ErrorMessage);
-                        if (_osmClient.IsTerminated())
+                        if (!_osmClient.IsTerminated())
                         {
                             errorMessages.Add(msg.ErrorMessage);
                         }
@@ -178,6 +182,10 @@ namespace Application.Core.Services.OsmCommandClient
 
             // The returned data is complete only after every outstanding frame callback has run.
             _osmClient.WaitForAllProcessed();
+            if (errorMessages.Count > 0)
+            {
+                throw new InvalidOperationException("Getting configuration failed: " + string.Join("; ", errorMessages));
+            }
 
             _osmClient.Log.Info("Got configuration");
             return configData;
