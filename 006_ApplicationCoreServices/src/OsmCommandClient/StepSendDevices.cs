@@ -137,7 +137,8 @@ namespace Application.Core.Services.OsmCommandClient
                 var command = _osmClient.CommandBuilder.RemoteSnap(packet.SerializeToString());
                 _osmClient.Log.Info("Adding device: " + command.ToXML());
 
-                var cmdActions = new OsmResponseActions
+                OsmResponseActions cmdActions = null;
+                cmdActions = new OsmResponseActions
                 {
                     Data = command.msg,
                     OnSuccess = (msg, data) =>
@@ -157,6 +158,9 @@ namespace Application.Core.Services.OsmCommandClient
                             {
                                 throw;
                             }
+
+                            _osmClient.SendCommandAsync(command, cmdActions);
+                            return;
                         }
                         catch
                         {
