@@ -65,10 +65,14 @@ namespace Application.Core.Services.OsmCommandClient
                 }
                 // Pumping responses here is what runs the OnSuccess callbacks that decrement
                 // queued; without the call this loop would never end.
-                while (queued > queueLimit)
+                while (queued > queueLimit && !OsmClient.IsTerminated())
                 {
                     OsmClient.ProcessResponses();
                     Thread.Sleep(20);
+                }
+                if (OsmClient.IsTerminated())
+                {
+                    break;
                 }
 
                 // The entry has the form "id:serial". The same string is kept for the later
@@ -97,8 +101,8 @@ namespace Application.Core.Services.OsmCommandClient
                     OnError = (msg, data) =>
                     {
                         OsmClient.Log.Error("Error adding detector: " + msg.ErrorMessage);
-                        // OnError does not decrement queued; termination stops the loop at its
-                        // next check, before it could wait on that slot.
+                        // OnError does not decrement queued; termination also ends any wait for
+                        // a free slot and stops the loop.
                         OsmClient.SetTerminate();
                     }
                 };
