@@ -84,7 +84,7 @@ namespace Application.Core.Services
 			_wirelessDeviceService = wirelessDeviceService;
 			_firmwareService = firmwareService;
 			_logger = LogManager.GetCurrentClassLogger();
-			// Only this initial timer is subscribed to TimeoutOccured.
+			// The initial timer is subscribed to TimeoutOccured, as is each replacement.
 			_stepTimer = new Timer(60000.0);
 			_stepTimer.Elapsed += TimeoutOccured;
 		}
@@ -189,9 +189,11 @@ namespace Application.Core.Services
 					},
 					Alive = RestartTimer
 				};
-				// Each job replaces the shared timer. The replacement is not wired to
-				// TimeoutOccured; only the timer created in the constructor is.
+				// Each job replaces the shared timer. The replacement is wired to
+				// TimeoutOccured like the timer created in the constructor.
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(60000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = true;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.Read, osmConnectionParams, null, null);
@@ -365,7 +367,9 @@ namespace Application.Core.Services
 					writeConfiguration = inputModel.WriteConfig,
 					configurationReReadSkip = inputModel.ConfigurationReReadSkip
 				};
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(60000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = true;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.Write, osmConnectionParams, writeParams, inputModel.Device);
@@ -428,7 +432,9 @@ namespace Application.Core.Services
 				};
 				// History downloads get 180 s per step instead of 60 s. AutoReset is off, so the
 				// timer fires once per restart.
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(180000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = false;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.History, osmConnectionParams, null, null, null, inputModel.IsFirstTryConnection);
@@ -492,7 +498,9 @@ namespace Application.Core.Services
 					Alive = RestartTimer,
 					OnGetFirmwareUpdateCode = () => inputModel.FirmwareCode
 				};
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(60000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = true;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.Firmware, osmConnectionParams, null, inputModel.Device, inputModel.FirmwareData);
@@ -654,7 +662,9 @@ namespace Application.Core.Services
 					},
 					Alive = RestartTimer
 				};
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(60000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = true;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.SmartRead, osmConnectionParams, null, null);
@@ -714,7 +724,9 @@ namespace Application.Core.Services
 					},
 					Alive = RestartTimer
 				};
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(60000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = true;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.SmartWrite, osmConnectionParams, null, null);
@@ -795,7 +807,9 @@ namespace Application.Core.Services
 					},
 					Alive = RestartTimer
 				};
+				_stepTimer.Dispose();
 				_stepTimer = new Timer(60000.0);
+				_stepTimer.Elapsed += TimeoutOccured;
 				_stepTimer.AutoReset = true;
 				RestartTimer();
 				CreateOSMClientThread(actions, OsmClientWorkingMode.SmartRefresh, osmConnectionParams, null, null);
