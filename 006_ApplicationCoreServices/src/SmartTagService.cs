@@ -46,13 +46,13 @@ namespace Application.Core.Services
 
         /// <summary>
         /// Free slots are 0 to Counts.SmartTags - 1, minus the ids already in use. Ids outside that
-        /// range are ignored, and a null SmartTags collection throws here although
+        /// range are ignored, and a null SmartTags collection means no ids are in use, as
         /// GetCurrentCountSmartTags treats it as 0.
         /// </summary>
         private IEnumerable<int> GetAvialableIndexes()
         {
             return Enumerable.Range(0, _context.ObservableDevice.Counts.SmartTags)
-                .Except(_context.ObservableDevice.SmartTags.Select(e => (int)e.Id));
+                .Except(_context.ObservableDevice.SmartTags?.Select(e => (int)e.Id) ?? Enumerable.Empty<int>());
         }
     }
 }
