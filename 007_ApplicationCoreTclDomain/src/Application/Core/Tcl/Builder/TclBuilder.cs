@@ -182,7 +182,7 @@ namespace Application.Core.Tcl.Builder
                 Where(e => e is ITclSceneEvent).
                 Select(e => e as ITclSceneEvent);
             string scenes = sceneEvents.Count() > 0 ?
-                string.Join(" \r\n\t", sceneEvents.Select(scene => $"[eq [{"ev_detail"}] {EscapeTclWord(scene.SceneName)}]")) :
+                string.Join(" \r\n\t", sceneEvents.Select(scene => $"[{"&&"} [eq ${TimeEventLabel} {{SCENE-RUN}}] [eq [{"ev_detail"}] {EscapeTclWord(scene.SceneName)}]]")) :
                 null;
             if (scenes != null)
             {
