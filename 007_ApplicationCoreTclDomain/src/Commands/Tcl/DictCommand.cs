@@ -34,8 +34,8 @@ namespace Application.Core.Tcl.Domain.Commands.Tcl
         public string ToTcl()
         {
             // Variable and key are inserted without quoting. For example, Get, "d", "k" gives
-            // "dict get d k".
-            return "dict " + Functions.GetAttributeDescription(Type) + " " +
+            // "dict get $d k".
+            return "dict " + Functions.GetAttributeDescription(Type) + " $" +
                    DictionaryVariable + " " + Key + "\n";
         }
     }
