@@ -86,9 +86,13 @@ namespace Application.Core.Tcl.Domain.MultiData
 			writer.Write(RightsToExec);
 
 			// The label is padded with zeros to 32 bytes. A label whose encoding is longer is
-			// written in full with no padding, which moves every field after it.
-			writer.Write(Converters.ToBytes(Label));
-            for (var i = 0; i < LabelSize - Converters.ToBytes(Label).Length; i++)
+			// cut to 32 bytes at a character boundary, so the fields after it keep their place.
+			var labelBytes = Converters.ToBytes(Label);
+			var labelLength = Math.Min(labelBytes.Length, LabelSize);
+			while (labelLength > 0 && labelLength < labelBytes.Length && (labelBytes[labelLength] & 0xC0) == 0x80)
+				labelLength--;
+			writer.Write(labelBytes, 0, labelLength);
+            for (var i = 0; i < LabelSize - labelLength; i++)
             {
                 writer.Write((byte)0x00);
             }
