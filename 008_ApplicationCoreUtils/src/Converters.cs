@@ -214,7 +214,7 @@ namespace Application.Core.Utils
         {
             string sValue = "";
             if (iLength < 0 && data != null)
-                iLength = data.Length;
+                iLength = data.Length - iStartIdx;
 
             if (data != null && data.Length > 0 && (iStartIdx + iLength) <= data.Length)
             {
