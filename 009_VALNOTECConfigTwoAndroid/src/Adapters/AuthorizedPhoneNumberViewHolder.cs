@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
@@ -15,6 +16,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters
     public class AuthorizedPhoneNumberViewHolder : RecyclerView.ViewHolder, IBindableViewHolder
     {
         private readonly IColorService _colorService;
+        private AuthorizedPhoneNumberModel _boundModel;
+        private PropertyChangedEventHandler _propertyChangedHandler;
 
         /// <summary>
         /// A null view leaves every field null, so binding such a holder would fail.
@@ -48,14 +51,20 @@ namespace VALNOTEC.Config.Two.Android.Adapters
         {
             var authorizedPhoneNumberModel = listItem as AuthorizedPhoneNumberModel;
 
+            if (_boundModel != null)
+            {
+                _boundModel.PropertyChanged -= _propertyChangedHandler;
+                _boundModel = null;
+            }
+
             if (authorizedPhoneNumberModel == null)
             {
                 return;
             }
 
-            // Subscribes anew on every bind and never unsubscribes. A model may therefore keep
-            // updating a holder that was recycled for another row.
-            authorizedPhoneNumberModel.PropertyChanged += (sender, args) =>
+            // Subscribes on every bind after removing the handler from the previously bound model,
+            // so only the current model updates this holder.
+            _propertyChangedHandler = (sender, args) =>
                                      {
                                          switch (args.PropertyName)
                                          {
@@ -67,6 +76,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters
                                                  break;
                                          }
                                      };
+            _boundModel = authorizedPhoneNumberModel;
+            _boundModel.PropertyChanged += _propertyChangedHandler;
             
             InitValues(authorizedPhoneNumberModel);
         }
