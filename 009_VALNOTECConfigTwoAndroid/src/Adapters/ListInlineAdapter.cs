@@ -176,9 +176,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters
                 var item = _items.ElementAt(position);
 
                 bindable.OnBindListItem(item);
-                // This runs on every bind, including rebinds of recycled holders. Each call adds
-                // another divider decoration and a fresh child adapter to the same nested
-                // RecyclerView.
+                // This runs on every bind, including rebinds of recycled holders. Each call sets
+                // a fresh child adapter on the same nested RecyclerView, while the divider
+                // decoration is added only once.
                 AddAdapterToChildren(holder.ItemView, item);
             }
         }
@@ -288,7 +288,10 @@ namespace VALNOTEC.Config.Two.Android.Adapters
 
             childListAdapter.Add(item.Items);
 
-            childRecyclerView.AddItemDecoration(itemDecoration);
+            if (childRecyclerView.ItemDecorationCount == 0)
+            {
+                childRecyclerView.AddItemDecoration(itemDecoration);
+            }
             childRecyclerView.SetAdapter(childListAdapter);
             // Nested scrolling is turned off so the inner list does not scroll on its own inside
             // the outer one.
