@@ -62,8 +62,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 			_model.PropertyChanged += ProprtyChangedAction;
 
 			// A read-only row gets no click subscription and is shown at 60% opacity. The click
-			// handler is not removed on this path, though, so a recycled holder that was editable
-			// before keeps toggling.
+			// handler is removed on this path, so a recycled holder that was editable before
+			// stops toggling.
 			if (!_model.IsReadOnly)
 			{
 				ItemView.Click -= ClickAction;
@@ -71,7 +71,10 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 				ItemView.Alpha = 1;
 			}
 			else
+			{
+				ItemView.Click -= ClickAction;
 				ItemView.Alpha = 0.6f;
+			}
 
 			InitValues();
 		}
