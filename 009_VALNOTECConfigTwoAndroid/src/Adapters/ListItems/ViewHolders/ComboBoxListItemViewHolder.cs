@@ -27,6 +27,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
     public class ComboBoxListItemViewHolder : RecyclerView.ViewHolder, IBindableViewHolder
     {
         private ComboBoxListItemModel _model;
+        private System.ComponentModel.PropertyChangedEventHandler _propertyChangedHandler;
 
         private readonly MvxVisibilityValueConverter _visbilityConverter;
         private readonly MvxVisibilityValueConverter _invertedVisibilityConverter;
@@ -63,14 +64,17 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
         {
             // Any other list item type is ignored and leaves the row showing whatever the previous
             // bind put there.
+            if (_model != null && _propertyChangedHandler != null)
+                _model.PropertyChanged -= _propertyChangedHandler;
+
             _model = listItem as ComboBoxListItemModel;
 
             if (_model == null)
                 return;
 
-            // A fresh handler is attached on every bind and none is detached, so a recycled holder
-            // still reacts to models it showed before.
-            _model.PropertyChanged += (sender, args) =>
+            // The handler for the previous model is detached above, so a recycled holder only
+            // reacts to the model it currently shows.
+            _propertyChangedHandler = (sender, args) =>
             {
                 switch (args.PropertyName)
                 {
@@ -103,8 +107,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                         break;
                 }
             };
+            _model.PropertyChanged += _propertyChangedHandler;
 
-            // Like the property handler, this click handler is added again on each bind.
+            // This click handler is added again on each bind.
             ItemView.Click += (events, args) =>
             {
                 // Drops taps that FastClickLock rejects, so a quick double tap does not open two
