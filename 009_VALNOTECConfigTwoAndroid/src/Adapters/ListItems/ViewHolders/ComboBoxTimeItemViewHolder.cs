@@ -27,6 +27,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
     public class ComboBoxTimeItemViewHolder : RecyclerView.ViewHolder, IBindableViewHolder
     {
         private ComboBoxTimeItemModel _model;
+        private System.ComponentModel.PropertyChangedEventHandler _propertyChangedHandler;
 
         private readonly MvxVisibilityValueConverter _visbilityConverter;
         private readonly MvxVisibilityValueConverter _invertedVisibilityConverter;
@@ -65,13 +66,16 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 
         public void OnBindListItem(object listItem)
         {
+            if (_model != null && _propertyChangedHandler != null)
+                _model.PropertyChanged -= _propertyChangedHandler;
+
             _model = listItem as ComboBoxTimeItemModel;
 
             if (_model == null)
                 return;
 
-            // The handler is attached on every bind without detaching earlier ones.
-            _model.PropertyChanged += (sender, args) =>
+            // The handler of the previous model is detached before a new one is attached.
+            _propertyChangedHandler = (sender, args) =>
             {
                 switch (args.PropertyName)
                 {
@@ -105,6 +109,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                         break;
                 }
             };
+            _model.PropertyChanged += _propertyChangedHandler;
 
             // Repeated binds add this handler again.
             ItemView.Click += (events, args) =>
