@@ -34,6 +34,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 
         private HexTextListItemModel _model;
 
+        private EventHandler _itemClickHandler;
+
         public View MainLayout { get; }
 
         public TextView Text { get; }
@@ -89,9 +91,13 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                 }
             };
 
-            // The click handler is also added on each bind, so a holder bound more than once adds
-            // another handler every time.
-            base.ItemView.Click += (events, args) =>
+            // The click handler from a previous bind is removed before the new one is added.
+            if (_itemClickHandler != null)
+            {
+                base.ItemView.Click -= _itemClickHandler;
+            }
+
+            _itemClickHandler = (events, args) =>
             {
                 // FastClickLock decides whether this tap counts; a rejected tap opens no dialog.
                 if (!FastClickLock.CanClick())
@@ -162,6 +168,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                     }
                 };
             };
+            base.ItemView.Click += _itemClickHandler;
 
             InitValues();
         }
