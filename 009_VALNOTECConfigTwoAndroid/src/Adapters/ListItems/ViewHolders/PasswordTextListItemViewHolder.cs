@@ -36,6 +36,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 
         private PasswordTextListItemModel _model;
 
+        private EventHandler _clickHandler;
+
         public View MainLayout { get; }
 
         public View ClickableLayout { get; }
@@ -96,7 +98,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
             }
         };
 
-        ClickableLayout.Click += (events, args) =>
+        if (_clickHandler != null)
+        {
+            ClickableLayout.Click -= _clickHandler;
+        }
+
+        _clickHandler = (events, args) =>
         {
             if (!FastClickLock.CanClick())
             {
@@ -181,6 +188,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                 }
             };
         };
+        ClickableLayout.Click += _clickHandler;
 
         InitValues();
     }
