@@ -41,6 +41,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
         private readonly LongToStringConverter _longToStringConverter;
         private readonly Activity _activity;
         private RangeSliderListItemModel _model;
+        private bool _handlersAttached;
 
         #endregion
 
@@ -72,8 +73,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
         {
             _model = listItem as RangeSliderListItemModel;
             if (_model == null) return;
-            // Subscriptions here and on the slider and item view are added on every bind and never
-            // removed, so after recycling they fire again and write into earlier models too.
+            // The model subscription here is added on every bind and never removed, so after
+            // recycling it fires again for earlier models too.
             _model.PropertyChanged += (sender, args) =>
             {
                 switch (args.PropertyName)
@@ -108,65 +109,69 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                         break;
                 }
             };
-            // The inverse shift adds Min back; with Min 10, a handle at 15 stores 25.
-            Slider.LowerValueChanged += (sender, args) =>
+            if (!_handlersAttached)
             {
-                _model.LowerValue = (long)(Slider.GetSelectedMinValue() + _model.Min);
-            };
-            Slider.UpperValueChanged += (sender, args) =>
-            {
-                _model.Value = (long)(Slider.GetSelectedMaxValue() + _model.Min);
-            };
-            ItemView.Click += (events, args) =>
-            {
-                // Ignores taps that come too quickly after an earlier one, so the dialog cannot be
-                // opened twice.
-                if(!FastClickLock.CanClick())
+                _handlersAttached = true;
+                // The inverse shift adds Min back; with Min 10, a handle at 15 stores 25.
+                Slider.LowerValueChanged += (sender, args) =>
                 {
-                    return;
-                }
-                var builder = new AlertDialog.Builder(_activity);
-                var promptsView = _activity.LayoutInflater.Inflate(Resource.Layout.prompt, null);
-                var promtInput = promptsView.FindViewById<EditText>(Resource.Id.variable_value);
-                if (Value == null)
+                    _model.LowerValue = (long)(Slider.GetSelectedMinValue() + _model.Min);
+                };
+                Slider.UpperValueChanged += (sender, args) =>
                 {
-                    return;
-                }
-                promtInput.Text = Value.Text;
-                // Caps the typed length at the model's MaxLength.
-                promtInput.SetFilters(new IInputFilter[] { new InputFilterLengthFilter((int)_model.MaxLength) });
-                promtInput.RequestFocus();
-                builder.SetTitle(Text.Text)
-                .SetView(promptsView)
-                .SetPositiveButton(Application.Core.Resources.Resource.Ok, (sender, eventArgs) =>
+                    _model.Value = (long)(Slider.GetSelectedMaxValue() + _model.Min);
+                };
+                ItemView.Click += (events, args) =>
                 {
-                    // Only the upper Value is set from the dialog; the lower value is left as it
-                    // was.
-                    _model.Value = (long)_longToStringConverter.ConvertBack(promtInput.Text, null, null, CultureInfo.CurrentCulture);
-                    return;
-                })
-                .SetNegativeButton(Application.Core.Resources.Resource.Cancel1, (sender, eventArgs) =>
-                {
-                    return;
-                });
-                var dialog = builder.Create();
-                var colorService = Mvx.IoCProvider.Resolve<IColorService>();
-                // The dialog background comes from the colour service, so it follows the current
-                // theme.
-                dialog.Window.SetBackgroundDrawableResource(colorService.GetColorId(Resource.Attribute.item_answer_border));
-                // The keyboard is opened straight away so the value can be typed without tapping
-                // the field.
-                dialog.Window.SetSoftInputMode(SoftInput.StateAlwaysVisible);
-                // A failure to show the dialog is logged instead of crashing the app.
-                try
-                {
-                    dialog.Show();
-                }
-                catch (Exception exc)
-                {
-                    LogManager.GetCurrentClassLogger().Error($"Cannot show Alert Dialog - {exc}");
-                }
-            };
+                    // Ignores taps that come too quickly after an earlier one, so the dialog cannot be
+                    // opened twice.
+                    if(!FastClickLock.CanClick())
+                    {
+                        return;
+                    }
+                    var builder = new AlertDialog.Builder(_activity);
+                    var promptsView = _activity.LayoutInflater.Inflate(Resource.Layout.prompt, null);
+                    var promtInput = promptsView.FindViewById<EditText>(Resource.Id.variable_value);
+                    if (Value == null)
+                    {
+                        return;
+                    }
+                    promtInput.Text = (string)_longToStringConverter.Convert(_model.ObservableValue, null, null, CultureInfo.CurrentCulture);
+                    // Caps the typed length at the model's MaxLength.
+                    promtInput.SetFilters(new IInputFilter[] { new InputFilterLengthFilter((int)_model.MaxLength) });
+                    promtInput.RequestFocus();
+                    builder.SetTitle(Text.Text)
+                    .SetView(promptsView)
+                    .SetPositiveButton(Application.Core.Resources.Resource.Ok, (sender, eventArgs) =>
+                    {
+                        // Only the upper Value is set from the dialog; the lower value is left as it
+                        // was.
+                        _model.Value = (long)_longToStringConverter.ConvertBack(promtInput.Text, null, null, CultureInfo.CurrentCulture);
+                        return;
+                    })
+                    .SetNegativeButton(Application.Core.Resources.Resource.Cancel1, (sender, eventArgs) =>
+                    {
+                        return;
+                    });
+                    var dialog = builder.Create();
+                    var colorService = Mvx.IoCProvider.Resolve<IColorService>();
+                    // The dialog background comes from the colour service, so it follows the current
+                    // theme.
+                    dialog.Window.SetBackgroundDrawableResource(colorService.GetColorId(Resource.Attribute.item_answer_border));
+                    // The keyboard is opened straight away so the value can be typed without tapping
+                    // the field.
+                    dialog.Window.SetSoftInputMode(SoftInput.StateAlwaysVisible);
+                    // A failure to show the dialog is logged instead of crashing the app.
+                    try
+                    {
+                        dialog.Show();
+                    }
+                    catch (Exception exc)
+                    {
+                        LogManager.GetCurrentClassLogger().Error($"Cannot show Alert Dialog - {exc}");
+                    }
+                };
+            }
             InitValues();
         }
         #endregion
