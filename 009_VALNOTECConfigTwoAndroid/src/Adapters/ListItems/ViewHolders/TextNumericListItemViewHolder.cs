@@ -3,6 +3,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
     #region Usings
 
     using System;
+    using System.ComponentModel;
     using System.Globalization;
     using System.Text;
     using global::Android.App;
@@ -35,6 +36,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
         private readonly Activity _activity;
 
         private TextListItemModel _model;
+
+        private PropertyChangedEventHandler _modelHandler;
 
         #endregion
 
@@ -77,6 +80,11 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
         /// </param>
         public void OnBindListItem(object listItem)
         {
+            if (_model != null && _modelHandler != null)
+            {
+                _model.PropertyChanged -= _modelHandler;
+            }
+
             _model = listItem as TextListItemModel;
 
             if (_model == null)
@@ -84,9 +92,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                 return;
             }
 
-            // A handler is added on each bind and never detached, so a recycled holder gets one
-            // more handler per bind.
-            _model.PropertyChanged += (sender, args) =>
+            // The handler is detached from the previous model on each bind, so a recycled holder
+            // listens only to its current model.
+            _modelHandler = (sender, args) =>
                 {
                     switch (args.PropertyName)
                     {
@@ -111,6 +119,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                             break;
                     }
                 };
+            _model.PropertyChanged += _modelHandler;
 
             // FastClickLock drops rapid repeat taps so that two dialogs do not open at once.
             ItemView.Click += (events, args) =>
