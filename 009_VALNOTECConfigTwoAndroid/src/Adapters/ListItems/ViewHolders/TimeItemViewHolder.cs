@@ -33,6 +33,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 
 		private readonly Activity _activity;
 		private TimeListItemModel _model;
+		private System.ComponentModel.PropertyChangedEventHandler _propertyChangedHandler;
 
 		public View MainLayout { get; }
 		public TextView Text { get; }
@@ -64,14 +65,15 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 
 		public void OnBindListItem(object listItem)
 		{
+			if (_model != null && _propertyChangedHandler != null)
+				_model.PropertyChanged -= _propertyChangedHandler;
 			_model = listItem as TimeListItemModel;
 			if (_model == null)
 				return;
 
-			// A new handler is added on every bind and never removed, so a model bound more than
-			// once gets one handler per bind. A recycled holder also keeps updating views for
-			// models it no longer shows.
-			_model.PropertyChanged += (sender, args) =>
+			// The handler from the previous bind is removed above, so only the model currently
+			// shown updates this holder's views.
+			_propertyChangedHandler = (sender, args) =>
 			{
 				switch (args.PropertyName)
 				{
@@ -100,7 +102,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 				}
 
 			};
-			// Like the property handler, this click handler is added again on each bind.
+			_model.PropertyChanged += _propertyChangedHandler;
+			// This click handler is added again on each bind.
 			MainLayout.Click += (events, args) =>
 			{
 				// Drops taps that come too fast, so one burst of taps opens a single picker.
