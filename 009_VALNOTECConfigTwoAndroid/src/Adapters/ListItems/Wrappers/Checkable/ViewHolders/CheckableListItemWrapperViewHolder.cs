@@ -100,6 +100,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.Wrappers.Checkable.View
             {
                 case nameof(_model.IsSelected):
                     CheckBox.Checked = _model.IsSelected;
+                    Shadow.Visibility = _model.IsSelected ?
+                        ViewStates.Gone :
+                        ViewStates.Visible;
                     break;
             }
         }
@@ -107,6 +110,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.Wrappers.Checkable.View
         private void InitValues()
         {
             CheckBox.Checked = _model.IsSelected;
+            Shadow.Visibility = _model.IsSelected ?
+                ViewStates.Gone :
+                ViewStates.Visible;
             // Visibility follows the wrapped ListItem, not the wrapper.
             MainLayout.Visibility = (ViewStates)_visbilityConverter.Convert(_model.ListItem.IsVisible, null, null, CultureInfo.CurrentCulture);
         }
