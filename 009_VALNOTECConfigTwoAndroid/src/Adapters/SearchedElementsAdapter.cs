@@ -98,6 +98,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters
             // The position is read from the view at tap time because the holder may have been
             // rebound to another row since it was bound.
             var position = _recyclerView.GetChildAdapterPosition((View)sender);
+            if (position == NoPosition)
+                return;
             var selectedItem = _searchedElements.ElementAt(position);
 
             _searchViewModel.NavigateToSelectedItemCommand(selectedItem);
