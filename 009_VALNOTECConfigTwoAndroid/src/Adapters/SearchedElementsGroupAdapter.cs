@@ -79,23 +79,28 @@ namespace VALNOTEC.Config.Two.Android.Adapters
             SearchedElementsGroup selectedElement = _searchedElementsGroups.ElementAt(position);
             searchedElementViewHolder.Header.Text = selectedElement.Header;
 
-            // Every bind adds another divider decoration and a new adapter and layout manager to
-            // the nested list, so a recycled row gains an extra decoration each time it is bound
-            // again.
-            var dividerItemDecoration = new DividerItemDecoration(_activity);
+            // The divider decoration and the layout manager are added to the nested list only once;
+            // each bind gives it a new adapter holding the row's elements.
             var recyclerView = holder.ItemView.FindViewById<RecyclerView>(Resource.Id.SearchListRecyclerView);
             var searchedElementsAdapter = new SearchedElementsAdapter(_searchViewModel, recyclerView);
             searchedElementsAdapter.Add(selectedElement.SearchedElements);
-            recyclerView.AddItemDecoration(dividerItemDecoration);
+            if (recyclerView.ItemDecorationCount == 0)
+            {
+                var dividerItemDecoration = new DividerItemDecoration(_activity);
+                recyclerView.AddItemDecoration(dividerItemDecoration);
+            }
             recyclerView.SetAdapter(searchedElementsAdapter);
             // Nested scrolling is turned off and auto-measure is on so the inner list takes its
             // full height and the outer list does all the scrolling.
             recyclerView.NestedScrollingEnabled = false;
-            var layoutManager = new LinearLayoutManager(_activity, LinearLayoutManager.Vertical, false)
+            if (recyclerView.GetLayoutManager() == null)
             {
-                AutoMeasureEnabled = true
-            };
-            recyclerView.SetLayoutManager(layoutManager);
+                var layoutManager = new LinearLayoutManager(_activity, LinearLayoutManager.Vertical, false)
+                {
+                    AutoMeasureEnabled = true
+                };
+                recyclerView.SetLayoutManager(layoutManager);
+            }
         }
 
         public override ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
