@@ -125,8 +125,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Rule
 
         private void EditEvent(object sender, EventArgs e)
         {
-            // A view that is no longer attached gives -1, and ElementAt then throws.
+            // A view that is no longer attached gives -1, and the tap is then ignored.
             int position = _recyclerView.GetChildAdapterPosition((View)sender);
+            if (position < 0)
+            {
+                return;
+            }
             var item = Items.ElementAt(position);
 
             // While selecting, a tap only toggles the row and bypasses the fast-click lock.
