@@ -6,6 +6,7 @@ using VALNOTEC.Config.Two.Android.Adapters.ViewHolders;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.Models;
 using MvvmCross;
+using System.ComponentModel;
 using static AndroidX.RecyclerView.Widget.RecyclerView;
 
 namespace VALNOTEC.Config.Two.Android.Adapters
@@ -17,6 +18,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters
     public class SmsForwardViewHolder : ViewHolder, IBindableViewHolder
     {
         private readonly IColorService _colorService;
+        private SmsForwardModel _boundModel;
+        private PropertyChangedEventHandler _propertyChangedHandler;
 
         public ImageView Image { get; }
         public TextView Sender { get; }
@@ -45,15 +48,20 @@ namespace VALNOTEC.Config.Two.Android.Adapters
 
         public void OnBindListItem(object listItem)
         {
+            if (_boundModel != null)
+            {
+                _boundModel.PropertyChanged -= _propertyChangedHandler;
+                _boundModel = null;
+            }
+
             if (!(listItem is SmsForwardModel smsForwardModel))
             {
                 return;
             }
 
-            // A new handler is added on every bind and never removed, so a model bound many times
-            // keeps handlers that still write to this holder's views even after it shows another
-            // row.
-            smsForwardModel.PropertyChanged += (sender, args) =>
+            // The handler from the previous bind is removed first, so only the model shown now
+            // writes to this holder's views.
+            _propertyChangedHandler = (sender, args) =>
             {
                 switch (args.PropertyName)
                 {
@@ -71,6 +79,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters
                         break;
                 }
             };
+            _boundModel = smsForwardModel;
+            smsForwardModel.PropertyChanged += _propertyChangedHandler;
 
             InitValues(smsForwardModel);
         }
