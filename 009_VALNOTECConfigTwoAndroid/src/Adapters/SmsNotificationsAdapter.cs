@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Android.Views;
 using Android.Widget;
@@ -142,6 +143,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters
     public class SmsNotificationsViewHolder : ViewHolder, IBindableViewHolder
     {
         private readonly IColorService _colorService;
+        private Action _detachModel;
 
         public ImageViewAsync Image { get; }
         public TextView PhoneNumber { get; }
@@ -165,11 +167,13 @@ namespace VALNOTEC.Config.Two.Android.Adapters
 
         public void OnBindListItem(object listItem)
         {
+            // The handler of the previously bound model is removed before the new one is added.
+            _detachModel?.Invoke();
+            _detachModel = null;
+
             if (listItem is SmsNotificationModel smsNotificationModel)
             {
-                // Handlers are added on every bind and never removed, so an old model can still
-                // write to this holder after it is reused for another row.
-                smsNotificationModel.PropertyChanged += (sender, args) =>
+                PropertyChangedEventHandler handler = (sender, args) =>
                 {
                     switch (args.PropertyName)
                     {
@@ -181,10 +185,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters
                             break;
                     }
                 };
+                smsNotificationModel.PropertyChanged += handler;
+                _detachModel = () => smsNotificationModel.PropertyChanged -= handler;
             }
             else if (listItem is TransmitterSmsNotificationModel transmitterSmsNotification)
             {
-                transmitterSmsNotification.PropertyChanged += (sender, args) =>
+                PropertyChangedEventHandler handler = (sender, args) =>
                 {
                     switch (args.PropertyName)
                     {
@@ -196,6 +202,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters
                             break;
                     }
                 };
+                transmitterSmsNotification.PropertyChanged += handler;
+                _detachModel = () => transmitterSmsNotification.PropertyChanged -= handler;
             }
 
             // Values are copied from the item once here; later changes reach the views only
