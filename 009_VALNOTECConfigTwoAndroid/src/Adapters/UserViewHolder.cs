@@ -60,6 +60,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters
                 return;
             }
 
+            if (_user != null) _user.PropertyChanged -= ProprtyChangedAction;
             _user = baseViewModel.User;
             // Unsubscribe first so rebinding the same user leaves a single handler attached.
             _user.PropertyChanged -= ProprtyChangedAction;
