@@ -155,6 +155,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Menu
 
             var view = (View)sender;
             int itemPosition = _recyclerView.GetChildAdapterPosition(view);
+            if (itemPosition < 0)
+                return;
             var menuItem = _items.ElementAt(itemPosition);
 
             _navigate.Invoke(menuItem, itemPosition);
