@@ -178,6 +178,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Menu
 
             var view = (View)sender;
             int itemPosition = _recyclerView.GetChildAdapterPosition(view);
+            if (itemPosition == RecyclerView.NoPosition)
+                return;
             var menuItem = _items.ElementAt(itemPosition);
             // The row is marked selected before navigating, so the mark shows even if navigation
             // replaces the screen.
