@@ -30,11 +30,11 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.PartitionInfo
 
         /// <summary>
         /// Keeps the given reference without copying, so Add and Clear then change the caller's
-        /// collection. Null is allowed, because ItemCount treats it as empty.
+        /// collection. Null is allowed and is treated as an empty collection.
         /// </summary>
         public void ChangeCollection(ICollection<ListItemPartitionModel> listItemPartitionModels)
         {
-            _listItemPartitionModels = listItemPartitionModels;
+            _listItemPartitionModels = listItemPartitionModels ?? new List<ListItemPartitionModel>();
             NotifyDataSetChanged();
         }
 
