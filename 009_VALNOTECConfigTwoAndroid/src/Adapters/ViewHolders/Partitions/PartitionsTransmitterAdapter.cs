@@ -125,6 +125,10 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.Partitions
             // The position comes from the tapped view at click time, so it follows moves and
             // removals after binding.
             var index = _recyclerView.GetChildAdapterPosition((View) sender);
+            if (index == RecyclerView.NoPosition)
+            {
+                return;
+            }
             var partitionViewModel = _partitions.ElementAt(index);
             // The item is looked up before the fast-click check; a fast second tap is dropped
             // after the lookup.
