@@ -9,6 +9,7 @@ using Google.Android.Material.TextField;
 using MvvmCross.Binding.Extensions;
 using MvvmCross.Plugin.Visibility;
 using System;
+using System.ComponentModel;
 using System.Globalization;
 
 namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
@@ -22,6 +23,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 		private readonly Activity _activity;
 		
 		private PasswordTextListItemModel _model;
+		private PropertyChangedEventHandler _modelPropertyChangedHandler;
+		private EventHandler<TextChangedEventArgs> _valueTextChangedHandler;
 
 		public View MainLayout { get; }
 		public TextView Text { get; }
@@ -49,13 +52,18 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 
 		public void OnBindListItem(object listItem)
 		{
+			if (_model != null && _modelPropertyChangedHandler != null)
+			{
+				_model.PropertyChanged -= _modelPropertyChangedHandler;
+			}
+
 			_model = listItem as PasswordTextListItemModel;
 			if (_model == null)
 			{
 				return;
 			}
 
-			_model.PropertyChanged += (sender, args) =>
+			_modelPropertyChangedHandler = (sender, args) =>
 			{
 				switch (args.PropertyName)
 				{
@@ -88,11 +96,18 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 						return;
 				}
 			};
+			_model.PropertyChanged += _modelPropertyChangedHandler;
 
-			Value.TextChanged += (sender, args) =>
+			if (_valueTextChangedHandler != null)
+			{
+				Value.TextChanged -= _valueTextChangedHandler;
+			}
+
+			_valueTextChangedHandler = (sender, args) =>
 			{
 				_model.Value = Value.Text;
 			};
+			Value.TextChanged += _valueTextChangedHandler;
 
 			InitValues();
 		}
