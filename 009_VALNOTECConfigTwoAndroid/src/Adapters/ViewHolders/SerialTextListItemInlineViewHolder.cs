@@ -50,16 +50,19 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
         }
 
         private SerialTextListItemModel _model;
+        private PropertyChangedEventHandler _modelChanged;
 
         public void OnBindListItem(object listItem)
         {
             // Items of any other type are ignored and leave the row showing whatever it last
             // displayed.
+            if (_model != null && _modelChanged != null)
+                _model.PropertyChanged -= _modelChanged;
             _model = listItem as SerialTextListItemModel;
             if (_model == null) return;
-            // A new handler is added on every bind and none is removed, so a recycled holder keeps
-            // reacting to earlier models' changes.
-            _model.PropertyChanged += delegate(object sender, PropertyChangedEventArgs args)
+            // The handler on the previously bound model is removed before a new one is added, so a
+            // recycled holder reacts only to its current model's changes.
+            _modelChanged = delegate(object sender, PropertyChangedEventArgs args)
             {
                 switch (args.PropertyName)
                 {
@@ -96,6 +99,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
                         break;
                 }
             };
+            _model.PropertyChanged += _modelChanged;
             // Each keystroke copies the full text into Value, not ObservableValue; the view is
             // refreshed only when ObservableValue changes.
             Value.TextChanged += delegate(object o, TextChangedEventArgs args)
