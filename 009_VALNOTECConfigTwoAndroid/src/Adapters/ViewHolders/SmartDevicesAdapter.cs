@@ -200,6 +200,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
             // The position is read at click time, since the bind position is out of date once
             // items move.
             var position = _recyclerView.GetChildAdapterPosition((View) sender);
+            if (position == RecyclerView.NoPosition) return;
             var selectedSmartDevice = Items.ElementAt(position);
             
             // While selecting, a tap toggles selection and skips the debounce below.
