@@ -48,13 +48,16 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
         }
 
         private TextListItemModel _model;
+        private PropertyChangedEventHandler _modelPropertyChangedHandler;
 
         public void OnBindListItem(object listItem)
         {
+            if (_model != null && _modelPropertyChangedHandler != null)
+                _model.PropertyChanged -= _modelPropertyChangedHandler;
             _model = listItem as TextListItemModel;
             if (_model == null) return;
-            // Handlers accumulate across binds because none is ever detached.
-            _model.PropertyChanged += delegate(object sender, PropertyChangedEventArgs args)
+            // The handler is detached from the previous model before a new one is bound.
+            _modelPropertyChangedHandler = delegate(object sender, PropertyChangedEventArgs args)
             {
                 switch (args.PropertyName)
                 {
@@ -83,6 +86,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
                         break;
                 }
             };
+            _model.PropertyChanged += _modelPropertyChangedHandler;
             // Fires for programmatic changes too, so InitValues below also writes the initial text
             // back into Value.
             Value.TextChanged += delegate(object o, TextChangedEventArgs args)
