@@ -21,6 +21,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 		private readonly Activity _activity;
 		
 		private TextListItemModel _model;
+		private System.ComponentModel.PropertyChangedEventHandler _propertyChangedHandler;
 
 		public View MainLayout { get; }
 		public TextView Text { get; }
@@ -48,15 +49,20 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 		
 		public void OnBindListItem(object listItem)
 		{
+			if (_model != null && _propertyChangedHandler != null)
+			{
+				_model.PropertyChanged -= _propertyChangedHandler;
+			}
+
 			_model = listItem as TextListItemModel;
 			if (_model == null)
 			{
 				return;
 			}
 
-			// A new handler is attached on every bind and none is removed, so a rebound holder
-			// keeps reacting to models it showed earlier.
-			_model.PropertyChanged += (sender, args) =>
+			// The handler is detached from the previous model before it is attached to the new one,
+			// so a rebound holder reacts only to the model it currently shows.
+			_propertyChangedHandler = (sender, args) =>
 			{
 				switch (args.PropertyName)
 				{
@@ -92,17 +98,23 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders
 				}
 			};
 
-			Value.TextChanged += (sender, args) =>
-			{
-				_model.Value = Value.Text;
-			};
+			_model.PropertyChanged += _propertyChangedHandler;
+
+			Value.TextChanged -= OnValueTextChanged;
+			Value.TextChanged += OnValueTextChanged;
 
 			InitValues();
+		}
+
+		private void OnValueTextChanged(object sender, TextChangedEventArgs args)
+		{
+			_model.Value = Value.Text;
 		}
 
 		private void InitValues()
 		{
 			MainLayout.Visibility = (ViewStates)_visbilityConverter.Convert(_model.IsVisible, null, null, CultureInfo.CurrentCulture);
+			SubRecyclerView.Visibility = MainLayout.Visibility;
 
 			Value.Text = _model.ObservableValue;
 			Value.Hint = _model.HintObservable;
