@@ -49,6 +49,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
             if (listItem == null)
                 return;
             
+            if (_remoteController != null)
+            {
+                _remoteController.PropertyChanged -= ProprtyChangedAction;
+                _remoteController = null;
+            }
+
             // A view model item gets live updates; a bare observable is drawn once with no
             // subscription.
             if(!(listItem is Core.ViewModels.RemoteControllerViewModel remoteControllerViewModel))
