@@ -64,6 +64,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
             }
             else
             {
+                if (_smartTag != null)
+                    _smartTag.PropertyChanged -= ProprtyChangedAction;
                 _smartTag = smartTagViewModel.SmartTag;
 
                 // Removing before adding keeps one handler per tag across repeated binds.
