@@ -72,6 +72,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
             }
             else
             {
+                if (_output != null)
+                    _output.PropertyChanged -= ProprtyChangedAction;
                 _output = wiredOutputViewModel.Output;
 
                 // Removing the handler first keeps one subscription when the same output is bound
