@@ -71,6 +71,8 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
             }
             else
             {
+                if (_input != null)
+                    _input.PropertyChanged -= ProprtyChangedAction;
                 _input = wirelessInputViewModel.Input;
 
                 // Unsubscribing first keeps one handler per input across repeated binds.
