@@ -79,6 +79,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
 				return;
 			}
 
+			if (_input != null)
+			{
+				_input.PropertyChanged -= ProprtyChangedAction;
+				_input = null;
+			}
+
 			if (listItem is WirelessKeypadViewModel viewModel)
 			{
 				_input = viewModel.Input;
@@ -210,6 +216,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
 			if (listItem == null)
 			{
 				return;
+			}
+
+			if (_output != null)
+			{
+				_output.PropertyChanged -= ProprtyChangedAction;
+				_output = null;
 			}
 
 			// Only the view model branch subscribes; removing first keeps a repeated bind to the
