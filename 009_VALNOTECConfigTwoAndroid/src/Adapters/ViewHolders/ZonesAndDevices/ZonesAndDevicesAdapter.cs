@@ -269,6 +269,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices
         {
             // The position is looked up at click time so it stays right after items move.
             var position = _recyclerView.GetChildAdapterPosition((View)sender);
+            if (position < 0) return;
             var selectedDevice = Items.ElementAt(position);
             
             // In selection mode a tap toggles the item and does not open the editor.
