@@ -218,6 +218,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices
             // The position is read at tap time, as the bound position may be stale after the list
             // has changed.
             var position = _recyclerView.GetChildAdapterPosition((View) sender);
+            if (position < 0) return;
             
             var item = Items.ElementAt(position);
             
