@@ -112,7 +112,7 @@ namespace VALNOTEC.Config.Two.Android
             iocProvider.RegisterType(() => _appConfigurationService);
             // MainView and MainViewModel are singletons, so every resolve shares one instance.
             iocProvider.RegisterSingleton(() => new MainView());
-            iocProvider.RegisterSingleton(() => Mvx.IoCProvider.Resolve<MainViewModel>());
+            iocProvider.LazyConstructAndRegisterSingleton<MainViewModel, MainViewModel>();
             
             iocProvider.ConstructAndRegisterSingleton<ISerialPortAdapter, SerialPortAdapter>();
             // Each of these two calls constructs its own SerialPortAdapter, so the two interfaces
