@@ -32,8 +32,11 @@ namespace VALNOTEC.Config.Two.Android.Utils
 
             if (sequenceString != sequenceFormated)
             {
-                // Replacing the text moves the cursor.
+                // Replacing the text moves the cursor, so it is put back after the filtered input.
+                var cursorEnd = Math.Min(start + count, sequenceString.Length);
+                var cursorFormated = Application.Core.Utils.Functions.RemoveSpecialCharacters(sequenceString.Substring(0, cursorEnd)).Length;
                 _editText.SetText(sequenceFormated, TextView.BufferType.Editable);
+                _editText.SetSelection(Math.Min(cursorFormated, sequenceFormated.Length));
             }
         }
     }

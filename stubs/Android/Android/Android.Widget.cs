@@ -155,6 +155,8 @@ namespace Android.Widget
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public void SelectAll() => SetSelectionRange(0, Length());
+
+        public void SetSelection(int index) => SetSelectionRange(index, index);
     }
 
     public class Button : TextView
