@@ -454,11 +454,7 @@ namespace VALNOTEC.Config.Two.Android.Utils
             fileOutputStream.Flush();
             fileOutputStream.Close();
 
-            var builder = new StrictMode.VmPolicy.Builder();
-
-            StrictMode.SetVmPolicy(builder.Build());
-
-            var uri = global::Android.Net.Uri.Parse("file://" + newFile.AbsolutePath);
+            var uri = FileProvider.GetUriForFile(global::Android.App.Application.Context, global::Android.App.Application.Context.PackageName + ".fileprovider", newFile);
 
             try
             {
@@ -568,14 +564,10 @@ namespace VALNOTEC.Config.Two.Android.Utils
                 fileOutputStream.Flush();
                 fileOutputStream.Close();
 
-                var uri = global::Android.Net.Uri.Parse("file://" + newFile.AbsolutePath);
+                var uri = FileProvider.GetUriForFile(global::Android.App.Application.Context, global::Android.App.Application.Context.PackageName + ".fileprovider", newFile);
 
                 uris.Add(uri);
             }
-
-            var builder = new StrictMode.VmPolicy.Builder();
-
-            StrictMode.SetVmPolicy(builder.Build());
 
             try
             {
