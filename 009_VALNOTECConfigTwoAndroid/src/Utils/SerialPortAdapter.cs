@@ -146,7 +146,7 @@ namespace VALNOTEC.Config.Two.Android.Utils
         {
             var length = 0;
             var array = new byte[4096];
-            while (length > 0)
+            while (_socket.InputStream.CanRead && _socket.InputStream.IsDataAvailable())
             {
                 if (!_socket.InputStream.CanRead)
                 {
