@@ -34,6 +34,8 @@ namespace VALNOTEC.Config.Two.Android.ViewHolders.ControlPanelViewHolders
         private readonly MvxVisibilityValueConverter _visbilityConverter;
         private readonly MvxNativeColorValueConverter _nativeColorValueConverter;
         private readonly IColorService _colorService;
+        private MonitorDeviceItem _boundItem;
+        private PropertyChangedEventHandler _propertyChangedHandler;
 
         #endregion
 
@@ -64,6 +66,13 @@ namespace VALNOTEC.Config.Two.Android.ViewHolders.ControlPanelViewHolders
 
         public void OnBindListItem(object listItem)
         {
+            if (_boundItem != null)
+            {
+                _boundItem.PropertyChanged -= _propertyChangedHandler;
+                _boundItem = null;
+                _propertyChangedHandler = null;
+            }
+
             if (listItem is not MonitorDeviceItem monitorDeviceItem)
             {
                 return;
@@ -71,7 +80,8 @@ namespace VALNOTEC.Config.Two.Android.ViewHolders.ControlPanelViewHolders
 
             // Keeps the tile in step with later changes to the item. Only these four properties
             // are redrawn, and the icon is set just once, at bind.
-            monitorDeviceItem.PropertyChanged += (object sender, PropertyChangedEventArgs args) =>
+            _boundItem = monitorDeviceItem;
+            _propertyChangedHandler = (object sender, PropertyChangedEventArgs args) =>
             {
                 switch (args.PropertyName)
                 {
@@ -94,6 +104,7 @@ namespace VALNOTEC.Config.Two.Android.ViewHolders.ControlPanelViewHolders
                         break;
                 }
             };
+            monitorDeviceItem.PropertyChanged += _propertyChangedHandler;
 
             // Current values are drawn right away, because the handler reacts only to later
             // changes.
