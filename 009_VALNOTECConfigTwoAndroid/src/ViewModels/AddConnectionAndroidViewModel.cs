@@ -110,6 +110,17 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             return base.Initialize();
         }
 
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing && _deviceDiscoveredReceiver != null)
+            {
+                _applicationContext.MainActivity.UnregisterReceiver(_deviceDiscoveredReceiver);
+                _deviceDiscoveredReceiver = null;
+                _bluetoothAdapter?.CancelDiscovery();
+            }
+            base.ViewDestroy(viewFinishing);
+        }
+
         public override async void AddConnectionCommand()
         {
             if (IsMiniProg)

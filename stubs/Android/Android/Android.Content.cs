@@ -264,6 +264,7 @@ namespace Android.Content
         public abstract void StartActivity(Intent intent);
         public abstract void SetTheme(int resid);
         public abstract Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter);
+        public abstract void UnregisterReceiver(BroadcastReceiver receiver);
 
         public string GetString(int resId) => Resources.GetString(resId);
     }
@@ -370,6 +371,11 @@ namespace Android.Content
         {
             _receivers.Add((receiver, filter));
             return null;
+        }
+
+        public override void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            _receivers.RemoveAll(r => r.Receiver == receiver);
         }
 
 
