@@ -69,9 +69,13 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             startEventsListeningViewModel.SelectedFileExtension =
                 startEventsListeningViewModel.FileExtensions.First();
             
-            // Logging turns on as soon as this dialog returns, and _file is replaced by its
+            // Logging turns on when this dialog returns a file, and _file is replaced by its
             // result.
             var result = await _navigationService.Navigate<HistoryEventsFile>(startEventsListeningViewModel);
+            if (result == null)
+            {
+                return;
+            }
             _file = result;
             IsFileLogging = true;
         }
