@@ -157,7 +157,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
                 FilePath = $"Configurations/{fileName}",
                 FileName = fileName,
                 EditedTime = System.DateTime.Now,
-                Extention = SelectedFileExtension
+                Extention = IsEmiFile ? FileExtension.Emi : FileExtension.Cmi
             };
             // The file is written before it is added to the app configuration, so a failed write
             // adds no entry.
