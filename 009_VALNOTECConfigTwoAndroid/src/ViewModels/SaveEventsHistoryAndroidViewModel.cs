@@ -163,15 +163,15 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             var fileName = FileName + "." +
                            (IsLogFile ? "log" : IsCsvFile ? "csv" : "elg");
 
-            // Extention records SelectedFileExtension even when advanced options are hidden, so it
-            // can differ from the suffix chosen by IsLogFile, IsCsvFile and IsElgFile.
+            // Extention records the same type as the suffix chosen by IsLogFile, IsCsvFile and
+            // IsElgFile, whether or not advanced options are shown.
             var file = new HistoryEventsFile
             {
                 Description = Functions.EnumDescriptionToString(_context.CurrentContext.Type),
                 FilePath = $"HistoryEvents/{fileName}",
                 FileName = fileName,
                 EditedTime = DateTime.Now,
-                Extention = SelectedFileExtension
+                Extention = IsLogFile ? FileExtension.Log : IsCsvFile ? FileExtension.Csv : FileExtension.Elg
             };
 
             if (IsElgFile)
