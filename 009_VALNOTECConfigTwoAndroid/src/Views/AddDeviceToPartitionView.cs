@@ -19,6 +19,8 @@ namespace VALNOTEC.Config.Two.Android.Views
     [Activity(Label = "AddDeviceToPartitionView", Theme = "@style/Theme")]
     public class AddDeviceToPartitionView : MvxAppCompatActivity<AddDeviceToPartitionViewModel>
     {
+        private bool _selectionApplied;
+
         protected override void OnCreate(Bundle bundle)
         {
             Functions.SetTheme(this);
@@ -54,8 +56,11 @@ namespace VALNOTEC.Config.Two.Android.Views
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
             // Home applies the selection instead of discarding it.
-            if (item.ItemId == global::Android.Resource.Id.Home)
+            if (item.ItemId == global::Android.Resource.Id.Home && !_selectionApplied)
+            {
+                _selectionApplied = true;
                 ViewModel.AddCommand();
+            }
 
             return base.OnOptionsItemSelected(item);
         }
@@ -65,9 +70,12 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             base.OnStop();
 
-            // Also runs on every stop, including after Home or when the app goes to the
-            // background, so the add command can run more than once per visit.
-            ViewModel.AddCommand();
+            // Runs only when the screen is being left and the selection was not yet applied.
+            if (IsFinishing && !_selectionApplied)
+            {
+                _selectionApplied = true;
+                ViewModel.AddCommand();
+            }
         }
     }
 }
