@@ -31,9 +31,9 @@ namespace VALNOTEC.Config.Two.Android.Views
         public override void OnDestroy()
         {
             base.OnDestroy();
-            // Detaches the selecting button handlers; a null base view here would throw if view
+            // Detaches the selecting button handlers; the base view is null if view
             // creation never ran.
-            _adminBaseView.OnDestroy();
+            _adminBaseView?.OnDestroy();
         }
     }
 }
