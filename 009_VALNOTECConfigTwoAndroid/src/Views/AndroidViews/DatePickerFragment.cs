@@ -69,13 +69,13 @@ namespace VALNOTEC.Config.Two.Android.Views.AndroidViews
 
             if (_maxDate.HasValue)
             {
-                // The bound becomes a millisecond offset from BasicDate. For example, 2 January
-                // 1970 gives 86400000.
-                dialog.DatePicker.MaxDate = (long)(_maxDate.Value.Subtract(BasicDate)).TotalMilliseconds;
+                // The bound is taken to UTC and becomes a millisecond offset from BasicDate. For
+                // example, 2 January 1970 UTC gives 86400000.
+                dialog.DatePicker.MaxDate = (long)(_maxDate.Value.ToUniversalTime().Subtract(BasicDate)).TotalMilliseconds;
             }
             if (_minDate.HasValue)
             {
-                dialog.DatePicker.MinDate = (long)(_minDate.Value.Subtract(BasicDate)).TotalMilliseconds;
+                dialog.DatePicker.MinDate = (long)(_minDate.Value.ToUniversalTime().Subtract(BasicDate)).TotalMilliseconds;
             }
             return dialog;
         }
