@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -25,6 +26,7 @@ namespace VALNOTEC.Config.Two.Android.Views
     public class ControlPanelLogLandView : BaseFragment
     {
         private RecyclerView _logEventsRecyclerView;
+        private PropertyChangedEventHandler _logPropertyChangedHandler;
         
         protected override int FragmentId => Resource.Layout.control_panel_log;
 
@@ -77,7 +79,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             _logEventsRecyclerView.AddItemDecoration(stickyHeaderItemDecoration);
             var dividerItemDecoration = new DividerItemDecoration(Activity);
             _logEventsRecyclerView.AddItemDecoration(dividerItemDecoration);
-            _controlPanelLogAndroidViewModel.PropertyChanged += (sender, args) =>
+            _logPropertyChangedHandler = (sender, args) =>
             {
                 // A replaced LogEvents collection is rebound and, if auto-scroll is on, followed
                 // to its last entry.
@@ -93,6 +95,17 @@ namespace VALNOTEC.Config.Two.Android.Views
                     ScrollToEnd();
                 }
             };
+            _controlPanelLogAndroidViewModel.PropertyChanged += _logPropertyChangedHandler;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_logPropertyChangedHandler != null && _controlPanelLogAndroidViewModel != null)
+            {
+                _controlPanelLogAndroidViewModel.PropertyChanged -= _logPropertyChangedHandler;
+            }
+            _logPropertyChangedHandler = null;
+            base.OnDestroyView();
         }
         
         private void ScrollToEnd()
