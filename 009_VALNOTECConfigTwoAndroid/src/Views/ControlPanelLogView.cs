@@ -31,6 +31,8 @@ namespace VALNOTEC.Config.Two.Android.Views
     {
         private FastScrollRecyclerView _logEventsRecyclerView;
 
+        private System.ComponentModel.PropertyChangedEventHandler _viewModelPropertyChangedHandler;
+
         private readonly IColorService _colorService;
 
         protected override int FragmentId => Resource.Layout.controlPanelLogView;
@@ -52,6 +54,17 @@ namespace VALNOTEC.Config.Two.Android.Views
             InitLocale(view);
 
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_viewModelPropertyChangedHandler != null)
+            {
+                ViewModel.PropertyChanged -= _viewModelPropertyChangedHandler;
+                _viewModelPropertyChangedHandler = null;
+            }
+
+            base.OnDestroyView();
         }
 
         private void InitLocale(View view)
@@ -91,9 +104,9 @@ namespace VALNOTEC.Config.Two.Android.Views
             var divider = new Decorators.DividerItemDecoration(Activity);
             _logEventsRecyclerView.AddItemDecoration(divider);
 
-            // This handler is added on every view creation and is never removed, so each
-            // recreation adds another subscriber.
-            ViewModel.PropertyChanged += (sender, args) =>
+            // This handler is added on every view creation and removed when the view is
+            // destroyed, so only the current view is subscribed.
+            _viewModelPropertyChangedHandler = (sender, args) =>
             {
                 if (args.PropertyName == nameof(ViewModel.LogEvents))
                 {
@@ -109,6 +122,7 @@ namespace VALNOTEC.Config.Two.Android.Views
                     ScrollToEnd();
                 }
             };
+            ViewModel.PropertyChanged += _viewModelPropertyChangedHandler;
         }
 
         /// <summary>
