@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 using Android.App;
 using Android.Content.Res;
@@ -45,6 +46,8 @@ namespace VALNOTEC.Config.Two.Android.Views
 
         private TabLayout _tabLayout;
 
+        private PropertyChangedEventHandler _propertyChangedHandler;
+
         protected override void OnCreate(Bundle bundle)
         {
             Functions.SetTheme(this);
@@ -81,9 +84,9 @@ namespace VALNOTEC.Config.Two.Android.Views
                 }
             }
 
-            // The screen stays on only while a connection runs. The handler is never removed, so
-            // it holds this activity for as long as the view model lives.
-            ViewModel.PropertyChanged += (sender, args) =>
+            // The screen stays on only while a connection runs. The handler is removed when this
+            // activity is destroyed.
+            _propertyChangedHandler = (sender, args) =>
             {
                 if (args.PropertyName == nameof(ControlPanelViewModel.IsConnectionStarted))
                 {
@@ -97,6 +100,12 @@ namespace VALNOTEC.Config.Two.Android.Views
                     }
                 }
             };
+            ViewModel.PropertyChanged += _propertyChangedHandler;
+
+            if (ViewModel.IsConnectionStarted)
+            {
+                Window.AddFlags(WindowManagerFlags.KeepScreenOn);
+            }
 
             InitLocale();
         }
@@ -151,8 +160,10 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             base.OnDestroy();
 
+            ViewModel.PropertyChanged -= _propertyChangedHandler;
+
             // Closing the screen stops any running connection and lets the screen turn off again.
-            if (ViewModel.IsConnectionStarted)
+            if (!IsChangingConfigurations && ViewModel.IsConnectionStarted)
             {
                 ViewModel.StopConnectionCommand();
 

@@ -103,6 +103,8 @@ namespace Android.App
         public View ContentView { get; private set; }
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed { get; private set; }
+        /// <summary>False: the host here never recreates an activity for a configuration change.</summary>
+        public bool IsChangingConfigurations => false;
 
         public virtual void SetContentView(int layoutResID)
         {
