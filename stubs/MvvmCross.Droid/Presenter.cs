@@ -72,11 +72,6 @@ namespace MvvmCross.Platforms.Android.Presenters.Attributes
             Cancelable = cancelable;
         }
 
-        public MvxDialogFragmentPresentationAttribute(bool isCancelable, Type activityHostViewModelType)
-            : this(isCancelable, activityHostViewModelType, false)
-        {
-        }
-
         public bool Cancelable { get; set; }
     }
 

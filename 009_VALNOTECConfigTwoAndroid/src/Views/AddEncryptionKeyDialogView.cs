@@ -13,7 +13,7 @@ using MvvmCross;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {
-    [MvxDialogFragmentPresentation(isCancelable: true, typeof(MainViewModel))]
+    [MvxDialogFragmentPresentation(cancelable: true, typeof(MainViewModel))]
     public class AddEncryptionKeyDialogView : BaseDialogFragment<AddEncryptionKeyDialogViewModel>
     {
         protected override int FragmentId

@@ -15,7 +15,7 @@ using MvvmCross;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {
-    [MvxDialogFragmentPresentation(isCancelable: true, typeof(MainViewModel))]
+    [MvxDialogFragmentPresentation(cancelable: true, typeof(MainViewModel))]
     public class DetectWirelessDeviceDialogView : BaseDialogFragment<DetectWirelessDeviceDialogViewModel>
     {
         protected override int FragmentId

@@ -13,7 +13,7 @@ using VALNOTEC.Config.Two.Core.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {
-    [MvxDialogFragmentPresentation(isCancelable: true, typeof(MainViewModel))]
+    [MvxDialogFragmentPresentation(cancelable: true, typeof(MainViewModel))]
     public class InfoDialogView : BaseDialogFragment<InfoDialogViewModel>
     {
         protected override int FragmentId

@@ -14,7 +14,7 @@ using VALNOTEC.Config.Two.Core.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {
-    [MvxDialogFragmentPresentation(isCancelable: true, typeof(MainViewModel))]
+    [MvxDialogFragmentPresentation(cancelable: true, typeof(MainViewModel))]
     public class PasswordDialogView : BaseDialogFragment<PasswordDialogViewModel>
     {
         protected override int FragmentId

@@ -11,7 +11,7 @@ using VALNOTEC.Config.Two.Core.ViewModels;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {
-    [MvxDialogFragmentPresentation(isCancelable: true, typeof(MainViewModel))]
+    [MvxDialogFragmentPresentation(cancelable: true, typeof(MainViewModel))]
     public class ProgressDialogView : BaseDialogFragment<ProgressDialogViewModel>, IDialogInterfaceOnCancelListener
     {
         protected override int FragmentId
