@@ -22,6 +22,17 @@ namespace VALNOTEC.Config.Two.Android.Views.LeftMenuViews.TransmitterViews
     {
      
         protected override int FragmentId { get; } = Resource.Layout.fragment_serial_port_view;
+        private PropertyChangedEventHandler _isActiveChangedHandler;
+
+        public override void OnDestroyView()
+        {
+            if (_isActiveChangedHandler != null)
+            {
+                ViewModel.PropertyChanged -= _isActiveChangedHandler;
+                _isActiveChangedHandler = null;
+            }
+            base.OnDestroyView();
+        }
         public override global::Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
@@ -49,13 +60,16 @@ namespace VALNOTEC.Config.Two.Android.Views.LeftMenuViews.TransmitterViews
 
             // When IsActive changes, only the serial port list is redrawn, so its rows reflect the
             // new state; the other two lists are not refreshed.
-            ViewModel.PropertyChanged += (sender, args) =>
+            if (_isActiveChangedHandler != null)
+                ViewModel.PropertyChanged -= _isActiveChangedHandler;
+            _isActiveChangedHandler = (sender, args) =>
             {
                 if (args.PropertyName == "IsActive")
                 {
                     serialPortRv.NotifyDataSetChanged();
                 }
             };
+            ViewModel.PropertyChanged += _isActiveChangedHandler;
         }
             
     }
