@@ -87,7 +87,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             {
                 // With no fragments stacked, back first returns to the main tab. Only when already
                 // on it does the app go to the background, rather than finishing the activity.
-                if (FragmentManager.BackStackEntryCount == 0)
+                if (SupportFragmentManager.BackStackEntryCount == 0)
                 {
                     var selectedItem = ViewModel.LeftMenuSelectedItem as MenuItemBaseModel;
                     // A null selected item compares as null, not false, so it also falls through
@@ -147,6 +147,7 @@ namespace VALNOTEC.Config.Two.Android.Views
                 // be disposed before this instance subscribes, or both activities would keep
                 // handling the same messages.
                 _context.MainActivity?.DisposeTokens();
+                _context.MainActivity.ViewModel.PropertyChanged -= _context.MainActivity.UpdateTitle;
                 // The view model is shared across re-creation so menu selection and state survive
                 // a rotation or theme change. A freshly built model that is not the shared one is
                 // disposed and replaced.
