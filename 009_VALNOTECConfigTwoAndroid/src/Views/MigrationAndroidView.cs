@@ -47,6 +47,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 		/// Kept as a field so OnDestroy can detach the same handler from the view model.
 		/// </summary>
 		private PropertyChangedEventHandler _viewModelOnPropertyChanged;
+		private PropertyChangedEventHandler _canMigrateOnPropertyChanged;
 		private ICollection<(View, EventHandler)> _configurationFilesGroupEvents;
 		private LinearLayout _loadingLayout;
         private View _selectingButtonsLayout;
@@ -205,15 +206,16 @@ namespace VALNOTEC.Config.Two.Android.Views
             migrateItem.SetTitle(Application.Core.Resources.Resource.Migration);
             // The migrate item's state follows CanMigrate, both now and on each later change.
             Functions.SetDialogCheckState(Resources, Theme, ViewModel.CanMigrate, migrateItem, PackageName);
-            // This handler is never detached in OnDestroy, and a new one is added each time the
-            // menu is created.
-            ViewModel.PropertyChanged += (sender, args) =>
+            // The handler from an earlier menu is replaced, and OnDestroy detaches the current one.
+            ViewModel.PropertyChanged -= _canMigrateOnPropertyChanged;
+            _canMigrateOnPropertyChanged = (sender, args) =>
             {
                 if (args.PropertyName == nameof(ViewModel.CanMigrate))
                 {
                     Functions.SetDialogCheckState(Resources, Theme, ViewModel.CanMigrate, migrateItem, PackageName);
                 }
             };
+            ViewModel.PropertyChanged += _canMigrateOnPropertyChanged;
 
             menu.FindItem(Resource.Id.info_menu_item).SetTitle(Application.Core.Resources.Resource.Info);
 
@@ -273,8 +275,9 @@ namespace VALNOTEC.Config.Two.Android.Views
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			// Detaches only the handler from InitList, the one the field holds.
+			// Detaches the handlers from InitList and OnCreateOptionsMenu, the ones the fields hold.
 			ViewModel.PropertyChanged -= _viewModelOnPropertyChanged;
+			ViewModel.PropertyChanged -= _canMigrateOnPropertyChanged;
             Functions.OnDestroyBasicGroupSelectingButtons(_configurationFilesGroupEvents);
         }
 
@@ -299,7 +302,20 @@ namespace VALNOTEC.Config.Two.Android.Views
 					// ImportConfiguration go back through WindowHelper onto the GUI thread.
 					Task.Run(() =>
 					{
-						var readData = LoadBinaryFile(uri);
+						byte[] readData;
+						try
+						{
+							readData = LoadBinaryFile(uri);
+						}
+						catch (Exception xe)
+						{
+							LogManager.GetCurrentClassLogger().Error($"Cannot read file - {xe}");
+							WindowHelper.ExecuteOnGuiThread(() =>
+							{
+								_loadingLayout.Visibility = ViewStates.Invisible;
+							});
+							return;
+						}
 
 						WindowHelper.ExecuteOnGuiThread(() =>
 						{
