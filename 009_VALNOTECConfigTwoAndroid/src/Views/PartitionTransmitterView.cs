@@ -71,9 +71,9 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             base.OnDestroy();
 
-            // Assumes setup reached the base view; after the landscape early return it is still
-            // null here.
-            _partitionBaseView.OnDestroy();
+            // The base view is still null after the landscape early return, so it is released
+            // only when setup reached it.
+            _partitionBaseView?.OnDestroy();
         }
     }
 }
