@@ -181,6 +181,8 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             Functions.OnDestroyBasicGroupSelectingButtons(_actionGroupEvents);
             Functions.OnDestroyBasicGroupSelectingButtons(_triggersGroupEvents);
+            _ruleViewModel.PropertyChanged -= _actionChangedEventHandler;
+            _ruleViewModel.PropertyChanged -= _triggersChangedEventHandler;
         }
     }
 }
