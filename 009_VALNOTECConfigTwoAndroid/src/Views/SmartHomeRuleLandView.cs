@@ -13,7 +13,7 @@ namespace VALNOTEC.Config.Two.Android.Views
     [MvxFragmentPresentation(typeof(MainViewModel),
         Resource.Id.fragment_navigation,
         addToBackStack: false,
-        ViewModelType = typeof(SmartHomeRulesViewModel))]
+        ViewModelType = typeof(SmartHomeRuleViewModel))]
     public class SmartHomeRuleLandView : BaseFragment
     {
         private SmartHomeRuleBaseView _smartHomeRuleBaseView;
