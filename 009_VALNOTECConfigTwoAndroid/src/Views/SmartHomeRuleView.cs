@@ -76,8 +76,8 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             if (item.ItemId == global::Android.Resource.Id.Home)
             {
-                // CloseCommand is waited on before the base handler runs.
-                ViewModel.CloseCommand().Wait();
+                // CloseCommand is started before the base handler runs.
+                _ = ViewModel.CloseCommand();
             }
             if (item.ItemId == Resource.Id.remove)
             {
