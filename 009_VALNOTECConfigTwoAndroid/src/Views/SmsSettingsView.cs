@@ -124,6 +124,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 
 			// The view model replaces the whole collection and raises PropertyChanged, so the
 			// adapter gets the new list rather than tracking item changes.
+			ViewModel.PropertyChanged -= _viewModelChangedSmsNotificationsEventHandler;
 			_viewModelChangedSmsNotificationsEventHandler = (object sender, PropertyChangedEventArgs args) =>
 			{
 
@@ -132,7 +133,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 					adapter.ChangeCollection(ViewModel.SmsNotifications.Cast<object>().ToList());
 				}
 			};
-			// This subscription lasts until OnDestroy, so the adapter keeps receiving updates
+			// This subscription lasts until OnDestroy or the next view rebuild, so the adapter keeps receiving updates
 			// while the fragment exists.
 			ViewModel.PropertyChanged += _viewModelChangedSmsNotificationsEventHandler;
 
@@ -168,6 +169,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 			var layoutManager = new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false);
 			window.SetLayoutManager(layoutManager);
 
+			ViewModel.PropertyChanged -= _viewModelChangedAuthorizedPhoneNumbersEventHandler;
 			_viewModelChangedAuthorizedPhoneNumbersEventHandler = (object sender, PropertyChangedEventArgs args) =>
 			{
 
@@ -206,6 +208,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 			var layoutManager = new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false);
 			window.SetLayoutManager(layoutManager);
 
+			ViewModel.PropertyChanged -= _viewModelChangedSmsForwardsEventHandler;
 			_viewModelChangedSmsForwardsEventHandler = (object sender, PropertyChangedEventArgs args) =>
 			{
 
@@ -264,6 +267,7 @@ namespace VALNOTEC.Config.Two.Android.Views
 			var layoutManager = new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false);
 			window.SetLayoutManager(layoutManager);
 
+			ViewModel.PropertyChanged -= _viewModelChangedSmsMessagesCustomEventHandler;
 			_viewModelChangedSmsMessagesCustomEventHandler = (object sender, PropertyChangedEventArgs args) =>
 			{
 
