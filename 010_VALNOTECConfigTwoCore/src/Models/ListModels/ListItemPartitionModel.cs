@@ -39,7 +39,10 @@ namespace VALNOTEC.Config.Two.Core.Models.ListModels
             get { return _isSet; }
             set
             {
-                SetProperty(ref _isSet, value, nameof(IsSet));
+                if (SetProperty(ref _isSet, value, nameof(IsSet)))
+                {
+                    RaisePropertyChanged(nameof(FillColor));
+                }
             }
         }
 
