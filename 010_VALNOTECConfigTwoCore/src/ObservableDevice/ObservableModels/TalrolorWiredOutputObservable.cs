@@ -135,12 +135,13 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
         public virtual string IconResourceName => "Out";
 
         /// <summary>
-        /// A blank or whitespace-only Name falls back to the device formatter. This needs _device
-        /// to implement IOutputFormattingDevice, which only the device-taking constructor sets.
+        /// A blank or whitespace-only Name falls back to the device formatter when _device
+        /// implements IOutputFormattingDevice, which only the device-taking constructor sets;
+        /// otherwise Name is returned as is.
         /// </summary>
         public virtual string DisplayName => !string.IsNullOrEmpty(Name?.Trim())
             ? Name
-            : (_device as IOutputFormattingDevice).FormatOutputName(this);
+            : (_device as IOutputFormattingDevice)?.FormatOutputName(this) ?? Name;
 
         /// <summary>
         /// Id is zero-based and shown one-based, so Id 0 with the name "Gate" shows as "1. Gate".
