@@ -96,6 +96,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice
             Name = rule.Name;
             Events = rule.Events;
             Actions = rule.Actions;
+            Scenes = rule.Scenes;
         }
 
         private string GetIconResourceName()
