@@ -249,7 +249,7 @@ namespace VALNOTEC.Config.Two.Core.Utils
 
                         if (keypadIndex >= 0)
                         {
-                            var se = _deviceOutputsWireless.SingleOrDefault(e => e.Id == keypadIndex);
+                            var se = _deviceOutputsWireless?.SingleOrDefault(e => e.Id == keypadIndex);
 
                             if (se != null)
                             {
