@@ -39,6 +39,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             AddActions();
 
             _subscriptionTokens.Add(_messenger.Subscribe<PartitionsChangedMessage>(PartitionsChanged, MvxReference.Strong));
+            _subscriptionTokens.Add(_messenger.Subscribe<ValidateMessage>(Validate, MvxReference.Strong));
         }
 
         private void Validate(ValidateMessage message)
