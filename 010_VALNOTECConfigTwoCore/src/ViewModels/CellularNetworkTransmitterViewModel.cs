@@ -532,10 +532,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             if (IsShown)
             {
-                // _channel may be null here when the device has no cellular channel. The
-                // BackupServer accesses below then throw, because they run whatever the branch
-                // above decided.
-                _channel = (CellularNetworkChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.CellularNetwork);
+                // When the device has no cellular channel, a detached placeholder channel is used,
+                // so the BackupServer writes below do not reach any device channel.
+                _channel = (CellularNetworkChannel)_context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.CellularNetwork) ?? new CellularNetworkChannel();
                 MemoryMap.Config config = device.Config;
                 // With no cellular channel on the device, the primary server is blanked in the
                 // map. Otherwise the primary address and port are written only when both validate,
