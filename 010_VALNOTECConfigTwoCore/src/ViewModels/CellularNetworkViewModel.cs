@@ -336,7 +336,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 bool isEnable = _backupServerGroup.Checked;
                 // This keeps the channel's backup flag in step with the checkbox while editing,
                 // not only when the context is updated.
-                _channel.BackupServer.IsActive = isEnable;
+                if (_channel != null)
+                {
+                    _channel.BackupServer.IsActive = isEnable;
+                }
                 _primaryNumberOfConnectionAttempts.IsVisible = isEnable;
                 _primaryAlwaysTryToConnectToPrimaryServer.IsVisible = isEnable;
                 _connectionBackupServerGroup.IsVisible = isEnable;
@@ -619,18 +622,27 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _memoryMapService.SetParam<TalrolorPrimaryCellularNetworkDns2>(config, _primaryNetworkParameterDns2.Value);
 
             //Backup Ip
-            _channel.BackupServer.IsActive = _backupServerGroup.Checked;
+            if (_channel != null)
+            {
+                _channel.BackupServer.IsActive = _backupServerGroup.Checked;
+            }
             // The backup address and port are validated and written independently. A bad port does
             // not block saving a valid address, and a bad address does not block a valid port.
             if (!validates || ValidatorAssistant.FieldValidates(_backupAddress))
             {
                 _memoryMapService.SetParam<TalrolorGprsServerBackupAddress>(config, _backupAddress.Value);
-                _channel.BackupServer.Address = _backupAddress.Value;
+                if (_channel != null)
+                {
+                    _channel.BackupServer.Address = _backupAddress.Value;
+                }
             }
             if (!validates || ValidatorAssistant.FieldValidates(_backupPortNumber))
             {
                 _memoryMapService.SetParam<TalrolorGprsServerBackupPortNumber>(config, string.IsNullOrEmpty(_backupPortNumber.Value) ? "" : long.Parse(_backupPortNumber.Value).ToString());
-                _channel.BackupServer.Port = _backupPortNumber.Value;
+                if (_channel != null)
+                {
+                    _channel.BackupServer.Port = _backupPortNumber.Value;
+                }
             }
             // Backup APN fields are written only for devices that support dual SIM. Otherwise the
             // map keeps whatever it already holds.
