@@ -191,9 +191,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         public void ClearUnusedChannelsFromMap(IDevice device)
         {
-            // Before the screen has appeared there are no working selections, so every channel
-            // type counts as unused.
-            var unusedChannels = _selectedChannels == null ? AllChannelTypes : AllChannelTypes.Except(_selectedChannels.Select(e => e.Type));
+            // Channel types absent from the saved channel collection count as unused.
+            var unusedChannels = AllChannelTypes.Except(_selectedChannelsObservable.Select(e => e.Type));
 
             _messenger.Publish(new ClearChannelFromMapMessage(this, device, unusedChannels));
         }
