@@ -168,7 +168,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             await RaisePropertyChanged(() => ConnectionsGroup);
             ValidateGroup();
-            SetSelectedIndex(connIndex);
+            SetSelectedIndex(ConnectionsGroup.IndexOf(modifiedConnection));
         }
 
         public async void AddConnectionCommand()
@@ -256,7 +256,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         protected void ValidateGroup()
         {
             //Order list by type
-            _connectionsGroup = new ObservableCollection<ConnectionBase>(_connectionsGroup.OrderBy(e => e.Type));
+            ConnectionsGroup = new ObservableCollection<ConnectionBase>(_connectionsGroup.OrderBy(e => e.Type));
 
             UpdateUsedGroups();
         }
