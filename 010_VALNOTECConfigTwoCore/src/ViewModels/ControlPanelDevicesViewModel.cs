@@ -166,7 +166,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 		private void Update(ReceivedMonitorEventMessage message)
 		{
-			if (message.MonitorEvent is MultiStatusMonitorEvent monitorEventMultiStatus)
+			if (message.MonitorEvent is MultiStatusMonitorEvent monitorEventMultiStatus && _currentDevice != null)
 			{
 				// Membership is updated before states, so items added by this report also get
 				// their state from the same report.
