@@ -380,10 +380,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 res &= e.Text.ToLower().Contains(_filterText.ToLower());
             }
 
-            if (IsFilterDate)
+            if (IsFilterDate && FilterDateStart != null && FilterTimeStart != null && FilterDateEnd != null && FilterTimeEnd != null)
             {
                 // The date comes from the date pickers and the time of day from the time pickers.
-                // This needs all four values to be non-null while IsFilterDate is true. The
+                // An incomplete range, with any of the four values null, does not filter by date. The
                 // constructor sets all four.
                 var from = (FilterDateStart.Value.Date.Add(FilterTimeStart.Value.TimeOfDay));
                 var to = (FilterDateEnd.Value.Date.Add(FilterTimeEnd.Value.TimeOfDay));
