@@ -681,13 +681,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         private void AccessCodeLengthChanged(AccessCodeLengthChangedMessage message)
         {
-            // Only messages whose old and new lengths are equal are handled. They resynchronise
-            // this field and the cached last length from the device model.
-            if (message.OldLength == message.NewLength)
-            {
-                _lastAccessCodeLength = _context.ObservableDevice.AccessCodeLength;
-                _accessCodeLength.Value = _context.ObservableDevice.AccessCodeLength;
-            }
+            // Every message resynchronises this field and the cached last length from the device
+            // model: a change made here, and a refused shortening that is rolled back (its old and
+            // new lengths are equal).
+            _lastAccessCodeLength = _context.ObservableDevice.AccessCodeLength;
+            _accessCodeLength.Value = _context.ObservableDevice.AccessCodeLength;
         }
 
         /// <summary>
@@ -728,7 +726,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             string adminCode = _appConfigurationService.GetAdminCode();
             // If the code saved in the app configuration matches the administrator's code, access
             // is granted without showing the dialog. A null saved code always goes to the dialog.
-            if (adminCode != null && adminCode == adminUser.Code)
+            if (adminCode != null && adminCode == adminUser?.Code)
             {
                 return true;
             }
@@ -1034,9 +1032,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     _memoryMapService.SetParam<TalrolorSim2CardPin>(config, _simCard2Pin.Value);
                 }
 
-                // Only the period is written, even if the test checkbox is off. The zero-means-off
-                // rule seen on load is not applied here.
-                _memoryMapService.SetParam<TalrolorTestInactiveSimCard>(config, (uint)Application.Core.Utils.Converters.HoursToTenMiliseconds(_testInactiveSimCardEveryPeriod.Value));
+                // Zero is written when the test checkbox is off, matching the zero-means-off rule
+                // seen on load.
+                _memoryMapService.SetParam<TalrolorTestInactiveSimCard>(config, _isTestInactiveSimCard.Checked ? (uint)Application.Core.Utils.Converters.HoursToTenMiliseconds(_testInactiveSimCardEveryPeriod.Value) : 0);
             }
 
             if (Support.WirelessDevice)
@@ -1046,8 +1044,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 double ttd = _lossOfWirelessDevicesTimeToDetect.SelectedValueInCustomValueType.Value;
                 _memoryMapService.SetParam<TalrolorTimeToDetectLossOfWirelessDevice>(config, (uint)Application.Core.Utils.Converters.HoursToTenMiliseconds(ttd));
 
-                // Written from the slider even when repeated notification is unchecked.
-                _memoryMapService.SetParam<TalrolorLossOfWirelessDeviceRepeatEvery>(config, (uint)Application.Core.Utils.Converters.HoursToTenMiliseconds(_lossOfWirelessDevicesRepeatEvery.Value));
+                // Zero is written when repeated notification is unchecked.
+                _memoryMapService.SetParam<TalrolorLossOfWirelessDeviceRepeatEvery>(config, _isCyclicallySendingNotifications.Checked ? (uint)Application.Core.Utils.Converters.HoursToTenMiliseconds(_lossOfWirelessDevicesRepeatEvery.Value) : 0);
             }
 
             // ACCESS AND AUTHORIZATION
