@@ -497,12 +497,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 }
             };
 
-            // Any change of the backup disconnect time forces "always try primary first" on. This
-            // includes changes made while loading in Initialize, so the option loaded from the
-            // options value can be overridden depending on call order.
+            // Any change of the backup disconnect time checks "always try primary first" only if a
+            // disconnect time is set. Initialize applies the loaded option again after loading
+            // the disconnect time.
             _backupDisconnectAfter.ChangeStateAction = () =>
             {
-                _primaryAlwaysTryToConnectToPrimaryServer.Checked = true;
+                _primaryAlwaysTryToConnectToPrimaryServer.Checked = _backupDisconnectAfter.SelectedValueObservable.Value != 0;
             };
 
             _primaryServerAddress.ChangeStateAction = () =>
@@ -628,6 +628,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 _backupDisconnectAfter.LoadValueFrom(backupDisconnectAfter, false);
             }
+
+            _primaryAlwaysTryToConnectToPrimaryServer.Checked = options.IsConnectPrimaryServerFirstEth;
 
             // The Ethernet watchdog shares its parameter type with other transmitters.
             // WatchdogType selects this channel's instance of that parameter.
