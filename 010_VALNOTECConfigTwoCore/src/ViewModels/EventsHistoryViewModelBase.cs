@@ -656,7 +656,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 var collection = LogEvents.Take(eventsInserted).Where(FilterFunction).Reverse().ToArray();
                 // The date comparison starts from the event currently on top, so a new batch with
                 // the same date continues that group instead of opening a new one.
-                var lastDate = FilteredLogEvents.FirstOrDefault()?.GroupDate ?? DateTime.MinValue;
+                var oldTop = FilteredLogEvents.FirstOrDefault();
+                var lastDate = oldTop?.GroupDate ?? DateTime.MinValue;
+                if (oldTop != null && collection.Length > 0 && oldTop.GroupDate == collection[0].GroupDate)
+                    oldTop.IsGroupStarter = false;
 
                 for (int i = 0; i < collection.Length; i++)
                 {
@@ -679,6 +682,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     newEvent.Group.GroupId = _groupId;
                     FilteredLogEvents.Insert(0, newEvent);
                 }
+
+                if (collection.Length > 0)
+                    collection[collection.Length - 1].IsGroupStarter = true;
 
                 RaisePropertyChanged(() => FilteredLogEvents);
                 return;
