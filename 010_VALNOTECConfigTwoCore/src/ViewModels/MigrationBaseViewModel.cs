@@ -208,6 +208,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         private void SetAvailableDevices()
         {
+            _targetDevice = null;
+            RaisePropertyChanged(() => CanMigrate);
             if (_fromDevice == null)
             {
                 Devices = null;
