@@ -416,7 +416,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 			foreach (var wiredInput in _context.ObservableDevice.WiredInputs)
 			{
-				var enabled = wiredInput.Partitions[Partition.Id];
+				var enabled = wiredInput.Partitions.ContainsKey(Partition.Id) && wiredInput.Partitions[Partition.Id];
 				// Input numbers are also passed one-based here, matching ArmingInputNumber. Every
 				// wired input is written, so inputs that are not assigned are explicitly cleared
 				// for this partition.
