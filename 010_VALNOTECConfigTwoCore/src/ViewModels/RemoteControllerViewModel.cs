@@ -116,7 +116,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         {
             get
             {
-                return ((UserObservable)RemoteController.User)?.DisplayName;
+                return (RemoteController.User as UserObservable)?.DisplayName;
             }
         }
 
@@ -159,7 +159,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
         public void Search(BaseViewModel sender, SearchMessage message, SearchedElementsGroup searchedElementGroup)
         {
-            string facetInterfaceString = ((UserObservable)RemoteController.User).DisplayName;
+            string facetInterfaceString = (RemoteController.User as UserObservable)?.DisplayName;
             SearchAssistant.AddGroup(sender, _generalOptionsGroup, searchedElementGroup, message.SearchText, $"{Resource.RemoteController} ({facetInterfaceString})", this);
 
             SearchAssistant.AddGroup(sender, _buttonFunctionsGroup, searchedElementGroup, message.SearchText, $"{Resource.RemoteController} ({facetInterfaceString})", this);
@@ -438,7 +438,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             //update TALROLOR remoteController button functions param in map config
             var buttonParam = _memoryMapService.GetParam<TalrolorRemoteControllerButtons>(device.Config, btnCount);
-            for (var i = 0; i < _buttons.Length; i++)
+            for (var i = 0; i < _buttons.Length && i < TalrolorRemoteControllerButtons.MaxButtons; i++)
             {
                 var function = RemoteController.ButtonFunctions[i];
                 // Function values are truncated to a byte per slot in the memory map.
