@@ -191,7 +191,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             {
                 _emailSent = false;
             }
-            await CloseCommand(_emailSent);
+            await CloseCommand();
         }
 
         /// <summary>
