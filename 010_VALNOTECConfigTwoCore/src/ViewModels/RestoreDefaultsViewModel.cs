@@ -157,9 +157,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var result = false;
             try
             {
-                // The continuation is itself async and is not awaited, so this await ends before
-                // the close or retry handling inside it has finished, and a fault in it is not
-                // caught here.
+                // The continuation is itself async and is unwrapped, so this await ends only after
+                // the close or retry handling inside it has finished, and a fault in it is caught
+                // here.
                 await Task.Run(async () => { result = await TryRestoreDefaults(_progressDialog); }, token)
                 .ContinueWith(async t =>
                 {
@@ -187,7 +187,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                             SnackBarMessageFactory.CorrectMessage(Resources.Resource.DefaultsRestoralSuccessful)));
                         _configurationService.ConfigurationReRead = true;
                     }
-                }, token);
+                }, token, TaskContinuationOptions.None,
+                    SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Current).Unwrap();
             }
             catch (TaskCanceledException)
             {
