@@ -199,7 +199,6 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
             ErrorText = string.Empty;
             DisplayConnectionButton = false;
             NewSmartDevices = null;
-            DevicesToRemove = null;
             if (Steps != null) {
                 foreach (var step in Steps) {
                     step.IsCurrent = false;
