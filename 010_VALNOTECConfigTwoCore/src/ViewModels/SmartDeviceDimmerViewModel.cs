@@ -53,7 +53,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels {
             UpdateViewWith(smartDevice);
             // The switch action starts from the loaded state, so UpdateViewWith must run first;
             // the handlers then keep the action in step with the controls.
-            _basicState.ExtraData = new MultiswitchAction {Node = (byte) smartDevice.Node, TurnOn = _basicState.Checked};
+            _basicState.ExtraData = new MultiswitchAction {Node = (byte) smartDevice.Node, TurnOn = _basicState.Checked, LevelPercent = (int) _dimmerLevel.Value};
             _basicState.ChangeStateAction = () => { ((MultiswitchAction) _basicState.ExtraData).TurnOn = _basicState.Checked; };
             _dimmerLevel.ChangeStateAction = () => { ((MultiswitchAction) _basicState.ExtraData).LevelPercent = (int) _dimmerLevel.Value; };
         }
