@@ -109,8 +109,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
 		private async void Remove(RemoveSmartDeviceMessage message)
 		{
-			// If no view model matches, a one-element array holding null is passed on for removal.
+			// If no view model matches, nothing is removed.
 			var toRemove = SmartDeviceViewModels.SingleOrDefault(e => e.SmartDevice.Equals(message.SmartDevice));
+			if (toRemove == null)
+			{
+				return;
+			}
 			// RemovedAction runs only when removal reports true, not when it is cancelled or
 			// blocked.
 			if (await RemoveElementsCommand(new object[] { toRemove }))
@@ -326,6 +330,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			var modelsCollection = ((IEnumerable)elements).Cast<SmartDeviceViewModel>().ToArray();
 			var devicesToRemove = new List<int>();
 
+			// A busy port stops the operation before anything is removed locally.
+			if (!IsPortAvilibility())
+			{
+				return false;
+			}
+
 			if (modelsCollection.Length > 0)
 			{
 				var confirm = DialogAssistant.AskUser(DialogType.RemoveItems, modelsCollection.Length);
@@ -371,13 +381,6 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					SelectedIndexSmartDevice = -1;
 					SelectedSmartDevice = null;
 				}
-			}
-
-			// The local removal above has already happened at this point, so a busy port returns
-			// false even though the devices are gone from the list and the context.
-			if (!IsPortAvilibility())
-			{
-				return false;
 			}
 
 			var viewModelDialog = Mvx.IoCProvider.IoCConstruct<SmartDeviceChangeDialogViewModel>();
