@@ -236,9 +236,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 if (SmartHomeRuleViewModels.Count == index)
                     index--;
 
-                // Only SelectedIndex changes; SelectedRule keeps pointing at the removed, disposed
-                // rule.
+                // SelectedIndex and SelectedRule both move to the rule now at that position.
                 SelectedIndex = index;
+                SelectedRule = SmartHomeRuleViewModels[index];
             }
             else
             {
