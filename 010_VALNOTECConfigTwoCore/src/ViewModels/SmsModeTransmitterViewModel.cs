@@ -328,7 +328,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (!validates || ValidatorAssistant.FieldValidates(_primaryServerPhoneNumber))
             {
                 _memoryMapService.SetParam<TransmitterPrimaryServerPhoneNumber>(config, transmitterSmsPrimaryPhoneNumber);
-                _channel.PrimaryServer.PhoneNumber = transmitterSmsPrimaryPhoneNumber;
+                if (_channel != null)
+                {
+                    _channel.PrimaryServer.PhoneNumber = transmitterSmsPrimaryPhoneNumber;
+                }
             }
 
             var transmitterSmsBackupPhoneNumber = containsSms ? _backupServerPhoneNumber.Value : string.Empty;
@@ -346,7 +349,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 }
 
                 _memoryMapService.SetParam<TransmitterBackupServerPhoneNumber>(config, transmitterSmsBackupPhoneNumber);
-                _channel.BackupServer.PhoneNumber = transmitterSmsBackupPhoneNumber;
+                if (_channel != null)
+                {
+                    _channel.BackupServer.PhoneNumber = transmitterSmsBackupPhoneNumber;
+                }
             }
 
             // Returns to the emptyable check after writing, matching the state that Validate
