@@ -241,8 +241,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (!IsShown) return;
 
             // Re-read on every update because the SMS channel may have been added or replaced
-            // since the page last appeared; a cast failure or null here surfaces below when the
-            // server numbers are assigned.
+            // since the page last appeared; when no SMS channel exists the channel writes below
+            // are skipped.
             _channel = (SmsModeChannel) _context.ObservableDevice.MonitoringChannels.SingleOrDefault(e => e.Type == ChannelType.Sms);
 
             // Writes go to the passed device's config, while the channel and the SMS/backup-SMS
@@ -266,7 +266,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             if (!validates || ValidatorAssistant.FieldValidates(_primaryServerPhoneNumber))
             {
                 _memoryMapService.SetParam<TalrolorPrimaryServerPhoneNumber>(config, number);
-                _channel.PrimaryServer.PhoneNumber = number;
+                if (_channel != null) _channel.PrimaryServer.PhoneNumber = number;
             }
 
             var backupNumber = isSmsChannel ? _backupServerPhoneNumber.Value : string.Empty;
@@ -280,7 +280,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 }
 
                 _memoryMapService.SetParam<TalrolorBackupServerPhoneNumber>(config, backupNumber);
-                _channel.BackupServer.PhoneNumber = backupNumber;
+                if (_channel != null) _channel.BackupServer.PhoneNumber = backupNumber;
             }
 
             // Must run after both writes, otherwise the strict rule stays in force and an empty
