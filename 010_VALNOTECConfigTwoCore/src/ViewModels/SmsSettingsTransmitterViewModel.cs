@@ -1135,10 +1135,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 		private void UpdateContextValidityPeriodGroup(IDevice device, bool validates)
 		{
 			var config = device.Config;
-			_memoryMapService.SetParam<TransmitterSmsPeriodCyclicTestsSendToServer>(config, ((int)_testsSentToServerPeriodically.SelectedItem).ToString());
-			_memoryMapService.SetParam<TransmitterSmsPeriodEventsSentToServer>(config, ((int)_eventsSentToServerPeriod.SelectedItem).ToString());
-			_memoryMapService.SetParam<TransmitterSmsPeriodEventsSentToUser>(config, ((int)_eventsSentToUserPeriod.SelectedItem).ToString());
-			_memoryMapService.SetParam<TransmitterSmsPeriodCommandAnswers>(config, ((int)_answersForSMSCommandsPeriod.SelectedItem).ToString());
+			if (_testsSentToServerPeriodically.SelectedItem != null)
+				_memoryMapService.SetParam<TransmitterSmsPeriodCyclicTestsSendToServer>(config, ((int)_testsSentToServerPeriodically.SelectedItem).ToString());
+			if (_eventsSentToServerPeriod.SelectedItem != null)
+				_memoryMapService.SetParam<TransmitterSmsPeriodEventsSentToServer>(config, ((int)_eventsSentToServerPeriod.SelectedItem).ToString());
+			if (_eventsSentToUserPeriod.SelectedItem != null)
+				_memoryMapService.SetParam<TransmitterSmsPeriodEventsSentToUser>(config, ((int)_eventsSentToUserPeriod.SelectedItem).ToString());
+			if (_answersForSMSCommandsPeriod.SelectedItem != null)
+				_memoryMapService.SetParam<TransmitterSmsPeriodCommandAnswers>(config, ((int)_answersForSMSCommandsPeriod.SelectedItem).ToString());
 		}
 
 		private void UpdateContextLimitsGroups(IDevice device, bool validates)
@@ -1148,7 +1152,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			var time = _counterReset.SelectedValueInCustomValueType.Value;
 			// Stored in units of ten milliseconds while the picker works in minutes; for example 1
 			// minute is stored as 6000.
-			_memoryMapService.SetParam<TransmitterSmsLimitsCounterReset>(config, (uint)time.MinutesToTenMiliseconds());
+			_memoryMapService.SetParam<TransmitterSmsLimitsCounterReset>(config, (uint)(_isLimits.Checked ? time.MinutesToTenMiliseconds() : 0));
 
 			// The global options are read first and only the four SMS flags are changed, so other
 			// bits in the same parameter keep their current values when written back.
@@ -1192,14 +1196,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			var authorizedNumbers = _memoryMapService.GetDtaParam<TransmitterSmsAuthorizedNumbers>(config);
 			var messages = authorizedNumbers.Messages;
 			messages.Clear();
-			// Refusal is stored as the single marker value; in every other mode the listed numbers
-			// are written, which for "any number" is expected to be an empty list because loading
-			// treats any entry as a restriction.
+			// Refusal is stored as the single marker value; the listed numbers are written only
+			// when commands are limited to them, and "any number" is stored as an empty list
+			// because loading treats any entry as a restriction.
 			if ((RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.DoNotAccept)
 			{
 				messages.Add(TransmitterSmsAuthorizedNumbers.DoNotAcceptValue);
 			}
-			else
+			else if ((RestrictionKind)_restrictionKind.SelectedItem == RestrictionKind.FromSelectedNumbers)
 			{
 				foreach (var item in AuthorizedPhoneNumbers)
 				{
@@ -1257,10 +1261,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 				return;
 			}
 
-			// The limit is in UTF-8 bytes for the stored messages but the new text is counted by
-			// characters, so a multibyte message may pass this check and still exceed the byte
-			// budget.
-			if (smsMessageResult.Message.Length + smsMessagesLength > _context.ObservableDevice.Counts.SmsMessagesTotal)
+			// The limit is in UTF-8 bytes for both the stored messages and the new text.
+			if (Encoding.UTF8.GetBytes(smsMessageResult.Message).Length + smsMessagesLength > _context.ObservableDevice.Counts.SmsMessagesTotal)
 			{
 				_messenger.Publish(new SnackBarMessage(this, SnackBarMessageFactory.AlertMessage(Resource.AllSmsMessagesCustomAreOccupied)));
 				return;
@@ -1292,10 +1294,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 			}
 
 			// The budget is checked against the other messages only, in UTF-8 bytes; the new text
-			// is counted by its character count, which is lower than its byte count for non-ASCII
-			// text.
+			// is counted in UTF-8 bytes as well.
 			var smsMessagesLength = SmsMessagesCustom.Except(new[] { SmsMessagesCustom[editingItemIndex] }).Sum(m => Encoding.UTF8.GetBytes(m.Message).Length);
-			if (result.Message.Length + smsMessagesLength > _context.ObservableDevice.Counts.SmsMessagesTotal)
+			if (Encoding.UTF8.GetBytes(result.Message).Length + smsMessagesLength > _context.ObservableDevice.Counts.SmsMessagesTotal)
 			{
 				_messenger.Publish(new SnackBarMessage(this, SnackBarMessageFactory.AlertMessage(Resource.AllSmsMessagesCustomAreOccupied)));
 				return;
@@ -1404,7 +1405,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 					// Keeps the "None" entry and rebuilds the remaining entries from the current
 					// custom messages, so every box stays in the same order as SmsMessagesCustom.
 					comboBox.ComboBoxItems = comboBox.ComboBoxItems.Take(1).Concat(SmsMessagesCustom).ToList();
-					var newSelectedItemIndex = selectedIndex - decrease >= 0 && selectedIndex - decrease < comboBox.ComboBoxItems.Count ? selectedIndex - decrease : 0;
+					var newSelectedItemIndex = removedIndexes != null && removedIndexes.Contains(selectedIndex) ? 0 : selectedIndex - decrease >= 0 && selectedIndex - decrease < comboBox.ComboBoxItems.Count ? selectedIndex - decrease : 0;
 					comboBox.SelectedItem = comboBox.ComboBoxItems[newSelectedItemIndex ];
 
 					index++;
