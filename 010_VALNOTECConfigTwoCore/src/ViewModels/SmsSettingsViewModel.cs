@@ -1390,7 +1390,8 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // The slider value is truncated to an unsigned whole number.
             _memoryMapService.SetParam<TalrolorSmsLimitsMaxQuantity>(config, (uint)_maxQuantity.Value);
 
-            double counterResetMinutes = _counterReset.SelectedValueInCustomValueType.Value;
+            // A reset time of 0 tells the loader that limits are off.
+            double counterResetMinutes = _isLimits.Checked ? _counterReset.SelectedValueInCustomValueType.Value : 0;
             // Minutes are converted back to 10 ms units. For example, 1 minute becomes 6000.
             _memoryMapService.SetParam<TalrolorSmsLimitsCounterReset>(config, (uint)counterResetMinutes.MinutesToTenMiliseconds());
 
