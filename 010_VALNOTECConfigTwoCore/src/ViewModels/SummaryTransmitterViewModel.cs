@@ -176,14 +176,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         string.IsNullOrEmpty(channel.PrimaryServer.Port))
                     {
                         EthernetPrimaryActive = false;
-                        // Returning here also skips the backup server below, so
-                        // EthernetBackupActive and EthernetBackupServer keep whatever values the
-                        // previous refresh left.
-                        return;
+                        // The backup server below is still refreshed.
                     }
-
-                    // The text is the address, a colon, a space, then the port.
-                    EthernetPrimaryServer = $"{channel.PrimaryServer.Address}: {channel.PrimaryServer.Port}";
+                    else
+                    {
+                        // The text is the address, a colon, a space, then the port.
+                        EthernetPrimaryServer = $"{channel.PrimaryServer.Address}: {channel.PrimaryServer.Port}";
+                    }
                 }
 
                 EthernetBackupActive = channel.BackupServer.IsActive;
@@ -218,12 +217,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         string.IsNullOrEmpty(channel.PrimaryServer.Port))
                     {
                         CellularPrimaryActive = false;
-                        // As with Ethernet, this return leaves the cellular backup flag and text
-                        // from the previous refresh unchanged.
-                        return;
+                        // As with Ethernet, the cellular backup server below is still refreshed.
                     }
-
-                    CellularPrimaryServer = $"{channel.PrimaryServer.Address}: {channel.PrimaryServer.Port}";
+                    else
+                    {
+                        CellularPrimaryServer = $"{channel.PrimaryServer.Address}: {channel.PrimaryServer.Port}";
+                    }
                 }
 
                 CellularBackupActive = channel.BackupServer.IsActive;
