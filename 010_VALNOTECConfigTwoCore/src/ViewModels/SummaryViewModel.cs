@@ -329,13 +329,13 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     if (string.IsNullOrEmpty(data.PrimaryServer.Address) || string.IsNullOrEmpty(data.PrimaryServer.Port))
                     {
                         WiFiPrimaryActive = false;
-                        // This early return leaves WiFiBackupActive at its previous value instead
-                        // of reading the backup server. The Ethernet and Cellular methods below
-                        // follow the same pattern.
-                        return;
+                        // The backup server is still read below. The Ethernet and Cellular methods
+                        // below follow the same pattern.
                     }
-
-                    WiFiPrimaryServer = data.PrimaryServer.Address + ": " + data.PrimaryServer.Port;
+                    else
+                    {
+                        WiFiPrimaryServer = data.PrimaryServer.Address + ": " + data.PrimaryServer.Port;
+                    }
                 }
 
                 WiFiBackupActive = data.BackupServer.IsActive;
@@ -371,10 +371,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     if (string.IsNullOrEmpty(data.PrimaryServer.Address) || string.IsNullOrEmpty(data.PrimaryServer.Port))
                     {
                         EthernetPrimaryActive = false;
-                        return;
                     }
-
-                    EthernetPrimaryServer = data.PrimaryServer.Address + ": " + data.PrimaryServer.Port;
+                    else
+                    {
+                        EthernetPrimaryServer = data.PrimaryServer.Address + ": " + data.PrimaryServer.Port;
+                    }
                 }
 
                 EthernetBackupActive = data.BackupServer.IsActive;
@@ -408,10 +409,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                     if (string.IsNullOrEmpty(data.PrimaryServer.Address) || string.IsNullOrEmpty(data.PrimaryServer.Port))
                     {
                         CellularPrimaryActive = false;
-                        return;
                     }
-
-                    CellularPrimaryServer = data.PrimaryServer.Address + ": " + data.PrimaryServer.Port;
+                    else
+                    {
+                        CellularPrimaryServer = data.PrimaryServer.Address + ": " + data.PrimaryServer.Port;
+                    }
                 }
 
                 CellularBackupActive = data.BackupServer.IsActive;
