@@ -322,6 +322,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ValidatorAssistant.AddIfWrong(message, _monitorCode, group, this);
             }
             ValidatorAssistant.AddIfWrong(message, _simCard1Pin, group, this);
+            if (Support.UserCode)
+            {
+                ValidatorAssistant.AddIfWrong(message, _userCode, group, this);
+            }
         }
         
         /// <summary>
@@ -601,7 +605,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 }
                 // The hours from the slider are converted to 10 ms units, so 3 hours becomes
                 // 1080000.
-                _memoryMapService.SetParam<TransmitterTimeOfTestInactiveSimCard>(config, ((uint)_testInactiveSimCardEveryPeriod.Value.HoursToTenMiliseconds()));
+                _memoryMapService.SetParam<TransmitterTimeOfTestInactiveSimCard>(config, _isTestInactiveSimCard.Checked ? ((uint)_testInactiveSimCardEveryPeriod.Value.HoursToTenMiliseconds()) : 0u);
             }
             if (Support.MonitorCode)
             {
