@@ -39,6 +39,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             AddActions();
 
             _subscriptionTokens.Add(_messenger.Subscribe<PartitionsChangedMessage>(PartitionsChanged));
+            _subscriptionTokens.Add(_messenger.Subscribe<ValidateMessage>(Validate));
         }
 
         /// <summary>
