@@ -233,12 +233,17 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         }
 
         /// <summary>
-        /// If no user matches, userVm is null and is passed to RemoveCommand as it is; the callback
-        /// only runs after the removal is confirmed.
+        /// If no user matches, nothing is removed; the callback only runs after the removal is
+        /// confirmed.
         /// </summary>
         private async void RemoveUser(RemoveUserMessage message)
         {
             var userVm = UserViewModels.SingleOrDefault(e => e.User.Equals(message.User));
+            if (userVm == null)
+            {
+                return;
+            }
+
             if (await RemoveCommand(userVm))
             {
                 message.RemovedAction.Invoke();
@@ -316,7 +321,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         public override async Task<bool> BeforeNavigate()
         {
-            var adminUser = _context.ObservableDevice.Users.FirstOrDefault(user => user.Category == UserCategoryType.Administrator);
+            IUser adminUser = _context.ObservableDevice.Users.FirstOrDefault(user => user.Category == UserCategoryType.Administrator);
+            if (adminUser == null)
+            {
+                adminUser = AdminViewModels.FirstOrDefault()?.User;
+            }
+
             return await CheckCode(adminUser);
         }
 
@@ -482,10 +492,10 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // is never empty.
             if (AdminViewModels.Count == 0)
             {
-                _ = ((ByteParam) _memoryMapService.GetParam<TalrolorUserCodeLength>(_context.CurrentContext.Config)).Value;
+                var codeLength = ((ByteParam) _memoryMapService.GetParam<TalrolorUserCodeLength>(_context.CurrentContext.Config)).Value;
                 var adminUser = UserFactory.GetAdministrator(
                     _context.CurrentContext.Counts.Partitions,
-                    4);
+                    codeLength);
                 AddAdministrator(adminUser);
             }
         }
