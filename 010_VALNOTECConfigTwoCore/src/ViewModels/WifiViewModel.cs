@@ -143,12 +143,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 ComboBoxItems = new List<object> { IpType.DHCP, IpType.Static }
             };
 
-            // The static address field accepts digits only, at most 15 characters.
+            // The static address field accepts a dotted IPv4 address, at most 15 characters.
             _networkParameterAddress = new TextNumericListItemModel(15)
             {
                 Text = Resource.AddressIP,
                 IsVisible = false,
-                ValueRegexAction = Functions.IsOnlyDigits,
+                ValueRegexAction = IsValidStaticAddress,
                 Hint = Application.Core.Resources.Resource.AddressIPHint
             };
 
@@ -358,6 +358,17 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                 SearchAssistant.AddGroup(this, CommunicationStabilityGroup, searchresult, message.SearchText);
                 message.SearchElementsGroups.Add(searchresult);
             }
+        }
+
+        private static bool IsValidStaticAddress(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return true;
+            }
+
+            string[] parts = value.Split('.');
+            return parts.Length == 4 && parts.All(p => p.Length > 0 && p.Length <= 3 && p.All(char.IsDigit) && int.Parse(p) <= 255);
         }
 
         public override void ViewAppearing()
