@@ -215,6 +215,16 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _incomingPhoneNumber.ChangeStateAction =
                 () => { Output.ActivatePhoneNumber = _incomingPhoneNumber.Value; };
 
+            _isDepententOnStateTransitions.ChangeStateAction =
+                () =>
+                {
+                    if (_isInitializing || _isDepententOnStateTransitions.Checked) return;
+                    for (int j = 0; j < Output.ActiveOutputByInputStates.Count; j++)
+                    {
+                        Output.ActiveOutputByInputStates[j] = default;
+                    }
+                };
+
             for (int i = 0; i < _inputsStates.Count; i++)
             {
                 _inputsStates[i].ChangeStateAction =
@@ -230,7 +240,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         // Output.ActiveOutputByInputStates.
                         for (int j = 0; j < Output.ActiveOutputByInputStates.Count; j++)
                         {
-                            Output.ActiveOutputByInputStates[j] = (ActiveOutputByInputStates)(object)(_inputsStates[j] as ComboBoxListItemModel).SelectedItem;
+                            Output.ActiveOutputByInputStates[j] = (ActiveOutputByInputStates)((object)(_inputsStates[j] as ComboBoxListItemModel).SelectedItem ?? default(ActiveOutputByInputStates));
                         }
                     };
             }
@@ -422,8 +432,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             TransmitterOutputsAdvancedControl outputsAdvancedControl = _memoryMapService.GetDtaParam<TransmitterOutputsAdvancedControl>(config);
             TransmitterEventList transmitterEventList = _memoryMapService.GetDtaParam<TransmitterEventList>(config);
 
-            // Initialize can run more than once, so the list of loaded actions is cleared before
-            // it is rebuilt.
+            // Initialize can run more than once, so the event groups and the list of loaded
+            // actions are cleared before they are rebuilt.
+            EventsControlGroup.Items.Clear();
             _comboBoxesWithActions.Clear();
             InitializeEventControlGroups(transmitterEventList.Events, outputsAdvancedControl.Events);
 
