@@ -211,6 +211,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             _reactionTime.ComboBoxItems = GetDurationItems();
             _type.SelectedItem = _type.ComboBoxItems.SingleOrDefault(e => (OutputType) e == output.Type);
+            _reactionTime.ComboBoxItems = GetDurationItems();
 
             LoadOutputDurationWith(output.Duration);
             InitializeEmergencyButtons(output);
