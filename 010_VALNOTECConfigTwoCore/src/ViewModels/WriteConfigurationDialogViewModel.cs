@@ -269,10 +269,9 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             _isDevicesWritten.IsVisible = isDevicesSeparatelySupported;
             _isConfigWritten.Checked = whatWasChangedModel.SystemConfiguration;
 
-            // Time and smart home are always pre-checked here, whatever the change comparison
-            // found.
+            // Time is always pre-checked here, whatever the change comparison found; smart home
+            // keeps its support and change checks above.
             _isTimeWritten.Checked = true;
-            _isSmartHomeWritten.Checked = true;
             // A checked item starts with IsValid false, marking it as having unsaved changes.
             // Toggling it through the actions in AddActions sets IsValid back to true.
             _isUsersWritten.IsValid = !_isUsersWritten.Checked;
