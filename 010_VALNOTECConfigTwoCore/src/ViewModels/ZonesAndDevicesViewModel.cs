@@ -542,11 +542,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             if (_zonesAndDevicesViewModels.Count > 0)
             {
-                // When the removed item was at the end, the selection steps back one so it stays
-                // inside the list.
-                if (_zonesAndDevicesViewModels.Count == lastSelectedIndex)
+                // When the index falls past the end, the selection moves to the last item so it
+                // stays inside the list.
+                if (lastSelectedIndex >= ZonesAndDevicesViewModelsSortedAndFiltered.Count)
                 {
-                    lastSelectedIndex--;
+                    lastSelectedIndex = ZonesAndDevicesViewModelsSortedAndFiltered.Count - 1;
                 }
 
                 SelectedIndex = lastSelectedIndex;
