@@ -4,6 +4,7 @@ using Application.Core.Domain.Inputs;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter.DtaParams;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter;
 using Application.Core.Domain.MemoryMap;
+using Application.Core.Domain.Sms;
 using Application.Core.Models;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
@@ -121,7 +122,16 @@ namespace VALNOTEC.Config.Two.Tests
             dialog.AddCommand();
             WaitUntil(() => sms.SmsForwards.Count == before + 1);
 
+            // A listed number is not written once commands are accepted from any number.
+            sms.AddAuthorizedPhoneNumberCommand();
+            var numberDialog = WaitFor(() => Shown<AddAuthorizedNumberDialogViewModel>(_ => true));
+            numberDialog.PhoneNumberGroup.OfType<PhoneNumberListItemModel>().Single().Value = "+48777888999";
+            numberDialog.AddCommand();
+            WaitUntil(() => sms.AuthorizedPhoneNumbers.Count == 1);
+            FindItem<ComboBoxListItemModel>(sms, Resource.AcceptSMSCommands).SelectedItem = RestrictionKind.FromAnyone;
+
             var saved = Save();
+            Assert.Empty(MemoryMap.GetDtaParam<TransmitterSmsAuthorizedNumbers>(saved.Config).Messages);
             var forwardNumbers = MemoryMap.GetDtaParam<TransmitterSmsForwardNumbers>(saved.Config).Messages;
             var pair = MemoryMap.GetDtaParam<TransmitterSmsForwardPairs>(saved.Config).Pairs.Last();
             Assert.Equal("+48111222333", forwardNumbers[pair.Item1]);

@@ -19,6 +19,7 @@ using Application.Core.Domain.WirelessDevices.Sirens.Models;
 using Application.Core.Models;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.MemoryMap.Parameters.TALROLOR;
+using Application.Core.Domain.Monitoring;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.MvvmApp.ViewModels;
@@ -285,11 +286,14 @@ namespace VALNOTEC.Config.Two.Tests
             var wifi = OpenItem<WifiViewModel>();
             FindItem<TextListItemModel>(wifi, Resource.Address).Value = "10.4.4.4";
             FindItem<TextListItemModel>(wifi, Resource.Port).Value = "7000";
+            FindItem<ComboBoxListItemModel>(wifi, Resource.Ip).SelectedItem = IpType.Static;
+            FindItem<TextNumericListItemModel>(wifi, Resource.AddressIP).Value = "192.168.1.10";
             var sms = OpenItem<SmsModeViewModel>();
             FindItem<PhoneNumberListItemModel>(sms, Resource.PhoneNumber).Value = "+48123456789";
 
             var saved = Save();
             Assert.Equal("10.4.4.4", MemoryMap.GetParam<TalrolorWiFiPrimaryServerAddress>(saved.Config).Value);
+            Assert.Equal("192.168.1.10", MemoryMap.GetParam<TalrolorWiFiNetworkParametersAddress>(saved.Config).Value);
             Assert.Equal("+48123456789", MemoryMap.GetParam<TalrolorPrimaryServerPhoneNumber>(saved.Config).Value);
         }
 
