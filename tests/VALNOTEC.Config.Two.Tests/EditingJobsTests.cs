@@ -65,6 +65,13 @@ namespace VALNOTEC.Config.Two.Tests
 
             var saved = Save();
             Assert.Equal("4321", MemoryMap.GetParam<TalrolorServiceCode>(saved.Config).Value);
+
+            // A code length changed and changed back reaches the device model each time.
+            settings = OpenArea<ControlPanelSettingsViewModel>(DeviceType.TALROLOR230NWB);
+            var codeLength = FindItem<NumericListItemModel>(settings.AccessAndAuthorizationGroup, Resource.AccessCodeLength);
+            codeLength.ObservableValue = 6;
+            codeLength.ObservableValue = 4;
+            Assert.Equal(4, Mvx.IoCProvider.Resolve<IDataContext>().ObservableDevice.AccessCodeLength);
         }
 
         [Fact]
