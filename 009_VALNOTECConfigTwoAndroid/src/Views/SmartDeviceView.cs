@@ -1,151 +1,111 @@
-using VALNOTEC.Config.Two.Android.Converters;
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using VALNOTEC.Config.Two.Android.ApplicationContext;
 using VALNOTEC.Config.Two.Android.Utils;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using MvvmCross;
 using MvvmCross.Droid.Support.V7.AppCompat;
-using MvvmCross.Navigation;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
-using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
-using AndroidX.AppCompat.App;
-using AndroidX.AppCompat.Widget;
-using VALNOTEC.Config.Two.Android.ApplicationContext;
+using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace VALNOTEC.Config.Two.Android.Views
 {
     /// <summary>
-    /// Populate device options view
+    /// Portrait-only activity for a smart device's details; in landscape it closes its view model
+    /// at once, and the fragment presented inside the main screen's content frame is used instead.
     /// </summary>
-    public class SmartDeviceBaseView
+    [MvxActivityPresentation]
+    [Activity(Label = "SmartDeviceView", Theme = "@style/Theme")]
+    public class SmartDeviceView : MvxAppCompatActivity<SmartDeviceViewModel>
     {
-        /// <summary>
-        /// Holds the view model whose groups are bound into the view.
-        /// </summary>
-        private readonly SmartDeviceViewModel _smartDeviceViewModel; // reference to ViewModel
-        /// <summary>
-        /// Expander state lives here, so it starts collapsed whenever a new base view is created.
-        /// </summary>
-        private bool _isExpanded;
-
-        public SmartDeviceBaseView(SmartDeviceViewModel smartDeviceViewModel)
+        protected override void OnCreate(Bundle bundle)
         {
-            _smartDeviceViewModel = smartDeviceViewModel;
-        }
+            Functions.SetTheme(this);
 
-        public void InitLocale(View view)
-        {
-            view.FindViewById<TextView>(Resource.Id.technical_information).Text = global::Application.Core.Resources.Resource.TechnicalInformation;
-            view.FindViewById<TextView>(Resource.Id.product_id).Text = global::Application.Core.Resources.Resource.ProductID;
-            view.FindViewById<TextView>(Resource.Id.product_type_id).Text = global::Application.Core.Resources.Resource.ProductTypeID;
-            view.FindViewById<TextView>(Resource.Id.manufacturer).Text = global::Application.Core.Resources.Resource.Manufacturer;
-            view.FindViewById<TextView>(Resource.Id.node_number).Text = global::Application.Core.Resources.Resource.NodeNumber;
-            view.FindViewById<TextView>(Resource.Id.device_class).Text = global::Application.Core.Resources.Resource.DeviceClass;
-            ((TextView)view.FindViewById<Button>(Resource.Id.btn_read_data)).Text = global::Application.Core.Resources.Resource.Read;
-            ((TextView)view.FindViewById<Button>(Resource.Id.btn_save_data)).Text = global::Application.Core.Resources.Resource.Save;
-            view.FindViewById<TextView>(Resource.Id.zwave).Text = global::Application.Core.Resources.Resource.Advanced;
-            ((TextView)view.FindViewById<Button>(Resource.Id.btn_save_advanced)).Text = global::Application.Core.Resources.Resource.SaveAdvanced;
-            ((TextView)view.FindViewById<Button>(Resource.Id.btn_read_advanced)).Text = global::Application.Core.Resources.Resource.ReadAdvanced;
-        }
+            // Any exception from the base creation is swallowed, so the code below runs even if
+            // view model binding failed, and ViewModel may then be null.
+            try { base.OnCreate(bundle); }
+            catch {}
 
-        /// <summary>
-        /// Binds general, parameter and status groups, then the optional advanced section.
-        /// </summary>
-        public void InitGroups(Activity activity, View view)
-        {
-            Functions.InitGroup(activity, view, _smartDeviceViewModel.GeneralOptionsGroup, Resource.Id.general_options_group);
-            Functions.InitGroup(activity, view, _smartDeviceViewModel.ParametersGroup, Resource.Id.parameters_group);
-            Functions.InitGroup(activity, view, _smartDeviceViewModel.StatusOptionsGroup, Resource.Id.status_options_group);
+            SetContentView(Resource.Layout.SmartDevice);
 
-            InitAdvanced(activity, view);
-        }
-
-        /// <summary>
-        /// Sets up the collapsible advanced section and shows it in its current state.
-        /// </summary>
-        private void InitAdvanced(Activity activity, View view)
-        {
-            // Skips the advanced section only when the item list exists and is empty; a null group
-            // or null items still go on to InitGroup.
-            if (_smartDeviceViewModel.AdvancedOptionsGroup?.Items != null && _smartDeviceViewModel.AdvancedOptionsGroup.Items.Count == 0)
+            // The layout is set before this check, so the activity briefly shows content before
+            // closing in landscape.
+            if (!Functions.IsPortrait(Resources))
             {
+                var navigation = Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>();
+                navigation.Close(ViewModel);
+                // Returning here skips the toolbar setup, so the action bar and menu handlers must
+                // not rely on it in landscape.
                 return;
             }
 
-            var expander = view.FindViewById<LinearLayout>(Resource.Id.expander_layout);
-            Functions.InitGroup(activity, view, _smartDeviceViewModel.AdvancedOptionsGroup, Resource.Id.advanced_options_group);
+            // Runs after the orientation check, so labels and lists are only filled when the
+            // screen stays open.
+            InitLocale();
+            InitGroups();
 
-            // Each InitAdvanced call adds another click handler, so it should run once per view.
-            expander.Click += (sender, e) =>
-            {
-                _isExpanded = !_isExpanded;
-                ExpanderStateChanged(view);
-            };
+            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
+            SetSupportActionBar(toolbar);
+            // SupportActionBar is only non-null after SetSupportActionBar, so the title must be
+            // set after that call.
+            SupportActionBar.Title = ViewModel.Title;
 
-            // Applies the initial state so the section starts hidden and the collapsed arrow is
-            // shown.
-            ExpanderStateChanged(view);
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            SupportActionBar.SetHomeButtonEnabled(true);
         }
 
-        private void ExpanderStateChanged(View view)
+        private void InitLocale()
         {
-            var advancedOptions = view.FindViewById<LinearLayout>(Resource.Id.advanced_options_layout);
-            var arrowExpanded = view.FindViewById<ImageView>(Resource.Id.image_arrow_expanded);
-            var arrowCollapsed = view.FindViewById<ImageView>(Resource.Id.image_arrow_collapsed);
-
-            // Exactly one of the two arrows is visible at any time.
-            advancedOptions.Visibility = _isExpanded ? ViewStates.Visible : ViewStates.Gone;
-            arrowExpanded.Visibility = _isExpanded ? ViewStates.Visible : ViewStates.Gone;
-            arrowCollapsed.Visibility = _isExpanded ? ViewStates.Gone : ViewStates.Visible;
-        }
-    }
-
-    /// <summary>
-    /// Landscape fragment for a generic device, hosted in the main navigation container.
-    /// </summary>
-    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.nav_host_fragment, ViewModelType = typeof(SmartDeviceViewModel))]
-    public class SmartDeviceLandView : BaseFragment
-    {
-        /// <summary>
-        /// Inflates the thermostat layout for the generic device view.
-        /// </summary>
-        protected override int FragmentId => Resource.Layout.smart_device_thermostat_view;
-
-        private SmartDeviceViewModel _smartDeviceViewModel => ViewModel as SmartDeviceViewModel;
-
-        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
-        {
-            var view = base.OnCreateView(inflater, container, savedInstanceState);
-            InitLocale(view);
-            InitGroups(view);
-            return view;
+            FindViewById<TextView>(Resource.Id.technicalInformationTextView).Text = Application.Core.Resources.Resource.TechnicalInformation;
+            FindViewById<TextView>(Resource.Id.productIDTextView).Text = Application.Core.Resources.Resource.ProductID;
+            FindViewById<TextView>(Resource.Id.productTypeIDTextView).Text = Application.Core.Resources.Resource.ProductTypeID;
+            FindViewById<TextView>(Resource.Id.manufacturerTextView).Text = Application.Core.Resources.Resource.Manufacturer;
+            FindViewById<TextView>(Resource.Id.nodeNumberTextView).Text = Application.Core.Resources.Resource.NodeNumber;
+            FindViewById<TextView>(Resource.Id.deviceClassTextView).Text = Application.Core.Resources.Resource.DeviceClass;
+            FindViewById<TextView>(Resource.Id.readrx).Text = Application.Core.Resources.Resource.Read;
+            FindViewById<TextView>(Resource.Id.saverx).Text = Application.Core.Resources.Resource.Save;
         }
 
-        /// <summary>
-        /// Sets only technical information and read/save labels; the advanced texts are not set
-        /// here.
-        /// </summary>
-        private void InitLocale(View view)
+        private void InitGroups()
         {
-            view.FindViewById<TextView>(Resource.Id.technical_information).Text = global::Application.Core.Resources.Resource.TechnicalInformation;
-            view.FindViewById<TextView>(Resource.Id.product_id).Text = global::Application.Core.Resources.Resource.ProductID;
-            view.FindViewById<TextView>(Resource.Id.product_type_id).Text = global::Application.Core.Resources.Resource.ProductTypeID;
-            view.FindViewById<TextView>(Resource.Id.manufacturer).Text = global::Application.Core.Resources.Resource.Manufacturer;
-            view.FindViewById<TextView>(Resource.Id.node_number).Text = global::Application.Core.Resources.Resource.NodeNumber;
-            view.FindViewById<TextView>(Resource.Id.device_class).Text = global::Application.Core.Resources.Resource.DeviceClass;
-            view.FindViewById<TextView>(Resource.Id.btn_read_data).Text = global::Application.Core.Resources.Resource.Read;
-            view.FindViewById<TextView>(Resource.Id.btn_save_data).Text = global::Application.Core.Resources.Resource.Save;
+            Functions.InitGroup(this, ViewModel.GeneralOptionsGroup.Items, Resource.Id.recyclerView);
+            Functions.InitGroup(this, ViewModel.ParametersGroup.Items, Resource.Id.parametersRecyclerView);
+            Functions.InitGroup(this, ViewModel.StatusOptionsGroup.Items, Resource.Id.statusOptionsRecyclerView);
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            // Registered on every resume so the shared context always points at the foreground
+            // activity, not the one that was last created.
+            Mvx.IoCProvider.Resolve<IAndroidApplicationContext>().CurrentActivity = this;
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            // Wait blocks the UI thread until the close finishes; the base handler still runs
+            // afterwards for the same item.
+            if (item.ItemId == global::Android.Resource.Id.Home)
+                ViewModel.CloseCommand().Wait();
+            if (item.ItemId == Resource.Id.menu_remove)
+                ViewModel.Remove();
+
+            return base.OnOptionsItemSelected(item);
         }
 
         /// <summary>
-        /// Binds only the general options group; no parameters, status or advanced section.
+        /// Inflation runs before the title is set, because FindItem returns the menu_remove item
+        /// only after the menu exists.
         /// </summary>
-        private void InitGroups(View view)
+        public override bool OnCreateOptionsMenu(IMenu menu)
         {
-            Functions.InitGroup(Activity, view, _smartDeviceViewModel.GeneralOptionsGroup, Resource.Id.general_options_group);
+            MenuInflater.Inflate(Resource.Menu.menu_remove, menu);
+            Functions.InitMenu(Resources, Theme, menu, PackageName);
+            menu.FindItem(Resource.Id.menu_remove).SetTitle(Application.Core.Resources.Resource.Remove);
+            return base.OnCreateOptionsMenu(menu);
         }
     }
 }
