@@ -1,4 +1,4 @@
-// The Android host's part, and no more (issue 9): loads the app's resources into the stand-in Android, starts the
+// The Android host's part, and no more: loads the app's resources into the stand-in Android, starts the
 // application and the launcher activity through its lifecycle as Android would (theme, OnCreate, OnStart, OnResume,
 // options menu) - so Setup, App.Initialize, AppStart and MainViewModel run - and prints what the screen shows: the
 // top activity's title, its menu and the texts of its visible views, and the dialogs that are open. It prints the

@@ -38,7 +38,7 @@ using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Conf
 namespace VALNOTEC.Config.Two.Tests
 {
     /// <summary>
-    /// The jobs that need no device (issue 12: A1-A4, A12, A13, A15, A16), run on the started app through the
+    /// The jobs that need no device, run on the started app through the
     /// right menu, the views' calls and the dialogs the app shows, as a user would.
     /// </summary>
     [Collection("App")]
