@@ -80,9 +80,8 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		{
 			get
 			{
-				bool flag = !string.IsNullOrEmpty(_name?.Trim());
 				string result;
-				if (flag)
+				if (!string.IsNullOrEmpty(_name?.Trim()))
 				{
 					result = _name;
 				}
@@ -140,8 +139,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 			TimeForEntry = partition.TimeForEntry;
 			// ArmingInputNumber is 1-based with 0 meaning no input, so it indexes inputs at number
 			// minus 1; a number beyond the list throws.
-			bool flag = partition.ArmingInputNumber != 0;
-			if (flag)
+			if (partition.ArmingInputNumber != 0)
 			{
 				ArmingInput = inputs[(int)partition.ArmingInputNumber - 1];
 			}

@@ -73,8 +73,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 				// e.g. id 3 named "Anna" shows "3. Anna".
 				if (Id == UserFactory.AdminUserId || Id == UserFactory.UnassignedUserId)
 				{
-					bool flag = !string.IsNullOrEmpty(Name?.Trim());
-					if (flag)
+					if (!string.IsNullOrEmpty(Name?.Trim()))
 					{
 						return Name;
 					}
@@ -82,9 +81,8 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 				}
 				else
 				{
-					bool flag2 = string.IsNullOrEmpty(Name?.Trim());
 					string text;
-					if (flag2)
+					if (string.IsNullOrEmpty(Name?.Trim()))
 					{
 						text = GetDefaultName;
 					}
@@ -104,13 +102,11 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		{
 			get
 			{
-				bool flag = isA1D8UserIds;
-				if (flag)
+				if (isA1D8UserIds)
 				{
 					return string.Format(Resource.UserDefaultNameTemplate, UserId);
 				}
-				bool flag2 = Id != 0;
-				if (flag2)
+				if (Id != 0)
 				{
 					return string.Format(Resource.UserDefaultNameTemplate, UserId);
 				}
@@ -121,8 +117,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		{
 			get
 			{
-				bool flag = isA1D8UserIds;
-				if (flag)
+				if (isA1D8UserIds)
 				{
 					return Converters.ToA1A8Standard(Id);
 				}
@@ -165,13 +160,11 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		public void SetPartitionArmAccess(int number, bool value)
 		{
 			// A missing partition is created with no rights before the bit is changed.
-			bool flag = !Partitions.ContainsKey(number);
-			if (flag)
+			if (!Partitions.ContainsKey(number))
 			{
 				this._partitions[number] = 0;
 			}
-			bool flag2 = value;
-			if (flag2)
+			if (value)
 			{
 				this._partitions[number] |= PartitionsAccess.Arm;
 			}
@@ -186,14 +179,12 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 
 		public void SetPartitionDisarmAccess(int number, bool value)
 		{
-			bool flag = !Partitions.ContainsKey(number);
-			if (flag)
+			if (!Partitions.ContainsKey(number))
 			{
 				this._partitions[number] = 0;
 			}
 			// Guests can never be given disarm rights; asking for it clears the bit instead.
-			bool flag2 = value && this._category != UserCategoryType.NoDisarm;
-			if (flag2)
+			if (value && this._category != UserCategoryType.NoDisarm)
 			{
 				this._partitions[number] |= PartitionsAccess.Disarm;
 			}
@@ -220,8 +211,7 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 			IDictionary<int, byte> dictionary;
 			// Ids of 0 and below get full admin access to partitionsCount partitions; other users
 			// get a copy of their dictionary, so edits don't touch the source user.
-			bool flag = user.Id <= 0;
-			if (flag)
+			if (user.Id <= 0)
 			{
 				dictionary = PartitionsAccess.GetAdminPartitionsAccess(partitionsCount);
 			}
@@ -272,16 +262,14 @@ namespace VALNOTEC.Config.Two.Core.ObservableDevice.ObservableModels
 		{
 			string code = Code;
 			int length = code.Length;
-			bool flag = length < newLength;
 			string result;
-			if (flag)
+			if (length < newLength)
 			{
 				result = Code.PadRight(newLength, '0');
 			}
 			else
 			{
-				bool flag2 = length > newLength;
-				if (flag2)
+				if (length > newLength)
 				{
 					result = Code.Substring(0, newLength);
 				}
