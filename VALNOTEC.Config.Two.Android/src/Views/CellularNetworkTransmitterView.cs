@@ -44,15 +44,15 @@ namespace VALNOTEC.Config.Two.Android.Views
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.ServersGroup, 2131624204);
+                ViewModel.ServersGroup, Resource.Id.ServersGroup);
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.ConnectionGroup, 2131624207);
+                ViewModel.ConnectionGroup, Resource.Id.ConnectionGroup);
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.LinkControlGroup, 2131624209);
+                ViewModel.LinkControlGroup, Resource.Id.LinkControlGroup);
         }
     }
 }

@@ -48,19 +48,19 @@ namespace VALNOTEC.Config.Two.Android.Views
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.NetworkParametersGroup, 2131624286);
+                ViewModel.NetworkParametersGroup, Resource.Id.NetworkParametersGroup);
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.ServersGroup, 2131624204);
+                ViewModel.ServersGroup, Resource.Id.ServersGroup);
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.ConnectionGroup, 2131624207);
+                ViewModel.ConnectionGroup, Resource.Id.ConnectionGroup);
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.CommunicationStabilityGroup, 2131624241);
+                ViewModel.CommunicationStabilityGroup, Resource.Id.CommunicationStabilityGroup);
         }
     }
 }

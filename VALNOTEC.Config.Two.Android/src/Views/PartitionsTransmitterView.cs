@@ -126,7 +126,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             Functions.InitGroup(
                 activity,
                 view,
-                _partitionViewModel.GeneralOptionsGroup, 2131624187);
+                _partitionViewModel.GeneralOptionsGroup, Resource.Id.GeneralOptionsGroup);
             
             var rootView = view.FindViewById(Resource.Id.root);
             // The list gets a copied snapshot of ConnectedWiredInputs, so it changes only through

@@ -108,7 +108,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         {
             // Control-panel events reuse the generic group builder. Smart devices and timetables
             // get their own lists.
-            Functions.InitGroup(this, ViewModel.EventsGroup.Items, 2131624170);
+            Functions.InitGroup(this, ViewModel.EventsGroup.Items, Resource.Id.EventsGroup);
 
             InitSmartDevicesGroup();
             InitTimetablesGroup();

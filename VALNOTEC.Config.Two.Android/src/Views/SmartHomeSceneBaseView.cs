@@ -43,7 +43,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         /// </summary>
         public void InitGroups(Activity activity, View view)
         {
-            Functions.InitGroup(activity, view, _smartHomeSceneViewModel.GeneralOptionsGroup, 2131624187);
+            Functions.InitGroup(activity, view, _smartHomeSceneViewModel.GeneralOptionsGroup, Resource.Id.GeneralOptionsGroup);
 
             InitActionsGroup(activity, view);
         }

@@ -13,7 +13,7 @@ namespace VALNOTEC.Config.Two.Android.Views
     /// Landscape presentation of a scene, shown as a fragment inside the main screen instead of the
     /// full-screen activity.
     /// </summary>
-    [MvxFragmentPresentation(typeof(MainViewModel), 2131624310, ViewModelType = typeof(SmartHomeSceneViewModel))]
+    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.SubContentFrame, ViewModelType = typeof(SmartHomeSceneViewModel))]
     public class SmartHomeSceneLandView : BaseFragment
     {
         private SmartHomeSceneBaseView _smartHomeSceneBaseView;

@@ -43,7 +43,7 @@ namespace VALNOTEC.Config.Two.Android.Views
             Functions.InitGroup(
                 Activity,
                 view,
-                ViewModel.ConnectionGroup, 2131624207);
+                ViewModel.ConnectionGroup, Resource.Id.ConnectionGroup);
         }
     }
 }

@@ -39,11 +39,11 @@ namespace VALNOTEC.Config.Two.Android.Views
             Functions.InitGroup(
                 activity,
                 view,
-                _wiredInputViewModel.GeneralOptionsGroup, 2131624187);
+                _wiredInputViewModel.GeneralOptionsGroup, Resource.Id.GeneralOptionsGroup);
             Functions.InitGroup(
                 activity,
                 view,
-                _wiredInputViewModel.InterlockinGroup, 2131624524);
+                _wiredInputViewModel.InterlockinGroup, Resource.Id.InterlockinGroup);
 
         }
 

@@ -39,19 +39,19 @@ namespace VALNOTEC.Config.Two.Android.Views
             Functions.InitGroup(
                 activity,
                 view,
-                _wiredOutputViewModel.GeneralOptionsGroup, 2131624187);
+                _wiredOutputViewModel.GeneralOptionsGroup, Resource.Id.GeneralOptionsGroup);
             Functions.InitGroup(
                 activity,
                 view,
-                _wiredOutputViewModel.AdditionalActivationConditionsGroup, 2131624526);
+                _wiredOutputViewModel.AdditionalActivationConditionsGroup, Resource.Id.AdditionalActivationConditionsGroup);
             Functions.InitGroup(
                 activity,
                 view,
-                _wiredOutputViewModel.AdvancedSettingsGroup, 2131624527);
+                _wiredOutputViewModel.AdvancedSettingsGroup, Resource.Id.AdvancedSettingsGroup);
             Functions.InitGroup(
                 activity,
                 view,
-                _wiredOutputViewModel.EventsControlGroup, 2131624528);
+                _wiredOutputViewModel.EventsControlGroup, Resource.Id.EventsControlGroup);
         }
 
         /// <summary>

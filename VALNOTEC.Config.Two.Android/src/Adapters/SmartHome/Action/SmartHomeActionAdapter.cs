@@ -112,7 +112,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Action
         {
             return viewType switch
             {
-                ActionIndex => 2130903315,
+                ActionIndex => Resource.Layout.x_smart_home_action,
                 _ => -1
             };
         }

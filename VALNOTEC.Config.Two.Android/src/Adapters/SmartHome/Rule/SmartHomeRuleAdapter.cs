@@ -116,7 +116,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Rule
         {
             return viewType switch
             {
-                RuleIndex => 2130903316,
+                RuleIndex => Resource.Layout.x_smart_home_rule,
                 _ => -1
             };
         }

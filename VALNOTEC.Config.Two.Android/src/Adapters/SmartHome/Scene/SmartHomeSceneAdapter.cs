@@ -120,7 +120,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Scene
         {
             return viewType switch
             {
-                SceneIndex => 2130903317,
+                SceneIndex => Resource.Layout.x_smart_home_scene,
                 _ => -1
             };
         }

@@ -39,10 +39,10 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Action.ViewHolders
 
             _boolToVisibilityHidden = new BoolToVisibilityHiddenConverter();
             _colorService = Mvx.IoCProvider.Resolve<IColorService>();
-            Image = view.FindViewById<ImageView>(2131624530);
-            Details = view.FindViewById<TextView>(2131624621);
-            DeviceName = view.FindViewById<TextView>(2131624620);
-            Label = view.FindViewById<View>(2131624529);
+            Image = view.FindViewById<ImageView>(Resource.Id.ListItemIconButton);
+            Details = view.FindViewById<TextView>(Resource.Id.DetailsTextView);
+            DeviceName = view.FindViewById<TextView>(Resource.Id.DeviceNameTextView);
+            Label = view.FindViewById<View>(Resource.Id.ListItemLabel);
         }
 
         public void OnBindListItem(object listItem)

@@ -36,9 +36,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Scene.ViewHolders
             }
 
             _colorService = Mvx.IoCProvider.Resolve<IColorService>();
-            Image = view.FindViewById<ImageView>(2131624530);
-            DisplayName = view.FindViewById<TextView>(2131624531);
-            Label = view.FindViewById<View>(2131624529);
+            Image = view.FindViewById<ImageView>(Resource.Id.ListItemIconButton);
+            DisplayName = view.FindViewById<TextView>(Resource.Id.DisplayNameTextView);
+            Label = view.FindViewById<View>(Resource.Id.ListItemLabel);
         }
 
         public void OnBindListItem(object listItem)

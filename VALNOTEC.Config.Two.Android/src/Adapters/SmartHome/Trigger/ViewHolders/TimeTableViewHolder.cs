@@ -32,10 +32,10 @@ namespace VALNOTEC.Config.Two.Android.Adapters.SmartHome.Trigger.ViewHolders
             }
 
             _colorService = Mvx.IoCProvider.Resolve<IColorService>();
-            Image = view.FindViewById<ImageView>(2131624530);
-            Name = view.FindViewById<TextView>(2131624386);
-            Info = view.FindViewById<TextView>(2131624568);
-            Label = view.FindViewById<View>(2131624529);
+            Image = view.FindViewById<ImageView>(Resource.Id.ListItemIconButton);
+            Name = view.FindViewById<TextView>(Resource.Id.NameTextView);
+            Info = view.FindViewById<TextView>(Resource.Id.InfoTextView);
+            Label = view.FindViewById<View>(Resource.Id.ListItemLabel);
         }
 
         public void OnBindListItem(object listItem)

@@ -46,7 +46,7 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ViewHolders.ZonesAndDevices.ViewH
             
             Label = view.FindViewById(Resource.Id.id_label);
             Image = view.FindViewById<ImageView>(Resource.Id.itemImage);
-            DisplaName = view.FindViewById<TextView>(2131624632);
+            DisplaName = view.FindViewById<TextView>(Resource.Id.DisplayNameWithNumberTextView);
             Type = view.FindViewById<TextView>(Resource.Id.type);
             PartitionInfo = view.FindViewById<RecyclerView>(Resource.Id.list);
             
