@@ -82,7 +82,7 @@ namespace Application.Core.Services
             {
                 // Cast assumes the user code length parameter is a byte parameter; any other
                 // parameter type throws a null reference here.
-                var userCodeLength = (_memoryMapService.GetParam<TalrolorUserCodeLength>(config) as ByteParam).Value;
+                var userCodeLength = _memoryMapService.GetParam<TalrolorUserCodeLength>(config).Value;
                 // A new TALROLOR device always starts with one administrator covering every partition
                 // of the device.
                 talrolorDevice.Users.Add(UserFactory.GetAdministrator(device.Counts.Partitions, userCodeLength));

@@ -659,7 +659,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // Requires CurrentContext and its Config to be set before this message arrives; the
             // parameter is read as a ByteParam, so another parameter type would make the cast
             // throw.
-            int codeLength = ((ByteParam)Mvx.IoCProvider.Resolve<IMemoryMapService>().GetParam<TalrolorUserCodeLength>(_context.CurrentContext.Config)).Value;
+            int codeLength = Mvx.IoCProvider.Resolve<IMemoryMapService>().GetParam<TalrolorUserCodeLength>(_context.CurrentContext.Config).Value;
             // The user code length is clamped to 4..7 when the device supports a configurable
             // length; otherwise 7 is always used. Example: a stored 3 becomes 4, 9 becomes 7, 5
             // stays 5.

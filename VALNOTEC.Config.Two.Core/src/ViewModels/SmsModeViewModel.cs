@@ -189,14 +189,14 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var config = _context.CurrentContext.Config;
 
             _primaryServerPhoneNumber.Value =
-                ((StrParamBase) _memoryMapService.GetParam<TalrolorPrimaryServerPhoneNumber>(config)).Value;
+                _memoryMapService.GetParam<TalrolorPrimaryServerPhoneNumber>(config).Value;
             _backupServerPhoneNumber.Value =
-                ((StrParamBase) _memoryMapService.GetParam<TalrolorBackupServerPhoneNumber>(config)).Value;
+                _memoryMapService.GetParam<TalrolorBackupServerPhoneNumber>(config).Value;
             var globalOptions = _memoryMapService.GetParam<TalrolorGlobalOptions>(config);
             _isFastEventMode.Checked = globalOptions.IsSendSMSImmediately;
             // Despite the variable name, the value is in minutes after conversion; zero means the
             // test event is turned off.
-            var seconds = Converters.TenMilisecondsToMinutes(((DwordParam)_memoryMapService.GetParam<TalrolorSmsTestPeriod>(config)).Value);
+            var seconds = Converters.TenMilisecondsToMinutes(_memoryMapService.GetParam<TalrolorSmsTestPeriod>(config).Value);
 
             if (seconds == 0)
             {

@@ -53,7 +53,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Initializing = true;
             base.Initialize(message);
             var config = _context.CurrentContext.Config;
-            var encryptionKey = ((StrParamBase)_memoryMapService.GetParam<MemoryMap.TransmitterSmsEncryptionKey>(config)).Value;
+            var encryptionKey = _memoryMapService.GetParam<MemoryMap.TransmitterSmsEncryptionKey>(config).Value;
             // A stored key equal to DefaultKey shows as an empty box with Factory selected; any
             // other key shows as Custom.
             EncryptionKeyValue = encryptionKey == DefaultKey ? string.Empty : encryptionKey;

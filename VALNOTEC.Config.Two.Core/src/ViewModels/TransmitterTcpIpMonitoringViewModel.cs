@@ -63,7 +63,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             Initializing = true;
             base.Initialize(message);
             var config = _context.CurrentContext.Config;
-            var encryptionKey = ((StrParamBase)_memoryMapService.GetParam<MemoryMap.TransmitterTcpEncryptionKey>(config)).Value;
+            var encryptionKey = _memoryMapService.GetParam<MemoryMap.TransmitterTcpEncryptionKey>(config).Value;
             EncryptionKeyValue = encryptionKey == DefaultKey ? string.Empty : encryptionKey;
             EncryptionKey.SelectedItem = encryptionKey == DefaultKey ? Resource.Factory : Resource.Custom;
             Initializing = false;

@@ -492,7 +492,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             // is never empty.
             if (AdminViewModels.Count == 0)
             {
-                var codeLength = ((ByteParam) _memoryMapService.GetParam<TalrolorUserCodeLength>(_context.CurrentContext.Config)).Value;
+                var codeLength = _memoryMapService.GetParam<TalrolorUserCodeLength>(_context.CurrentContext.Config).Value;
                 var adminUser = UserFactory.GetAdministrator(
                     _context.CurrentContext.Counts.Partitions,
                     codeLength);
