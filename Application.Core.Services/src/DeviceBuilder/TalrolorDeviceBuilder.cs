@@ -396,10 +396,6 @@ namespace Application.Core.Services.DeviceBuilder
                     output.IsEmergencyButtonPanic = _memoryMapService.GetParam<TalrolorEmergencyButtonPanic>(config).GetButton(emergencyButtonNumber);
                 }
 
-                try { output.Type = (OutputType)_memoryMapService.GetParam<TalrolorWirelessOutputType>(config, outputId).Value; }
-                catch(Exception) { output.Type = OutputType.PulseMode; }
-                if(!_device.Properties.Support.WirelessSirenWithZones)
-                    output.Name = _memoryMapService.GetParam<TalrolorWirelessOutputName>(config, outputId).Value;
                 _device.WirelessOutputs.Add(output);
             }
 

@@ -596,8 +596,6 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
 
             _primaryNumberOfConnectionAttempts.Value = _memoryMapService.GetParam<TransmitterEthernetPrimaryServerNumberOfConnectionAttempts>(config).Value;
 
-            _primaryAlwaysTryToConnectToPrimaryServer.Checked = options.IsConnectPrimaryServerFirstEth;
-
             var backupIntervalBetweenConnections = _memoryMapService.GetParam<TransmitterEthernetBackupServerInterval>(config).Value.TenMilisecondsToSeconds();
             // A stored interval of 0 means not set. The first preset is selected instead, and
             // T700Milisecond is used only if that entry is null.
