@@ -1,4 +1,6 @@
+using System;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace Application.Core.Services
 {
@@ -19,7 +21,7 @@ namespace Application.Core.Services
             {
                 try
                 {
-                    deserialized = (T)JsonConvert.DeserializeObject(xmlString, typeof(T), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
+                    deserialized = (T)JsonConvert.DeserializeObject(xmlString, typeof(T), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = new ApplicationTypesBinder() });
                 }
                 catch (System.Exception)
                 {
@@ -33,6 +35,22 @@ namespace Application.Core.Services
             }
 
             return deserialized;
+        }
+
+        /// <summary>
+        /// Embedded type names may only name this program's own types, as Serialize writes them.
+        /// </summary>
+        private class ApplicationTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (assemblyName == null || !(assemblyName.StartsWith("Application.Core") || assemblyName.StartsWith("VALNOTEC.Config.Two")))
+                {
+                    throw new JsonSerializationException($"Type {typeName}, {assemblyName} is not allowed");
+                }
+
+                return base.BindToType(assemblyName, typeName);
+            }
         }
     }
 }
