@@ -20,10 +20,9 @@ namespace Application.Core.Models
             get => SortedItems[key];
             set
             {
-                SortedItems[key] = value;
-                // Finds the slot by the new value, which is not yet in Items, so the index is -1
-                // unless an equal item is already there.
+                // Finds the slot by the value the key holds before it is replaced.
                 var index = Items.IndexOf(SortedItems[key]);
+                SortedItems[key] = value;
                 base.SetItem(index, value);
             }
         }
