@@ -206,12 +206,12 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerUpdate, 0)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerTimeout, 0)
 				},
 				new TransmitterMonitoringEventModel
 				{
 					Name = Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST,
-					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerTimeout, 0)
+					DeviceEvent = new MonitoringEventBase(MonitoringEventType.TimerUpdate, 0)
 				},
 				new TransmitterMonitoringEventModel
 				{

@@ -127,8 +127,8 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             new TransmitterMonitoringEventModel { Name = MonitorEventEvent_STATE_END__States__JAMMING, DeviceEvent = new MonitoringEventBase(StateEnd, 8), IsStatusEvent = false },
             new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FACILITY_LOCK__Locks__SMSLIMIT, DeviceEvent = new MonitoringEventBase(FacilityLock, 0) },
             new TransmitterMonitoringEventModel { Name = MonitorEventEvent_FACILITY_UNLOCK__Locks__SMSLIMIT, DeviceEvent = new MonitoringEventBase(FacilityUnlock, 0) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TimerUpdate, 0) },
-            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TimerTimeout, 0) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TimerTimeout, 0) },
+            new TransmitterMonitoringEventModel { Name = MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST, DeviceEvent = new MonitoringEventBase(TimerUpdate, 0) },
             new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__GSM, DeviceEvent = new MonitoringEventBase(BearerLost, 0), IsStatusEvent = false },
             new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_RESTORE__Bearers__GSM, DeviceEvent = new MonitoringEventBase(BearerRestore, 0), IsStatusEvent = false },
             new TransmitterMonitoringEventModel { Name = MonitorEventEvent_BEARER_LOST__Bearers__GPRS, DeviceEvent = new MonitoringEventBase(BearerLost, 1), IsStatusEvent = false },
@@ -495,13 +495,6 @@ namespace Application.Core.Services.EventsMonitoringService.Utils
             {
                 Name = MonitorEventEvent_NOTIFICATION__Notifications__MODEM_RESET,
                 DeviceEvent = new MonitoringEventBase(Notification, 3),
-                MonitoringGroupType = MonitoringGroupType.SimCard2,
-                IsStatusEvent = false
-            },
-            new TransmitterMonitoringEventModel
-            {
-                Name = MonitorEventEvent_NOTIFICATION__Notifications__DUALSIM_SWITCH_TO_SIM2,
-                DeviceEvent = new MonitoringEventBase(Notification, 23),
                 MonitoringGroupType = MonitoringGroupType.SimCard2,
                 IsStatusEvent = false
             },
