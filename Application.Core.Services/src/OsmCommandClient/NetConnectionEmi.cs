@@ -61,10 +61,11 @@ namespace Application.Core.Services.OsmCommandClient {
         /// <summary>
         /// Simulate connection to device
         /// </summary>
-        public NetConnectionEmi() {
+        public NetConnectionEmi(IFileService fileService) {
             // A null data context and null collaborators are passed in, so this class only uses
             // the parts of these services that need neither.
             IDataContext dataContext = null;
+            _fileService = fileService;
             CrcService crcService = new CrcService();
             BinarySerializeService binarySerializeService = new BinarySerializeService();
 
