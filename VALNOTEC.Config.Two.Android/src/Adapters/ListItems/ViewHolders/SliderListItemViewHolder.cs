@@ -118,10 +118,9 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
 			var viewState = (ViewStates) _visbilityConverter.Convert(_model.IsVisible, null, null, System.Globalization.CultureInfo.CurrentCulture);
 			MainLayout.Visibility = viewState;
 	        Value.Text = (string) _longToStringConverter.Convert(_model.ObservableValue, null, null, System.Globalization.CultureInfo.CurrentCulture);
-            // Progress is set before Max, so a progress above the slider's current Max is clamped
-            // to it.
-            Slider.Progress = (int)(_model.ObservableValue - _model.Min);
+            // Max is set before Progress, so the progress is not clamped to the slider's previous Max.
             Slider.Max = (int)(_model.Max - _model.Min);
+            Slider.Progress = (int)(_model.ObservableValue - _model.Min);
             Slider.Enabled = _model.IsEnabled;
             Text.Text = _model.TextAndSufix;
         }
