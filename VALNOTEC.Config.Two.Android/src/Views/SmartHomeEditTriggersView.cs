@@ -122,6 +122,8 @@ namespace VALNOTEC.Config.Two.Android.Views
         private void InitTimetablesGroup()
         {
             var timetableGroup = FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.group_timetables);
+            _timetableSelectingButtonsLayout = FindViewById(Resource.Id.selecting_buttons_layout);
+            _timetableStandardButtons = FindViewById(Resource.Id.standard_buttons_layout);
 
             // A long press switches the timetable header bar into selection mode.
             void InitActionLongClickAction(AndroidX.RecyclerView.Widget.RecyclerView recyclerView)
