@@ -647,7 +647,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             var talrolorInputResponseType = _memoryMapService.GetParam<TalrolorInputResponseType>(device.Config, inputId);
             talrolorInputResponseType.Value = (byte) Input.ResponseType;
             _memoryMapService.SetParam(device.Config, talrolorInputResponseType);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, talrolorInputDelay.Value));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, talrolorInputResponseType.Value));
 
             var talrolorInputInputInterlockingDisruptions = _memoryMapService.GetParam<TalrolorInputInterlockingDisruptions>(device.Config, inputId);
             talrolorInputInputInterlockingDisruptions.Value = (byte) _interlockingDisruptionsSlider.Value;

@@ -379,7 +379,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             TalrolorInputResponseType respMode = _memoryMapService.GetParam<TalrolorInputResponseType>(device.Config, id);
             respMode.Value = (byte)Input.ResponseType;
             _memoryMapService.SetParam(device.Config, respMode);
-            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, 0));
+            Input.AddOrUpdateSection(new SectionValue(SectionType.InputData_ResponseType, respMode.Value));
 
             var nameParam = _memoryMapService.GetParam<TalrolorInputName>(device.Config, id);
             nameParam.Value = _name.Value;
