@@ -260,17 +260,17 @@ namespace Application.Core.Domain.Device.Events
                                     // list before any merge.
                                     if (scountNode.EventCount == 0) EventsLists[cnt].EventTypes[cnt2].EventCount = eventDetailsList.EventDetails.Count;
 
+                                    var eventDetails = eventDetailsList.EventDetails;
                                     if (scountNodes[cnt2].EventDetails.Count > 0)
                                     {
-                                        // The merged result is written back into the shared named
-                                        // list, so later event types using the same name see this
-                                        // type's additions and deletions as well.
-                                        eventDetailsList.EventDetails = mergeDetails(eventDetailsList.EventDetails, scountNodes[cnt2].EventDetails);
+                                        // The merged result is this type's own; the shared named
+                                        // list stays as read for later event types using the name.
+                                        eventDetails = mergeDetails(eventDetailsList.EventDetails, scountNodes[cnt2].EventDetails);
 
-                                        EventsLists[cnt].EventTypes[cnt2].EventCount = eventDetailsList.EventDetails.Count;
+                                        EventsLists[cnt].EventTypes[cnt2].EventCount = eventDetails.Count;
                                     }
 
-                                    scountNodeFiltered.EventDetails = eventDetailsList.EventDetails;
+                                    scountNodeFiltered.EventDetails = eventDetails;
                                 }
                             }
 
@@ -310,8 +310,8 @@ namespace Application.Core.Domain.Device.Events
                                         if (ExtraData.UseEventDetails != null)
                                         {
 
-                                            // The same shared-list merge as for the event types
-                                            // applies here, so each use changes the named list for
+                                            // The merged result is written back into the shared
+                                            // named list, so each use changes the named list for
                                             // all later users.
                                             var eventDetailsList = EventDetailsLists.Find(x => (x.Name == ExtraData.UseEventDetails));
 
