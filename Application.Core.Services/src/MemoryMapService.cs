@@ -437,6 +437,7 @@ namespace Application.Core.Services
                 case ParamType.Str32:
                 case ParamType.Str64:
                 case ParamType.Str128:
+                case ParamType.Str256:
                     set = type == typeof(string);
                     if (set)
                         result = (value as string).ShortenStringToByteSize(param.Length - 1);
