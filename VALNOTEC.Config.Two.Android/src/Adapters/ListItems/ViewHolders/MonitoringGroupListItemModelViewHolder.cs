@@ -172,15 +172,12 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
                     }
                 };
 
-            // A new lambda is added on each bind and cannot be removed, so a recycled holder runs
-            // ExpandCommand once per bind it has had.
-            ExpanderIconLayout.Click += (sender, e) =>
-                {
-                    _model.ExpandCommand.Execute(null);
-                };
+            // Removed before it is added, so a recycled holder runs ExpandCommand once per tap.
+            ExpanderIconLayout.Click -= ExpandAction;
+            ExpanderIconLayout.Click += ExpandAction;
 
-            // Binding as read-only never removes a ClickAction attached by an earlier bind, so a
-            // recycled row can still toggle. Only a later IsReadOnly change removes it.
+            // Binding as read-only removes a ClickAction attached by an earlier bind, so a
+            // recycled row does not toggle.
             if (!_model.IsReadOnly)
             {
                 SwitchLayout.Click -= ClickAction;
@@ -189,10 +186,16 @@ namespace VALNOTEC.Config.Two.Android.Adapters.ListItems.ViewHolders
             }
             else
             {
+                SwitchLayout.Click -= ClickAction;
                 SwitchLayout.Alpha = 0.6f;
             }
 
             InitValues();
+        }
+
+        private void ExpandAction(object sender, EventArgs e)
+        {
+            _model.ExpandCommand.Execute(null);
         }
 
         /// <summary>
