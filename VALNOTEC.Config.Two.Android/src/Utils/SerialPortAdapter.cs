@@ -95,11 +95,13 @@ namespace VALNOTEC.Config.Two.Android.Utils
                 if (!adapter.IsEnabled)
                 {
                     adapter.Enable();
-                    // Enable only requests the switch-on and returns at once. There is no upper
-                    // bound on this wait.
-                    while (!adapter.IsEnabled)
+                    // Enable only requests the switch-on and returns at once. The wait ends after
+                    // 200 polls (about 10 s); Connect then fails if it is still off.
+                    var countOfWait = 0;
+                    while (!adapter.IsEnabled && countOfWait < 200)
                     {
                         Thread.Sleep(50);
+                        countOfWait++;
                     }
                 }
 
