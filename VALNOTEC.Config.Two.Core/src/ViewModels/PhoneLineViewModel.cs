@@ -463,12 +463,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private void InitializePhoneLineSettings(Config config)
         {
+            TransmistterPhoneLineSettings settings = _memoryMapService.GetParam<TransmistterPhoneLineSettings>(config);
+            _enableNonVolatileEvents.Checked = settings.EnableNonVolatileEvents;
             if (_context.CurrentContext.Properties.Support.ExternalPhoneLine)
             {
-                TransmistterPhoneLineSettings settings = _memoryMapService.GetParam<TransmistterPhoneLineSettings>(config);
                 _isUseExternalPhoneLine.Checked = settings.IsUseExternalPhoneLine;
                 _isDisconnectExternalPhoneLine.Checked = settings.IsDisconnectExternalPhoneLine;
-                _enableNonVolatileEvents.Checked = settings.EnableNonVolatileEvents;
 
                 // Like the other timers, this value is stored in tens of milliseconds and shown in
                 // seconds.
@@ -600,13 +600,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         /// </summary>
         private void UpdatePhoneLineSettings(Config config)
         {
+            TransmistterPhoneLineSettings settings = _memoryMapService.GetParam<TransmistterPhoneLineSettings>(config);
+            settings.EnableNonVolatileEvents = _enableNonVolatileEvents.Checked;
             if (_context.CurrentContext.Properties.Support.ExternalPhoneLine)
             {
-                TransmistterPhoneLineSettings settings = _memoryMapService.GetParam<TransmistterPhoneLineSettings>(config);
                 settings.IsUseExternalPhoneLine = _isUseExternalPhoneLine.Checked;
                 settings.IsDisconnectExternalPhoneLine = _isDisconnectExternalPhoneLine.Checked;
-                settings.EnableNonVolatileEvents = _enableNonVolatileEvents.Checked;
-                _memoryMapService.SetParam(config, settings);
                 // The custom value is in seconds and is converted to tens of milliseconds before
                 // being narrowed to uint.
                 _memoryMapService.SetParam<TransmitterMinimalTimeOfExternalPhoneLineVoltageAbsence>(config,
@@ -614,6 +613,7 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
                         .SecondsToTenMiliseconds());
             }
 
+            _memoryMapService.SetParam(config, settings);
             _memoryMapService.SetParam<TransmitterReportOffHookTimeLongerThan>(config,
                 (uint)_reportOffHookTimeLongerThan.SelectedValueInCustomValueType.Value.SecondsToTenMiliseconds());
             _memoryMapService.SetParam<TransmitterReportWhenIntervalsBetweenDialledDigits>(config,
