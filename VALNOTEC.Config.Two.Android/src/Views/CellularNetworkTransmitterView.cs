@@ -36,8 +36,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         }
         
         /// <summary>
-        /// Each group is tied to the element with the id passed last; the raw numeric ids must
-        /// match generated resource ids in this build.
+        /// Each group is tied to the element with the id passed last.
         /// </summary>
         private void InitGroups(View view)
         {

@@ -40,7 +40,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         }
         
         /// <summary>
-        /// Four groups, each tied to the view with the numeric id passed last; ServersGroup and
+        /// Four groups, each tied to the view with the id passed last; ServersGroup and
         /// ConnectionGroup reuse the same ids as the cellular screen.
         /// </summary>
         private void InitGroups(View view)
