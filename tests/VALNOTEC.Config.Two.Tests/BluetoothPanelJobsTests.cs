@@ -23,6 +23,8 @@ using VALNOTEC.Config.Two.Android.Models;
 using VALNOTEC.Config.Two.Android.ViewModels;
 using VALNOTEC.Config.Two.Android.Views;
 using VALNOTEC.Config.Two.Core.ViewModels;
+using Application.Core.Domain.Device.Events;
+using Application.Core.Domain.Device.TalrolorDevice.Models;
 using Xunit;
 using AppConfigurationAndroid = VALNOTEC.Config.Two.Android.Models.VALNOTEC.Config.Two.Android.Models.AppConfigurationAndroid;
 using Resource = Application.Core.Resources.Resource;
@@ -96,6 +98,24 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Equal(read, history.LogEvents.Select(e => e.Text).ToList());
             Assert.Equal(DeviceType.TALROLOR300W, history.Type);
             history.CloseCommand().Wait();
+        }
+
+        /// <summary>
+        /// History names come from the events definitions: a type's own changes to a shared details list
+        /// stay its own.
+        /// </summary>
+        [Fact]
+        public void EventTypesSharingADetailsListKeepTheirOwnDetails()
+        {
+            const string xml = "<XmlDeviceEvents><SettingsList /><EventsLists><EventsList Class=\"Event\"><EventTypes>"
+                + "<EventType Type=\"6\" Code=\"A\" UseEventDetails=\"Items\"><EventDetails><EventDetail Number=\"1\" Delete=\"true\" /></EventDetails></EventType>"
+                + "<EventType Type=\"7\" Code=\"B\" UseEventDetails=\"Items\" /></EventTypes></EventsList></EventsLists>"
+                + "<EventDetailsLists><EventDetailsList Name=\"Items\"><EventDetails><EventDetail Number=\"0\" Code=\"X\" /><EventDetail Number=\"1\" Code=\"Y\" /></EventDetails></EventDetailsList></EventDetailsLists></XmlDeviceEvents>";
+            var events = new XmlDeviceEvents();
+            events.Deserialize(xml, new Talrolor300w());
+
+            Assert.Equal(new[] { "X" }, events.EventsLists[0].EventTypes[0].EventDetails.Select(d => d.Code));
+            Assert.Equal(new[] { "X", "Y" }, events.EventsLists[0].EventTypes[1].EventDetails.Select(d => d.Code));
         }
 
         [Fact]

@@ -1,15 +1,20 @@
 using System.Linq;
 using Application.Core.Domain.Device;
 using Application.Core.Domain.Inputs;
+using Application.Core.Domain.Monitoring.MonitoringEvent;
+using Application.Core.Domain.MonitoringEvent;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter.DtaParams;
 using Application.Core.Domain.MemoryMap.Parameters.Transmitter;
 using Application.Core.Domain.MemoryMap;
 using Application.Core.Domain.Sms;
 using Application.Core.Models;
+using Application.Core.Models.MonitoringEvent;
 using Application.Core.MvvmApp.Models.ListModels;
 using Application.Core.MvvmApp.Models.MenuModels;
 using Application.Core.MvvmApp.ViewModels;
 using Application.Core.Resources;
+using MvvmCross.Platforms.Android.Presenters;
+using MvvmCross.Platforms.Android.Views;
 using VALNOTEC.Config.Two.Core.ViewModels;
 using Xunit;
 using static VALNOTEC.Config.Two.Tests.BluetoothJobsTests;
@@ -101,10 +106,18 @@ namespace VALNOTEC.Config.Two.Tests
             Assert.Contains(mode.SelectedItem, mode.ComboBoxItems);
             mode.SelectedItem = InputMode.RNOOEOLRNDEOL;
             FindItem<CheckableListItemModel>(input, Resource.Interlocking).Checked = true;
+            // A count above the slider's first range of 100 survives the input being shown again.
+            FindAll(input.InterlockinGroup).OfType<SliderListItemModel>().Single().Value = 150;
+            var other = inputsOutputs.InputsOutputsViewModels.OfType<WiredInputTransmitterViewModel>().Last();
+            inputsOutputs.SetContentCommand(other);
+            WaitUntil(() => (MvxAndroidActivityStack.Top as IMvxAndroidView)?.ViewModel == other);
+            inputsOutputs.SetContentCommand(input);
+            WaitUntil(() => (MvxAndroidActivityStack.Top as IMvxAndroidView)?.ViewModel == input);
 
             var saved = (TransmitterWiredInput)Save().WiredInputs.Single(i => i.Id == input.Input.Id);
             Assert.Equal(InputMode.RNOOEOLRNDEOL, saved.Mode);
             Assert.True(saved.IsInterlocking);
+            Assert.Equal(150u, saved.InterlockingViolations);
         }
 
         [Fact]
@@ -206,6 +219,11 @@ namespace VALNOTEC.Config.Two.Tests
             bool wanted = !monitored.CheckedObservable;
             monitored.Checked = wanted;
 
+            // The RS-232 test timer rows name the events they stand for.
+            var rows = monitoring.EventsGroup.Items.OfType<MonitoringGroupListItemModel>().SelectMany(g => g.GetAllCheckBoxes()).ToList();
+            Assert.Equal((int)new MonitoringEventBase(MonitoringEventType.TimerTimeout, 0).Id, rows.Single(c => ((MonitoringEventModelBase)c.ExtraData).Name == Resource.MonitorEventEvent_TIMER_TIMEOUT__TimerItems__RS232_TEST).Id);
+            Assert.Equal((int)new MonitoringEventBase(MonitoringEventType.TimerUpdate, 0).Id, rows.Single(c => ((MonitoringEventModelBase)c.ExtraData).Name == Resource.MonitorEventEvent_TIMER_UPDATE__TimerItems__RS232_TEST).Id);
+
             var saved = (ITransmitterDevice)Save();
             var savedEvent = saved.MonitoringEvents.Events.Single(e => e.Key == monitored.Id);
             Assert.Equal(wanted, savedEvent.IsEthernetMonitoring);
@@ -229,6 +247,18 @@ namespace VALNOTEC.Config.Two.Tests
 
             var saved = (ITransmitterDevice)Save();
             Assert.Equal(wanted, saved.MonitoringEvents.Events.Single(e => e.Key == skipped.Id).IsSkipInitialStateInMonitoring);
+        }
+
+        [Fact]
+        public void TransmitterMonitoringListsEachEventOnce()
+        {
+            NewConfiguration(DeviceType.LX20B);
+            var item = Main.LeftMenuTabs.OfType<MenuItemModel>().First(i => i.Content is TransmitterSmsMonitoringViewModel);
+            Main.LeftMenuSelectedItem = item;
+            var monitoring = WaitFor(() => Shown<TransmitterSmsMonitoringViewModel>(v => v == item.Content));
+
+            var ids = monitoring.EventsGroup.Items.OfType<MonitoringGroupListItemModel>().SelectMany(g => g.GetAllCheckBoxes()).Select(c => c.Id).ToList();
+            Assert.Equal(ids.Count, ids.Distinct().Count());
         }
 
         /// <summary>
