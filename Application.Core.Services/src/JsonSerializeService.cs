@@ -21,7 +21,7 @@ namespace Application.Core.Services
             {
                 try
                 {
-                    deserialized = (T)JsonConvert.DeserializeObject(xmlString, typeof(T), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = new ApplicationTypesBinder() });
+                    deserialized = (T)JsonConvert.DeserializeObject(xmlString, typeof(T), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = ApplicationTypes });
                 }
                 catch (System.Exception)
                 {
@@ -36,6 +36,11 @@ namespace Application.Core.Services
 
             return deserialized;
         }
+
+        /// <summary>
+        /// One binder for every call, so its cache of resolved types is kept as Json.NET's default binder keeps it.
+        /// </summary>
+        private static readonly ApplicationTypesBinder ApplicationTypes = new ApplicationTypesBinder();
 
         /// <summary>
         /// Embedded type names may only name this program's own types, as Serialize writes them.
