@@ -284,9 +284,9 @@ namespace Application.Core.Services
 
                     // poolEnd is added as a closing address, so each block's size is the gap to
                     // the next start address. For example, a block at 100 followed by one at 140
-                    // has size 40.
+                    // has size 40. Only the filled slots are sorted; the unused ones stay behind.
                     dtaParamsAddrsArray[dtaParamsAddrsCount] = poolEnd;
-                    Array.Sort(dtaParamsAddrsArray);
+                    Array.Sort(dtaParamsAddrsArray, 0, dtaParamsAddrsCount + 1);
                     for (var i = 0; i < dtaParamsAddrsCount; i++)
                     {
                         var size = dtaParamsAddrsArray[i + 1] - dtaParamsAddrsArray[i];
