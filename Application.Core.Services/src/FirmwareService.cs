@@ -34,8 +34,9 @@ namespace Application.Core.Services {
         /// </summary>
         private string ConvertFirmwareName(string firmwareName) {
             // Expects "device_group", e.g. "ABC_XY" becomes "ABC (XY)"; a name without an
-            // underscore gives IndexOf -1 and Substring throws.
+            // underscore is returned as it is.
             var indexOfUnderscore = firmwareName.IndexOf("_");
+            if (indexOfUnderscore < 0) return firmwareName;
             var deviceName = firmwareName.Substring(0, indexOfUnderscore);
             var deviceGroup = firmwareName.Substring(indexOfUnderscore + 1, firmwareName.Length - indexOfUnderscore - 1);
 
