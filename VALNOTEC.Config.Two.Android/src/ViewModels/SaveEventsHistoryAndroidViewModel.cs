@@ -128,11 +128,12 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             string filePath =
                 FileName + "." + (IsLogFile ? "log" : IsCsvFile ? "csv" : "elg");
 
-            // The shared bytes are always the text rendering, even when the name ends in "elg";
-            // only saving encrypts. A null FileName still yields ".log" and the like, so the ""
+            // An "elg" file is shared encrypted, as saving writes it; the other types share the
+            // text rendering. A null FileName still yields ".log" and the like, so the ""
             // fallback only guards the concatenated string.
             Utils.Functions.ShareFile(activity, "shared_history_events", filePath ?? "",
-                Application.Core.Utils.Converters.ToBytes(textFileContent));
+                IsElgFile ? _cryptographyService.AES256Encode(GetLogBytesForEncryption())
+                    : Application.Core.Utils.Converters.ToBytes(textFileContent));
         }
 
         public void ChangeAdvancedOptionsVisibilityCommand()
