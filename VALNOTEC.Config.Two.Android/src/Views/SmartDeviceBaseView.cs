@@ -125,8 +125,7 @@ namespace VALNOTEC.Config.Two.Android.Views
         }
 
         /// <summary>
-        /// Sets only technical information and read/save labels; the advanced texts are not set
-        /// here.
+        /// Sets the technical information, read/save and advanced labels.
         /// </summary>
         private void InitLocale(View view)
         {
@@ -138,14 +137,18 @@ namespace VALNOTEC.Config.Two.Android.Views
             view.FindViewById<TextView>(Resource.Id.device_class).Text = global::Application.Core.Resources.Resource.DeviceClass;
             view.FindViewById<TextView>(Resource.Id.btn_read_data).Text = global::Application.Core.Resources.Resource.Read;
             view.FindViewById<TextView>(Resource.Id.btn_save_data).Text = global::Application.Core.Resources.Resource.Save;
+            view.FindViewById<TextView>(Resource.Id.zwave).Text = global::Application.Core.Resources.Resource.Advanced;
+            view.FindViewById<TextView>(Resource.Id.btn_save_advanced).Text = global::Application.Core.Resources.Resource.SaveAdvanced;
+            view.FindViewById<TextView>(Resource.Id.btn_read_advanced).Text = global::Application.Core.Resources.Resource.ReadAdvanced;
         }
 
         /// <summary>
-        /// Binds only the general options group; no parameters, status or advanced section.
+        /// Binds the general, parameter and status groups and the advanced section, as the other
+        /// devices' landscape views do.
         /// </summary>
         private void InitGroups(View view)
         {
-            Functions.InitGroup(Activity, view, _smartDeviceViewModel.GeneralOptionsGroup, Resource.Id.general_options_group);
+            new SmartDeviceBaseView(_smartDeviceViewModel).InitGroups(Activity, view);
         }
     }
 }
