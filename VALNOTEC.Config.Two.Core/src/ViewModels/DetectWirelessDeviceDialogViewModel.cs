@@ -237,9 +237,11 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
         private async Task StartListening()
         {
             // When the configuration port is already in use, an info dialog is shown and no listen
-            // is started, which leaves IsDetecting true from Reset.
+            // is started, so the dialog stops detecting and offers Retry.
             if (this._serialPortChecker.IsConfigurationPortInUse)
             {
+                this.IsDetecting = false;
+                this.ShowRetry = true;
                 await this.ShowInfoDialog(Resource.DeviceIsOccupied, false);
                 return;
             }
@@ -378,10 +380,12 @@ namespace VALNOTEC.Config.Two.Core.ViewModels
             this._keelogFrameS = this._connectionService.GetWirelessDeviceSerialNumber(connectionInputModel);
             token.ThrowIfCancellationRequested();
 
-            // A null frame means nothing was received. The dialog stays in the detecting state
-            // without an error.
+            // A null frame means nothing was received. The dialog stops detecting without an
+            // error and offers Retry.
             if (this._keelogFrameS == null)
             {
+                this.IsDetecting = false;
+                this.ShowRetry = true;
                 return;
             }
 
