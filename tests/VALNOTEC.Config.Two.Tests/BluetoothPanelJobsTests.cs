@@ -88,7 +88,12 @@ namespace VALNOTEC.Config.Two.Tests
             history.FilterText = string.Empty;
 
             history.SaveCommand();
-            Shown<SaveEventsHistoryAndroidViewModel>().TrySaveHistoryEvents();
+            var save = Shown<SaveEventsHistoryAndroidViewModel>();
+            // Shared as saved: an elg file holds the encrypted events.
+            AppFixture.Tap(MvxAndroidActivityStack.Top, AndroidResource.Id.share_item_menu_button);
+            var shared = System.IO.File.ReadAllBytes(System.IO.Path.Combine(_app.Home, "external", "files", "shared_history_events", save.FileName + ".elg"));
+            Assert.Equal(history.GetLogBytesForEncryption(), Mvx.IoCProvider.Resolve<ICryptographyService>().AES256Decode(shared));
+            save.TrySaveHistoryEvents();
             history.OpenCommand();
             var open = Shown<OpenEventsHistoryAndroidViewModel>();
             Wait(() => open.HistoryEventsFiles?.Any() == true, "saved history listed");
@@ -129,6 +134,10 @@ namespace VALNOTEC.Config.Two.Tests
             Wait(() => firmware.FirmwareFiles.Count > count, "firmware imported");
             var file = firmware.FirmwareFiles.Last();
             Assert.Equal("TALROLOR300W (MAIN)", file.Description);
+            count = firmware.FirmwareFiles.Count;
+            _app.Import(view, AndroidResource.Id.import, "talrolor300w.efi2", Efi2("TALROLOR300W", "3.2.0"));
+            Wait(() => firmware.FirmwareFiles.Count > count, "firmware without a group imported");
+            Assert.Equal("TALROLOR300W", firmware.FirmwareFiles.Last().Description);
 
             var rows = view.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(AndroidResource.Id.configuration_files_recycler_view);
             AppFixture.Tap(rows.FindViewHolderForAdapterPosition(firmware.FirmwareFiles.IndexOf(file)).ItemView);
@@ -174,6 +183,17 @@ namespace VALNOTEC.Config.Two.Tests
                 Assert.True(monitor.IsConnectionStarted);
                 MvxAndroidActivityStack.Top.FindViewById(AndroidResource.Id.stop_button).PerformClick();
                 Assert.False(monitor.IsConnectionStarted);
+
+                // Started again, the monitor holds the port: detection says the device is occupied and offers Retry.
+                AppFixture.Tap(MvxAndroidActivityStack.Top.FindViewById(AndroidResource.Id.start_monitor_button));
+                Wait(() => Mvx.IoCProvider.Resolve<ISerialPortChecker>().IsConfigurationPortInUse, "monitor holds the port");
+                NewConfigurationPage<ZonesAndDevicesViewModel>(Main).DetectDeviceCommand();
+                var occupied = Shown<InfoDialogViewModel>(d => d.InfoMessage == Resource.DeviceIsOccupied);
+                var detection = Shown<DetectWirelessDeviceDialogViewModel>();
+                Assert.False(detection.IsDetecting);
+                Assert.True(detection.ShowRetry);
+                occupied.CloseCommand().Wait();
+                detection.CancelCommand();
             }
             finally
             {
