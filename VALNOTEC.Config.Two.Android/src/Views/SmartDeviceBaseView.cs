@@ -116,39 +116,16 @@ namespace VALNOTEC.Config.Two.Android.Views
 
         private SmartDeviceViewModel _smartDeviceViewModel => ViewModel as SmartDeviceViewModel;
 
+        /// <summary>
+        /// Labels and groups come from SmartDeviceBaseView, as in the other devices' landscape views.
+        /// </summary>
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
-            InitLocale(view);
-            InitGroups(view);
+            var smartDeviceBase = new SmartDeviceBaseView(_smartDeviceViewModel);
+            smartDeviceBase.InitLocale(view);
+            smartDeviceBase.InitGroups(Activity, view);
             return view;
-        }
-
-        /// <summary>
-        /// Sets the technical information, read/save and advanced labels.
-        /// </summary>
-        private void InitLocale(View view)
-        {
-            view.FindViewById<TextView>(Resource.Id.technical_information).Text = global::Application.Core.Resources.Resource.TechnicalInformation;
-            view.FindViewById<TextView>(Resource.Id.product_id).Text = global::Application.Core.Resources.Resource.ProductID;
-            view.FindViewById<TextView>(Resource.Id.product_type_id).Text = global::Application.Core.Resources.Resource.ProductTypeID;
-            view.FindViewById<TextView>(Resource.Id.manufacturer).Text = global::Application.Core.Resources.Resource.Manufacturer;
-            view.FindViewById<TextView>(Resource.Id.node_number).Text = global::Application.Core.Resources.Resource.NodeNumber;
-            view.FindViewById<TextView>(Resource.Id.device_class).Text = global::Application.Core.Resources.Resource.DeviceClass;
-            view.FindViewById<TextView>(Resource.Id.btn_read_data).Text = global::Application.Core.Resources.Resource.Read;
-            view.FindViewById<TextView>(Resource.Id.btn_save_data).Text = global::Application.Core.Resources.Resource.Save;
-            view.FindViewById<TextView>(Resource.Id.zwave).Text = global::Application.Core.Resources.Resource.Advanced;
-            view.FindViewById<TextView>(Resource.Id.btn_save_advanced).Text = global::Application.Core.Resources.Resource.SaveAdvanced;
-            view.FindViewById<TextView>(Resource.Id.btn_read_advanced).Text = global::Application.Core.Resources.Resource.ReadAdvanced;
-        }
-
-        /// <summary>
-        /// Binds the general, parameter and status groups and the advanced section, as the other
-        /// devices' landscape views do.
-        /// </summary>
-        private void InitGroups(View view)
-        {
-            new SmartDeviceBaseView(_smartDeviceViewModel).InitGroups(Activity, view);
         }
     }
 }
