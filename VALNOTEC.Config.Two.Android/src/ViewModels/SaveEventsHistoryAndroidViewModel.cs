@@ -122,7 +122,6 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
 
         public void ShareHistoryEvents(Activity activity)
         {
-            var textFileContent = GetTextFileContent();
             // The extension falls through to "elg" whenever neither the log nor the csv test
             // matches, so any other type also gets the "elg" suffix.
             string filePath =
@@ -133,7 +132,7 @@ namespace VALNOTEC.Config.Two.Android.ViewModels
             // fallback only guards the concatenated string.
             Utils.Functions.ShareFile(activity, "shared_history_events", filePath ?? "",
                 IsElgFile ? _cryptographyService.AES256Encode(GetLogBytesForEncryption())
-                    : Application.Core.Utils.Converters.ToBytes(textFileContent));
+                    : Application.Core.Utils.Converters.ToBytes(GetTextFileContent()));
         }
 
         public void ChangeAdvancedOptionsVisibilityCommand()
